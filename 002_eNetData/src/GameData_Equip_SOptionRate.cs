@@ -1,0 +1,14 @@
+using System;
+using NetLib;
+
+[Serializable]
+public class Equip_SOptionRateInfo
+{
+	public int specializeOption;
+	public int specialzeOption_rate;
+}
+
+public class GameData_Equip_SOptionRate : GameData
+{
+	public Equip_SOptionRateInfo[] _dataList;
+}

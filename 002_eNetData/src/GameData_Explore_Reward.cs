@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+using NetLib;
+
+[Serializable]
+public class Explore_RewardInfo
+{
+	public int index;
+	public int reward_type;
+	public int reward_index;
+	public int reward_value;
+	public int chance;
+}
+
+public class GameData_Explore_Reward : GameData
+{
+	public Explore_RewardInfo[] _dataList;
+}

@@ -1,0 +1,40 @@
+/// <summary>
+/// Values are positional from DEFAULT = 0, so inserting a category shifts every value after it.
+/// </summary>
+public enum LogCat
+{
+	DEFAULT,
+	ANIMATION_TEST,
+	BATTLE_ETC_TEST,
+	BATTLE_INPUT_TEST,
+	UNIT_STATE_TEST,
+	BATTLE_AI_TEST,
+	BATTLE_STATE_TEST,
+	BATTLE_UNITFOMATION_TEST,
+	RAYCAST_HIT_TEST,
+	PROJECTILE_TEST,
+	RUNTIME_JS_TEST,
+	DRAG_TEST,
+	SCENE_CHANGE_TEST,
+	UNIT_INFO_PANEL,
+	BATTLE_CAM_FOCUS_TEST,
+	NETWORK,
+	STRING_KEY,
+	ANIMATION_TEST_2,
+	PROFILING,
+	BATTLE_INIT_FLOW,
+	UNIT_SEARCH,
+	SCRIPT_COMMAND_TEST,
+	AI_THINK_TEST,
+	BUNDLE_TEST,
+	BATTLE_UI_TEST,
+	SKILL_BTN_TEST,
+	RANDOM_MAP_OBJ_TEST,
+	AI_BUTTON_TEST,
+	SKILL_TEST,
+	P2P_NETWORK_TEST,
+	/// <summary>
+	/// NONE is last at 30, one past the final real category, P2P_NETWORK_TEST at 29.
+	/// </summary>
+	NONE
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Raised when the message box is dismissed through cancel.
+/// </summary>
+public delegate void MessageBoxCancelCallback();

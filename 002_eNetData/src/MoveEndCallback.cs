@@ -1,0 +1,4 @@
+/// <summary>
+/// Raised once a movement has finished.
+/// </summary>
+public delegate void MoveEndCallback();

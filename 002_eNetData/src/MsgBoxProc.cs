@@ -1,0 +1,4 @@
+/// <summary>
+/// Asks for a message box built from a title and a body text.
+/// </summary>
+public delegate void MsgBoxProc(string title, string msg);

@@ -1,0 +1,4 @@
+/// <summary>
+/// Raised once host registration has finished.
+/// </summary>
+public delegate void RegistHostCallback();

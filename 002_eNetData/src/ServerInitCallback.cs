@@ -1,0 +1,4 @@
+/// <summary>
+/// Raised once server initialisation has finished.
+/// </summary>
+public delegate void ServerInitCallback();

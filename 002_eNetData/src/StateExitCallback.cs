@@ -1,0 +1,4 @@
+/// <summary>
+/// Raised when a state is exited.
+/// </summary>
+public delegate void StateExitCallback();
