@@ -1,7 +1,4 @@
 using System;
-using ClientCommon;
-using ClientList.CommonTable;
-using ClientList.ScriptTable;
 using eNetData.Common;
 using UnityEngine;
 

@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ClientCommon;
-using ClientList.CommonTable;
-using ClientList.ScriptTable;
 using UnityEngine;
 
 /// <summary>

@@ -2,14 +2,10 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using eBattleMap;
-using ClientCommon;
 using eNetData.Common;
 using eNetData.msg;
 using P31RestKit;
-using P31;
 using ns;
-using P2P;
 
 public class ArenaMatchingUI : wUIDialog
 {

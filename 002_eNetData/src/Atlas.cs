@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using SimpleJSON;
-using NSString;
 
 [System.Serializable]
 public class SpriteInfo

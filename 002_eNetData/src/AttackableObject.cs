@@ -3,7 +3,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Security.Permissions;
-using Berkley;
 using Random = UnityEngine.Random;
 
 [Serializable]

@@ -1,4 +1,3 @@
-using NetLib;
 using UnityEngine;
 
 public class AttendanceUI_Item : MonoBehaviour

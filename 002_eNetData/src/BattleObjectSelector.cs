@@ -1,4 +1,3 @@
-using ClientDatabase;
 using ns;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientCommon;
 
 //로딩 UI
 public class BattleSceneLoadingUI_Simple : MonoBehaviour 

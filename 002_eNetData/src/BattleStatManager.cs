@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Reflection;
 using System;
-using ClientNetLib;
 
 /// <summary>
 /// Stat formulas run by name through BattleStatScript via reflection; _critical and _avoid carry

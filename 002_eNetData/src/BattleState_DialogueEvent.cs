@@ -1,5 +1,4 @@
 using UnityEngine;
-using eBattleDialogueEvent;
 
 /// <summary>
 /// Only turns the component on and off and logs through the base class.

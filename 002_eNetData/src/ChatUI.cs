@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using NetLib;
-using SimpleHttp;
 using eNetData;
 using eNetData.Common;
 

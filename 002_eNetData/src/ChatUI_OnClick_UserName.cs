@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using NLibCs;
 
 using eNetData;
 using eNetData.Common;

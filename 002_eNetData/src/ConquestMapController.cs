@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using ns;
 
-using ClientNetLib;
 
 /// <summary>
 /// Receives the map's press, drag and release callbacks and decides whether a touch is a tile tap,

@@ -1,4 +1,3 @@
-using ClientDataFormats;
 using UnityEngine;
 
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using WebNetLib;
-using SimpleJson;
 using eNetData.Common;
 using eNetData.Alliance;
 

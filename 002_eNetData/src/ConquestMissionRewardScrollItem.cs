@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using eNetData.Common;
-using ProtocolBuffer;
 
 // 스크롤 아이템
 public class ConquestMissionRewardScrollItem : CommonScrollItem

@@ -1,4 +1,3 @@
-using AccountData;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using AccountData;
 using UnityEngine;
 using System;
 

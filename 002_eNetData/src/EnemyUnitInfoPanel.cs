@@ -1,5 +1,4 @@
 using UnityEngine;
-using NaiveAI;
 using ns;
 
 /// <summary>

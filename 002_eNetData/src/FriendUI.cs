@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using ClientCommon;
-using NetTable;
 using eNetData.Common;
 using eNetData.Friend;
 using eNetData.Authenticate;

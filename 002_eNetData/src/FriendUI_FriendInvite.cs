@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ClientCommon;
-using NetTable;
 using eNetData.Common;
 using eNetData.Friend;
 using Single = System.Single;

@@ -1,5 +1,4 @@
 using System;
-using NetLib;
 
 public class GameData_ConquestBuff : GameData
 {

@@ -1,5 +1,4 @@
 using System;
-using NetLib;
 using System.Linq;
 
 [Serializable]

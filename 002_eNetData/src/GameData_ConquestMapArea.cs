@@ -1,5 +1,4 @@
 using System;
-using NetLib;
 using System.Collections.Generic;
 using System.Linq;
 

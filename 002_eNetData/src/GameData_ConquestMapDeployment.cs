@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using NetLib;
 
 [Serializable]
 public class ConquestMapAreaLine

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using NetLib;
 
 [Serializable]
 public class Conquest_NPC_MatchInfo

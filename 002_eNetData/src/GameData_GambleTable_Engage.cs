@@ -1,5 +1,4 @@
 using System;
-using NetLib;
 
 [Serializable]
 public class GambleTable_EngageInfo

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using NetLib;
 using eNetData.Common;
 
 public class GameStartStep : IntroStep

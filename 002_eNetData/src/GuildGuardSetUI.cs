@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using eNetData.Common;
 using System.Collections.Generic;
-using ClientCommon;
 using ns;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using NetData;
 
 /// <summary>
 /// Confirm popup for raising a hero's enchant level by one; shows current and next level and the

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using NetData;
 
 /// <summary>
 /// Confirm popup for a grade-up: next grade stars, success chance, shard count against the

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using NetData;
 
 /// <summary>
 /// Row of the enchant milestone reward list; the button is only enabled when this row is the next

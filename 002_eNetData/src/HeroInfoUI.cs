@@ -4,10 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 
-using ClientCommon;
 using eNetData;
-using ZNet.Data;
-using G2;
 
 public class HeroInfoUI : wUIDialog
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using NetData;
 
 
 /// <summary>

@@ -1,4 +1,3 @@
-using sv;
 using UnityEngine;
 
 [System.Serializable]

@@ -1,10 +1,6 @@
 using System;
 using UnityEngine;
-using ClientBase;
-using eProtocol;
-using eProtocolForClient;
-using eContractDataForClient;
-using Debug = eProtocol.NSDebug;
+using Debug = NSDebug;
 using HeroInfo = eNetData.Common.HeroInfo;
 using SkillInfo = eNetData.Common.Skill;
 using eNetData.Common;
@@ -486,7 +482,7 @@ public class HeroSlotImage_Long : wUIElement
                 if (slot != null)
                     UIManager.Instance.OpenTargetHeroInfo(slot);
                 else
-                    eProtocol.NSDebug.DebugLog("HeroSlot heroSlot == null");
+                    NSDebug.DebugLog("HeroSlot heroSlot == null");
             }
         }
 

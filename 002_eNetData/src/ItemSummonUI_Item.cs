@@ -1,7 +1,5 @@
-using ClientCommon;
 using eNetData;
 using eNetData.Common;
-using Network;
 using ns;
 using System;
 using System.Collections;

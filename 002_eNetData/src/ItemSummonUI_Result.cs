@@ -1,6 +1,4 @@
 using UnityEngine;
-using protocol.game;
-using NetLib;
 using eServerRewardType = protocol.protocol_common.eREWARD_TYPE;
 using eNetData.Common;
 

@@ -1,6 +1,4 @@
 using eNetData.Common;
-using NetLib;
-using protocol.game;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NetLib;
 using eNetData.Common;
 
 public class LoadingHeroInfoUI : wUIElement

@@ -2,7 +2,6 @@ using UnityEngine;
 
 using System.Text;
 
-using NetLib;
 
 public class LoadingUI : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DeviceIgnore;
 using eNetData.Common;
 using eNetData.Lobby;
 using eNetData.BattleServer;

@@ -7,7 +7,6 @@ using eNetData.Common;
 using JsonFx.Json;
 using System;
 using System.Text;
-using ClientEnums;
 //=====================================================
 public class MissionUI : wUIPopup
 {

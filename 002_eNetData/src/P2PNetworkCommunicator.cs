@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using NetLib;
 
 /// <summary>
 /// Base for the channel that carries battle RPCs to the opponent; subclasses override Init and

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using NetLib;
 using eNetData;
 
 public class P2PNetworkCommunicator_TCP : P2PNetworkCommunicator

@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using NetLib;
 
 /// <summary>
 /// Shared match state and end-of-battle reporting for network battles; host and player behaviour

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using ns;
-using BitBenderGames;
 using eNetData;
 
 /// <summary>

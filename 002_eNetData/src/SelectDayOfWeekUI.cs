@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UI;
 
 //
 // 요일 별 지역

@@ -1,6 +1,4 @@
 using UnityEngine;
-using eProtocol;
-using eProtocolForClient;
 
 /// <summary>
 /// Holds references to the parts of a simple hero slot view.

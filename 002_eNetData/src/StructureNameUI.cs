@@ -1,4 +1,3 @@
-using GameDataTable;
 using UnityEngine;
 using System.Linq;
 

@@ -1,8 +1,4 @@
 using UnityEngine;
-using ClientBase;
-using eProtocol;
-using eProtocolForClient;
-using eContractDataForClient;
 using HeroInfo = eNetData.Common.HeroInfo;
 using ArmyInfo = eNetData.Common.Army;
 using eNetData.Common;

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Net;
 using System.IO;
-using NetLib;
 
 /// <summary>
 /// Client for the billing web service. Every call posts a form-encoded body to ApiUrl plus an

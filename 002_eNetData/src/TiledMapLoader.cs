@@ -4,7 +4,6 @@ using System.IO;
 using SimpleJSON;
 using System;
 using System.Linq;
-using NSString;
 
 
 /// <summary>

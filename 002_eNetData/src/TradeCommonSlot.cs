@@ -1,5 +1,4 @@
 using UnityEngine;
-using NSDEFINE;
 
 public class TradeCommonSlot : CommonSelectSlot
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NSDEFINE;
 
 /// <summary>
 /// Hero list entry that shows how many soul stones the player holds for that hero.

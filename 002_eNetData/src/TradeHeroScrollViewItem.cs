@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using NSDEFINE;
 
 /// <summary>
 /// Scroll entry for one soul stone; itemId 0 marks it as inert.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NSDEFINE;
 
 /// <summary>
 /// Popup for choosing how many of one soul stone to add to the trade; the chosen count goes back to

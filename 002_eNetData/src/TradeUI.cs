@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using NSDEFINE;
 using eNetData;
 using eNetData.Common;
 using eEventItemType = eNetData.Common.eEventItemType;

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
 
-using eBattle.Defines;
 
 using eNetData.Common;
 

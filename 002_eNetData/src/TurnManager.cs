@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using GameDataEditor;
 
 /// <summary>
 /// Owns the battle's turn loop: picks a turn controller by battle mode, ends turns, runs round-end

@@ -1,10 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using NSRpc;
-using NSRpcCallbackWrapper;
-using NSRpcCallbackCaller;
-using NSRpcBattle;
 
 /// <summary>
 /// Post-move state that applies a buff tower, a buff object, a buff item or gold to the unit, plays

@@ -1,8 +1,4 @@
 using UnityEngine;
-using NSRpc;
-using NSRpcCallbackWrapper;
-using NSRpcCallbackCaller;
-using NSRpcBattle;
 
 /// <summary>
 /// Moves the unit to the destination tile and, on arrival, hands off to item acquisition or IDLE.

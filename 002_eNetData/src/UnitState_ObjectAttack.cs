@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using MovementEffects;
 
 // 오브젝트 공격
 public class UnitState_ObjectAttack : UnitState_AttackBase

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientCommon;
 
 /// <summary>
 /// Target marker shown on a tile. It stores the target, the move destination and the skill slot

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using NetLib;
 using eNetData.Common;
 
 public class WebViewStep : IntroStep

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using eNetData.Common;
-using eStringTable;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SELLERIX;
 
 public class jsUnit : ScriptParamBase
 {

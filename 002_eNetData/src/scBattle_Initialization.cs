@@ -1,7 +1,5 @@
 using System;
 
-using ClientCommon;
-using ProtocolHelper;
 
 /// <summary>
 /// 현 scBattle.Init 에 있는 처리들 분리

@@ -4,7 +4,6 @@ using System;
 
 using System.Collections.Generic;
 
-using NetLib;
 using eNetData.Common;
 
 public class scIntro : SceneBase

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 
-using NetLib;
 
 public class scLoading : SceneBase
 {	

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using eNetData;
 using eNetData.Common;
-using eNetProtocol;
 
 /// <summary>
 /// Home-territory scene: startup popups, tutorial, event routing and battle-result rewards.
