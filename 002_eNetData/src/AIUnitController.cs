@@ -37,7 +37,7 @@ public class AIUnitController : UnitController
 	}
 	#endregion
 	
-	public IEnumerator ShowUnitRange(bool isAttack, bool isSkill, SkillInfo skillInfo = null, int skillSlotIndex = -1)
+	public IEnumerator ShowUnitRange(bool isAttack, bool isSkill = false, SkillInfo skillInfo = null, int skillSlotIndex = -1)
 	{
 		GameManager.Instance.highlightTilesAt(_unit, isAttack, isSkill, skillInfo, skillSlotIndex);
 		yield return new WaitForSeconds(0.4f);

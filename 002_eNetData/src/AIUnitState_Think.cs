@@ -173,7 +173,7 @@ public class AIUnitState_Think : UnitState
 
             // bIgnoreTurnMove false means the search counts moving this turn, unlike the search in
             // Think_Step2.
-            yield return StartCoroutine(_unit._controller._unitSearch.Search(new UnitSearch_Args(true, skillInfo, skillSlotIndex), bIgnoreTurnMove: false, bArcherNavigationCheck: true));
+            yield return StartCoroutine(_unit._controller._unitSearch.Search(new UnitSearch_Args(true, skillInfo, skillSlotIndex)));
 
             skillSearched = _unit._controller._unitSearch.targetSearched;
 
@@ -317,7 +317,7 @@ public class AIUnitState_Think : UnitState
 		// 일반적인 스킬.
 		else
         {
-            yield return StartCoroutine(aiController._unitSearch.Search(new UnitSearch_Args(_isSkill, skillInfo, _skillSlotIndex), bIgnoreTurnMove: true, bArcherNavigationCheck: true));
+            yield return StartCoroutine(aiController._unitSearch.Search(new UnitSearch_Args(_isSkill, skillInfo, _skillSlotIndex)));
             actionDecided = aiController._unitSearch.targetSearched;
             aiController._unitSearch.GetSearchedTarget(out targetBO, out targetTile);
         }
@@ -497,7 +497,7 @@ public class AIUnitState_Think : UnitState
 		// 못움직이니까 IDLE로 감.
 		if (_stageMgr._moveFinished)
         {
-            _stageMgr.ChangeState(UnitStateId.IDLE, new AIUnitStateArgs_Idle(bTurnEnd: false, bHoldMana: true));
+            _stageMgr.ChangeState(UnitStateId.IDLE, new AIUnitStateArgs_Idle());
 
             _thinkState_processed_properly = true;
             NSDebug.Log(string.Format("_thinkState_processed_properly: {0}", _thinkState_processed_properly), LogCat.AI_THINK_TEST);
@@ -579,7 +579,7 @@ public class AIUnitState_Think : UnitState
         }
         else
         {
-            _stageMgr.ChangeState(UnitStateId.IDLE, new AIUnitStateArgs_Idle(bTurnEnd: false, bHoldMana: true));
+            _stageMgr.ChangeState(UnitStateId.IDLE, new AIUnitStateArgs_Idle());
             _thinkState_processed_properly = true;
             NSDebug.Log(string.Format("_thinkState_processed_properly: {0}", _thinkState_processed_properly), LogCat.AI_THINK_TEST);
         }

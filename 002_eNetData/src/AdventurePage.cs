@@ -63,7 +63,7 @@ public class AdventurePage : MonoBehaviour
 			return;
 		}
 		UIInfiniteScrollItem.EventType eventType = event_type;
-		if (eventType == UIInfiniteScrollItem.EventType.InitItem)
+		if (eventType == UIInfiniteScrollItem.EventType.Start)
 		{
 			this.SetStageData();
 		}
@@ -166,7 +166,7 @@ public class AdventurePage : MonoBehaviour
 						int clearPoint_ = 0;
 						// DungeonIndex is read with the same index as AreaList, so the two must
 						// line up one to one.
-						DungeonState dungeonState = this.adventureData().GetDungeonState(info.FieldInfo.FieldType, info.FieldInfo.DungeonIndex[i]);
+						eNetData.Common.DungeonState dungeonState = this.adventureData().GetDungeonState(info.FieldInfo.FieldType, info.FieldInfo.DungeonIndex[i]);
 						if (dungeonState != null)
 						{
 							clearPoint_ = dungeonState.Point;

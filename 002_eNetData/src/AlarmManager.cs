@@ -7,8 +7,8 @@ using System.Collections.Generic;
 /// </summary>
 public class AlarmManager : GameInfoEntity
 {
-	private bool[]	_alarmState = new bool[(int)eAlarm.Max];
-	private bool[]	_buildingAlarmState = new bool[(int)eBuildingAlarm.Max];
+	private bool[]	_alarmState = new bool[(int)eAlarm.ALARM_MAX];
+	private bool[]	_buildingAlarmState = new bool[(int)eBuildingAlarm.END];
 	List<long>		_newItemList = new List<long>();
 	
 	public void Init()
@@ -109,8 +109,8 @@ public class AlarmManager : GameInfoEntity
 	{
 		// The badge is on whenever the last dungeon index the client remembers differs from the
 		// one in user dungeon data, in either direction.
-		int normalLastIndex = ns.Single<GameInfo>.Instance.Adventure.GetLastDungeonIndex_ByUserDungeonData((int)eDungeonOpenContentType.adventure);
-		int hardLastIndex = ns.Single<GameInfo>.Instance.Adventure.GetLastDungeonIndex_ByUserDungeonData((int)eDungeonOpenContentType.hard_adventure);
+		int normalLastIndex = ns.Single<GameInfo>.Instance.Adventure.GetLastDungeonIndex_ByUserDungeonData((int)eFieldType.NORMAL);
+		int hardLastIndex = ns.Single<GameInfo>.Instance.Adventure.GetLastDungeonIndex_ByUserDungeonData((int)eFieldType.HARD);
 
 		if (ns.Single<GameInfo>.Instance.Adventure.LastNormalDungeonIndex != normalLastIndex)
 			return SetBuildingAlarm(eBuildingAlarm.Adventure_NewStage, true);
@@ -120,7 +120,7 @@ public class AlarmManager : GameInfoEntity
 
 		// The weekday index is looked up only when the normal and hard indexes both match, because
 		// any mismatch already sets the badge.
-		int weekLastIndex = ns.Single<GameInfo>.Instance.Adventure.GetLastDungeonIndex_ByUserDungeonData((int)eDungeonOpenContentType.weekday_adventure);
+		int weekLastIndex = ns.Single<GameInfo>.Instance.Adventure.GetLastDungeonIndex_ByUserDungeonData((int)eFieldType.DAYOFWEEK);
 
 		if (ns.Single<GameInfo>.Instance.Adventure.LastDayOfWeekDungeonIndex != weekLastIndex)
 			return SetBuildingAlarm(eBuildingAlarm.Adventure_NewStage, true);

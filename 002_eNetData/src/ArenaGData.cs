@@ -83,7 +83,7 @@ public class ArenaGData : GameInfoEntity
 		SetArenaFairHeroList();
 
 		// The fair deck is emptied because its heroes may be missing from the new day's list.
-		ns.Single<GameInfo>.Instance.HeroDeck.GetDeck((int)eHeroType.Fair, 0).Clear();
+		ns.Single<GameInfo>.Instance.HeroDeck.GetDeck((int)eHeroDeckType.ArenaFair, 0).Clear();
 	}
 
 	public void SetArenaFairHeroList()

@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using eNetData.Common;
-using eNetData.msg;
-using P31RestKit;
 using ns;
 
 public class ArenaMatchingUI : wUIDialog
@@ -355,7 +353,7 @@ public class ArenaMatchingUI : wUIDialog
             }
         }
 
-        InventoryDeck deck = ns.Single<GameInfo>.Instance.HeroDeck.GetDeck(isFairMode ? eHeroDeckType.FAIR_ARENA : eHeroDeckType.REAL_ARENA, 0);
+        InventoryDeck deck = ns.Single<GameInfo>.Instance.HeroDeck.GetDeck(isFairMode ? eHeroDeckType.ArenaFair : eHeroDeckType.Arena, 0);
         ns.Single<GameInfo>.Instance.Skill.GetSetSkill(deck, ref battleScene.mySetSkillList);
         ns.Single<GameInfo>.Instance.Skill.GetSetSkill(battleScene.opponentHeroList, ref battleScene.enemySetSkillList);
 
@@ -399,7 +397,7 @@ public class ArenaMatchingUI : wUIDialog
                         GoToBattleProc(true, playerName, res.BattleKey, heroDataString);
 
                         eHeroDeckType deckType = _arenaMode == eArenaMode.ARENA_FAIR_RANK ?
-                            eHeroDeckType.FAIR_ARENA : eHeroDeckType.REAL_ARENA;
+                            eHeroDeckType.ArenaFair : eHeroDeckType.Arena;
 
                         string inventoryDeckDataForBattleStr = gameInfo.
                                 GetHeroDeckDataString(true, _randomMapIndex, deckType);

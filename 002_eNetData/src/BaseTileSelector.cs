@@ -2,7 +2,6 @@ using UnityEngine.EventSystems;
 using System.Runtime.CompilerServices;
 using JsonFx.Json;
 using System.IO.Compression;
-using P31RestKit;
 using UnityEngine;
 
 

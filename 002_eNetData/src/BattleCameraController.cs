@@ -156,7 +156,7 @@ public class BattleCameraController : BattleObject
 		_accAngle					= 0f;
 	}
 
-	public void StartEncounterCamera(string camSettingId, BattleObject attacker, BattleObject defender, bool isSkill)
+	public void StartEncounterCamera(string camSettingId, BattleObject attacker, BattleObject defender, bool isSkill = false)
 	{
 		// Fresh zoom and pan components are added for each encounter; Stop destroys them.
 		_camZoom		= gameObject.AddComponent<CameraZoom>();

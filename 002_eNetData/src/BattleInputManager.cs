@@ -181,7 +181,7 @@ public class BattleInputManager : MonoBehaviour
         {
             BattleCamState_Scroll scrollCam = battleCam.GetStateComp(BattleCamStateId.SCROLL) as BattleCamState_Scroll;
             
-            return (scrollCam.state == BattleCamStateScroll_State.TOUCHING) ? true : false;
+            return (scrollCam.state == BattleCamState_Scroll.SCROLL) ? true : false;
         }
 
         return false;

@@ -130,7 +130,7 @@ public class BattleObjectSelector: BaseTileSelector
             return;
 
         // Selection is refused while the controlled unit is AI-driven, has finished its stage
-        // action, or is not in the CONTROLLING state.
+        // action, or is not in the IDLE state.
         if (!IsSelectingAvailable())
             return;
 
@@ -349,14 +349,14 @@ public class BattleObjectSelector: BaseTileSelector
                     tile.MoveShortcutTarget();
 
                     // The simulation UI is hidden for allies; for enemies it stays open only while
-                    // the controlled unit is CONTROLLING and either this selector's object is
+                    // the controlled unit is IDLE and either this selector's object is
                     // inactive or a done action is active.
                     if (conUnit.IsAlly(selectedBO.GetIsEnemy()) == true)
                     {
                         simulationUI.gameObject.SetActive(false);
                     }
-                    else if (conUnit._stageMgr.state == UnitStateType.CONTROLLING && this.gameObject.activeSelf == false ||
-                             conUnit._stageMgr.state == UnitStateType.CONTROLLING && conUnit._isActiveDoneAction == true)
+                    else if (conUnit._stageMgr.state == UnitStateId.IDLE && this.gameObject.activeSelf == false ||
+                             conUnit._stageMgr.state == UnitStateId.IDLE && conUnit._isActiveDoneAction == true)
                     {
                         ctrl_ui.ResetLocalPosition_ControlButtonList();
                         simulationUI.gameObject.SetActive(true);
@@ -464,7 +464,7 @@ public class BattleObjectSelector: BaseTileSelector
         // 선택 불가능 조건
         // AI 수행중 or 움직임이 있어서 turn start 행동이 isFinishedDoneAction +	Exception (Func Done 상태는 공격가능)
 
-        if (!curUnit._unitVars._isAI && !curUnit._stageMgr._actionFinished && curUnit._stageMgr.state == UnitStateType.CONTROLLING)
+        if (!curUnit._unitVars._isAI && !curUnit._stageMgr._actionFinished && curUnit._stageMgr.state == UnitStateId.IDLE)
         {
             return true;
         }

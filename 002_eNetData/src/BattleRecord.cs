@@ -93,7 +93,7 @@ public class BattleRecord : MonoBehaviour {
         if (unit._summonedUnit)
             return;
 
-        if (recordType == BattleRecordType.RECORD_REWARD )
+        if (recordType == BattleRecordType.KILL_COUNT)
         {
             if (!unit.GetIsEnemy())
             {

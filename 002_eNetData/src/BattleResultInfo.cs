@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using eNet = eNetData;
-using eShop = eNetData.ShopCommon;
-using eHeroCommon = eNetData.HeroCommon;
 using eCommon = eNetData.Common;
 
 /// <summary>

@@ -230,7 +230,7 @@ public class BattleState_End : BattleState
                                     GameInfo.Instance.Missiont.event_GoalRequiered(eGoalType.NORMALDUNGEONCLEAR, 1);
                                     GameInfo.Instance.MissionAchi.event_GoalRequiered(eGoalType.NORMALDUNGEONCLEAR, 1);
                                     break;
-                                case eFieldType.HERO:
+                                case eFieldType.HARD:
                                     GameInfo.Instance.Missiont.event_GoalRequiered(eGoalType.HERODUNGEONCLEAR, 1);
                                     GameInfo.Instance.MissionAchi.event_GoalRequiered(eGoalType.HERODUNGEONCLEAR, 1);
                                     break;

@@ -60,18 +60,18 @@ public class BattleState_LeaderIntro : BattleState
         babelStart_Message = string.Format ("정복탑 {0}층, 레벨{1}", battleScene._battleSceneInfo._info_BabelAttack._babel_floor,
                                                                 battleScene._battleSceneInfo._info_BabelAttack._babel_level);
 
-        BattleShowUI.Instance.ShowUI ((int)BattleShowUI_Type.TUTORIAL, true, new BattleShowUI_Tutorial_Args (babelStart_Message));
+        BattleShowUI.Instance.ShowUI (BattleShowUI.TUTORIAL, true, new BattleShowUI_Tutorial_Args (babelStart_Message));
 
         yield return new WaitForSeconds (1.5F);
 
         // The banner is hidden and shown again with the same message, restarting its display for
         // another 2 seconds.
-        BattleShowUI.Instance.ShowUI ((int)BattleShowUI_Type.TUTORIAL, false, null);
-        BattleShowUI.Instance.ShowUI ((int)BattleShowUI_Type.TUTORIAL, true, new BattleShowUI_Tutorial_Args (babelStart_Message));
+        BattleShowUI.Instance.ShowUI (BattleShowUI.TUTORIAL, false, null);
+        BattleShowUI.Instance.ShowUI (BattleShowUI.TUTORIAL, true, new BattleShowUI_Tutorial_Args (babelStart_Message));
 
         yield return new WaitForSeconds (2F);
 
-        BattleShowUI.Instance.ShowUI ((int)BattleShowUI_Type.TUTORIAL, false, null);
+        BattleShowUI.Instance.ShowUI (BattleShowUI.TUTORIAL, false, null);
         #endregion
 
         _stageMgr.ChangeState(BattleStateId.PLAY);

@@ -144,7 +144,7 @@ public class CScrollController : MonoBehaviour {
     {
         // Uses the current cell's ListIndex into the selling list, so it must run after ListIndex
         // is set.
-        ContentShopData data = GameInfo.Instance.ContentShopDat.GetSellingList(_shopType)[_CellCon.ListIndex];
+        eNetData.Common.GameItemData data = GameInfo.Instance.ContentShopDat.GetSellingList(_shopType)[_CellCon.ListIndex];
 
         // TempValue 0 marks the item as bought; the cover object greys the cell out and clicks do
         // nothing.

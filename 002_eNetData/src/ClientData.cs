@@ -3,35 +3,13 @@ using SimpleJSON;
 using System;
 using ns;
 
-public enum eGameServerType
-{
-    NONE,
-    SERVICE,
-    KR_TEST,
-    IOS_TEST,
-    DEV,
-    LOCAL,
-    TW_TEST,
-    STEAM_TEST,
-
-    H_PC,
-
-
-    MAX,
-}
-
-public enum eObsanorPlatform
-{
-	SERVICE,
-	TEST,
-}
-
 /// <summary>
 /// Holds client settings: SetDefault and LoadClientVersion run in OnCreate, then SetStartupData
 /// overrides only the keys present in the start-up document, so an absent key keeps its default.
 /// </summary>
 public class ClientData : ISingleton
 {
+	public static ClientData Instance { get { return Single<ClientData>.Instance; } }
 	string _cdnUrl = string.Empty;
 	
 	System.Version _clientVersion = new System.Version( "1.0.0" );

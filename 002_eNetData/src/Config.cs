@@ -4,6 +4,7 @@ using ns;
 
 public class Config : ISingleton
 {
+	public static Config Instance { get { return Single<Config>.Instance; } }
 	private string	_dataPath = string.Empty;
 	
 	float _conquestMapScale = 1f;

@@ -519,7 +519,7 @@ public class ConquestAreaTileManager
         }
 
         // 等级不足
-        User user = GameInfo.Instance.User;
+        UserInfo user = GameInfo.Instance.User;
         // Tiles above the player's level can never become selected, and the current selection
         // stays as it is.
         if (user.Level < tile.Data.Info.limit_level)

@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using eNetData;
+using Common = eNetData.Common;
 using System.Collections.Generic;
 
 /// <summary>

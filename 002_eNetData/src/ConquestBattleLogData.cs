@@ -140,9 +140,9 @@ public class ConquestBattleLogData
         UserHeroLevel   = log.TMasterLv;
         SuccessRevenge  = log.Revenge;
         BattleTime      = log.TimeTS;
-        // Only a server value of 1 maps to First. Every other value, including 0, becomes Revenge,
+        // Only a server value of 1 maps to Attack. Every other value, including 0, becomes Defense,
         // so None never comes from a non-null record.
-        BattleType      = (log.BattleType == 1) ? eConquestLogBattleType.First : eConquestLogBattleType.Revenge;
+        BattleType      = (log.BattleType == 1) ? eConquestLogBattleType.Attack : eConquestLogBattleType.Defense;
         UserName        = log.TName;
         UserGameID      = log.TGameID;
         MatchingID      = log.MatchID;

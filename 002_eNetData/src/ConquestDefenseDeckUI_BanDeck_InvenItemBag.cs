@@ -29,7 +29,7 @@ public class ConquestDefenseDeckUI_BanDeck_InvenItemBag : wUIElement
 
 		switch (event_type)
 		{
-			case UIInfiniteScrollItem.EventType.INIT:
+			case UIInfiniteScrollItem.EventType.Start:
 				RefreshUI(item);
 				break;
 		}

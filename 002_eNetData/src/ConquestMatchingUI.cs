@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using eNetData.Common;
-using eNetData.Alliance;
 
 /// <summary>
 /// Popup that pairs the player's conquest attack deck with the matched opponent, and drives

@@ -125,7 +125,7 @@ public class ConquestSceneButtonUI : wUIDialog
     public void OnClick_HeroPersuade()
     {
 		StructureInfo info = null;
-		info = DbManager.Instance._data_TerritoryG.GetStructureInfo( (int)eStructrue.Persuade );
+		info = DbManager.Instance._data_TerritoryG.GetStructureInfo( (int)StruntureType.BD_APPOINT );
 
 		bool isOpenLvCheck = false;
 		if(info != null)

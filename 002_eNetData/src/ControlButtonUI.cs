@@ -20,7 +20,7 @@ public class ControlButtonUI : BattleButtonUI {
 		var gameObject = sender as GameObject;
 
 		Unit controlledUnit = TurnManager.Instance.GetControlledUnit();
-		if (controlledUnit._stageMgr.state != StageManager.StageState.IDLE)
+		if (controlledUnit._stageMgr.state != UnitStateId.IDLE)
 		{
 			return;
 		}
@@ -87,7 +87,7 @@ public class ControlButtonUI : BattleButtonUI {
 			else
 			{
 				//추가 버튼들 표시 ..
-				if(controlledUnit._stageMgr.state != StageManager.StageState.IDLE && this.gameObject.activeSelf)
+				if(controlledUnit._stageMgr.state != UnitStateId.IDLE && this.gameObject.activeSelf)
 				{
 					SetActive(false);
 				}
@@ -95,8 +95,8 @@ public class ControlButtonUI : BattleButtonUI {
 				// Layout is re-applied when a hidden button can reappear in IDLE, and every IDLE
 				// update once the unit's action is done, so buttons settle into their done-action
 				// positions.
-				if( ( controlledUnit._stageMgr.state == StageManager.StageState.IDLE && !this.gameObject.activeSelf) 
-				||  ( controlledUnit._stageMgr.state == StageManager.StageState.IDLE && controlledUnit._isActiveDoneAction) 
+				if( ( controlledUnit._stageMgr.state == UnitStateId.IDLE && !this.gameObject.activeSelf) 
+				||  ( controlledUnit._stageMgr.state == UnitStateId.IDLE && controlledUnit._isActiveDoneAction) 
 				)
 				{
 					// A skill button moves forward only when its own slot is selected and the
@@ -249,7 +249,7 @@ public class ControlButtonUI : BattleButtonUI {
 		// is off a real grid position, in which case cancel targeting is shown instead.
 		if(this.gameObject.Equals(_controlUI._buttonList[3].gameObject) && !(controlledUnit._controller is AIUnitController))
 		{
-			if(IsSelector_DoingSelecting() || controlledUnit._stageMgr.state != StageManager.StageState.IDLE)
+			if(IsSelector_DoingSelecting() || controlledUnit._stageMgr.state != UnitStateId.IDLE)
 			{
 				if(this.gameObject.activeSelf)
 				{
@@ -257,7 +257,7 @@ public class ControlButtonUI : BattleButtonUI {
 				}
 			}
 			if( !IsSelector_DoingSelecting() 
-				&& controlledUnit._stageMgr.state == StageManager.StageState.IDLE 
+				&& controlledUnit._stageMgr.state == UnitStateId.IDLE 
 				&& !this.gameObject.activeSelf )
 			{
 				SetActive(true);

@@ -78,7 +78,7 @@ public class ControlUI : BattleUI_Element
     /// the earlier instance is never destroyed. _buttonFx being non-null is what ClickSkill reads
     /// as "a skill is currently selected".
     /// </summary>
-    public void ShowButtonFx(bool show, Transform parent)
+    public void ShowButtonFx(bool show, Transform parent = null)
     {
         if (show)
         {
@@ -660,13 +660,13 @@ public class ControlUI : BattleUI_Element
     }
 
     /// <summary>
-    /// Only works during the player's stage. Hands the unit to AI control and hides the auto button
+    /// Only works while the controlled unit waits in IDLE for the player. Hands the unit to AI control and hides the auto button
     /// (index 3).
     /// </summary>
     public void ClickAutoBt()
     {
         Unit unit = TurnManager.Instance.GetControlledUnit();
-        if (unit._stageMgr.state != StageManager.StageState.PLAYER)
+        if (unit._stageMgr.state != UnitStateId.IDLE)
             return;
 
         unit.UpdateController(true);

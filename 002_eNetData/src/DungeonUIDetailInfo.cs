@@ -777,7 +777,7 @@ public class DungeonUIDetailInfo : wUIDialog
     public void OnClick_Close()
     {
         // Returns to whichever selector the popup came from, then closes itself.
-        if (_fieldInfo.FieldType == (byte)(eFieldType.DayOfWeekSub))
+        if (_fieldInfo.FieldType == (byte)(eFieldType.DAYOFWEEK))
         {
             UIManager.Instance.OpenSelectDayOfWeekUI();
         }

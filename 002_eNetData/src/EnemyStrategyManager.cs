@@ -2,11 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using eHeroGrade = deprecated.eHeroGrade;
-using eMileageType = deprecated.eMileageType;
-using eCodeState = deprecated.eCodeState;
 using eCivilizationType = deprecated.eCivilizationType;
-using eSkillType = eHeroSkillType;
 
 
 public class HeroSummonInfo

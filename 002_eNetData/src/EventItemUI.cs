@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using eNetData;
+using Common = eNetData.Common;
 
 public class EventItemUI : wUIDialog
 {

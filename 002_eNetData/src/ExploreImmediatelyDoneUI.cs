@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 
 using eNetData;
+using Common = eNetData.Common;
 
 
 //==================================================================================================
@@ -206,7 +207,7 @@ public class ExploreImmediatelyDoneUI : wUIPopup
                         // list so the cell leaves the Done state.
                         OnClick_Cancel();
 
-						UIManager.Instance.RefreshUI( eUI.Explore, false );
+						UIManager.Instance.RefreshUI( eUI.Explore );
                     }
             );
 	}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using eNetData;
+using Common = eNetData.Common;
 
 
 //==================================================================================================

@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 
 using eNetData;
+using Common = eNetData.Common;
 
 
 //==================================================================================================
@@ -152,7 +153,7 @@ public class ExploreSettingUI : CommonSelectSlotScrollViewUI<ExploreSettingCommo
                         // new countdown.
                         OnClick_Close();
 
-						UIManager.Instance.RefreshUI( eUI.Explore , false);
+						UIManager.Instance.RefreshUI( eUI.Explore );
                     }
             );
 	}

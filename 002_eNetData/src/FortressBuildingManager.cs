@@ -153,8 +153,8 @@ public class FortressBuildingManager : MonoBehaviour
 
 		FortressTile tile = FortressManager.Instance.GetRaycastTile();
 
-		// Only BASIC tiles accept a building; other tiles leave it where it is.
-		if( null == tile || tile._tIleType != eTILE_TYPE.BASIC )
+		// Only USE_TILE tiles accept a building; other tiles leave it where it is.
+		if( null == tile || tile._tIleType != eFortressTileType.USE_TILE )
 			return;
 		
 		_currBuilding.SetPositionToTile( tile );

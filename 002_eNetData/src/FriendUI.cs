@@ -1,10 +1,6 @@
 using UnityEngine;
 using System;
 using eNetData.Common;
-using eNetData.Friend;
-using eNetData.Authenticate;
-using eUIBulletinState = eNetData.Union.eUIBulletinState;
-using Multiple_Packet_Info = eNetData.Extra.Multiple_Packet_Info;
 
 
 /// <summary>

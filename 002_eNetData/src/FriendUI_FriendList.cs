@@ -3,9 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using eNetData.Common;
-using eNetData.Friend;
 using Single = System.Single;
-using eUIBulletinState = eNetData.Union.eUIBulletinState;
 
 
 /// <summary>

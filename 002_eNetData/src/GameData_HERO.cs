@@ -236,7 +236,7 @@ public class HeroInfo
 		return passive_skill2;
 	}
 	
-	public ArmyInfo GetArmyInfo(int civilization)
+	public ArmyInfo GetArmyInfo(int civilization = 1)
 	{
 		// Depends on DbManager.Instance being loaded; the result varies by civilization for the
 		// same army_type.

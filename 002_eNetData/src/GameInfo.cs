@@ -48,6 +48,8 @@ public class GameInfo : ISingleton
 	#region Singleton
 	bool _canUpdate = false;
 
+	public static GameInfo Instance { get { return Single<GameInfo>.Instance; } }
+
     private static System.Collections.Generic.List<GameInfoEntity> _elems = new System.Collections.Generic.List<GameInfoEntity>();
 
     /// <summary>
@@ -169,7 +171,7 @@ public class GameInfo : ISingleton
 	#region HeroDeckData
 
 	/** @brief 영웅 덱 정보 문자열로 얻기 */
-	public string GetHeroDeckDataString( bool isHost, int randomMapIndex=-1, eHeroDeckType deckType = eHeroDeckType.GameStartFair )
+	public string GetHeroDeckDataString( bool isHost, int randomMapIndex=-1, eHeroDeckType deckType = eHeroDeckType.ArenaFair )
 	{
 		bool boolType;
 		// ArenaFair builds a fair deck: heroes come from their IDs only, with fixed level, grade,

@@ -429,7 +429,7 @@ public class GuildBattleGuardDeckUI : wUIPopup
 			RefreshUI();
 			TroopOrganizationUIHeroInven.EventType event_type = TroopOrganizationUIHeroInven.EventType.OnRefresh;
 			// Tells the inventory scroll view to redraw so it reflects the deck change.
-			_scrollView.GetCustomEvent()(event_type, null);
+			_scrollView.GetCustomEvent().Invoke(event_type, null);
 		}
 	}
 
@@ -443,7 +443,7 @@ public class GuildBattleGuardDeckUI : wUIPopup
 			_ArmyInfo.WorkDeck.ClearHero(index);
 			RefreshUI();
 			TroopOrganizationUIHeroInven.EventType event_type = TroopOrganizationUIHeroInven.EventType.OnRefresh;
-			_scrollView.GetCustomEvent()(event_type, null);
+			_scrollView.GetCustomEvent().Invoke(event_type, null);
 			_heroSlots[index].SetActive_SprLimitation(false);
 		}
 	}

@@ -6,7 +6,7 @@ using eNetData.Common;
 public class GuildBattleMatchingUI : wUIPopup
 {
 	// Rematching Tooltip
-	public ConquestMatchingUI_RematchingTooltip _rematchingTooltip;
+	public ConquestMatchingUI.RematchingTooltip _rematchingTooltip;
 
 	public UILabel _myBattleScore;
 

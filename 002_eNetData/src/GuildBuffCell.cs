@@ -70,7 +70,7 @@ public class GuildBuffCell : MonoBehaviour
 		    return;
 
 		switch (eventType) {
-		case UIInfiniteScrollItem.EventType.Update:
+		case UIInfiniteScrollItem.EventType.Start:
 			RefreshUI(item.itemDataIndex);
 			break;
 		}

@@ -39,7 +39,7 @@ public class GuildInfoMemberCell : MonoBehaviour
 
         switch (eventType)
         {
-            case UIInfiniteScrollItem.EventType.ON_UPDATE_DATA:
+            case UIInfiniteScrollItem.EventType.Start:
                 RefreshUI(item.itemDataIndex);
                 break;
         }

@@ -49,7 +49,7 @@ public class HeroInfoUI : wUIDialog
     private int _pageIndex = 0;
     private bool _busy = false;
 
-    private eUI _parent = eUI.eNone;    
+    private eUI _parent = eUI.None;    
 
     public HeroInfoUI() : base(eUI.HeroInfo)
     {
@@ -105,7 +105,7 @@ public class HeroInfoUI : wUIDialog
 
         // Passes the last shown hero's ID back to the opening screen so it can select that hero
         // again.
-        if (_parent != eUI.eNone )
+        if (_parent != eUI.None )
         {
             UIManager.Instance.SendCommand(_parent, "HeroInfo", _heroSlot.HeroID.ToString());
         }

@@ -3,13 +3,6 @@ using System.Collections.Generic;
 using eNetData;
 using eNetData.Common;
 
-public enum eHeroInventoryTab
-{
-	None,
-	AllHero,
-	HasHero,
-	DungeonHero,
-}
 public class HeroInventory : GameInfoEntity {
 	private eHeroInventoryTab	_tabType;
 

@@ -78,11 +78,11 @@ public class HeroPosInfoUIHeroes : MonoBehaviour
 		if( es == null )
 			es = gameObject.AddComponent<HeroPosInfoUIHeroes>();
 
-		// Heroes get equip slots Slot1..Slot5 in list order; any extra is logged and skipped.
-		int index = (int)HeroPosInfoUIHeroBase.Slot.Slot1;
+		// Heroes get equip slots One..Five in list order; any extra is logged and skipped.
+		int index = (int)HeroPosInfoUIHeroBase.Slot.One;
 		foreach (var item in HeroDataList)
 		{
-			if (index < (int)(HeroPosInfoUIHeroBase.Slot.Slot5 + 1))
+			if (index < (int)(HeroPosInfoUIHeroBase.Slot.Five + 1))
 			{
 				
 				HeroPosInfoUIHeroBase data = new HeroPosInfoUIHeroBase();
@@ -181,8 +181,8 @@ public class HeroPosInfoUIHeroes : MonoBehaviour
 			
 			if (_heroes == null) 
 			{
-				// The array gets Slot5+1 entries, one more than slots 1..5 use.
-				int count = (int)HeroPosInfoUIHeroBase.Slot.Slot5 + 1;
+				// The array gets Five+1 entries, one more than slots 1..5 use.
+				int count = (int)HeroPosInfoUIHeroBase.Slot.Five + 1;
 				_heroes = new HeroPosInfoUIHero[count];
 			}
 			

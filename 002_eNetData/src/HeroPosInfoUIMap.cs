@@ -172,7 +172,7 @@ public class HeroPosInfoUIMap : MonoBehaviour
 	/// </summary>
 	private void ReplaceHeroes()
 	{		
-		for (int i = (int)HeroPosInfoUIHeroBase.Slot.Slot1; i < (int)(HeroPosInfoUIHeroBase.Slot.Slot5+1); i++)
+		for (int i = (int)HeroPosInfoUIHeroBase.Slot.One; i < (int)(HeroPosInfoUIHeroBase.Slot.Five+1); i++)
 		{
 			HeroPosInfoUIHero hero = heroes.GetHero((HeroPosInfoUIHeroBase.Slot)i);
 			

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Debug = NSDebug;
-using HeroInfo = eNetData.Common.HeroInfo;
 using SkillInfo = eNetData.Common.Skill;
 using eNetData.Common;
 

@@ -944,7 +944,7 @@ public class HttpHandler
         // On PostError, the reset timer is moved to the server's next reset time and the local
         // event is cleared. The play-time data is then requested again, with an empty callback, to
         // refill it.
-        if (res.ResCode == ePlayTimeEvent_PostCode.PostError)
+        if (res.ResCode == (int)ePlayTimeEvent_PostCode.PostError)
         {
             float remainTime = GameServer.Instance.GetRemainedTime(res.NextResetTs);
 
@@ -957,7 +957,7 @@ public class HttpHandler
             // timedata 를 다시 가져온다.
             GameServer.Instance.Request.request_GetGameData(eNetData.Common.eGetGameDataType.PLAYTIME_EVENT, (data, resType) => { });
         }
-        else if (res.ResCode == ePlayTimeEvent_PostCode.Ok)
+        else if (res.ResCode == (int)ePlayTimeEvent_PostCode.Ok)
         {
             ns.Single<GameInfo>.Instance.Post.SetNewPost();
             ns.Single<GameInfo>.Instance.User.PlayTimeEvent.RewardResult(res.NextRewardIndex, res.NextRewardTs);
@@ -1479,12 +1479,12 @@ public class HttpHandler
         {
             // A search invite and a direct invite remove the same name through two different
             // lookups. Any other invite type changes nothing.
-            if (req.Type == (int)eFriendInviteType.InputName_Search)
+            if (req.Type == (int)eFriendSearchType.ID)
             {
                 ns.Single<GameInfo>.Instance.Friend.RemoveSearch(req.Name);
                 ns.Single<GameInfo>.Instance.Friend.RemoveRecommend(req.Name);
             }
-            else if (req.Type == (int)eFriendInviteType.InputName_Direct)
+            else if (req.Type == (int)eFriendSearchType.Nick)
             {
                 ns.Single<GameInfo>.Instance.Friend.RemoveSearch_byName(req.Name);
                 ns.Single<GameInfo>.Instance.Friend.RemoveRecommend_byName(req.Name);
@@ -2533,13 +2533,13 @@ public class HttpHandler
         // list that matches the type.
         switch (req.MissionType)
         {
-            case (int)eMissionType.TYPE_MISSION:
+            case (int)eMissionType.TIME:
                 ns.Single<GameInfo>.Instance.Missiont.MissionResCode = res.ResCode;
                 break;
-            case (int)eMissionType.TYPE_ACHIVEMENT:
+            case (int)eMissionType.ACHIEVEMENT:
                 ns.Single<GameInfo>.Instance.MissionAchi.MissionResCode = res.ResCode;
                 break;
-            case (int)eMissionType.TYPE_EVENT:
+            case (int)eMissionType.EVENT:
                 ns.Single<GameInfo>.Instance.MissionEv.MissionResCode = res.ResCode;
                 break;
         }

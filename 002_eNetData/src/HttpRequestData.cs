@@ -1,4 +1,5 @@
 using eNetData;
+using Common = eNetData.Common;
 using ns;
 using SimpleJSON;
 using System;

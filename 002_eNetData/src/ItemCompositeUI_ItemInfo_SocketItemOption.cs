@@ -141,7 +141,7 @@ public class ItemCompositeUI_ItemInfo_SocketItemOption : MonoBehaviour
 		if (_option1_plus != null)
 		{
 			eItemOption newOptionType = newItem.GetOptionTypeAt(0);
-			if (newOptionType != eItemOption.NONE)
+			if (newOptionType != eItemOption.None)
 			{
 				int oldOptionValue = oldItem.GetOptionValueAt(0);
 				int newOptionValue = newItem.GetOptionValueAt(0);
@@ -161,7 +161,7 @@ public class ItemCompositeUI_ItemInfo_SocketItemOption : MonoBehaviour
 			if (options == null) continue;
 
 			eItemOption optionType = oldItem.GetOptionTypeAt(i);
-			if (optionType == eItemOption.NONE) continue;
+			if (optionType == eItemOption.None) continue;
 
 			options.text = string.Format("{0} [FF8400]+{1}[-]", oldItem.GetOptionNameAt(i), oldItem.GetOptionValueAt(i));
 		}
@@ -181,7 +181,7 @@ public class ItemCompositeUI_ItemInfo_SocketItemOption : MonoBehaviour
 		{
 			eItemOption optionType = socket.GetOption1_Type();
 			UILabel options = _options[0];
-			if (options != null && optionType != eItemOption.NONE)
+			if (options != null && optionType != eItemOption.None)
 			{
 				options.text = string.Format("{0} [FF8400]+{1}[-]", socket.GetOption1_Name(), socket.GetOption1_Value());
 			}
@@ -191,7 +191,7 @@ public class ItemCompositeUI_ItemInfo_SocketItemOption : MonoBehaviour
 		{
 			eItemOption optionType = socket.GetOption2_Type();
 			UILabel options = _options[1];
-			if (options != null && optionType != eItemOption.NONE)
+			if (options != null && optionType != eItemOption.None)
 			{
 				options.text = string.Format("{0} [FF8400]+{1}[-]", socket.GetOption2_Name(), socket.GetOption2_Value());
 			}

@@ -86,7 +86,7 @@ public class ItemInfuseUI_ItemInfo_SocketItemOption : MonoBehaviour
 
 		if (_enchantButtonText != null)
 		{
-			OptRate rateData = DbManager.Instance._data_Equip_EnchantRate;
+			GameData_Equip_EnchantRate rateData = DbManager.Instance._data_Equip_EnchantRate;
 
 			int maxLevel = rateData.MaxItemEnchant();
 			// Any level at or above the table maximum reads "MAX".
@@ -138,7 +138,7 @@ public class ItemInfuseUI_ItemInfo_SocketItemOption : MonoBehaviour
 		if (_option1_plus != null)
 		{
 			eItemOption optionType = newItem.GetOptionTypeAt(0);
-			if (optionType != eItemOption.none)
+			if (optionType != eItemOption.None)
 			{
 				int beforeValue = oldItem.GetOptionValueAt(0);
 				int nextValue = newItem.GetOptionValueAt(0);
@@ -162,7 +162,7 @@ public class ItemInfuseUI_ItemInfo_SocketItemOption : MonoBehaviour
             }
 
 			eItemOption optionType = oldItem.GetOptionTypeAt(i);
-			if (optionType == eItemOption.none)
+			if (optionType == eItemOption.None)
 			{
 				continue;
 			}
@@ -187,7 +187,7 @@ public class ItemInfuseUI_ItemInfo_SocketItemOption : MonoBehaviour
 		{
 			var optionType1 = socket.GetOption1_Type();
 			var option1UI = _options[0];
-			if (option1UI != null && optionType1 != eItemOption.none)
+			if (option1UI != null && optionType1 != eItemOption.None)
 			{
 				option1UI.text = string.Format("{0} [FF8400]+{1}[-]",
 					socket.GetOption1_Name(), socket.GetOption1_Value());
@@ -198,7 +198,7 @@ public class ItemInfuseUI_ItemInfo_SocketItemOption : MonoBehaviour
 		{
 			var optionType2 = socket.GetOption2_Type();
 			var option2UI = _options[1];
-			if (option2UI != null && optionType2 != eItemOption.none)
+			if (option2UI != null && optionType2 != eItemOption.None)
 			{
 				option2UI.text = string.Format("{0} [FF8400]+{1}[-]",
 					socket.GetOption2_Name(), socket.GetOption2_Value());

@@ -126,7 +126,7 @@ public class ItemInventoryUI_ItemInfo_SocketItemOption : MonoBehaviour
 			if (!(uilabel == null))
 			{
 				eItemOption optionTypeAt = item.GetOptionTypeAt(i);
-				if (optionTypeAt != eItemOption.NONE)
+				if (optionTypeAt != eItemOption.None)
 				{
 					uilabel.text = string.Format("{0} [FF8400]+{1}[-]", item.GetOptionNameAt(i), item.GetOptionValueAt(i));
 				}
@@ -147,7 +147,7 @@ public class ItemInventoryUI_ItemInfo_SocketItemOption : MonoBehaviour
 		{
 			eItemOption option1_Type = socket.GetOption1_Type();
 			UILabel uilabel = this._options[0];
-			if (uilabel != null && option1_Type != eItemOption.NONE)
+			if (uilabel != null && option1_Type != eItemOption.None)
 			{
 				uilabel.text = string.Format("{0} [FF8400]+{1}[-]", socket.GetOption1_Name(), socket.GetOption1_Value());
 			}
@@ -156,7 +156,7 @@ public class ItemInventoryUI_ItemInfo_SocketItemOption : MonoBehaviour
 		{
 			eItemOption option2_Type = socket.GetOption2_Type();
 			UILabel uilabel2 = this._options[1];
-			if (uilabel2 != null && option2_Type != eItemOption.NONE)
+			if (uilabel2 != null && option2_Type != eItemOption.None)
 			{
 				uilabel2.text = string.Format("{0} [FF8400]+{1}[-]", socket.GetOption2_Name(), socket.GetOption2_Value());
 			}

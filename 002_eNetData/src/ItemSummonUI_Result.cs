@@ -1,5 +1,4 @@
 using UnityEngine;
-using eServerRewardType = protocol.protocol_common.eREWARD_TYPE;
 using eNetData.Common;
 
 /// <summary>

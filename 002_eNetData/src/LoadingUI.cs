@@ -1,4 +1,5 @@
 using UnityEngine;
+using ns;
 
 using System.Text;
 

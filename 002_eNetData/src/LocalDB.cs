@@ -515,6 +515,7 @@ public class ClientDBData : LocalData
 
 public class LocalDB : ns.ISingleton
 {
+	public static LocalDB Instance { get { return ns.Single<LocalDB>.Instance; } }
 	public ClientDBData Client = new ClientDBData();
 	public LocalAccountData Account = new LocalAccountData();
 	public LanguageData Language = new LanguageData();

@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using eNetData.Common;
-using eNetData.Lobby;
-using eNetData.BattleServer;
 
 //----------------------------------------------------------------------
 public class CreateAccountUI_Guest : wUIPopup

@@ -54,7 +54,7 @@ public class MatchingStateManager : MonoBehaviour
     {
         MatchingState stateComp = null;
         _stateCompList = new List<MatchingState>();
-        for (int i = 0; i < (int)MatchingStateId.COUNT; i++)
+        for (int i = 0; i < (int)MatchingStateId.LAST_INDEX; i++)
         {
             switch (i)
             {

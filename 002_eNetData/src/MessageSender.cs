@@ -1,4 +1,5 @@
 public class MessageSender : ns.ISingleton {
+	public static MessageSender Instance { get { return ns.Single<MessageSender>.Instance; } }
     private IMessageHandler m_handler = null;
 
     public MessageSender() {
@@ -13,8 +14,8 @@ public class MessageSender : ns.ISingleton {
     }
 
     public void SendMessage(eMessage msg, IMessageParameter param = null) {
-        // Messages are dropped silently when no handler is set or the message is NONE.
-        if (null != m_handler && eMessage.NONE != msg) {
+        // Messages are dropped silently when no handler is set or the message is None.
+        if (null != m_handler && eMessage.None != msg) {
             m_handler.OnMessage(msg, param);
         }
     }

@@ -72,7 +72,7 @@ public class MissionAchieve : GameInfoEntity
       MissionAchieveData data = new MissionAchieveData(achieves[i]);
       // Achievements whose group matches none of these cases are only in _data, so GetList returns
       // them only for E_ACHIEVE_TYPE_ALL.
-      switch (data.GetInfo().group)
+      switch ((ACHIEVE_TYPE)data.GetInfo().group)
       {
         case ACHIEVE_TYPE.E_ACHIEVE_TYPE_BATTLE:
           _battleData.Add(data);
@@ -504,7 +504,7 @@ public class MissionAchieve : GameInfoEntity
   /// Goal types outside the handled cases change no progress, but the alarm refresh below still
   /// runs.
   /// </summary>
-  public void event_GoalRequiered(eGOAl_TYPE type, int amount)
+  public void event_GoalRequiered(eGOAl_TYPE type, int amount = 1)
   {
     switch( type )
     {

@@ -107,7 +107,7 @@ public class MyGuildData : GameInfoEntity
 
 			// Grade values are compared numerically here, which relies on higher grades having
 			// larger values.
-			if (myInfo.Grade < (int)eGuildUserLevel.Vice)
+			if (myInfo.Grade < (int)eGuildGrade.SUB_MASTER)
 				return false;
 
 			if (_lastRequestTimeForGuildReq == 0f || Time.realtimeSinceStartup > _lastRequestTimeForGuildReq + (60 * 10f))// 10분
@@ -230,7 +230,7 @@ public class MyGuildData : GameInfoEntity
 		if (myData == null)
 			return false;
 
-		return (myData.Grade == (int)eGuildUserLevel.Master || (int)eGuildUserLevel.Vice == myData.Grade);
+		return (myData.Grade == (int)eGuildGrade.MASTER || (int)eGuildGrade.SUB_MASTER == myData.Grade);
 	}
 
 	/// <summary>

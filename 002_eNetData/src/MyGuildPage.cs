@@ -221,7 +221,7 @@ public class MyGuildPage : wUIElement
 
         _currentListButton = selectedButton;
         // Any button other than the member button is treated as the request list.
-        eGuildMemberCellType cellType = (_currentListButton == _memberListButton) ? eGuildMemberCellType.GUILD_MEMBER_ITEM : eGuildMemberCellType.GUILD_REQUEST_ITEM;
+        eGuildMemberCellType cellType = (_currentListButton == _memberListButton) ? eGuildMemberCellType.GUILD_MEMBER : eGuildMemberCellType.JOIN_REQUEST;
         _scrollView.CustomParam = cellType;
 
         if(_currentListButton == _memberListButton)

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using eNetData;
+using Common = eNetData.Common;
 
 public class P2PNetworkCommunicator_TCP : P2PNetworkCommunicator
 {

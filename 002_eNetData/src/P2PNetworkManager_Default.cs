@@ -321,7 +321,7 @@ public class P2PNetworkManager_Default : P2PNetworkManager
 
         // The fair-rank arena sends the fair PvP deck. Every other arena mode sends the regular
         // arena deck.
-        eHeroDeckType heroDeckType = this._matchingStateMgr._arenaMode == eArenaMode.ARENA_FAIR_RANK ? eHeroDeckType.FAIR_PVP : eHeroDeckType.ARENA;
+        eHeroDeckType heroDeckType = this._matchingStateMgr._arenaMode == eArenaMode.ARENA_FAIR_RANK ? eHeroDeckType.ArenaFair : eHeroDeckType.Arena;
 
         string heroDataString = ns.Single<GameInfo>.Instance.GetHeroDeckDataString(false, -1, heroDeckType);
 

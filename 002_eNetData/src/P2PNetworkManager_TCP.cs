@@ -190,11 +190,11 @@ public class P2PNetworkManager_TCP : P2PNetworkManager
                     if (_matchingStateMgr.state == MatchingStateId.TCP_FIND_USER)
                     {
                         var state = _matchingStateMgr.GetStateComp(MatchingStateId.TCP_FIND_USER) as MatchingState_Tcp_FindUser;
-                        StartCoroutine(state.FindUser()); 
+                        StartCoroutine(state.FindUser(0.0f)); 
                     }
                     else
                     {
-                        _matchingStateMgr.ChangeState(MatchingStateId.TCP_FIND_USER, new MatchingStateArgs_Tcp_FindUser());
+                        _matchingStateMgr.ChangeState(MatchingStateId.TCP_FIND_USER, new MatchingStateArgs_Tcp_FindUser(0.0f));
                     }
                 }
                 else
@@ -653,10 +653,10 @@ public class P2PNetworkManager_TCP : P2PNetworkManager
 
         string playerName = GameInfo.Instance.User.UserName;
         GameInfo gameInfo = GameInfo.Instance;
-        eHeroDeckType deckType = _matchingStateMgr._arenaMode == eArenaMode.ARENA_FAIR_RANK? eHeroDeckType.FAIR_PVP_LEAGUE_RANKING : eHeroDeckType.CURRENT;
+        eHeroDeckType deckType = _matchingStateMgr._arenaMode == eArenaMode.ARENA_FAIR_RANK? eHeroDeckType.ArenaFair : eHeroDeckType.Arena;
         eHeroDeckType deckInfo = (eHeroDeckType)(deckType); //PVP는 기존 덱에서 추가덱으로 바뀌었다.)
         // 우선 기존꺼를 사용하고 파일럿 선택도 추가덱으로 바꿔준다.
-        string heroDataString = gameInfo.GetHeroDeckDataString(_isHost, deckInfo: deckInfo);
+        string heroDataString = gameInfo.GetHeroDeckDataString(_isHost, deckType: deckInfo);
         
         SendRpc("PLAYER_JOIN", playerName, heroDataString);
     }

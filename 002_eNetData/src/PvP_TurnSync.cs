@@ -326,7 +326,7 @@ public class PvP_TurnSync
             {
                 SkillStateId skillState = (SkillStateId)heroSyncData.skillSlot0_State;
 
-                if (skillSlot0Comp._stateMgr.state == SkillStateId.NONE && skillState == SkillStateId.COOL_TIME)
+                if (skillSlot0Comp._stateMgr.state == SkillStateId.INVALID && skillState == SkillStateId.COOL_TIME)
                 {
                     skillSlot0Comp._stateMgr.ChangeState(SkillStateId.ACTIVATED);
                 }
@@ -337,7 +337,7 @@ public class PvP_TurnSync
             {
                 SkillStateId skillState = (SkillStateId)heroSyncData.skillSlot1_State;
 
-                if (skillSlot0Comp._stateMgr.state == SkillStateId.NONE && skillState == SkillStateId.COOL_TIME)
+                if (skillSlot0Comp._stateMgr.state == SkillStateId.INVALID && skillState == SkillStateId.COOL_TIME)
                 {
                     skillSlot0Comp._stateMgr.ChangeState(SkillStateId.ACTIVATED);
                 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 using eNet = eNetData;
-using eShop = eNetData.ShopCommon;
-using eHeroCommon = eNetData.HeroCommon;
 using eCommon = eNetData.Common;
 
 /// <summary>

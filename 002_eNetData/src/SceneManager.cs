@@ -79,6 +79,7 @@ public class SceneTypeData
 /// </summary>
 public class SceneManager : ns.ISingleton
 {
+	public static SceneManager Instance { get { return ns.Single<SceneManager>.Instance; } }
 	/// <summary>
 	/// 비동기 호출 준비.
 	/// </summary>

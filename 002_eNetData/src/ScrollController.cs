@@ -6,10 +6,8 @@ using System;
 using System.Text;
 using System.Xml.Serialization;
 using System.Linq;
-using P31RestKit;
 
 using eNetData;
-using eNetData.Shop;
 using eNetData.Common;
 
 /// <summary>

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using eNetData.Common;
-using eNetData.RequestPacket.AdventureReq;
-using eNetData.ResultPacket.AdventureRes;
 
 using System;
 
@@ -514,7 +512,7 @@ public class SelectAdventureUI : wUIDialog
         switch (type)
         {
             // 팝업에서 도전하기 눌렀을때 
-            case AdventureArea.EventType.TroopOrganization:
+            case AdventureArea.EventType.OnClick_Close:
                 {
                     CloseUI();
                 }

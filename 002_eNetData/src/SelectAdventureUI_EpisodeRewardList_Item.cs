@@ -74,7 +74,7 @@ public class SelectAdventureUI_EpisodeRewardList_Item : MonoBehaviour
 
         switch (eventType)
         {
-            case UIInfiniteScrollItem.EventType.kUpdate:
+            case UIInfiniteScrollItem.EventType.Start:
                 RefreshUI(scrollItem.itemDataIndex);
                 break;
         }

@@ -1,9 +1,7 @@
 using UnityEngine;
-using P31RestKit;
 using System;
 
 using eNetData;
-using eNetData.Shop;
 using eNetData.Common;
 
 /// <summary>

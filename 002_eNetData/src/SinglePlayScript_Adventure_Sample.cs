@@ -407,7 +407,7 @@ public class SinglePlayScript_Adventure_Sample : SinglePlayScript_Adventure
     public override void OnTurnEnter(SinglePlayScriptInfo info)
     {
         //유저 턴이 시작되면
-        if (TurnManager.Instance._phase == TurnPhase.USER && step == 1)
+        if (TurnManager.Instance.GetControlledUnit().GetIsEnemy() == false && step == 1)
         {
             //튜토리얼 타일 선택으로 넘어감
             step_2(info as SinglePlayScriptInfo_AdventureBattleStart);

@@ -27,7 +27,7 @@ public class SinglePlayScript_CommandManager
 	}
 
 
-	public void Init(SinglePlayScriptManager scriptMgr, object scriptEngine)
+	public void Init(SinglePlayScriptManager scriptMgr, object scriptEngine = null)
 	{
 		this._scriptMgr = scriptMgr;
 	}
@@ -211,7 +211,7 @@ public class SinglePlayScript_CommandManager
 
 		if (paramList.Length == 1)
 		{
-			BattleShowUI.Instance.ShowUI(BattleShowUI_ID.TUTORIAL_MESSAGE, true,
+			BattleShowUI.Instance.ShowUI(BattleShowUI.TUTORIAL, true,
 				new BattleShowUI_Tutorial_Args(paramList[0].ToString()));
 		}
 		else if (paramList.Length == 2)
@@ -233,12 +233,12 @@ public class SinglePlayScript_CommandManager
 	{
 		_isDoingMessage = true;
 
-		BattleShowUI.Instance.ShowUI(BattleShowUI_ID.TUTORIAL_MESSAGE, true,
+		BattleShowUI.Instance.ShowUI(BattleShowUI.TUTORIAL, true,
 			new BattleShowUI_Tutorial_Args(msg));
 
 		yield return new WaitForSeconds(duration);
 
-		BattleShowUI.Instance.ShowUI(BattleShowUI_ID.TUTORIAL_MESSAGE, false, null);
+		BattleShowUI.Instance.ShowUI(BattleShowUI.TUTORIAL, false, null);
 
 		_isDoingMessage = false;
 	}
@@ -247,7 +247,7 @@ public class SinglePlayScript_CommandManager
 	{
 		NSDebug.DebugLog(string.Format("message off"));
 
-		BattleShowUI.Instance.ShowUI(BattleShowUI_ID.TUTORIAL_MESSAGE, false, null);
+		BattleShowUI.Instance.ShowUI(BattleShowUI.TUTORIAL, false, null);
 
 
 

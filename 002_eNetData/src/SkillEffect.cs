@@ -507,22 +507,22 @@ public class SkillEffect : MonoBehaviour {
             case SkillEffectType.SPECIFIC_SKILL:
                 // Several SPECIFIC_SKILL kinds read paramList[0]. The script has to supply it for
                 // those kinds, or the index throws.
-                if (effectValue == (int)(SpecificSkillType.SuckFullHp)) {
+                if (effectValue == (int)(SpecSkillType.SUCK_ENEMY_DAMAGE)) {
                     _nowHpSuck = true;
                     _hpSuckPer = System.Convert.ToInt32(paramList[0]);
                 }
 
-                if (effectValue == (int)(SpecificSkillType.Slow)) {
+                if (effectValue == (int)(SpecSkillType.CANCEL_ACTIVE_BUFF)) {
                     _unit.CancelActiveSkillEffects(0);
                 }
 
-                if (effectValue == (int)(SpecificSkillType.Darkness)) {
+                if (effectValue == (int)(SpecSkillType.CANCEL_ACTIVE_BUFF_ENEMY)) {
                     _unit.CancelActiveSkillEffects(1);
                 }
 
                 // The out-of-control text object is parented to the unit. UndoEffect only clears
                 // _actionProhibited while this object exists.
-                if (effectValue == (int)(SpecificSkillType.Freeze)) {
+                if (effectValue == (int)(SpecSkillType.PROHIBIT_ACTION)) {
                     _actionProhibited = true;
 
                     var sourceObj = BundleManager.Inst.Load("text_effect_OutOfControl", typeof(GameObject)) as GameObject;
@@ -536,24 +536,24 @@ public class SkillEffect : MonoBehaviour {
                     }
                 }
 
-                if (effectValue == (int)(SpecificSkillType.Pull)) {
+                if (effectValue == (int)(SpecSkillType.PUSH_TARGET)) {
                     int pushingDistance = System.Convert.ToInt32(paramList[0]);
                     StartCoroutine(PushTarget(pushingDistance));
                 }
 
-                if (effectValue == (int)(SpecificSkillType.Reflection)) {
+                if (effectValue == (int)(SpecSkillType.COUNTER_ATTACK)) {
                     _canCounterAttack = true;
                 }
 
-                if (effectValue == (int)(SpecificSkillType.EnchantInflame)) {
+                if (effectValue == (int)(SpecSkillType.AVOID_CHANCE)) {
                     _plusAvoid = System.Convert.ToInt32(paramList[0]);
                 }
 
-                if (effectValue == (int)(SpecificSkillType.EnchantChemical)) {
+                if (effectValue == (int)(SpecSkillType.CRITICAL_CHANCE)) {
                     _plusCritical = System.Convert.ToInt32(paramList[0]);
                 }
 
-                if (effectValue == (int)(SpecificSkillType.ArmorBuf)) {
+                if (effectValue == (int)(SpecSkillType.SHIELD)) {
 
                     var sourceObj = BundleManager.Inst.Load("text_effect_Shield", typeof(GameObject)) as GameObject;
                     if (sourceObj != null) {
@@ -569,7 +569,7 @@ public class SkillEffect : MonoBehaviour {
                     }
                 }
 
-                if (effectValue == (int)(SpecificSkillType.Barrier)) {
+                if (effectValue == (int)(SpecSkillType.IMMUNE)) {
                     _immune = System.Convert.ToInt32(paramList[0]); 
                 }
                 break;

@@ -34,7 +34,7 @@ public class SkillStateManager : MonoBehaviour
         _state = SkillStateId.INVALID;
         CreateStateComps();
 
-        if (skillComp._skillInfo.type ==(int) SkillType.Passive)
+        if (skillComp._skillInfo.type ==(int) SkillType.PASSIVE)
         {
             ChangeState(SkillStateId.READY);
         }
@@ -50,9 +50,9 @@ public class SkillStateManager : MonoBehaviour
         _stateCompList = new List<SkillState>();
 
 
-        // The list is indexed by SkillStateId, so every id below MAX needs a case. A missing case
+        // The list is indexed by SkillStateId, so every id below LAST_INDEX needs a case. A missing case
         // would add the previous component again, or throw if it is the first.
-        for (int stateIndex = 0; stateIndex < (int)SkillStateId.MAX; ++stateIndex)
+        for (int stateIndex = 0; stateIndex < (int)SkillStateId.LAST_INDEX; ++stateIndex)
         {
             // 상태 모두 만들어낸다.
             switch (stateIndex)

@@ -22,7 +22,7 @@ public class SkillState_Cooltime : SkillState
         base.OnEnter(args);
 
         // Passive 타입은 쿨타임을 진행하지 않는다.
-        if (_skillComp._skillInfo.type == (int)SkillType.Passive)
+        if (_skillComp._skillInfo.type == (int)SkillType.PASSIVE)
         {
             return;
         }

@@ -179,7 +179,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     /// <param name="name">Name.</param>
     /// <param name="probability">Probability.</param>
-    public void PlayEffRandomly(string name, int probability, bool loop = false)
+    public void PlayEffRandomly(string name, int probability = 1, bool loop = false)
     {
         // Plays with chance 1/probability, e.g. 4 gives 25%; probability 1 or below always plays,
         // since Random.Range returns 0 then.

@@ -119,7 +119,7 @@ public class Structure : MonoBehaviour
 	/// </summary>
 	public void OpenUI()
 	{
-		if (this._buildingInfo == null || this._strType == StruntureType.NONE)
+		if (this._buildingInfo == null || this._strType == StruntureType.BD_NONE)
 		{
 			return;
 		}

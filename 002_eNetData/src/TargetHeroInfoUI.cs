@@ -1,6 +1,4 @@
 using UnityEngine;
-using HeroInfo = eNetData.Common.HeroInfo;
-using ArmyInfo = eNetData.Common.Army;
 using eNetData.Common;
 
 /// <summary>

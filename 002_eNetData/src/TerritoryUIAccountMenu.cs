@@ -138,7 +138,7 @@ public class TerritoryUIAccountMenu : MonoBehaviour
 			}
 
 			//cq씬으로 이동
-			scene.ChangeScene(eScene.Conquest);
+			scene.ChangeScene(eScene.Conquest, null);
 		}
 	}
 

@@ -43,9 +43,9 @@ public class EventTime
 	public bool GetTimeData(string t1, out DateTime t2)
 	{
 		string dt = string.Empty;
-		// EVERYDAY times are clock times joined to today's date; ONCE times are full date strings.
+		// DAILY times are clock times joined to today's date; ONCE times are full date strings.
 		// Any other type leaves an empty string that fails to parse.
-		if(_timeType == eEventTimeType.EVERYDAY)
+		if(_timeType == eEventTimeType.DAILY)
 		{
 			DateTime now = TimeUtil.Now;
 			string today = now.ToString("yyyy-MM-dd");
@@ -181,7 +181,7 @@ public class TimeEventTimer : MonoBehaviour
 	/// </summary>
 	public EventTime GetActiveEventTime(eTimeEvent eventType)
 	{
-        if (eventType != eTimeEvent.None)
+        if (eventType != eTimeEvent.NONE)
 		{
 			foreach(KeyValuePair<string, EventTime> et in _timeList)
 			{
@@ -196,7 +196,7 @@ public class TimeEventTimer : MonoBehaviour
 	
 	public bool IsActive(eTimeEvent eventType)
 	{
-        if (eventType != eTimeEvent.None)
+        if (eventType != eTimeEvent.NONE)
 		{
 			foreach(KeyValuePair<string, EventTime> et in _timeList)
 			{
@@ -211,7 +211,7 @@ public class TimeEventTimer : MonoBehaviour
 
 	public float GetRemainTime(eTimeEvent eventType)
 	{
-        if (eventType != eTimeEvent.None)
+        if (eventType != eTimeEvent.NONE)
 		{
 			foreach(KeyValuePair<string, EventTime> et in _timeList)
 			{

@@ -505,14 +505,14 @@ public class TurnManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// True while any unit is in a state other than DEAD or NONE, so NONE means idle here.
+	/// True while any unit is in a state other than DEAD or IDLE.
 	/// </summary>
 	private bool ExistsActiveUnit()
 	{
 		bool ret = false;
 		foreach (Unit u in GameManager.Instance.Units)
 		{
-			if (u._stageMgr.state != UnitStateId.DEAD && u._stageMgr.state != UnitStateId.NONE)
+			if (u._stageMgr.state != UnitStateId.DEAD && u._stageMgr.state != UnitStateId.IDLE)
 			{
 				ret = true;
 				break;

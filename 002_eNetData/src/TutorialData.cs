@@ -366,7 +366,7 @@ public class TutorialData : GameInfoEntity
 
                 if ( scene != null )
                 {
-                    scene.ChangeScene( nextScene );
+                    scene.ChangeScene( nextScene, null );
                 }
 				
 				Tutorial.CloseUI();

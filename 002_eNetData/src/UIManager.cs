@@ -5,23 +5,6 @@ using eNetData.Common;
 using ns;
 
 /// <summary>
-/// Anchor slots that GetAnchor maps to the UIAnchor objects built in SceneEnter. Any value outside
-/// this list falls back to the center anchor.
-/// </summary>
-public enum eUIAnchor
-{
-	Center = 0,
-	Top,
-	Bottom,
-	Left,
-	Right,
-	TopLeft,
-	BottomLeft,
-	TopRight,
-	BottomRight,
-}
-
-/// <summary>
 /// Scene-wide owner of the NGUI interface. It keeps the prefab table, the anchors rebuilt on each
 /// scene entry, and three separate registries: dialogs keyed by ID, popups kept in an open-order
 /// list, and at most one tooltip. It also runs the hourly client version check and the logout after
@@ -1944,7 +1927,7 @@ public class UIManager : MonoBehaviour
 	// methods - Message Box
 	//-----------------------------------------------------------
 	
-	public MessageBox1 CreateMessageBox1(string title, string msg, MessageBoxOkCallback cbOk)
+	public MessageBox1 CreateMessageBox1(string title, string msg, MessageBoxOkCallback cbOk = null)
 	{
         MessageBox1 msgBox = CreateSystemPopup(eUI.MessageBox1) as MessageBox1;
         if (msgBox != null)
@@ -1956,7 +1939,7 @@ public class UIManager : MonoBehaviour
 		return msgBox;
 	}
 	
-	public void OpenMessageBox1(string title, string msg, MessageBoxOkCallback cbOk)
+	public void OpenMessageBox1(string title, string msg, MessageBoxOkCallback cbOk = null)
 	{
         MessageBox1 msgBox = CreateMessageBox1(title, msg, cbOk);
         if (msgBox != null)
@@ -1975,7 +1958,7 @@ public class UIManager : MonoBehaviour
         }
 	}
 
-	public void OpenMessageBox1(string title, string msg, float time, MessageBoxOkCallback cbOk)
+	public void OpenMessageBox1(string title, string msg, float time, MessageBoxOkCallback cbOk = null)
 	{
 		MessageBox1 msgBox = CreateMessageBox1(title, msg, cbOk);
 		if (msgBox != null) {
@@ -1985,7 +1968,7 @@ public class UIManager : MonoBehaviour
 		}
 	}
 
-	public MessageBox2 CreateMessageBox2(string title, string msg, MessageBoxOkCallback cbOk, MessageBoxCancelCallback cbCancel)
+	public MessageBox2 CreateMessageBox2(string title, string msg, MessageBoxOkCallback cbOk, MessageBoxCancelCallback cbCancel = null)
 	{
         MessageBox2 msgBox = CreateSystemPopup(eUI.MessageBox2) as MessageBox2;
         if (msgBox != null)
@@ -2270,7 +2253,7 @@ public class UIManager : MonoBehaviour
 		}
 
 		// 몬스터 소환 조우한 경우에는 레포트를 표시하지 않는다.
-		ItemSummonInfo itemSummonInfo = ns.Single<GameInfo>.Instance.ItemSummon;
+		cItemSummonData itemSummonInfo = ns.Single<GameInfo>.Instance.ItemSummon;
 		// The flag is set before the popup is created, and it stays set even when creation fails.
 		itemSummonInfo.PauseHeroSummonEffect = true;
 

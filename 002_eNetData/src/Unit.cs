@@ -890,7 +890,7 @@ public class Unit : UnitBase
 		return unit;
 	}
 	
-	public float GetBuffValue(SkillEffectType effType, bool doSimulating)
+	public float GetBuffValue(SkillEffectType effType, bool doSimulating = false)
 	{
 		float result = 1f;
 		
@@ -904,7 +904,7 @@ public class Unit : UnitBase
 				// matches, the result stays 1.
 				if ( eff._buff_effect_type == effType || doSimulating )
 				{
-					if ( effType == SkillEffectType.MODIFY_DAMAGE_ATTACK )
+					if ( effType == SkillEffectType.MODIFY_ATTACK )
 					{
 						result *= eff._buff_attack_pcnt / 100f;
 					}
@@ -963,7 +963,7 @@ public class Unit : UnitBase
 		
 		return result;
 	}
-	public int GetBuffValueByAddition(SkillEffectType effType, bool doSimulating)
+	public int GetBuffValueByAddition(SkillEffectType effType, bool doSimulating = false)
 	{
 		int result = 0;
 		

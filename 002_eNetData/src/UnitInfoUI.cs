@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using II = PlayerInfo.ID;
 
 /// <summary>
 /// Floating label over a single unit. It shows the level, the type icon, the turn marker, the

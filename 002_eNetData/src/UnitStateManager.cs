@@ -88,7 +88,7 @@ public class UnitStateManager : MonoBehaviour
 				break;
 			// For a non-AI unit no component is added here, so the component from the previous
 			// pass is added and initialised again under this index.
-			case UnitStateId.AI_THINK:
+			case UnitStateId.THINK:
 				if(_unit._unitVars._isAI) 	component = gameObject.AddComponent<AIUnitState_Think>();
 				break;
 			case UnitStateId.COOP_ATTACK:

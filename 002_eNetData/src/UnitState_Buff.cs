@@ -110,7 +110,7 @@ public class UnitState_Buff : UnitState
 			SkillInfo	buffObjSkillInfo = DbManager.Instance._data_skill.GetData( buffObject._buffObjectInfo.buffSkillId );
 			NSDebug.Assert( buffObjSkillInfo != null, string.Empty );
 				
-			if ( buffObject._applyType == BuffObjectApplyType.Immediate )
+			if ( buffObject._applyType == BuffObject.APP_IMMEDIATE )
 			{
 				yield return StartCoroutine( _Apply_InstantiatedBuffObject_Immedaite( buffObject, buffObjSkillInfo ) );
 			}

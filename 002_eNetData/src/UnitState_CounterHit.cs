@@ -30,7 +30,7 @@ public class UnitState_CounterHit : UnitState_HitBase
 		Unit attacker = arg._attacker as Unit;
 		
 		bool isCounterAttack = true;
-		_lastDamage = BattleStatManager.Instance.CalcuateDamage( attacker, _unit, isCounterAttack );
+		_lastDamage = BattleStatManager.Instance.CalcuateDamage( attacker, _unit, false, isCounterAttack );
 	}
 	
 	private IEnumerator WaitForEnd()

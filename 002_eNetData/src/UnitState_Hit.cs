@@ -31,7 +31,7 @@ public class UnitState_Hit : UnitState_HitBase
 		}
 		else
 		{
-			_lastDamage = BattleStatManager.Instance.CalcuateDamage( args._attacker as Unit, _unit, _isSkillAttack: _isSkillAttack );
+			_lastDamage = BattleStatManager.Instance.CalcuateDamage( args._attacker as Unit, _unit, false, isSkillAttack: _isSkillAttack );
 		}
 	}
 	

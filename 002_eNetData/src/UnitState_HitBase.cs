@@ -161,7 +161,7 @@ public class UnitState_HitBase : UnitState
 		if ( _unit.IsHpSuckingFromAttacker(out suckPer) && hitArgs._attacker is Unit)
 		{
 			Unit	attackerUnit = hitArgs._attacker as Unit;
-			attackerUnit.ModifyHp( appliedDamage * suckPer / 100, isBuff: true );
+			attackerUnit.ModifyHp( appliedDamage * suckPer / 100 );
 			yield return new WaitForSeconds( 1.5f );
 		}
 		

@@ -71,8 +71,7 @@ public class UnitState_MoveAttack : UnitState
         // 2 = 3.5 seconds.
         yield return new WaitForSeconds(BattleParam.Inst._unitActionTimeSetting._time_buffState_duration + additionalDuration);      
 
-        // Animation is skipped on IDLE entry, since the skill clip has already played.
-        _unit._stageMgr.ChangeState(UnitStateId.IDLE, new UnitStateArgs_Idle(_SkipAnimation:true));
+        _unit._stageMgr.ChangeState(UnitStateId.IDLE, new UnitStateArgs_Idle());
     }
 
     public override void OnExit()

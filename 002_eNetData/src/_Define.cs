@@ -87,13 +87,14 @@ public enum eAchievementType
 }
 
 /// <summary>
-/// Values are 0, 1 and 5; nothing uses 2 to 4.
+/// Values are 0, 1, 5 and 6; nothing uses 2 to 4.
 /// </summary>
 public enum eArenaMode
 {
 	NONE = 0,
 	ARENA_RANK = 1,
 	ARENA_FAIR_RANK = 5,
+	ARENA_PVP,
 }
 
 public enum eArenaRankType

@@ -3,9 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using eGameS2C = GameDefines.eNetDefine.OpCode.GameS2C;
-using eGameC2S = GameDefines.eNetDefine.OpCode.GameC2S;
-
 /// <summary>
 /// Scene entry for a battle. The battle mode is chosen in Awake from queued scene data, and the
 /// mode-specific initializer is built only after all bundles have loaded.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using eMode = eVSEvent.VSBattle.BattleMode;
 
 /// <summary>
 /// Arena (colosseum) setup: it supports several teams on each side.

@@ -1,4 +1,3 @@
-using eGameType =  eVSEvent.VSBattle.BattleMode;
 
 /// <summary>
 /// Friendly battle setup: it uses the base setup and finishes at once.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using eMode = eVSEvent.VSBattle.BattleMode;
 
 /// <summary>
 /// Guild battle setup: the user's team comes from the local deck chosen by the session's deck

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using eGameType =  eVSEvent.VSBattle.BattleMode;
 
 /// <summary>
 /// Real-time versus setup: the server side is the ally side, so on the client the local and
@@ -65,7 +64,7 @@ public class scBattle_InitFromRealTimePvP :	scBattle_Initialization
 			SD_RealTimePvPBattleStart battleStart = _sd as SD_RealTimePvPBattleStart;
 
 			InventoryDeck inventoryDeck = GameInfo.Instance.HeroDeck.GetDeck
-				((battleStart.isFairMode)?eHeroDeckType.RealtimePVPFair:eHeroDeckType.RealtimePVP);
+				((battleStart.isFairMode)?eHeroDeckType.ArenaFair:eHeroDeckType.Arena);
 
 			HeroInventory heroInventory = GameInfo.Instance.HeroInven;
 

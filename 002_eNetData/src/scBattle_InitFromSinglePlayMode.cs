@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 
-using eGameType =  eVSEvent.VSBattle.BattleMode;
 
 /// <summary>
 /// Base for single-play modes: it creates the script manager and starts the scripts only once the

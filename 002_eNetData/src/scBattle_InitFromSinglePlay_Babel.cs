@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using eGameType =  eVSEvent.VSBattle.BattleMode;
 
 
 /// <summary>

@@ -1,4 +1,3 @@
-using eGameType =  eVSEvent.VSBattle.BattleMode;
 
 /// <summary>
 /// Tutorial setup: both teams come from fixed single-play NPC entries 9 (user) and 10 (enemy).

@@ -54,7 +54,7 @@ public class scConquest : SceneBase
 					{
 						for (int j = 0; j < battleData.userHeroDeckList.Count; j++)
 						{
-							DeckHero unitInfo = battleData.userHeroDeckList[j];
+							eNetData.Common.DeckHero unitInfo = battleData.userHeroDeckList[j];
 							if (unitInfo == null)
 								continue;
 						}
@@ -66,11 +66,11 @@ public class scConquest : SceneBase
 						// A near-zero BGM volume plays the result as a sound effect instead, so
 						// the cue is still heard.
 						if(PlayerPrefsManager.GetBGMVolume() > 0.01f) 
-							ns.Single<SoundManager>.Instance.PlayBGM((isWin) ?
-								ns.eSoundBGM.MatchingFinish.ToString() : ns.eSoundBGM.DefeatFinish.ToString(), 1f, false);
+							SoundManager.Instance.PlayBgm((isWin) ?
+								ns.eSoundBGM.MatchingFinish.ToString() : ns.eSoundBGM.DefeatFinish.ToString(), false);
 						else
-							ns.Single<SoundManager>.Instance.PlaySE((isWin) ?
-								ns.eSoundSE.MatchingFinish.ToString() : ns.eSoundSE.DefeatFinish.ToString(), false, 1.0f);
+							SoundManager.Instance.PlayEffectSound((isWin) ?
+								ns.eSoundSE.MatchingFinish.ToString() : ns.eSoundSE.DefeatFinish.ToString(), false);
 
 					}
 

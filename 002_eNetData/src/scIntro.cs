@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using ns;
 
 
 using System.Collections.Generic;

@@ -5,9 +5,9 @@ public class Common_CloseUI: TutorialAction.Base {
 
 	}
 
-	protected override void SetState(TutorialAction.TutorialState state) {
+	protected override void SetState(TutorialState state) {
 		// Teardown runs only for Finished, before the base handles the state.
-		if(state == TutorialAction.TutorialState.Finished) {
+		if(state == TutorialState.Finished) {
 			Tutorial.SetStepName(string.Empty,false);
 			Tutorial.HideBtSkip();
 			Tutorial.CloseUI();
@@ -18,7 +18,7 @@ public class Common_CloseUI: TutorialAction.Base {
 	protected override bool OnUpdate() {
 		// Finishes only once the base update returns true.
 		if(!base.OnUpdate()) return false;
-		Tutorial.ActiveAction.State=TutorialAction.TutorialState.Finished;
+		Tutorial.ActiveAction.State=TutorialState.Finished;
 		return true;
 	}
 }

@@ -227,7 +227,7 @@ namespace eNetData
         /// </summary>
         public long SyncTs; // lobby의 Ticks 시간
         public int MapID;
-        public int State;
+        public eConquestStateSyncType State;
         public string KeyID;
         public string GameID;
     }

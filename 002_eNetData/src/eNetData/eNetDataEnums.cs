@@ -9,8 +9,25 @@ namespace eNetData
         SHOUT,
 		WHISPER,
 		NOTICE,
-		ALRAM,
-		GUILD_CHAT
+		ALARM,
+		GUILD_CHAT,
+		BOSS_CHAT,
+		SYSTEM_CHAT,
+		LOBBY_CHAT,
+		ARENA_CHAT
+    }
+
+    public enum eCHANGE_LOBBY_RESULT
+    {
+        DONE,
+        OTHER_SERVER,
+        NO_LOBBY,
+        FULL
+    }
+
+    public enum eConquestStateSyncType
+    {
+        COMPLETE
     }
 
     public enum eCallBackName
@@ -34,7 +51,9 @@ namespace eNetData
         ARENA_PLAY_READY,
         ARENA_SYNC,
         ARENA_CLOSE,
-        FIND_TCP
+        FIND_TCP,
+        RECONNECT,
+        FAIL_DR
     }
 
     public enum eSyncType

@@ -14,6 +14,12 @@ namespace eNetData.Common
         HERO_PERSUADE, // 영웅 회유
     }
 
+    public enum eArenaBattleResult
+    {
+        WIN,
+        LOSS,
+    }
+
     public enum eArenaState 
     {
         /// <summary>
@@ -589,5 +595,12 @@ namespace eNetData.Common
         KT = 32,
         LG = 33,
 		SK = 34,
+    }
+
+    public enum eResArenaTarget
+    {
+        SUCCESS,
+        SUCCESS_FRIENDLY,
+        FAIL_UNKNOWN,
     }
 }

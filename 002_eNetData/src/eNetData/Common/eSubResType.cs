@@ -63,5 +63,38 @@ namespace eNetData.Common
         /// No comment text exists for this value; it still needs a matching localized key.
         /// </summary>
         ERROR_FAIL_CHARGE_MAX_SKILL_POINT               = 42,
+
+        // The names the error message table (HttpErrorData) uses for the codes above, in the same order.
+        LowUserLevel                                     = ERROR_NOT_ENOUGH_ACCOUNT_LEVEL,
+        ExploreSystem1                                   = ERROR_EXPLORE_NOT_FINISH,
+        ExploreSystem2                                   = ERROR_NOT_ANYMORE_IMMEDIATELY_END_EXPLORE,
+        ExploreCellCashAlert2                            = ERROR_EXPLORE_NOT_ENOUGH_ACCOUNT_LEVEL,
+        TradeUILackPiece                                 = ERROR_TRADE_TOTAL_OVER_MAX_COUNT,
+        TradeUILackGold                                  = ERROR_NOT_ENOUGH_GOLD,
+        GuildWarErr1                                     = ERROR_NOT_ENABLE_REMOVE_GUILD_WHEN_GUILD_BATTLE,
+        GuildWarErr2                                     = ERROR_NOT_ENABLE_LEAVE_GUILD_WHEN_GUILD_BATTLE,
+        GuildWarErr3                                     = ERROR_NOT_ENABLE_FIRE_MEMBER_WHEN_GUILD_BATTLE,
+        GuildWarMsg1                                     = ERROR_GUILD_BATTLE_NOT_ENOUGH_GUILD_GRADE,
+        GuildWarMsg2                                     = ERROR_GUILD_BATTLE_ALREADY_APPLY_COMPLETED,
+        GuildWarTimeMsg1                                 = ERROR_GUILD_BATTLE_NOT_APPLY_TIME,
+        GuildWarTimeMsg2                                 = ERROR_GUILD_BATTLE_NOT_START_TIME,
+        GuildWarTimeMsg3                                 = ERROR_GUILD_BATTLE_NOT_SET_DECK_TIME,
+        GuildWarMsg3                                     = ERROR_GUILD_BATTLE_NOT_APPLY,
+        GuildWarMsg4                                     = ERROR_GUILD_BATTLE_EXIST_APPLY_DATA,
+        GuildWarGuardNotCount                            = ERROR_GUILD_BATTLE_NEED_AT_LEAST_ONE_UNT_IN_STRONG_HOLD,
+        GuildWarAtkNotCount                              = ERROR_GUILD_BATTLE_NOT_ENOUGH_LAST_ATTACK_COUNT,
+        GuildWarGuardEmpty                               = ERROR_GUILD_BATTLE_RESET_HAS_ALREADY_DONE,
+        GuildWarErr4                                     = ERROR_GUILD_BATTLE_ENEMY_IS_ALREADY_DEFEATED,
+        GuildWarMsg5                                     = ERROR_GUILD_BATTLE_ENEMY_IS_ALREADY_ATTACKED,
+        GuildWarGuardMsg1                                = ERROR_GUILD_BATTLE_SAME_STRONG_HOLD_INDEX,
+        GuildWarGuardMsg2                                = ERROR_GUILD_BATTLE_ALREADY_SET_ANOTHER_DECK,
+        GuildWarGuardMsg3                                = ERROR_GUILD_BATTLE_NOT_START_NEED_SET_DECK,
+        GuildWarMsg6                                     = ERROR_GUILD_BATTLE_INVALID_BATTLE_STEP,
+        GuildWarMsgNotResultTime                         = ERROR_GUILD_BATTLE_NOT_RECEIVE_REWARD_TIME,
+        GuildWarMsgNotDone                               = ERROR_GUILD_BATTLE_NOT_EXIST_REWARD,
+        GuildWarMsgStatusDone                            = ERROR_GUILD_BATTLE_ALREADY_RECEIVED_REWARD,
+        GuildWarErr5                                     = ERROR_GUILD_BATTLE_EMPTY_ENEMY_GUILD_KEY,
+        GuildWarErr6                                     = ERROR_GUILD_BATTLE_NOT_EXIST_APPLY_DATA,
+        MaxSkillPointAlready                             = ERROR_FAIL_CHARGE_MAX_SKILL_POINT,
     }
 }

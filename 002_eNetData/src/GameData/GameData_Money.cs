@@ -1,0 +1,7 @@
+/// <summary>
+/// Currency rows (MoneyInfo).
+/// </summary>
+public class GameData_Money : GameData
+{
+	public MoneyInfo[] _dataList;
+}

@@ -1,0 +1,1 @@
+public delegate void DungeonUIDetailInfo_HeroSlot_ClickCallback(DungeonUIDetailInfo_HeroSlot slot);
