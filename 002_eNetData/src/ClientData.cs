@@ -10,6 +10,11 @@ using ns;
 public class ClientData : ISingleton
 {
 	public static ClientData Instance { get { return Single<ClientData>.Instance; } }
+
+	/// <summary>
+	/// The CDN address (version table, client config, bundles) set by the start; empty keeps the service CDN.
+	/// </summary>
+	public static string CdnUrlSetting = string.Empty;
 	string _cdnUrl = string.Empty;
 	
 	System.Version _clientVersion = new System.Version( "1.0.0" );
@@ -128,6 +133,10 @@ public class ClientData : ISingleton
     //===================================================================================
     string Default_CdnUrl()
     {
+        // The CDN setting, when given, takes the place of the service CDN.
+        if ( !string.IsNullOrEmpty( CdnUrlSetting ) )
+            return CdnUrlSetting;
+
         string cdnUrl = string.Empty;
 
         //CDN 주소

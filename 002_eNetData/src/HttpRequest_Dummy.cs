@@ -275,6 +275,8 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_ISMEMBER dummy = new eNetData.Common.RES_ISMEMBER();
+        // The offline server logs in any id (see dummy_Login), so every id it is asked about is a member.
+        dummy.ResCode = 1;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

@@ -146,7 +146,7 @@ namespace UnityEngine
 		static string Root { get { return Path.Combine(PlayerHost.DataPath, "Resources"); } }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static Object Load(string path, Type systemTypeInstance) { return Assets.FromFile(Assets.FindAt(Root, path), systemTypeInstance); }
+		public static Object Load(string path, Type systemTypeInstance) { return PlayerHost.Prefab(path, systemTypeInstance) ?? Assets.FromFile(Assets.FindAt(Root, path), systemTypeInstance); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }

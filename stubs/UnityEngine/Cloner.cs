@@ -174,8 +174,10 @@ namespace UnityEngine
 				Type ft = f.FieldType;
 				object value = f.GetValue(c);
 				if (value != null) continue;
-				if (ft.IsArray && IsFillable(ft.GetElementType())) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && IsFillable(ft.GetGenericArguments()[0])) f.SetValue(c, Activator.CreateInstance(ft));
+				// A loaded scene or prefab never holds a null serialized array, list or [Serializable] object.
+				if (ft.IsArray && Serialized(ft)) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Serialized(ft)) f.SetValue(c, Activator.CreateInstance(ft));
+				else if (!ft.IsValueType && !typeof(Object).IsAssignableFrom(ft) && ft != typeof(string) && Plain(ft)) f.SetValue(c, Activator.CreateInstance(ft, true));
 				else if (IsFillable(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters)
 				{
 					GameObject child = new GameObject(f.Name);

@@ -11,6 +11,7 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool keepOnLoad;
+		internal bool asset;
 		bool selfActive = true;
 
 		public GameObject() : this("New Game Object") { }
@@ -40,7 +41,7 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
 		public bool activeSelf { get { return selfActive; } }
-		public bool activeInHierarchy { get { return !destroyed && selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		public bool activeInHierarchy { get { return !destroyed && !asset && selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
 		public void SetActive(bool value)
 		{

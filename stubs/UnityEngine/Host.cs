@@ -126,6 +126,8 @@ namespace UnityEngine
 				if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
 			objects.Clear();
 			scenes.Clear();
+			ClearPrefabs();
+			javaMethods.Clear();
 			coroutines.Clear();
 			invokes.Clear();
 			destroys.Clear();

@@ -6,6 +6,52 @@ namespace eNetData.Tests
 {
 	public class ModelTests
 	{
+		// A touch step that finishes once touched, as the tutorial's touch steps do.
+		class TouchStep : TutorialAction.Base
+		{
+			public TouchStep(TutorialAction.eEventTouchType type) : base(Tutorial.Instance)
+			{
+				eventType = TutorialAction.eEventType.Touch;
+				eventTouchType = type;
+			}
+
+			protected override bool OnUpdate()
+			{
+				if (!base.OnUpdate())
+				{
+					return false;
+				}
+				if (isTouched)
+				{
+					State = TutorialState.Finished;
+				}
+				return true;
+			}
+		}
+
+		[Fact]
+		public void ATouchStepTriggersItsScreenOnceThenStaysFinishedForOneUpdateBeforeTheTutorialMovesOn()
+		{
+			TouchStep step = new TouchStep(TutorialAction.eEventTouchType.Territory_DongeonTouch);
+			UserTutorial.Instance.RegisterAction(step);
+			Assert.Same(step, Tutorial.ActiveAction);
+			Assert.True(step.IsActive);
+
+			// Only the screen of this touch type acts, and only once.
+			Assert.False(Tutorial.IsTouchActionFinished(TutorialAction.eEventTouchType.Territory_ConquestTouch, false, true));
+			Assert.False(Tutorial.IsTouchActionFinished(TutorialAction.eEventTouchType.Territory_DongeonTouch));
+			Assert.True(Tutorial.IsTouchActionFinished(TutorialAction.eEventTouchType.Territory_DongeonTouch, false, true));
+			Assert.False(Tutorial.IsTouchActionFinished(TutorialAction.eEventTouchType.Territory_DongeonTouch, false, true));
+
+			UserTutorial.Instance.Update();
+			Assert.Same(step, Tutorial.ActiveAction);
+			Assert.True(step.IsFinished);
+
+			UserTutorial.Instance.Update();
+			Assert.Null(Tutorial.ActiveAction);
+			Assert.False(UserTutorial.hasAction());
+		}
+
 		[Fact]
 		public void PlunderBattleResultKeepsPaidResetsWhileAResetMissionReplacesThem()
 		{

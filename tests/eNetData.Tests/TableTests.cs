@@ -1,14 +1,18 @@
+using System.Diagnostics;
 using System.IO;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
+
+// The engine stand-in's frame loop and objects are global, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace eNetData.Tests
 {
 	public class TableTests
 	{
 		// The Data folder shipped beside the scripts, found from this file's place in the repository.
-		static string ShippedData([CallerFilePath] string testFile = "")
+		internal static string ShippedData([CallerFilePath] string testFile = "")
 		{
 			return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(testFile), "..", "..", "002_eNetData", "Data"));
 		}
@@ -16,10 +20,7 @@ namespace eNetData.Tests
 		[Fact]
 		public void TablesLoadFromTheShippedBundlesThroughTheLoaderAndDbManager()
 		{
-			PlayerHost.Reset();
 			PlayerHost.DataPath = ShippedData();
-			BundleManager._instance = null;
-			DbManager._instance = null;
 
 			GameObject root = new GameObject("GameGlobal");
 			BundleManager bundles = root.AddComponent<BundleManager>();
@@ -27,9 +28,13 @@ namespace eNetData.Tests
 			bundles._bundleLoader._bundleTableLocal = Resources.Load("BundleTable", typeof(TextAsset)) as TextAsset;
 			bundles._atlasMatTable = ScriptableObject.CreateInstance<AtlasMaterialTable>();
 			DbManager db = root.AddComponent<DbManager>();
+			BundleManager._instance = bundles;
+			DbManager._instance = db;
 
 			bundles.Init(string.Empty);
-			for (int frame = 0; frame < 100 && !bundles._bundleLoader._allBundleLoaded; ++frame)
+			// The bundle files are read in the background, so frames run until they are in.
+			Stopwatch wait = Stopwatch.StartNew();
+			while (!bundles._bundleLoader._allBundleLoaded && wait.Elapsed.TotalSeconds < 10)
 			{
 				PlayerHost.Step();
 			}
