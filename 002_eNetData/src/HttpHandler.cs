@@ -386,6 +386,7 @@ public class HttpHandler
                     {
                         ns.Single<GameInfo>.Instance.HeroInven.Setup(heroData);
                         ns.Single<GameInfo>.Instance.HeroDeck.Setup(heroData);
+                        ns.Single<GameInfo>.Instance.HeroInven.UpdateHeroes();
 
                         return true;
                     }

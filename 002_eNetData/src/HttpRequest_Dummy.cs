@@ -33,6 +33,11 @@ public class HttpRequest_Dummy : HttpRequest
     /// </summary>
     private long _nextItemKey = 1;
 
+    /// <summary>
+    /// The lobby/chat TCP server's address as "host:port", set by the start or a test; empty means no TCP server.
+    /// </summary>
+    public static string TcpServerSetting = string.Empty;
+
     public HttpRequest_Dummy()
     {
 
@@ -2824,7 +2829,7 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_TCP_SERVER_INFO dummy = new eNetData.Common.RES_TCP_SERVER_INFO();
-        dummy.Data = string.Empty;
+        dummy.Data = TcpServerSetting;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

@@ -4,9 +4,11 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
 	/// <summary>One argument of the call: obj itself, or obj's field or property named by field.</summary>
+	[Serializable]
 	public class Parameter
 	{
 		public UnityEngine.Object obj;
@@ -35,11 +37,11 @@ public class EventDelegate
 		}
 	}
 
-	MonoBehaviour mTarget;
-	string mMethodName;
-	Parameter[] mParameters;
-	MethodInfo mMethod;
-	bool mCached;
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
+	[SerializeField] Parameter[] mParameters;
+	[NonSerialized] MethodInfo mMethod;
+	[NonSerialized] bool mCached;
 
 	public EventDelegate() { }
 

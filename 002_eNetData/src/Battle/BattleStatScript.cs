@@ -50,9 +50,14 @@ public class BattleStatScript
 		return info.base_critical_damage;
 	}
 
+	/// <summary>
+	/// The army's HP stat, scaled by its Max_HP percent and training as attack is.
+	/// </summary>
 	public int CalcUnitMaxHp(CalcUnitMaxHpInfo info)
 	{
-		return (int)(info.heroCarisma * (info.Max_HP + info.Max_HP_Training));
+		ArmyInfo army = info.unit._armyInfo;
+		int stat = Stat(info, army.Base_STAT_HP, army.Level_STAT_HP, army.Grade_STAT_HP, army.Enchant_STAT_HP);
+		return (int)(stat * (info.Max_HP + info.Max_HP_Training));
 	}
 
 	/// <summary>

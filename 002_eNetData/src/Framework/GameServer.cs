@@ -326,6 +326,7 @@ public class GameServer : MonoBehaviour
 			string[] parts = tcpInfo.Split(':');
 			if (parts.Length == 2)
 			{
+				_tcpNetWork.SetKey(Single<GameInfo>.Instance.User.GameID);
 				_tcpNetWork.StartNetWork(parts[0], StringUtil.ConvertToInt32(parts[1]));
 			}
 		}
