@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -26,7 +27,7 @@ public static class GameScenes
 		PlayerHost.RegisterScene(Intro, () => BuildScene<scIntro>(intro => intro._platformCalvalor.AddComponent<Platform_Calvalor>()));
 		PlayerHost.RegisterScene(Loading, () => BuildScene<scLoading>(null));
 		PlayerHost.RegisterScene(Territory, () => BuildScene<scTerritory>(null, typeof(StructureManager), typeof(TerritoryUIManager)));
-		PlayerHost.RegisterScene(Battle, () => BuildScene<scBattle>(null));
+		PlayerHost.RegisterScene(Battle, () => BuildScene<scBattle>(BuildBattle));
 		PlayerHost.RegisterScene(Conquest, () => BuildScene<scConquest>(null));
 	}
 
@@ -60,6 +61,100 @@ public static class GameScenes
 		for (int i = 0; i < sound._effectSound.Length; i++)
 			sound._effectSound[i] = new Channel { _audioSrc = go.AddComponent<AudioSource>() };
 		PlayerHost.AddFilled<UIManager>(go);
+	}
+
+	/// <summary>
+	/// The battle scene as set up for single play: its own map, both sides' heroes, the battle manager with the
+	/// facade of every battle part, and the battle interface panels, made once the scene object is current.
+	/// </summary>
+	static void BuildBattle(scBattle battle)
+	{
+		PlayerHost.RegisterPrefab("Prefabs/Battle/SinglePlayManager", go => go.AddComponent<SinglePlayScriptManager>());
+		PlayerHost.RegisterPrefab("Prefabs/Battle/Unit", go =>
+		{
+			go.AddComponent<SphereCollider>();
+			new GameObject("States", typeof(UnitStateManager)).transform.parent = go.transform;
+			new GameObject("UIPos").transform.parent = go.transform;
+		});
+		PlayerHost.RegisterPrefab("bd_gamedata/unit_sword01_p", go => PlayerHost.AddFilled<UnitModel>(go).gameObject.AddComponent<Animator>());
+		scBattleInfo info = battle._battleSceneInfo;
+		info._battleMode = BattleMode.SINGLE_PLAY;
+		info._userHeroList = new List<int> { 1001, 3001 };
+		info._enemyHeroList = new List<int> { 1002, 5002 };
+		info._info_AdventureBattle = ScriptableObject.CreateInstance<scBattle_AdventureBattleInfo>();
+		info._info_AdventureBattle._testHeroInfoList = new List<AdvBattle_TestHeroInfo>();
+		info._info_AdventureBattle._testHeroInfoList_enemy = new List<AdvBattle_TestHeroInfo>();
+		Material tiles = new Material(Shader.Find("Unlit/Texture"));
+		tiles.mainTexture = new Texture2D(32, 32) { name = "tile_plain" };
+		info._info_AdventureBattle._mapInfo = new BattleMapInfo { _tiledMapAsset = Resources.Load<TextAsset>("TiledMap/battle_plain"), _materialList = new[] { tiles }, _borderMapInfo = new TiledMapInfo(), _environmentPrefab = "plain" };
+		PlayerHost.RegisterScene("sc_plain", () => { });
+		battle._singlePlayMgrPrefab = Resources.Load<GameObject>("Prefabs/Battle/SinglePlayManager");
+
+		PlayerHost.RegisterPrefab("Prefabs/Battle/Tile", go => go.AddComponent<Tile>());
+		new GameObject("SkillShowPanel");
+		// The manager's parts, each its own object; the scene it runs in is not one of them.
+		GameManager gameMgr = PlayerHost.CreateRoot("UnitManager", typeof(UnitManager)).AddComponent<GameManager>();
+		foreach (System.Reflection.FieldInfo part in typeof(GameManager).GetFields())
+			if (typeof(Component).IsAssignableFrom(part.FieldType) && part.FieldType != typeof(scBattle))
+				part.SetValue(gameMgr, PlayerHost.CreateRoot(part.Name, part.FieldType).GetComponent(part.FieldType));
+		gameMgr._tilePrefab = Resources.Load<GameObject>("Prefabs/Battle/Tile");
+		PlayerHost.RegisterPrefab("Prefabs/Battle/BuffItem", go => go.AddComponent<BuffItem>());
+		PlayerHost.RegisterPrefab("Prefabs/scBattle/BuffItem/herb", go => { });
+		gameMgr._facade._MapItemManager._buffItemPrefab = Resources.Load<GameObject>("Prefabs/Battle/BuffItem");
+		PlayerHost.RegisterPrefab("Prefabs/Battle/Fx", go => go.AddComponent<ParticleSystem>());
+		GameObject fx = Resources.Load<GameObject>("Prefabs/Battle/Fx");
+		gameMgr._unitSelectionRing._prefab = gameMgr._unitSelectionRingEnemy._prefab = fx;
+		gameMgr._targetEffectMgr._targetEffPrefab = gameMgr._targetEffectMgr_skill1._targetEffPrefab = gameMgr._targetEffectMgr_skill2._targetEffPrefab = fx;
+		BattleObjectSelector selector = gameMgr._facade._BattleObjectSelector;
+		selector._select_fx_prefab_tile = selector._select_fx_prefab_ally = selector._select_fx_prefab_enemy = selector._select_fx_prefab_enemy_attack = fx;
+		gameMgr._facade._DropPlaceSelector._select_fx_prefab = fx;
+		foreach (Type camState in new[] { typeof(BattleCamState_Focusing), typeof(BattleCamState_Scroll), typeof(BattleCamState_Zoom), typeof(BattleCamState_Idle) })
+			gameMgr._battleCamCtrl.gameObject.AddComponent(camState);
+		gameMgr._battleInfo = new BattleInfo();
+		gameMgr._battleInfo._player1Info = new PlayerInfo();
+		gameMgr._battleInfo._player2Info = new PlayerInfo();
+		gameMgr._battleInfo._unitPrefab = Resources.Load<GameObject>("Prefabs/Battle/Unit");
+		Type[] panels = { typeof(ControlUI), null, null, typeof(UnitUI), null, typeof(TurnUI), null, null, null, null, null, typeof(SkillInfoPanel),
+			typeof(SkillInfoPanel), null, null, typeof(TurnCountUI), null, null, typeof(AutoButtonUI), null, null, null, typeof(PauseMenuPanel),
+			typeof(BattleResultPanel), null, typeof(BattleSimulationUI), typeof(HeroDetailInfoPanel) };
+		BattleUI battleUI = gameMgr._facade._BattleUI;
+		battleUI._uiCamTransform.gameObject.AddComponent<Camera>();
+		List<BattleUI_Element> uiList = (List<BattleUI_Element>)typeof(BattleUI).GetField("_uiList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(battleUI);
+		PlayerHost.RegisterPrefab("Prefabs/Battle/UnitInfoUI", go => PlayerHost.AddFilled<UnitInfoUI>(go));
+		PlayerHost.RegisterPrefab("Prefabs/Battle/HeroSlotUI", go => PlayerHost.AddFilled<UIWidget>(PlayerHost.AddFilled<HeroSlotUI>(go)._nextDispObj));
+		PlayerHost.RegisterPrefab("Prefabs/Battle/UnitInfoPanel_Me", go => FillHpBars(PlayerHost.AddFilled<UserUnitInfoPanel>(go)));
+		PlayerHost.RegisterPrefab("Prefabs/Battle/UnitInfoPanel_Enemy", go => FillHpBars(PlayerHost.AddFilled<EnemyUnitInfoPanel>(go)));
+		battleUI._uiPrefabList.Add(new UIPrefabLoadInfo { _uiId = BattleUI_ID.UNIT_INFO_PANEL_ME, _prefab = Resources.Load<GameObject>("Prefabs/Battle/UnitInfoPanel_Me") });
+		battleUI._uiPrefabList.Add(new UIPrefabLoadInfo { _uiId = BattleUI_ID.UNIT_INFO_PANEL_ENEMY, _prefab = Resources.Load<GameObject>("Prefabs/Battle/UnitInfoPanel_Enemy") });
+		ControlUI controlUI = null;
+		for (int i = 0; i < (int)BattleUI_ID.COUNT; i++)
+		{
+			GameObject panel = i < panels.Length && panels[i] != null ? PlayerHost.CreateRoot(((BattleUI_ID)i).ToString(), panels[i]) : null;
+			if (panel != null)
+				panel.transform.parent = battleUI.transform;
+			uiList.Add(panel != null ? panel.GetComponent<BattleUI_Element>() : null);
+			controlUI = controlUI ?? (panel != null ? panel.GetComponent<ControlUI>() : null);
+			if (panel != null && panel.GetComponent<UnitUI>() != null)
+				panel.GetComponent<UnitUI>()._unitInfoUIPrefabs = Resources.Load<GameObject>("Prefabs/Battle/UnitInfoUI");
+			if (panel != null && panel.GetComponent<AutoButtonUI>() != null)
+				panel.GetComponent<AutoButtonUI>()._fx.SetActive(false);
+			if (panel != null && panel.GetComponent<TurnUI>() != null)
+				panel.GetComponent<TurnUI>().CharImaPre = Resources.Load<GameObject>("Prefabs/Battle/HeroSlotUI");
+		}
+		// Skill 1, skill 2, cancel targeting, auto, end turn, cancel, normal attack.
+		controlUI._buttonList = new ControlButtonUI[7];
+		for (int i = 0; i < controlUI._buttonList.Length; i++)
+		{
+			Type button = i == ControlUI.SKILL1 || i == ControlUI.SKILL2 || i == ControlUI.NORMAL_ATTACK_BUTTON ? typeof(SkillButtonUI) : typeof(ControlButtonUI);
+			controlUI._buttonList[i] = (ControlButtonUI)PlayerHost.CreateRoot("Button" + i, button).GetComponent(button);
+			controlUI._buttonList[i].transform.parent = controlUI.transform;
+		}
+	}
+
+	static void FillHpBars(UnitInfoPanel panel)
+	{
+		foreach (UISlider bar in new[] { panel._hpBar, panel._hpBar2 })
+			bar.foregroundWidget = PlayerHost.AddFilled<UISprite>(bar.foregroundWidget.gameObject);
 	}
 
 	/// <summary>

@@ -497,7 +497,8 @@ public class AIUnitState_Think : UnitState
 		// 못움직이니까 IDLE로 감.
 		if (_stageMgr._moveFinished)
         {
-            _stageMgr.ChangeState(UnitStateId.IDLE, new AIUnitStateArgs_Idle());
+            // Moved already and nothing in reach: the turn ends.
+            _stageMgr.ChangeState(UnitStateId.IDLE, new AIUnitStateArgs_Idle(false, true));
 
             _thinkState_processed_properly = true;
             NSDebug.Log(string.Format("_thinkState_processed_properly: {0}", _thinkState_processed_properly), LogCat.AI_THINK_TEST);

@@ -68,11 +68,31 @@ namespace UnityEngine
 			}
 		}
 
-		static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
+		// A reference to another asset is written as that asset's name, found beside the file that names it.
+		class AssetReference : JsonConverter
 		{
-			ContractResolver = new FieldResolver(),
-			ObjectCreationHandling = ObjectCreationHandling.Replace,
-		};
+			readonly string folder;
+			public AssetReference(string folder) { this.folder = folder; }
+			public override bool CanWrite { get { return false; } }
+			public override bool CanConvert(Type t) { return typeof(Object).IsAssignableFrom(t) && !typeof(ScriptableObject).IsAssignableFrom(t); }
+			public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) { }
+			public override object ReadJson(JsonReader reader, Type t, object existing, JsonSerializer serializer)
+			{
+				if (reader.TokenType == JsonToken.String) return FromFile(FindBelow(folder, (string)reader.Value), t);
+				reader.Skip();
+				return existing;
+			}
+		}
+
+		static JsonSerializerSettings Settings(string file)
+		{
+			return new JsonSerializerSettings
+			{
+				ContractResolver = new FieldResolver(),
+				ObjectCreationHandling = ObjectCreationHandling.Replace,
+				Converters = { new AssetReference(Path.GetDirectoryName(file)) },
+			};
+		}
 
 		internal static Object FromFile(string file, Type type)
 		{
@@ -85,7 +105,7 @@ namespace UnityEngine
 			if (own != null)
 			{
 				ScriptableObject so = (ScriptableObject)Activator.CreateInstance(own, true);
-				JsonConvert.PopulateObject(File.ReadAllText(file), so, Settings);
+				JsonConvert.PopulateObject(File.ReadAllText(file), so, Settings(file));
 				result = ScriptableObject.Enable(so);
 			}
 			else if (TextExtensions.Contains(ext) && type.IsAssignableFrom(typeof(TextAsset)))
@@ -178,9 +198,10 @@ namespace UnityEngine
 		public static AssetBundle LoadFromFile(string path) { return Open(path); }
 		public static AssetBundle CreateFromFile(string path) { return Open(path); }
 
-		public bool Contains(string name) { return Assets.FindBelow(folder, name) != null; }
+		// A prefab in the bundle is the one the host registered as "bundle/name".
+		public bool Contains(string name) { return Assets.FindBelow(folder, name) != null || PlayerHost.Prefab(this.name + "/" + name, typeof(GameObject)) != null; }
 		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-		public Object LoadAsset(string name, Type type) { return Assets.FromFile(Assets.FindBelow(folder, name), type); }
+		public Object LoadAsset(string name, Type type) { return PlayerHost.Prefab(this.name + "/" + name, type) ?? Assets.FromFile(Assets.FindBelow(folder, name), type); }
 		public Object Load(string name) { return LoadAsset(name); }
 		public Object Load(string name, Type type) { return LoadAsset(name, type); }
 		public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { result = LoadAsset(name, type), done = true }; }

@@ -178,7 +178,8 @@ namespace UnityEngine
 				if (ft.IsArray && Serialized(ft)) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
 				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Serialized(ft)) f.SetValue(c, Activator.CreateInstance(ft));
 				else if (!ft.IsValueType && !typeof(Object).IsAssignableFrom(ft) && ft != typeof(string) && Plain(ft)) f.SetValue(c, Activator.CreateInstance(ft, true));
-				else if (IsFillable(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters)
+				// A field hidden from the inspector is never set in a scene or prefab: it stays empty.
+				else if (IsFillable(ft) && !ft.IsAbstract && !ft.ContainsGenericParameters && !f.IsDefined(typeof(HideInInspector), false))
 				{
 					GameObject child = new GameObject(f.Name);
 					child.transform.SetParent(c.transform, false);

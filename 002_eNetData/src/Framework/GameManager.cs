@@ -111,6 +111,33 @@ public class GameManager : MonoBehaviour
 		StartCoroutine(InitBattle());
 	}
 
+	/// <summary>
+	/// Each frame the units walk their paths and the skill radius follows control; in play, the battle
+	/// ends once a side has no living unit, won by the user when the enemy side fell.
+	/// </summary>
+	void Update()
+	{
+		if (!_battleLoaded)
+		{
+			return;
+		}
+		foreach (Unit unit in Units.ToArray())
+		{
+			unit.UpdateObject();
+		}
+		_skillRadius.UpdateObject();
+
+		if (BattleStateManager.Instance.state == BattleStateId.PLAY && !TurnManager.Instance._isDoingTurnChange)
+		{
+			bool userAlive = _userUnits.Exists(unit => !IsDead(unit));
+			bool enemyAlive = _enemyUnits.Exists(unit => !IsDead(unit));
+			if (!userAlive || !enemyAlive)
+			{
+				BattleStateManager.Instance.ChangeState(BattleStateId.END, new BattleStateArgs_End(userAlive));
+			}
+		}
+	}
+
 	IEnumerator InitBattle()
 	{
 		_battleScene = ns.Single<SceneManager>.Instance.CurrScene as scBattle;
@@ -136,17 +163,26 @@ public class GameManager : MonoBehaviour
 		_skillRadius.Init();
 		_skillRadiusSimple.Init();
 
+		// The units work out their stats from the stat script and play effects as they are set up.
+		BattleStatManager.Instance.Init();
+		SkillScriptManager.Inst.Init();
+		EffectManager.Instance.Init();
 		CreateUnits(false);
 		CreateUnits(true);
 		_unitsLoaded = true;
 
-		BattleStatManager.Instance.Init();
 		MapItemManager.Inst.Init();
-		BattleUI.Instance.Init(this);
-		_battleLoaded = true;
-
 		BattleStateManager.Instance.Init();
+		// The panels show the unit whose turn it is, so the first turn is chosen before they are set up.
 		yield return StartCoroutine(TurnManager.Instance.Init());
+
+		BattleUI.Instance.Init(this);
+		BattleInputManager.Inst.Init();
+		BattleObjectSelector.Inst.Init();
+		BattleObjectSelector_InstantBuff.Inst.Init();
+		DropPlaceSelector.Inst.Init();
+		BattleUI.Instance.PostInit();
+		_battleLoaded = true;
 	}
 
 	/// <summary>
