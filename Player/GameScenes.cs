@@ -76,7 +76,12 @@ public static class GameScenes
 			new GameObject("States", typeof(UnitStateManager)).transform.parent = go.transform;
 			new GameObject("UIPos").transform.parent = go.transform;
 		});
-		PlayerHost.RegisterPrefab("bd_gamedata/unit_sword01_p", go => PlayerHost.AddFilled<UnitModel>(go).gameObject.AddComponent<Animator>());
+		// The unit model: its animator (the controller comes from the bundle) and a mesh.
+		PlayerHost.RegisterPrefab("bd_gamedata/unit_sword01_p", go =>
+		{
+			go.AddComponent<Animator>();
+			new GameObject("Model", typeof(SkinnedMeshRenderer)).transform.parent = go.transform;
+		});
 		scBattleInfo info = battle._battleSceneInfo;
 		info._battleMode = BattleMode.SINGLE_PLAY;
 		info._userHeroList = new List<int> { 1001, 3001 };
@@ -102,19 +107,29 @@ public static class GameScenes
 		PlayerHost.RegisterPrefab("Prefabs/scBattle/BuffItem/herb", go => { });
 		gameMgr._facade._MapItemManager._buffItemPrefab = Resources.Load<GameObject>("Prefabs/Battle/BuffItem");
 		PlayerHost.RegisterPrefab("Prefabs/Battle/Fx", go => go.AddComponent<ParticleSystem>());
+		// The effect bundle's prefabs, blank placeholders.
+		foreach (EffectInfo effect in BundleManager.Inst.Load("EffectTable", typeof(EffectTable)) is EffectTable table ? table._effectList : new EffectInfo[0])
+			PlayerHost.RegisterPrefab("bd_effect/" + effect.name, go => go.AddComponent<ParticleSystem>());
 		GameObject fx = Resources.Load<GameObject>("Prefabs/Battle/Fx");
 		gameMgr._unitSelectionRing._prefab = gameMgr._unitSelectionRingEnemy._prefab = fx;
 		gameMgr._targetEffectMgr._targetEffPrefab = gameMgr._targetEffectMgr_skill1._targetEffPrefab = gameMgr._targetEffectMgr_skill2._targetEffPrefab = fx;
 		BattleObjectSelector selector = gameMgr._facade._BattleObjectSelector;
 		selector._select_fx_prefab_tile = selector._select_fx_prefab_ally = selector._select_fx_prefab_enemy = selector._select_fx_prefab_enemy_attack = fx;
 		gameMgr._facade._DropPlaceSelector._select_fx_prefab = fx;
+		gameMgr._facade._BattleParam._encounterCamSettingList = new[] {
+			new EncounterCameraSetting { _id = "normal_attack", _focus = EncounterCameraFocus.BATTLE_CENTER, _zoom_end = 4.5f, _zoom_speed = 10f },
+			new EncounterCameraSetting { _id = "skill_attack", _focus = EncounterCameraFocus.TARGET, _zoom_end = 4.5f, _zoom_speed = 10f } };
+		gameMgr._facade._BattleParam._cameraShakeSettingList = new[] { new CameraShakeSetting { _id = "normal_attack" }, new CameraShakeSetting { _id = "skill_attack" } };
+		gameMgr._battleCamCtrl.gameObject.AddComponent<Camera>();
+		PlayerHost.RegisterPrefab("Prefabs/Battle/SkillRadiusTile", go => go.AddComponent<SkillRadiusTile>());
+		gameMgr._skillRadius._radiusTilePrefab = gameMgr._skillRadiusSimple._radiusTilePrefab = Resources.Load<GameObject>("Prefabs/Battle/SkillRadiusTile");
 		foreach (Type camState in new[] { typeof(BattleCamState_Focusing), typeof(BattleCamState_Scroll), typeof(BattleCamState_Zoom), typeof(BattleCamState_Idle) })
 			gameMgr._battleCamCtrl.gameObject.AddComponent(camState);
 		gameMgr._battleInfo = new BattleInfo();
 		gameMgr._battleInfo._player1Info = new PlayerInfo();
 		gameMgr._battleInfo._player2Info = new PlayerInfo();
 		gameMgr._battleInfo._unitPrefab = Resources.Load<GameObject>("Prefabs/Battle/Unit");
-		Type[] panels = { typeof(ControlUI), null, null, typeof(UnitUI), null, typeof(TurnUI), null, null, null, null, null, typeof(SkillInfoPanel),
+		Type[] panels = { typeof(ControlUI), typeof(ElementalUI), null, typeof(UnitUI), null, typeof(TurnUI), null, null, null, typeof(MissionInfoPanel), null, typeof(SkillInfoPanel),
 			typeof(SkillInfoPanel), null, null, typeof(TurnCountUI), null, null, typeof(AutoButtonUI), null, null, null, typeof(PauseMenuPanel),
 			typeof(BattleResultPanel), null, typeof(BattleSimulationUI), typeof(HeroDetailInfoPanel) };
 		BattleUI battleUI = gameMgr._facade._BattleUI;
@@ -155,6 +170,10 @@ public static class GameScenes
 	{
 		foreach (UISlider bar in new[] { panel._hpBar, panel._hpBar2 })
 			bar.foregroundWidget = PlayerHost.AddFilled<UISprite>(bar.foregroundWidget.gameObject);
+		BuffIconUI icon = panel._buffIconPanel._iconUI;
+		GameObject toolTip = new GameObject("ToolTip");
+		toolTip.transform.parent = icon.transform;
+		icon._toolTip = PlayerHost.AddFilled<BuffIconToolTip>(toolTip);
 	}
 
 	/// <summary>

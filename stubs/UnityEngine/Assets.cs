@@ -113,6 +113,7 @@ namespace UnityEngine
 			else if (type == typeof(Texture) || type == typeof(Texture2D) || (type == typeof(Object) && ImageExtensions.Contains(ext))) result = new Texture2D(2, 2);
 			else if (type == typeof(Sprite)) result = new Sprite();
 			else if (type == typeof(AudioClip) || (type == typeof(Object) && AudioExtensions.Contains(ext))) result = new AudioClip();
+			else if (type == typeof(RuntimeAnimatorController)) result = RuntimeAnimatorController.Read(File.ReadAllText(file));
 			else if (type == typeof(Material) || (type == typeof(Object) && ext == ".mat")) result = new Material((Shader)null);
 			if (result != null) result.name = name;
 			return result;

@@ -64,7 +64,7 @@ namespace UnityEngine
 			if (op != null) op.done = true;
 		}
 
-		// One frame: Start, Invoke and coroutines due, rigidbodies, Update, LateUpdate, end-of-frame coroutines, destroys, scene load; then time moves on.
+		// One frame: Start, Invoke and coroutines due, rigidbodies, Update, animators, LateUpdate, end-of-frame coroutines, destroys, scene load; then time moves on.
 		public static void Step()
 		{
 			inFrame = true;
@@ -78,6 +78,10 @@ namespace UnityEngine
 					if (go.activeInHierarchy)
 						foreach (Rigidbody body in go.GetComponents<Rigidbody>()) body.Move(Time.deltaTime);
 				CallAll("Update");
+				foreach (GameObject go in objects.ToArray())
+					if (go.activeInHierarchy)
+						foreach (Animator animator in go.GetComponents<Animator>())
+							if (animator.enabled) animator.Advance(Time.deltaTime);
 				CallAll("LateUpdate");
 				RunCoroutines(true);
 				RunDestroys();
