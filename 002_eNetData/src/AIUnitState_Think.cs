@@ -171,8 +171,6 @@ public class AIUnitState_Think : UnitState
             Tile tempTile = null;
             bool skillSearched = false;
 
-            // bIgnoreTurnMove false means the search counts moving this turn, unlike the search in
-            // Think_Step2.
             yield return StartCoroutine(_unit._controller._unitSearch.Search(new UnitSearch_Args(true, skillInfo, skillSlotIndex)));
 
             skillSearched = _unit._controller._unitSearch.targetSearched;

@@ -103,7 +103,7 @@ public class BuffObject : MapItem
     /// <summary>
     /// Diamond of radius 3 around the centre, 7x7 cells; the centre cell itself is excluded.
     /// </summary>
-    private int[][] GetRangeArray()
+    internal static int[][] GetRangeArray()
     {
         int[][] array = null;
 

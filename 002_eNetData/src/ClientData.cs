@@ -15,6 +15,7 @@ public class ClientData : ISingleton
 	/// The CDN address (version table, client config, bundles) set by the start; empty keeps the service CDN.
 	/// </summary>
 	public static string CdnUrlSetting = string.Empty;
+
 	string _cdnUrl = string.Empty;
 	
 	System.Version _clientVersion = new System.Version( "1.0.0" );

@@ -945,7 +945,7 @@ public class HttpHandler
         // On PostError, the reset timer is moved to the server's next reset time and the local
         // event is cleared. The play-time data is then requested again, with an empty callback, to
         // refill it.
-        if (res.ResCode == (int)ePlayTimeEvent_PostCode.PostError)
+        if (res.ResCode == ePlayTimeEvent_PostCode.PostError)
         {
             float remainTime = GameServer.Instance.GetRemainedTime(res.NextResetTs);
 
@@ -958,7 +958,7 @@ public class HttpHandler
             // timedata 를 다시 가져온다.
             GameServer.Instance.Request.request_GetGameData(eNetData.Common.eGetGameDataType.PLAYTIME_EVENT, (data, resType) => { });
         }
-        else if (res.ResCode == (int)ePlayTimeEvent_PostCode.Ok)
+        else if (res.ResCode == ePlayTimeEvent_PostCode.Ok)
         {
             ns.Single<GameInfo>.Instance.Post.SetNewPost();
             ns.Single<GameInfo>.Instance.User.PlayTimeEvent.RewardResult(res.NextRewardIndex, res.NextRewardTs);

@@ -34,7 +34,7 @@ public class HttpRequest_Dummy : HttpRequest
     private long _nextItemKey = 1;
 
     /// <summary>
-    /// The lobby/chat TCP server's address as "host:port", set by the start or a test; empty means no TCP server.
+    /// The lobby/chat TCP server's address as "host:port", set by a test; empty means no TCP server.
     /// </summary>
     public static string TcpServerSetting = string.Empty;
 

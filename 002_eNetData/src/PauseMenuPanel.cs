@@ -278,7 +278,7 @@ public class PauseMenuPanel : BattlePopUpPanel
 		}
 	}
 
-	private void Process_AdventureBattle_Cancel(BattleResultInfo resultInfo = null)
+	internal static void Process_AdventureBattle_Cancel(BattleResultInfo resultInfo = null)
 	{
 		// Assumes the battle was started from an adventure battle. Otherwise the cast gives null
 		// and the field reads throw.

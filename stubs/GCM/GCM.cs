@@ -15,7 +15,7 @@ public static class GCM
 
 	public static void Register(params string[] senderIds)
 	{
-		Debug.Log("GCM.Register: " + string.Join(", ", senderIds ?? new string[0]));
+		Debug.Log("GCM.Register: " + string.Join(", ", senderIds));
 	}
 
 	public static void Unregister()

@@ -1,4 +1,4 @@
-// Stands in for the game's lobby/chat TCP server: enters lobbies, answers lobby changes and relays chat within a lobby.
+// Stand-in for the game's lobby/chat TCP server: it enters lobbies, answers lobby changes and relays chat within a lobby.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -4,18 +4,13 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
 	public enum Sorting { None, Alphabetic }
 
-	/// <summary>Horizontal fills a row of maxPerLine cells, then the next row below; Vertical fills columns.</summary>
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public Sorting sorting = Sorting.None;
-	/// <summary>Cells per row (or column); 0 puts every child on one line.</summary>
+	/// <summary>Cells per row; 0 puts every child on one row.</summary>
 	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	/// <summary>Inactive children take no cell.</summary>
-	public bool hideInactive = true;
 
 	bool mReposition;
 
@@ -35,7 +30,7 @@ public class UIGrid : MonoBehaviour
 		if (mReposition) Reposition();
 	}
 
-	/// <summary>The children that take a cell, in layout order.</summary>
+	/// <summary>The active children, in layout order; inactive children take no cell.</summary>
 	List<Transform> GetChildList()
 	{
 		List<Transform> list = new List<Transform>();
@@ -43,13 +38,13 @@ public class UIGrid : MonoBehaviour
 		for (int i = 0; i < t.childCount; ++i)
 		{
 			Transform child = t.GetChild(i);
-			if (!hideInactive || child.gameObject.activeSelf) list.Add(child);
+			if (child.gameObject.activeSelf) list.Add(child);
 		}
 		if (sorting == Sorting.Alphabetic) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 		return list;
 	}
 
-	/// <summary>Puts child n at column n % maxPerLine and row n / maxPerLine (swapped for Vertical), cells growing right and down from the grid's origin.</summary>
+	/// <summary>Puts child n at column n % maxPerLine and row n / maxPerLine, cells growing right and down from the grid's origin.</summary>
 	public void Reposition()
 	{
 		mReposition = false;
@@ -57,10 +52,7 @@ public class UIGrid : MonoBehaviour
 		int x = 0, y = 0;
 		foreach (Transform child in list)
 		{
-			float depth = child.localPosition.z;
-			child.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, depth)
-				: new Vector3(cellWidth * y, -cellHeight * x, depth);
+			child.localPosition = new Vector3(cellWidth * x, -cellHeight * y, child.localPosition.z);
 			if (++x >= maxPerLine && maxPerLine > 0)
 			{
 				x = 0;

@@ -13,7 +13,7 @@ public class UITextList : MonoBehaviour
 	public void Add(string text)
 	{
 		mParagraphs.Add(text);
-		while (mParagraphs.Count > paragraphHistory && mParagraphs.Count > 0) mParagraphs.RemoveAt(0);
+		while (mParagraphs.Count > paragraphHistory) mParagraphs.RemoveAt(0);
 		UpdateLabel();
 	}
 

@@ -51,7 +51,6 @@ public class UIWidget : MonoBehaviour
 			return mTrans;
 		}
 	}
-
 }
 
 public class UILabel : UIWidget

@@ -24,7 +24,7 @@ namespace Prime31
 		/// <summary>Nothing is owned.</summary>
 		public static void queryInventory(string[] skus)
 		{
-			Debug.Log("GoogleIAB.queryInventory: " + (skus == null ? 0 : skus.Length) + " skus, none owned");
+			Debug.Log("GoogleIAB.queryInventory: " + skus.Length + " skus, none owned");
 		}
 
 		/// <summary>The purchase fails: nothing is paid.</summary>

@@ -13,18 +13,16 @@ namespace SimpleJSON
 	{
 		public virtual JSONNode this[string key] { get { return null; } set { } }
 
-		public virtual string Value { get { return ""; } set { } }
+		public virtual string Value { get { return ""; } }
 
 		public int AsInt
 		{
 			get { int v; return int.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : 0; }
-			set { Value = value.ToString(CultureInfo.InvariantCulture); }
 		}
 
 		public bool AsBool
 		{
 			get { bool v; double d; return bool.TryParse(Value, out v) ? v : double.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out d) && d != 0; }
-			set { Value = value ? "true" : "false"; }
 		}
 
 		public static implicit operator JSONNode(string s)
@@ -206,8 +204,8 @@ namespace SimpleJSON
 	/// <summary>A string, number, true/false or null; a number or literal is written back without quotes.</summary>
 	public class JSONData : JSONNode
 	{
-		string _value;
-		bool _literal;
+		readonly string _value;
+		readonly bool _literal;
 
 		public JSONData(string value)
 		{
@@ -223,7 +221,6 @@ namespace SimpleJSON
 		public override string Value
 		{
 			get { return _value; }
-			set { _value = value; _literal = false; }
 		}
 
 		internal override void Write(StringBuilder sb)
@@ -234,7 +231,7 @@ namespace SimpleJSON
 			}
 			else
 			{
-				WriteString(sb, _value ?? "");
+				WriteString(sb, _value);
 			}
 		}
 	}
@@ -246,7 +243,6 @@ namespace SimpleJSON
 
 		public JSONParser(string text)
 		{
-			if (text == null) throw new ArgumentNullException("text");
 			_text = text;
 		}
 

@@ -29,11 +29,9 @@ namespace UnityEngine
 	{
 		public AnimationClip clip { get; set; }
 		public string playing { get; private set; }
-		public bool isPlaying { get { return playing != null; } }
 
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(string animation) { playing = animation; return true; }
-		public void Stop() { playing = null; }
 	}
 
 	public class AnimatorControllerParameter
@@ -74,7 +72,6 @@ namespace UnityEngine
 
 		public bool IsName(string name) { return stateName != null && (name == stateName || name == "Base Layer." + stateName); }
 		public float normalizedTime { get { return stateName == null ? 0f : time / clipLength; } }
-		public float length { get { return clipLength; } }
 	}
 
 	public class Animator : Behaviour
@@ -107,11 +104,8 @@ namespace UnityEngine
 
 		public void SetBool(string name, bool value) { Set(name, AnimatorControllerParameterType.Bool, value); }
 		public bool GetBool(string name) { return values.TryGetValue(name, out object v) && v is bool b && b; }
-		public void SetFloat(string name, float value) { Set(name, AnimatorControllerParameterType.Float, value); }
-		public float GetFloat(string name) { return values.TryGetValue(name, out object v) && v is float f ? f : 0f; }
 
 		public void Play(string stateName) { Play(stateName, -1, 0f); }
-		public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			state = stateName.StartsWith("Base Layer.") ? stateName.Substring("Base Layer.".Length) : stateName;

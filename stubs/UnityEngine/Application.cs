@@ -17,20 +17,12 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static string dataPath { get { return PlayerHost.DataPath; } }
 		public static string streamingAssetsPath { get { return PlayerHost.DataPath; } }
-		public static string persistentDataPath { get { return PlayerHost.PersistentDataPath; } }
-		public static string temporaryCachePath { get { return Path.Combine(Path.GetTempPath(), "PlayerCache"); } }
-		public static string version { get; set; } = "1.0";
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static string loadedLevelName { get { return PlayerHost.CurrentScene; } }
 		public static bool isLoadingLevel { get { return PlayerHost.IsLoadingScene; } }
 
 		public static void Quit() { PlayerHost.QuitRequested = true; }
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 
-		public static void LoadLevel(string name) { PlayerHost.RequestScene(name, false, null); }
-		public static void LoadLevelAdditive(string name) { PlayerHost.RequestScene(name, true, null); }
 		public static AsyncOperation LoadLevelAsync(string name) { return PlayerHost.RequestScene(name, false, new AsyncOperation()); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return PlayerHost.RequestScene(name, true, new AsyncOperation()); }
 	}
@@ -46,7 +38,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return delta; } }
 		public static float unscaledTime { get { return unscaledNow; } }
 		public static float unscaledDeltaTime { get { return unscaled; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
@@ -75,7 +66,6 @@ namespace UnityEngine
 	{
 		public static int width { get { return PlayerHost.ScreenWidth; } }
 		public static int height { get { return PlayerHost.ScreenHeight; } }
-		public static float dpi { get { return 96f; } }
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
 		public static void SetResolution(int width, int height, bool fullscreen)
@@ -109,12 +99,8 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Values[key] = (long)value; }
-		public static void SetFloat(string key, float value) { Values[key] = (double)value; }
 		public static void SetString(string key, string value) { Values[key] = value; }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is long l ? (int)l : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out object v) && v is double d ? (float)d : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
@@ -137,19 +123,10 @@ namespace UnityEngine
 		static void Error(string kind, object message) { Console.Error.WriteLine(kind + ": " + (message ?? "Null")); }
 
 		public static void Log(object message) { Console.Out.WriteLine(message ?? "Null"); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Error("Warning", message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Error("Error", message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Error("Exception", exception); }
 		public static void LogException(Exception exception, Object context) { LogException(exception); }
-		public static void Assert(bool condition) { if (!condition) Error("Assert", "Assertion failed"); }
-		public static void Assert(bool condition, object message) { if (!condition) Error("Assert", message); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void Break() { Error("Warning", "Debug.Break"); }
 	}
 
 	public static class StackTraceUtility
@@ -166,7 +143,6 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		public static int currentLevel { get; private set; }
-		public static void SetQualityLevel(int index) { currentLevel = index; }
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { currentLevel = index; }
 	}
 

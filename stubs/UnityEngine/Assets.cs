@@ -14,11 +14,8 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly byte[] data;
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
 		internal TextAsset(byte[] bytes) { data = bytes; }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
-		public byte[] bytes { get { return data; } }
 		public override string ToString() { return text; }
 	}
 
@@ -39,7 +36,6 @@ namespace UnityEngine
 	public class AssetBundleRequest : AsyncOperation
 	{
 		internal Object result;
-		public Object asset { get { return result; } }
 	}
 
 	// Reads a file as the asset type asked for; engine assets that are not plain data (prefabs) are not there.
@@ -170,14 +166,6 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance) { return PlayerHost.Prefab(path, systemTypeInstance) ?? Assets.FromFile(Assets.FindAt(Root, path), systemTypeInstance); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
-		{
-			string dir = Path.Combine(Root, path);
-			if (!Directory.Exists(dir)) return new Object[0];
-			return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Select(f => Assets.FromFile(f, systemTypeInstance)).Where(o => o != null).ToArray();
-		}
-
 		public static Object[] FindObjectsOfTypeAll(Type type) { return PlayerHost.FindAll(type, true).ToArray(); }
 		public static void UnloadAsset(Object assetToUnload) { }
 		public static AsyncOperation UnloadUnusedAssets() { GC.Collect(); return new AsyncOperation { done = true }; }
@@ -196,16 +184,10 @@ namespace UnityEngine
 			return Directory.Exists(bare) ? new AssetBundle(bare) : null;
 		}
 
-		public static AssetBundle LoadFromFile(string path) { return Open(path); }
-		public static AssetBundle CreateFromFile(string path) { return Open(path); }
-
 		// A prefab in the bundle is the one the host registered as "bundle/name".
 		public bool Contains(string name) { return Assets.FindBelow(folder, name) != null || PlayerHost.Prefab(this.name + "/" + name, typeof(GameObject)) != null; }
 		public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
 		public Object LoadAsset(string name, Type type) { return PlayerHost.Prefab(this.name + "/" + name, type) ?? Assets.FromFile(Assets.FindBelow(folder, name), type); }
-		public Object Load(string name) { return LoadAsset(name); }
-		public Object Load(string name, Type type) { return LoadAsset(name, type); }
-		public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { result = LoadAsset(name, type), done = true }; }
 
 		public Object[] LoadAllAssets() { return LoadAllAssets(typeof(Object)); }
 		public Object[] LoadAllAssets(Type type)
@@ -213,12 +195,5 @@ namespace UnityEngine
 			return Directory.GetFiles(folder, "*", SearchOption.AllDirectories).Select(f => Assets.FromFile(f, type)).Where(o => o != null).ToArray();
 		}
 		public AssetBundleRequest LoadAllAssetsAsync() { return new AssetBundleRequest { result = LoadAllAssets().FirstOrDefault(), done = true }; }
-
-		public string[] GetAllAssetNames()
-		{
-			return Directory.GetFiles(folder, "*", SearchOption.AllDirectories).Select(f => Path.GetRelativePath(folder, f).Replace('\\', '/').ToLowerInvariant()).ToArray();
-		}
-
-		public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
 	}
 }

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public class AudioClip : Object
 	{
-		public float length { get; set; }
 	}
 
 	public class AudioSource : Behaviour
@@ -32,8 +31,6 @@ namespace UnityEngine
 		public void Play(bool withChildren) { Each(withChildren, true); }
 		public void Stop() { Stop(true); }
 		public void Stop(bool withChildren) { Each(withChildren, false); }
-		public void Clear() { }
-		public void Clear(bool withChildren) { }
 
 		void Each(bool withChildren, bool playing)
 		{

@@ -23,7 +23,6 @@ namespace UnityEngine
 		public delegate void WindowFunction(int id);
 
 		public static GUISkin skin { get; set; } = new GUISkin();
-		public static void Box(Rect position, string text) { }
 		public static void Box(Rect position, string text, GUIStyle style) { }
 		public static bool Button(Rect position, string text) { return false; }
 		public static Rect ModalWindow(int id, Rect clientRect, WindowFunction func, string text) { return clientRect; }

@@ -50,8 +50,6 @@ namespace UnityEngine
 			PlayerHost.SyncTree(this);
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		public Component AddComponent(Type componentType) { return PlayerHost.Add(this, componentType, true); }
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -77,7 +75,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 
 		// Every behaviour of an active object that has the method receives it, disabled ones too.
@@ -90,15 +87,6 @@ namespace UnityEngine
 					received |= PlayerHost.Send(mb, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			foreach (Transform t in transform.SelfAndDescendants())
-				t.gameObject.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// Active objects only; a name with '/' is a path from a root object.
@@ -115,9 +103,5 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return PlayerHost.objects.Where(g => !g.destroyed && g.activeInHierarchy && g.tag == tag).ToArray(); }
 	}
 }

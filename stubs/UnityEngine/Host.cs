@@ -19,6 +19,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static bool inFrame;
+		static bool quitSent;
 		static string pendingScene;
 		static bool pendingAdditive;
 		static AsyncOperation pendingOperation;
@@ -89,23 +90,13 @@ namespace UnityEngine
 			}
 			finally { inFrame = false; }
 			Time.Advance(FrameTime);
-			Input.EndFrame();
+			if (QuitRequested && !quitSent) Quit();
 		}
 
-		public static int Run(int maxFrames)
+		// The game quits at the end of the frame in which Application.Quit was called.
+		static void Quit()
 		{
-			int frames = 0;
-			while (frames < maxFrames && !QuitRequested)
-			{
-				Step();
-				frames++;
-			}
-			if (QuitRequested) Quit();
-			return frames;
-		}
-
-		internal static void Quit()
-		{
+			quitSent = true;
 			foreach (MonoBehaviour mb in Behaviours())
 				if (mb.live) Call(mb, "OnApplicationQuit");
 			PlayerPrefs.Save();
@@ -119,10 +110,6 @@ namespace UnityEngine
 			foreach (Type t in components) AddFilled(go, t, 0);
 			return go;
 		}
-
-		public static void SetKey(KeyCode key, bool down) { Input.SetKey(key, down); }
-		public static void SetMouse(Vector3 position, bool button0Down) { Input.SetMouse(position, button0Down); }
-		public static void AddTouch(Vector2 position, TouchPhase phase) { Input.AddTouch(new Touch { position = position, phase = phase }); }
 
 		public static void Reset()
 		{
@@ -139,8 +126,8 @@ namespace UnityEngine
 			pendingOperation = null;
 			CurrentScene = "";
 			QuitRequested = false;
+			quitSent = false;
 			Time.Reset();
-			Input.Reset();
 		}
 
 		internal static IEnumerable<MonoBehaviour> Behaviours()

@@ -62,8 +62,7 @@ namespace UnityEngine
 				return null;
 			}
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new[] { req.m_Type0, req.m_Type1 })
-					if (need != null && go.GetComponent(need) == null) Add(go, need, true);
+				if (go.GetComponent(req.m_Type0) == null) Add(go, req.m_Type0, true);
 			if (type == typeof(Transform)) return go.transform;
 			if (type == typeof(RectTransform)) return MakeRect(go);
 			Component c = (Component)Activator.CreateInstance(type, true);
@@ -257,11 +256,6 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour owner, string name)
 		{
 			invokes.RemoveAll(p => p.owner == (object)owner && (name == null || p.name == name));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string name)
-		{
-			return invokes.Any(p => p.owner == (object)owner && (name == null || p.name == name));
 		}
 
 		static void RunInvokes()

@@ -49,16 +49,10 @@ namespace UnityEngine
 			return PlayerHost.StartCoroutine(this, routine, methodName);
 		}
 
-		public void StopCoroutine(IEnumerator routine) { PlayerHost.StopCoroutines(this, c => c.routine == routine); }
 		public void StopCoroutine(Coroutine routine) { PlayerHost.StopCoroutines(this, c => c == routine); }
 		public void StopCoroutine(string methodName) { PlayerHost.StopCoroutines(this, c => c.methodName == methodName); }
 		public void StopAllCoroutines() { PlayerHost.StopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { PlayerHost.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerHost.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { PlayerHost.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { PlayerHost.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return PlayerHost.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return PlayerHost.IsInvoking(this, methodName); }
 	}
 }

@@ -37,17 +37,12 @@ namespace UnityEngine
 		public Color GetColor(string name) { return props.TryGetValue(name, out object v) && v is Color c ? c : Color.white; }
 		public void SetFloat(string name, float value) { props[name] = value; }
 		public float GetFloat(string name) { return props.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-		public void SetInt(string name, int value) { SetFloat(name, value); }
-		public int GetInt(string name) { return (int)GetFloat(name); }
 	}
 
 	public class MaterialPropertyBlock
 	{
 		internal readonly Dictionary<string, object> props = new Dictionary<string, object>();
-		public void SetColor(string name, Color value) { props[name] = value; }
 		public void SetFloat(string name, float value) { props[name] = value; }
-		public Color GetColor(string name) { return props.TryGetValue(name, out object v) && v is Color c ? c : Color.clear; }
-		public float GetFloat(string name) { return props.TryGetValue(name, out object v) && v is float f ? f : 0f; }
 		public void Clear() { props.Clear(); }
 	}
 
@@ -64,8 +59,6 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Rect rect { get; set; }
-		public Texture2D texture { get; set; }
 	}
 
 	public class Mesh : Object
@@ -75,7 +68,6 @@ namespace UnityEngine
 		public Vector2[] uv { get; set; } = new Vector2[0];
 		public Vector2[] uv2 { get; set; } = new Vector2[0];
 		public int[] triangles { get; set; } = new int[0];
-		public Bounds bounds { get; set; }
 
 		// Flat quads facing the camera, as the scripts build them.
 		public void RecalculateNormals() { normals = vertices.Select(v => Vector3.back).ToArray(); }
@@ -83,9 +75,7 @@ namespace UnityEngine
 
 	public class MeshFilter : Component
 	{
-		Mesh own;
 		public Mesh sharedMesh { get; set; }
-		public Mesh mesh { get { return own ?? (own = sharedMesh != null ? Object.Instantiate(sharedMesh) : new Mesh()); } set { own = value; sharedMesh = value; } }
 	}
 
 	public class Renderer : Component
@@ -95,7 +85,6 @@ namespace UnityEngine
 		MaterialPropertyBlock block;
 
 		public bool enabled { get; set; } = true;
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
 		public int sortingOrder { get; set; }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
@@ -135,7 +124,6 @@ namespace UnityEngine
 
 	public class TrailRenderer : Renderer
 	{
-		public float time { get; set; } = 5f;
 		public float startWidth { get; set; } = 1f;
 		public float endWidth { get; set; } = 1f;
 	}
@@ -166,7 +154,6 @@ namespace UnityEngine
 		public float orthographicSize { get; set; } = 5f;
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
@@ -212,8 +199,6 @@ namespace UnityEngine
 			if (orthographic) return new Ray(ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane)), transform.forward);
 			return new Ray(transform.position, ViewportToWorldPoint(new Vector3(v.x, v.y, 1f)) - transform.position);
 		}
-
-		public void Render() { }
 	}
 
 	public static class Gizmos

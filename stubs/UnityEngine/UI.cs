@@ -4,20 +4,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-	// Listeners run in the order they were added; removing takes out every copy of the delegate.
 	[Serializable]
 	public class UnityEvent
 	{
-		readonly List<UnityAction> calls = new List<UnityAction>();
-		public void AddListener(UnityAction call) { calls.Add(call); }
-		public void RemoveListener(UnityAction call) { calls.RemoveAll(c => c == call); }
-		public void RemoveAllListeners() { calls.Clear(); }
-		public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
 	}
 
+	// Listeners run in the order they were added; removing takes out every copy of the delegate.
 	[Serializable]
 	public abstract class UnityEvent<T0, T1>
 	{
@@ -33,7 +27,6 @@ namespace UnityEngine.EventSystems
 {
 	public class EventSystem : MonoBehaviour
 	{
-		public static EventSystem current { get; set; }
 	}
 }
 
@@ -43,8 +36,5 @@ namespace UnityEngine.UI
 	{
 		[Serializable]
 		public class ButtonClickedEvent : Events.UnityEvent { }
-
-		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
 	}
 }

@@ -73,7 +73,6 @@ namespace UnityEngine
 		public bool isDone { get { return work.IsCompleted; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? failure : null; } }
-		public byte[] bytes { get { return isDone ? result : new byte[0]; } }
 		public string text { get { return isDone ? Encoding.UTF8.GetString(result) : ""; } }
 		public Texture2D texture { get { return isDone ? new Texture2D(2, 2) : null; } }
 

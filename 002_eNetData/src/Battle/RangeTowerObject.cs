@@ -8,15 +8,6 @@ public class RangeTowerObject : DestructibleObject
 	/// </summary>
 	public int[][] GetRangeArray()
 	{
-		return new int[][]
-		{
-			new int[] { 0, 0, 0, 1, 0, 0, 0 },
-			new int[] { 0, 0, 1, 1, 1, 0, 0 },
-			new int[] { 0, 1, 1, 1, 1, 1, 0 },
-			new int[] { 1, 1, 1, 0, 1, 1, 1 },
-			new int[] { 0, 1, 1, 1, 1, 1, 0 },
-			new int[] { 0, 0, 1, 1, 1, 0, 0 },
-			new int[] { 0, 0, 0, 1, 0, 0, 0 }
-		};
+		return BuffObject.GetRangeArray();
 	}
 }

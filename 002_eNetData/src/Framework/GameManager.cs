@@ -212,13 +212,11 @@ public class GameManager : MonoBehaviour
 					tile = obj.AddComponent<Tile>();
 				}
 				tile.gridPosition = new Vector2(x, y);
-				tile.ShowMoveSp(false);
-				tile.ShowAttackSp(false, false);
-				tile.ShowAttackSp(false, true);
 				column.Add(tile);
 			}
 			map.Add(column);
 		}
+		removeTileHighlights();
 	}
 
 	void CreateUnits(bool isEnemy)
@@ -365,10 +363,8 @@ public class GameManager : MonoBehaviour
 			}
 		}
 
-		List<MapObjectSet> sets = new List<MapObjectSet>();
-		sets.AddRange(_destObjects);
-		sets.AddRange(_buffTowers);
-		foreach (MapObjectSet set in sets)
+		// Buff towers are destructible objects too, so they are in _destObjects.
+		foreach (DestructibleObject set in _destObjects)
 		{
 			foreach (MapObject obj in set.GetChildMapObjList())
 			{

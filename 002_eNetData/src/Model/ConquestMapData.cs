@@ -61,16 +61,14 @@ public class cConquestMapData
 }
 
 /// <summary>
-/// The areas the player holds.
+/// The areas the player holds, kept by area id.
 /// </summary>
 public class ConquestTerritoryData
 {
-	private cConquestMapData _map;
 	private HashSet<int> _areaIDs = new HashSet<int>();
 
 	public void Initialize(cConquestMapData map)
 	{
-		_map = map;
 	}
 
 	public int AreaCount { get { return _areaIDs.Count; } }

@@ -118,12 +118,10 @@ public class ConquestRewardData
 /// </summary>
 public class ConquestSeasonData
 {
-	private cConquestData _conquest;
 	private SeasonData _season;
 
 	public void Initialize(cConquestData conquest)
 	{
-		_conquest = conquest;
 	}
 
 	public long SeasonEndTime { get { return (_season != null) ? _season.SeasonEnd : 0; } }

@@ -43,10 +43,10 @@ public enum eItemUseData_Type
 /// <summary>
 /// ResCode of the play-time event reward answer; 100 is the reward taken.
 /// </summary>
-public enum ePlayTimeEvent_PostCode
+public static class ePlayTimeEvent_PostCode
 {
-	PostError,
-	Ok = 100,
+	public const int PostError = 0;
+	public const int Ok = 100;
 }
 
 /// <summary>

@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using UnityEngine;
-using ns;
 
 /// <summary>
 /// Battle result panel. Ready prepares it hidden at the end of a battle; SetBattleResultInfo shows
@@ -51,16 +49,6 @@ public class BattleResultPanel : BattleUI_Element
 	/// </summary>
 	public void OnBattleExit_ReChallenge()
 	{
-		scBattle battleScene = Single<SceneManager>.Instance.CurrScene as scBattle;
-		scBattle_InitFromAdventureBattle init = battleScene.battleInit as scBattle_InitFromAdventureBattle;
-
-		SD_AdventureBattleResult sd = new SD_AdventureBattleResult();
-		sd.dungeonIndex = init._dungeonIndex;
-		sd.FieldId = init._fieldIndex;
-		sd.FieldType = init._fieldType;
-		sd.resultInfo = new BattleResultInfo(_resultInfo);
-		sd._deckHeroList = new List<eNetData.Common.DeckHero>(BattleRecord.Inst._deckHeroList);
-
-		Single<SceneManager>.Instance.ChangeScene(eScene.Territory, sd);
+		PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo);
 	}
 }

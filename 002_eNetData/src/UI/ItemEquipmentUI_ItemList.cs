@@ -16,9 +16,7 @@ public class ItemEquipmentUI_ItemList : wUIElement
 	public void Setup(eDetailItemType slotType)
 	{
 		_slotType = slotType;
-		_socketMode = false;
-		RebuildItemList();
-		SetVisible(true);
+		ShowItems(false);
 	}
 
 	public bool IsSocketMode()

@@ -1,8 +1,9 @@
 using eNetData.Common;
+using ns;
 
 /// <summary>
-/// Infuse screen for the item given as the first open parameter. The sort dialog reorders the
-/// list by the chosen order.
+/// Infuse screen for the item given as the first open parameter. The order chosen in the sort
+/// dialog is kept by the item inventory.
 /// </summary>
 public class ItemInfuseUI : wUIPopup
 {
@@ -10,11 +11,8 @@ public class ItemInfuseUI : wUIPopup
 	public ItemInfuseUI_Sort _sort;
 
 	private ItemSlot _item;
-	private eItemSortType _sortType;
 
 	public ItemInfuseUI() : base(eUI.ItemInfuse) {}
-
-	public eItemSortType SortType { get { return _sortType; } }
 
 	public override void OnOpen(params object[] parameters)
 	{
@@ -34,7 +32,7 @@ public class ItemInfuseUI : wUIPopup
 
 	public void OnSort(eItemSortType sort)
 	{
-		_sortType = sort;
+		Single<GameInfo>.Instance.ItemInven.SortType = sort;
 		RefreshUI();
 	}
 

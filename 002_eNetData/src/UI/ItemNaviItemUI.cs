@@ -1,24 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// One entry of the item navigation list: a place where the item can be found. A click sends the
-/// player there.
+/// One entry of the item navigation list; an IItemNaviItemPlace redraws itself against it.
 /// </summary>
 public class ItemNaviItemUI : MonoBehaviour
 {
-	public UILabel _placeLabel;
-
-	private IItemNaviItemPlace _place;
-
-	public void Setup(IItemNaviItemPlace place)
-	{
-		_place = place;
-		_place.refresh(this);
-	}
-
-	public void OnClick_GoTo()
-	{
-		if (_place != null)
-			_place.goTo();
-	}
 }

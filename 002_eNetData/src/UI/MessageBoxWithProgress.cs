@@ -1,14 +1,11 @@
 using System.Collections;
-using UnityEngine;
 
 /// <summary>
-/// Message box with an item sprite and a progress bar. StartProgress fills the bar over
-/// ProgressTime, then closes the box and runs the progress callback.
+/// Message box with an item sprite and a progress bar. StartProgress fills the bar, then closes
+/// the box and runs the progress callback.
 /// </summary>
 public class MessageBoxWithProgress : wUISystemPopup
 {
-	private const float ProgressTime = 1f;
-
 	public UISprite _itemSprite;
 	public UISlider _progress;
 
@@ -34,10 +31,7 @@ public class MessageBoxWithProgress : wUISystemPopup
 
 	private IEnumerator Progress()
 	{
-		if (_progress != null)
-			yield return StartCoroutine(UIUtils.Animate_SliderUpdate(_progress, 0f, 1f));
-		else
-			yield return new WaitForSeconds(ProgressTime);
+		yield return StartCoroutine(UIUtils.Animate_SliderUpdate(_progress, 0f, 1f));
 
 		MessageBoxOkCallback cb = _cbProgress;
 		Close();

@@ -64,7 +64,8 @@ namespace eNetData.Common
         /// </summary>
         ERROR_FAIL_CHARGE_MAX_SKILL_POINT               = 42,
 
-        // The names the error message table (HttpErrorData) uses for the codes above, in the same order.
+        // The names the error message table (HttpErrorData) uses for the codes above, in the same order; the two time
+        // messages go by their message keys (Msg1 "Not_Start_Time", Msg2 "Not_ApplyTime").
         LowUserLevel                                     = ERROR_NOT_ENOUGH_ACCOUNT_LEVEL,
         ExploreSystem1                                   = ERROR_EXPLORE_NOT_FINISH,
         ExploreSystem2                                   = ERROR_NOT_ANYMORE_IMMEDIATELY_END_EXPLORE,
@@ -76,8 +77,8 @@ namespace eNetData.Common
         GuildWarErr3                                     = ERROR_NOT_ENABLE_FIRE_MEMBER_WHEN_GUILD_BATTLE,
         GuildWarMsg1                                     = ERROR_GUILD_BATTLE_NOT_ENOUGH_GUILD_GRADE,
         GuildWarMsg2                                     = ERROR_GUILD_BATTLE_ALREADY_APPLY_COMPLETED,
-        GuildWarTimeMsg1                                 = ERROR_GUILD_BATTLE_NOT_APPLY_TIME,
-        GuildWarTimeMsg2                                 = ERROR_GUILD_BATTLE_NOT_START_TIME,
+        GuildWarTimeMsg1                                 = ERROR_GUILD_BATTLE_NOT_START_TIME,
+        GuildWarTimeMsg2                                 = ERROR_GUILD_BATTLE_NOT_APPLY_TIME,
         GuildWarTimeMsg3                                 = ERROR_GUILD_BATTLE_NOT_SET_DECK_TIME,
         GuildWarMsg3                                     = ERROR_GUILD_BATTLE_NOT_APPLY,
         GuildWarMsg4                                     = ERROR_GUILD_BATTLE_EXIST_APPLY_DATA,
