@@ -51,7 +51,13 @@ public static class GameScenes
 	static void BuildGameGlobal(GameObject go)
 	{
 		PlayerHost.AddFilled<GameServer>(go)._useDummyServer = UseDummyServer;
-		PlayerHost.AddFilled<GameGlobal>(go);
+		// The arena's network pieces that the code selects with _arenaUseTCP, on one object.
+		GameGlobal global = go.AddComponent<GameGlobal>();
+		global._p2pNetworkStuffObj = new GameObject("P2PNetworkStuff");
+		global._p2pNetworkStuffObj.transform.parent = go.transform;
+		global._p2pNetworkMgr = PlayerHost.AddFilled<P2PNetworkManager_TCP>(global._p2pNetworkStuffObj);
+		global._p2pNetworkCom = PlayerHost.AddFilled<P2PNetworkCommunicator_TCP>(global._p2pNetworkStuffObj);
+		global._userCmdCtrl = PlayerHost.AddFilled<UserCommandController_TCP>(global._p2pNetworkStuffObj);
 		PlayerHost.AddFilled<DbManager>(go);
 		BundleManager bundles = PlayerHost.AddFilled<BundleManager>(go);
 		bundles._bundleLoader._bundleTableLocal = Resources.Load<TextAsset>("BundleTable");
@@ -156,12 +162,13 @@ public static class GameScenes
 			if (panel != null && panel.GetComponent<TurnUI>() != null)
 				panel.GetComponent<TurnUI>().CharImaPre = Resources.Load<GameObject>("Prefabs/Battle/HeroSlotUI");
 		}
-		// Skill 1, skill 2, cancel targeting, auto, end turn, cancel, normal attack.
-		controlUI._buttonList = new ControlButtonUI[7];
+		// The buttons in ControlUI's order, each named for what it does (a tap is UIEventTrigger.OnClick on it).
+		string[] buttons = { "Skill1", "Skill2", "CancelTargeting", "Auto", "EndTurn", "Cancel", "NormalAttack" };
+		controlUI._buttonList = new ControlButtonUI[buttons.Length];
 		for (int i = 0; i < controlUI._buttonList.Length; i++)
 		{
 			Type button = i == ControlUI.SKILL1 || i == ControlUI.SKILL2 || i == ControlUI.NORMAL_ATTACK_BUTTON ? typeof(SkillButtonUI) : typeof(ControlButtonUI);
-			controlUI._buttonList[i] = (ControlButtonUI)PlayerHost.CreateRoot("Button" + i, button).GetComponent(button);
+			controlUI._buttonList[i] = (ControlButtonUI)PlayerHost.CreateRoot(buttons[i], button).GetComponent(button);
 			controlUI._buttonList[i].transform.parent = controlUI.transform;
 		}
 	}

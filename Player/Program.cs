@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the game as Unity would: registers the scenes, loads the Intro scene and runs frames until the game quits
-/// or the frame count given on the command line (default 3600) has run.
+/// or the frame count given on the command line (default 3600) has run; then plays the commands read from standard
+/// input (PlayerCommands) until its end.
 /// </summary>
 public static class Program
 {
@@ -18,6 +19,7 @@ public static class Program
 
 		int ran = GameScenes.Play(frames);
 		Console.WriteLine(string.Format("Player: {0} frames, scene {1}", ran, PlayerHost.CurrentScene));
+		PlayerCommands.Run(Console.In);
 		return 0;
 	}
 }

@@ -28,6 +28,9 @@ namespace UnityEngine
 
 		public static void LoadScene(string name) { RequestScene(name, false, null); }
 
+		/// <summary>The key is down (Input.GetKeyDown) during the next frame.</summary>
+		public static void PressKey(KeyCode key) { Input.keysDown.Add(key); }
+
 		internal static bool IsLoadingScene { get { return pendingScene != null; } }
 
 		internal static AsyncOperation RequestScene(string name, bool additive, AsyncOperation op)
@@ -88,7 +91,7 @@ namespace UnityEngine
 				RunDestroys();
 				if (pendingScene != null) FinishSceneLoad();
 			}
-			finally { inFrame = false; }
+			finally { inFrame = false; Input.keysDown.Clear(); }
 			Time.Advance(FrameTime);
 			if (QuitRequested && !quitSent) Quit();
 		}

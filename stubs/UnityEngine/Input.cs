@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Input with no device attached.
+// Stand-in for the Unity engine: Input with no device attached; the host presses keys (PlayerHost.PressKey).
 
 namespace UnityEngine
 {
@@ -19,15 +19,17 @@ namespace UnityEngine
 		Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
 	}
 
-	// No device is attached: nothing is pressed, touched or moved.
+	// No device is attached: nothing is touched or moved; a key the host pressed is down for one frame.
 	public static class Input
 	{
+		internal static readonly System.Collections.Generic.HashSet<KeyCode> keysDown = new System.Collections.Generic.HashSet<KeyCode>();
+
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static int touchCount { get { return 0; } }
 		public static Touch[] touches { get { return new Touch[0]; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }

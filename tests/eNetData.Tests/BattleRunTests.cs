@@ -6,8 +6,8 @@ namespace eNetData.Tests
 	public class BattleRunTests
 	{
 		// From Territory into a single play battle on the shipped data: scBattle sets up the map and both sides,
-		// the player's units are handed to the AI with the auto button each turn, and turns run until one side
-		// has no unit left and the battle reports its result.
+		// the player taps the auto button each turn (UserCommandController_TCP hands the unit to the AI), and turns
+		// run until one side has no unit left and the battle reports its result.
 		[Fact]
 		public void ASinglePlayBattleRunsTurnsUntilOneSideFallsAndReportsTheResult()
 		{
@@ -22,11 +22,13 @@ namespace eNetData.Tests
 					PlayerHost.Step();
 					if (UnityEngine.Object.FindObjectOfType(typeof(BattleUI)) == null)
 						continue;
-					if (BattleStateManager.Instance.state == BattleStateId.PLAY)
+					// The auto button on screen, wired once the battle interface is set up.
+					ControlButtonUI auto = ((ControlUI)BattleUI.Instance.GetUI(BattleUI_ID.CONTROL_UI))._buttonList[ControlUI.AUTO];
+					if (BattleStateManager.Instance.state == BattleStateId.PLAY && auto.gameObject.activeInHierarchy && auto.GetComponent<UIEventTrigger>() != null)
 					{
 						Unit unit = TurnManager.Instance.GetControlledUnit();
 						if (unit != null && !unit.GetIsEnemy() && unit._stageMgr.state == UnitStateId.IDLE && !unit._unitVars._isAI)
-							((ControlUI)BattleUI.Instance.GetUI(BattleUI_ID.CONTROL_UI)).ClickAutoBt();
+							PlayerCommands.Do("tap UIEventTrigger.OnClick Auto");
 					}
 					result = BattleUI.Instance.GetUI(BattleUI_ID.BATTLE_RESULT_PANEL) as BattleResultPanel;
 				}

@@ -21,13 +21,13 @@ namespace eNetData.Tests
 		}
 
 		[Fact]
-		public void DialogIsShownBeforeOnOpenAndRefreshAndClosesOnlyOnce()
+		public void ACreatedDialogIsOnScreenOpenShowsItBeforeOnOpenAndRefreshAndItClosesOnlyOnce()
 		{
 			LoggingDialog dlg = new GameObject("dialog").AddComponent<LoggingDialog>();
 			dlg.SetOpenEffect(false);
 
 			dlg.UpdateFrame();
-			Assert.False(dlg.IsVisible);
+			Assert.True(dlg.IsVisible);
 
 			dlg.Open(1, "a");
 			Assert.True(dlg.IsVisible);
@@ -36,7 +36,7 @@ namespace eNetData.Tests
 			dlg.Close();
 			dlg.Close();
 			Assert.False(dlg.IsVisible);
-			Assert.Equal(new[] { "show", "open:2", "refresh", "update", "hide", "close" }, dlg.Calls);
+			Assert.Equal(new[] { "update", "show", "open:2", "refresh", "update", "hide", "close" }, dlg.Calls);
 		}
 	}
 }

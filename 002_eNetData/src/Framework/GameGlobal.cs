@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// The global object that the first scene loads from "Prefabs/Common/GameGlobal" and that lasts
-/// for the whole run. It holds the arena network pieces shared between the matching screens and
-/// the battle, and the friendly match choice.
+/// for the whole run. It carries out the scene changes queued with SceneManager.ChangeSceneAsync,
+/// holds the arena network pieces shared between the matching screens and the battle, and the
+/// friendly match choice.
 /// </summary>
 public class GameGlobal : MonoBehaviour
 {
@@ -27,6 +28,11 @@ public class GameGlobal : MonoBehaviour
 	{
 		Inst = this;
 		DontDestroyOnLoad(gameObject);
+	}
+
+	void Update()
+	{
+		SceneManager.Instance.Update();
 	}
 
 	public bool GetIsFriendlyMatch()

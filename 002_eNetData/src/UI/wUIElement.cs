@@ -11,8 +11,7 @@ public class wUIElement : MonoBehaviour
 {
 	private bool _initialized = false;
 	/// <summary>
-	/// Set only through SetVisible, so an element counts as visible once it was shown, whatever
-	/// state its object was saved in.
+	/// Set only through SetVisible: the element was shown and not hidden since.
 	/// </summary>
 	private bool _visible = false;
 	private List<GameObject> _gradeStars = new List<GameObject>();
@@ -23,7 +22,11 @@ public class wUIElement : MonoBehaviour
 	public string GradeStar1 { get { return "Icon_Star1_1"; } }
 	public string GradeStar2 { get { return "Icon_Star2_1"; } }
 
-	public bool IsVisible { get { return _visible && gameObject.activeSelf; } }
+	/// <summary>
+	/// An element is on screen while its object is active, as a dialog made by Create is from its
+	/// prefab before anything shows it.
+	/// </summary>
+	public bool IsVisible { get { return gameObject.activeSelf; } }
 
 	public virtual void Initialize()
 	{
@@ -41,7 +44,7 @@ public class wUIElement : MonoBehaviour
 	{
 		if (visible)
 		{
-			if (IsVisible)
+			if (_visible && IsVisible)
 				return;
 
 			_visible = true;
