@@ -31,9 +31,13 @@ public static class PlayerCommands
 			{
 				Do(line);
 			}
-			catch (Exception e)
+			catch (ArgumentException e)
 			{
-				Console.WriteLine("Player: " + (e is TargetInvocationException ? e.InnerException : e));
+				Console.WriteLine("Player: " + e.Message);
+			}
+			catch (TargetInvocationException e)
+			{
+				Console.WriteLine("Player: " + e.InnerException);
 			}
 		}
 	}
@@ -124,7 +128,8 @@ public static class PlayerCommands
 
 	/// <summary>
 	/// The current scene, then each open dialog (a shown wUIDialog or an active battle panel) with the name and text
-	/// of each active, non-empty label whose nearest dialog it is; labels under no dialog (line messages) come last.
+	/// of each active, non-empty label whose nearest dialog it is; the interface's labels under no dialog (line
+	/// messages) come last.
 	/// </summary>
 	static void Screen()
 	{
@@ -136,16 +141,19 @@ public static class PlayerCommands
 			foreach (UILabel label in labels.Where(l => DialogOf(l) == dialog))
 				Console.WriteLine("  " + label.gameObject.name + ": " + label.text);
 		}
-		UILabel[] others = labels.Where(l => DialogOf(l) == null).ToArray();
+		UILabel[] others = labels.Where(l => DialogOf(l) == null && l.GetComponentInParent<UIAnchor>() != null).ToArray();
 		if (others.Length > 0)
-			Console.WriteLine("other");
+			Console.WriteLine("other labels");
 		foreach (UILabel label in others)
 			Console.WriteLine("  " + label.gameObject.name + ": " + label.text);
 	}
 
+	/// <summary>A shown dialog, a shown element that stands in no other (as a scene's popup does), a battle panel.</summary>
 	static bool IsOpenDialog(Component c)
 	{
-		return c is wUIDialog dialog ? dialog.IsVisible : c is BattleUI_Element;
+		if (c is wUIElement element)
+			return element.IsVisible && (element is wUIDialog || element.transform.parent == null || element.transform.parent.GetComponentInParent<wUIElement>() == null);
+		return c is BattleUI_Element;
 	}
 
 	static Component DialogOf(UILabel label)

@@ -22,11 +22,12 @@ public static class GameScenes
 	{
 		ClientData.CdnUrlSetting = new Uri(System.IO.Path.Combine(PlayerHost.DataPath, "CDN")).AbsoluteUri;
 		ZalvanorSignIn.Register();
+		GamePrefabs.Register();
 		PlayerHost.RegisterPrefab("Prefabs/Common/GameGlobal", BuildGameGlobal);
 		PlayerHost.RegisterPrefab("Prefabs/Common/LoadingUI Root (2D)", go => PlayerHost.AddFilled<LoadingUI>(go));
 		PlayerHost.RegisterScene(Intro, () => BuildScene<scIntro>(intro => intro._platformCalvalor.AddComponent<Platform_Calvalor>()));
 		PlayerHost.RegisterScene(Loading, () => BuildScene<scLoading>(null));
-		PlayerHost.RegisterScene(Territory, () => BuildScene<scTerritory>(null, typeof(StructureManager), typeof(TerritoryUIManager)));
+		PlayerHost.RegisterScene(Territory, () => BuildScene<scTerritory>(BuildTerritory, typeof(StructureManager), typeof(TerritoryUIManager), typeof(TroopOrganizationInfo)));
 		PlayerHost.RegisterScene(Battle, () => BuildScene<scBattle>(BuildBattle));
 		PlayerHost.RegisterScene(Conquest, () => BuildScene<scConquest>(null));
 	}
@@ -59,6 +60,7 @@ public static class GameScenes
 		global._p2pNetworkCom = PlayerHost.AddFilled<P2PNetworkCommunicator_TCP>(global._p2pNetworkStuffObj);
 		global._userCmdCtrl = PlayerHost.AddFilled<UserCommandController_TCP>(global._p2pNetworkStuffObj);
 		PlayerHost.AddFilled<DbManager>(go);
+		go.AddComponent<TimeEventTimer>();
 		BundleManager bundles = PlayerHost.AddFilled<BundleManager>(go);
 		bundles._bundleLoader._bundleTableLocal = Resources.Load<TextAsset>("BundleTable");
 		bundles._atlasMatTable = ScriptableObject.CreateInstance<AtlasMaterialTable>();
@@ -67,6 +69,25 @@ public static class GameScenes
 		for (int i = 0; i < sound._effectSound.Length; i++)
 			sound._effectSound[i] = new Channel { _audioSrc = go.AddComponent<AudioSource>() };
 		PlayerHost.AddFilled<UIManager>(go);
+	}
+
+	/// <summary>
+	/// The territory's buildings, one per building row, named after its type, under the structure manager's first
+	/// layer: each a button with its art and its name sign. The scene's own dialogs start closed.
+	/// </summary>
+	static void BuildTerritory(scTerritory territory)
+	{
+		StructureManager structures = UnityEngine.Object.FindObjectOfType<StructureManager>();
+		foreach (StructureInfo info in DbManager.Instance._data_TerritoryG._dataList)
+		{
+			GameObject building = new GameObject(((StruntureType)info.Index).ToString(), typeof(UIButton));
+			building.transform.parent = structures._territoryObject_Layer1.transform;
+			GamePrefabs.Child<UISprite>(building, "Art");
+			GamePrefabs.Add<Structure>(building)._strType = (StruntureType)info.Index;
+		}
+		TerritoryUIManager ui = UnityEngine.Object.FindObjectOfType<TerritoryUIManager>();
+		foreach (Component dialog in new Component[] { ui.arenaUI, ui.arenaRewardUI, ui.arenaMatchingUI, ui.contentsLockUI })
+			dialog.gameObject.SetActive(false);
 	}
 
 	/// <summary>

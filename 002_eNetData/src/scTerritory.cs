@@ -83,6 +83,10 @@ public class scTerritory : SceneBase
 		// Alarm 초기화
 		ns.Single<GameInfo>.Instance.Alarm.Init();
 
+		// The menu bar and the user info, as scConquest makes them for its scene.
+		UIManager.Instance.CreateAndOpenDialog(eUI.MenuBar, "MenuBar", eUIAnchor.TopRight);
+		UIManager.Instance.CreateAndOpenDialog(eUI.UserInfo,  "UserInfo", eUIAnchor.TopLeft);
+
 		// 알람 체크
 		TerritoryUIManager.Instance.territoryUIAccountMenu.SetAlarm();
 		

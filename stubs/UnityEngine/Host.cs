@@ -107,6 +107,8 @@ namespace UnityEngine
 
 		public static T AddFilled<T>(GameObject go) where T : Component { return (T)AddFilled(go, typeof(T), 0); }
 
+		public static Component AddFilled(GameObject go, Type type) { return AddFilled(go, type, 0); }
+
 		public static GameObject CreateRoot(string name, params Type[] components)
 		{
 			GameObject go = new GameObject(name);

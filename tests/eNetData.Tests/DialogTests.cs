@@ -6,26 +6,11 @@ using Xunit;
 namespace eNetData.Tests
 {
 	/// <summary>
-	/// A dialog of the started game, its prefab registered before UIManager first loads it.
+	/// A dialog of the started game, from the Player's own prefabs.
 	/// </summary>
 	[Collection("Started game")]
 	public class DialogTests
 	{
-		/// <summary>
-		/// The hero inventory prefab: the dialog, its list's row template (hidden, as a template is) holding the
-		/// hero cell template.
-		/// </summary>
-		static void BuildHeroInventory(GameObject go)
-		{
-			HeroInventoryUI ui = PlayerHost.AddFilled<HeroInventoryUI>(go);
-			ui._scrollView.maxPerLine = 4;
-			GameObject row = ui._scrollView.itemPrefab;
-			row.SetActive(false);
-			HeroInventoryItemBagUI bag = PlayerHost.AddFilled<HeroInventoryItemBagUI>(row);
-			HeroInventoryItemUI cell = PlayerHost.AddFilled<HeroInventoryItemUI>(bag._itemPrefab);
-			cell._gradeBack.AddComponent<UISprite>();
-		}
-
 		/// <summary>The level labels of the hero cells in list order: rows top to bottom, cells left to right.</summary>
 		static List<string> ShownLevels(HeroInventoryUI ui)
 		{
@@ -46,7 +31,6 @@ namespace eNetData.Tests
 		[Fact]
 		public void TheHeroMenuOpensTheInventoryOnTheUsersHeroesItsTabShowsTheOwnedOnesAndCloseShutsIt()
 		{
-			PlayerHost.RegisterPrefab("Prefabs/NGUI_Prefabs/HeroInventoryUI", BuildHeroInventory);
 			HeroInventory heroes = GameInfo.Instance.HeroInven;
 
 			TerritoryUIManager.Instance.territoryUIAccountMenu.OnClick_HeroBtn();

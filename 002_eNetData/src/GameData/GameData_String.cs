@@ -19,8 +19,8 @@ public class GameData_String : GameData
 	private Dictionary<string, string> _textByKey = null;
 
 	/// <summary>
-	/// The text for the key with {0}..{3} filled from the arguments; the key itself when the table
-	/// has no such text. The first row with a key wins.
+	/// The text for the key with {0}..{3} filled from the arguments; the key itself, followed by the
+	/// arguments given, when the table has no such text. The first row with a key wins.
 	/// </summary>
 	public string GetString(string key, string arg0 = null, string arg1 = null, string arg2 = null, string arg3 = null)
 	{
@@ -39,7 +39,8 @@ public class GameData_String : GameData
 		string text;
 		if (key == null || !_textByKey.TryGetValue(key, out text))
 		{
-			return key;
+			string args = string.Join(", ", new[] { arg0, arg1, arg2, arg3 }).TrimEnd(',', ' ');
+			return args.Length > 0 ? key + "(" + args + ")" : key;
 		}
 		return StringUtil.Format(text, arg0, arg1, arg2, arg3);
 	}

@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The prefabs as the project would hold them, registered with the host as the scenes are: every prefab that
+/// UIManager or a script loads by path carries the class named like it (or the one that Classes gives), with its
+/// serialized references filled; Parts adds what filling can't know (a list's row and cell templates, the entries
+/// of the arrays that the code indexes, an input or a sprite where the code reads one). Art stays blank.
+/// </summary>
+public static partial class GamePrefabs
+{
+	/// <summary>Prefabs named otherwise than the class they carry.</summary>
+	static readonly Dictionary<string, string> Classes = new Dictionary<string, string>
+	{
+		{ "ConsolePrefab", "ConsoleUI" }, { "MenuBar", "MenuBarHandler" }, { "QuitDialog", "QuitDialogHandler" },
+		{ "PostWindow", "PostUI" }, { "AchievementWindow", "AchievementUI" }, { "Chat_Window", "ChatUI" },
+		{ "ShopMain", "CashShopUI" }, { "Cells", "CellController" }, { "ContentShopCells", "ContentShopCellController" },
+		{ "ItemComposeUI", "ItemCompositeUI" }, { "ItemUpgradeUI", "ItemPromotionUI" }, { "ItemInfoUI", "ItemInfoResultUI" },
+		{ "SetAdventureDeckUI", "TroopOrganizationUI" }, { "SelectAdvTowerUI", "SelectAdventureUI" },
+		{ "UserDetailInfo_Arena", "UserDetailInfoUI_Arena" }, { "MissionAchieveUI_new", "MissionAchieveUI" },
+		{ "MissionTimeItem", "MissionItemUI" }, { "SocketCollectReserveItem", "SocketCollectReserveItemUI" },
+		{ "SocketDicItem", "SocketDicItemUI" }, { "GuildBattleGuardSetUI", "GuildGuardSetUI" },
+		{ "ConquestBuffInfo", "ConquestBuffInfoUI" }, { "TimeEventUI", "PlayTimeEventUI" },
+		{ "TimeEventButtonUI", "PlayTimeEventButtonUI" }, { "HelpWindow_Old", "HelpUI_Old" },
+		{ "ColosseumDeckUI", "ColosseumDeckSettingUI" }, { "Prologue_1", "TutorialPrologue" },
+		{ "DisplayUI", "DisplayInfoUI" }, { "GetItemWindow", "AcquiredItemNotification" }, { "HeroItem_Long", "HeroSlotImage_Long" },
+	};
+
+	/// <summary>Per class, what its prefab holds beyond the filled references.</summary>
+	static readonly Dictionary<Type, Action<Component>> Parts = new Dictionary<Type, Action<Component>>();
+
+	public static void Register()
+	{
+		PlayerHost.RegisterPrefabRule(ByClass);
+		// A line message is a label that LineMessageManager fills; the touch protector a plain blocker.
+		PlayerHost.RegisterPrefab("Prefabs/NGUI_Prefabs/LineMessage_Common", go => Child<UILabel>(go, "Label"));
+		PlayerHost.RegisterPrefab("Prefabs/NGUI_Prefabs/LineMessage_Notice", go => Child<UILabel>(go, "Label"));
+		PlayerHost.RegisterPrefab("Prefabs/NGUI_Prefabs/TouchProtector", go => go.AddComponent<BoxCollider>());
+
+		// The hero inventory: its list's row template holding the hero cell template.
+		Part<HeroInventoryUI>(ui =>
+		{
+			ui._scrollView.maxPerLine = 4;
+			HeroInventoryItemBagUI bag = Template<HeroInventoryItemBagUI>(ui._scrollView.itemPrefab);
+			Add<HeroInventoryItemUI>(bag._itemPrefab)._gradeBack.AddComponent<UISprite>();
+		});
+	}
+
+	/// <summary>The prefab of a path under Prefabs/ whose name gives a class of the game: that class, filled.</summary>
+	static Action<GameObject> ByClass(string path)
+	{
+		if (!path.StartsWith("Prefabs/"))
+			return null;
+		string name = path.Substring(path.LastIndexOf('/') + 1);
+		Type type = typeof(UIManager).Assembly.GetType(Classes.TryGetValue(name, out string className) ? className : name);
+		if (type == null || !typeof(Component).IsAssignableFrom(type))
+			return null;
+		return go => Add(go, type);
+	}
+
+	/// <summary>The class on the object with its references filled and its parts.</summary>
+	public static Component Add(GameObject go, Type type)
+	{
+		Component c = PlayerHost.AddFilled(go, type);
+		if (Parts.TryGetValue(type, out Action<Component> parts))
+			parts(c);
+		return c;
+	}
+
+	public static T Add<T>(GameObject go) where T : Component { return (T)Add(go, typeof(T)); }
+
+	static void Part<T>(Action<T> parts) where T : Component { Parts[typeof(T)] = c => parts((T)c); }
+
+	/// <summary>A list's template: hidden, as a template is, carrying its class.</summary>
+	public static T Template<T>(GameObject go) where T : Component
+	{
+		go.SetActive(false);
+		return Add<T>(go);
+	}
+
+	/// <summary>A new child object carrying the class.</summary>
+	public static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return Add<T>(child);
+	}
+
+	/// <summary>An array of count new children, each carrying the class.</summary>
+	public static T[] Children<T>(GameObject parent, string name, int count) where T : Component
+	{
+		return Enumerable.Range(0, count).Select(i => Child<T>(parent, name + i)).ToArray();
+	}
+}
