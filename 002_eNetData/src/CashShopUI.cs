@@ -50,6 +50,12 @@ public class CashShopUI : wUIDialog
 		SetTabButton( eTab );
 		// Runs after the tab is set, and resets _busy on every open.
 		Clear();
+		// The cells show the purchase counts that come with the in-app list.
+		GameServer.Instance.Request.request_InappList((data, state) =>
+		{
+			if (_scrollcontroller._IsInitiateComplete)
+				_scrollcontroller.ReloadCell();
+		});
 	}
 	
 	public override void OnClose()

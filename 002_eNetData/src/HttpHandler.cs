@@ -1182,6 +1182,9 @@ public class HttpHandler
         RES_INAPPLIST res = resData as RES_INAPPLIST;
         if (null == res || eResType.ERROR_SUCCESS != state) return false;
 
+        // The buy list counts the shop's purchases by shop index.
+        ns.Single<GameInfo>.Instance.Billing.SetupBuylist(string.IsNullOrEmpty(res.BuyList) ? null : NSJson.Deserialize<Dictionary<string, int>>(res.BuyList));
+
         return true;
     }
 
@@ -2883,8 +2886,8 @@ public class HttpHandler
 
     /// <summary>
     /// ResCode 100 subtracts the consumed materials. ResCode 0 replaces one shop entry with
-    /// NewData, the same way the refresh handler does. Only the ResCode 0 branch returns true;
-    /// every other outcome, including 100, returns false.
+    /// NewData, the same way the refresh handler does. Both return true, so the caller sees the
+    /// ResCode; every other outcome returns false.
     /// </summary>
     private bool response_ContentShopBuy(REQ_BASE reqData, object resData, eResType state)
     {
@@ -2917,6 +2920,7 @@ public class HttpHandler
                 }
 
             }
+            return true;
         }
         else if(res.ResCode == 0)
         {

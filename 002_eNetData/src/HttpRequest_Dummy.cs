@@ -38,6 +38,21 @@ public class HttpRequest_Dummy : HttpRequest
     /// </summary>
     public static string TcpServerSetting = string.Empty;
 
+    /// <summary>
+    /// The shop products bought with game money, counted by shop index: the buy list handed back with the in-app list.
+    /// </summary>
+    private Dictionary<string, int> _shopBuyCounts = new Dictionary<string, int>();
+
+    /// <summary>
+    /// Each content shop's selling list, reset time and paid refresh count, by shop type.
+    /// </summary>
+    private Dictionary<int, eNetData.Common.ContentShop> _contentShops = new Dictionary<int, eNetData.Common.ContentShop>();
+
+    /// <summary>
+    /// The explore floors with their heroes, times and early finishes, by explore id.
+    /// </summary>
+    private Dictionary<int, eNetData.Common.RES_EXPLORE_LIST_DATA> _exploreFloors = new Dictionary<int, eNetData.Common.RES_EXPLORE_LIST_DATA>();
+
     public HttpRequest_Dummy()
     {
 
@@ -128,6 +143,14 @@ public class HttpRequest_Dummy : HttpRequest
             _creators.Add(eHttpRequestUrl.WcInappList, dummy_InappList);
             _creators.Add(eHttpRequestUrl.WcShopPackageGet, dummy_LevelUpPackage_GetReward);
             _creators.Add(eHttpRequestUrl.WcDayOfToday, dummy_DayOfToday);
+
+            // shops, explore and trade
+            _creators.Add(eHttpRequestUrl.WcContentShopRefresh, dummy_ContentShopRefresh);
+            _creators.Add(eHttpRequestUrl.WcContentShopItemBuy, dummy_ContentShopBuy);
+            _creators.Add(eHttpRequestUrl.WcExploreList, dummy_ExploreList);
+            _creators.Add(eHttpRequestUrl.WcStartExplore, dummy_StartExplore);
+            _creators.Add(eHttpRequestUrl.WcEndExplore, dummy_EndExplore);
+            _creators.Add(eHttpRequestUrl.WcStartTrade, dummy_StartTrade);
         }
     }
 
@@ -481,10 +504,11 @@ public class HttpRequest_Dummy : HttpRequest
                     {
                         31101, 31201, 32101, 32201, 33101, 34201,
                         22052, 22071, 22090,
+                        21001, 21002, 15001,
                     };
 
                     // Indices with no row in the item table are skipped, so the inventory may hold
-                    // fewer than nine items. Size stays 30 either way.
+                    // fewer than twelve items. Size stays 30 either way.
                     for (int ii = 0; ii < dummyItemIndex.Length; ++ii)
                     {
                         ItemInfo itemInfo = DbManager.Instance._data_Item_List.GetData(dummyItemIndex[ii]);
@@ -595,6 +619,11 @@ public class HttpRequest_Dummy : HttpRequest
                 {
                     eNetData.Common.GameDataArray<eNetData.Common.ContentShop> contentShopData = new eNetData.Common.GameDataArray<eNetData.Common.ContentShop>();
                     contentShopData.DataList = new List<eNetData.Common.ContentShop>();
+                    // The four medal shops as the server holds them.
+                    foreach (eNetData.Common.eContentsType shopType in new[] { eNetData.Common.eContentsType.ConquestShop, eNetData.Common.eContentsType.ArenaShop, eNetData.Common.eContentsType.AllianceShop, eNetData.Common.eContentsType.GuildShop })
+                    {
+                        contentShopData.DataList.Add(GetContentShop((int)shopType));
+                    }
 
                     dummy.ResData1 = NSJson.Serialize(contentShopData);
                 }
@@ -1072,6 +1101,7 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_INAPPLIST dummy = new eNetData.Common.RES_INAPPLIST();
+        dummy.BuyList = NSJson.Serialize(_shopBuyCounts);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1276,6 +1306,11 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_EXPLORE_LIST dummy = new eNetData.Common.RES_EXPLORE_LIST();
+        dummy.Floors = new List<eNetData.Common.RES_EXPLORE_LIST_DATA>();
+        foreach (Explore_BaseInfo info in DbManager.Instance._data_ExploreBaseTable._dataList)
+        {
+            dummy.Floors.Add(GetExploreFloor(info.index));
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1289,7 +1324,34 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        Explore_BaseInfo info = DbManager.Instance._data_ExploreBaseTable.getData(req.ExploreID);
+        // A floor is explored by owned heroes that explore nowhere else, for one of the client's hour tabs.
+        if (info == null || req.HeroIDX == null || req.HeroIDX.Count == 0 || req.ExploreTime <= 0
+            || !req.HeroIDX.TrueForAll(id => Single<GameInfo>.Instance.HeroInven.HasHero(id) && !Single<GameInfo>.Instance.Explore.isExploringHero(id)))
+        {
+            return null;
+        }
+
+        if (Single<GameInfo>.Instance.User.Level < info.level_require)
+        {
+            return Pack(new eNetData.Common.RES_START_EXPLORE(), eResType.ERROR_FAIL, eSubResType.ERROR_EXPLORE_NOT_ENOUGH_ACCOUNT_LEVEL);
+        }
+
+        eNetData.Common.RES_EXPLORE_LIST_DATA floor = GetExploreFloor(req.ExploreID);
+        if (floor.HeroIDX.Count > 0)
+        {
+            return Pack(new eNetData.Common.RES_START_EXPLORE(), eResType.ERROR_FAIL, eSubResType.ERROR_EXPLORE_NOT_FINISH);
+        }
+
+        floor.HeroIDX = new List<int>(req.HeroIDX);
+        floor.StartTime = GameServer.Instance.CurrentServerTime();
+        floor.EndTime = floor.StartTime + req.ExploreTime * 3600L;
+
         eNetData.Common.RES_START_EXPLORE dummy = new eNetData.Common.RES_START_EXPLORE();
+        dummy.ExploreID = floor.ExploreID;
+        dummy.HeroIDX = floor.HeroIDX;
+        dummy.StartTime = floor.StartTime;
+        dummy.EndTime = floor.EndTime;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1303,7 +1365,43 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        Explore_BaseInfo info = DbManager.Instance._data_ExploreBaseTable.getData(req.ExploreID);
+        eNetData.Common.RES_EXPLORE_LIST_DATA floor = null;
+        if (info == null || !_exploreFloors.TryGetValue(req.ExploreID, out floor) || floor.HeroIDX.Count == 0)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_END_EXPLORE dummy = new eNetData.Common.RES_END_EXPLORE();
+        dummy.ExploreID = req.ExploreID;
+        dummy.Immediately = req.Immediately;
+
+        long remainTime = floor.EndTime - GameServer.Instance.CurrentServerTime();
+        if (req.Immediately && 0 < remainTime)
+        {
+            // Finishing early costs cost_rate / 10 cash a started minute left, at most cash_count times a floor.
+            if (floor.CashCount >= info.cash_count)
+            {
+                return Pack(dummy, eResType.ERROR_FAIL, eSubResType.ERROR_NOT_ANYMORE_IMMEDIATELY_END_EXPLORE);
+            }
+
+            dummy.UsedCash = ((int)(remainTime - 1) / 60 + 1) * info.cost_rate / 10;
+            if (!Single<GameInfo>.Instance.User.HasCash(dummy.UsedCash))
+            {
+                return Pack(dummy, eResType.ERROR_BUY_FAIL, eSubResType.SUB_NONE);
+            }
+
+            ++floor.CashCount;
+        }
+        else if (0 < remainTime)
+        {
+            return Pack(dummy, eResType.ERROR_FAIL, eSubResType.ERROR_EXPLORE_NOT_FINISH);
+        }
+
+        floor.HeroIDX.Clear();
+        floor.StartTime = 0;
+        floor.EndTime = 0;
+        dummy.CashCount = floor.CashCount;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2758,7 +2856,20 @@ public class HttpRequest_Dummy : HttpRequest
         item.StatList = new List<eNetData.Common.ItemStatData>();
 
         eNetData.Common.RES_SHOPITEMBUY dummy = new eNetData.Common.RES_SHOPITEMBUY();
-        dummy.ResCode = 100;
+
+        // Real-money products are bought through billing; a game-money price must be covered by what the user holds.
+        int price = shopItem.Info.buy_itemvalue;
+        if (shopItem.Info.PayType_Money()
+            || (shopItem.Info.buy_item_type == eDetailItemType.Cash && !Single<GameInfo>.Instance.User.HasCash(price))
+            || (shopItem.Info.buy_item_type == eDetailItemType.Gold && Single<GameInfo>.Instance.User.Gold < price))
+        {
+            return Pack(dummy, eResType.ERROR_BUY_FAIL, eSubResType.SUB_NONE);
+        }
+
+        int buyCount = 0;
+        _shopBuyCounts.TryGetValue(req.ShopCode, out buyCount);
+        _shopBuyCounts[req.ShopCode] = buyCount + 1;
+        dummy.ResCode = (int)eRESULTCODE.SUCCESS_SHOP_ITEM_BUY;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2844,6 +2955,50 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_START_TRADE dummy = new eNetData.Common.RES_START_TRADE();
+        dummy.SourceItemDatas = new List<eNetData.Common.ItemUseData>();
+
+        // Exactly 10 soul stones, each taken from what the user holds, and the table's gold.
+        int stoneCount = 0;
+        foreach (eNetData.Common.REQ_START_TRADE_DATA trade in req.Datas ?? new List<eNetData.Common.REQ_START_TRADE_DATA>())
+        {
+            ItemInfo stone = DbManager.Instance._data_Item_List.GetData(trade.ItemId);
+            List<eNetData.Common.ItemUseData> use = Single<GameInfo>.Instance.ItemInven.GetItemUseDataList_ByReqItemAmount(trade.ItemId, trade.TradeCount);
+            if (stone == null || stone.type != eDetailItemType.SoulStone || trade.TradeCount <= 0 || use.Count == 0)
+            {
+                return Pack(dummy, eResType.ERROR_FAIL, eSubResType.TradeUILackPiece);
+            }
+
+            dummy.SourceItemDatas.AddRange(use);
+            stoneCount += trade.TradeCount;
+        }
+
+        TradeInfo tradeInfo = DbManager.Instance._data_TradeTable.getData();
+        if (stoneCount != 10)
+        {
+            return Pack(dummy, eResType.ERROR_FAIL, eSubResType.TradeUILackPiece);
+        }
+        if (Single<GameInfo>.Instance.User.Gold < tradeInfo.gold_cost)
+        {
+            return Pack(dummy, eResType.ERROR_FAIL, eSubResType.TradeUILackGold);
+        }
+
+        // The reward is one of the soul stones, as many as the table's range (raised by the boost's) gives.
+        List<ItemInfo> stones = new List<ItemInfo>(DbManager.Instance._data_Item_List._dataList).FindAll(x => x.type == eDetailItemType.SoulStone);
+        ItemInfo rewardInfo = stones[UnityEngine.Random.Range(0, stones.Count)];
+        dummy.RewardItemCount = req.IsBoost
+            ? UnityEngine.Random.Range(tradeInfo.reward_count_min + tradeInfo.boost_min, tradeInfo.reward_count_max + tradeInfo.boost_max + 1)
+            : UnityEngine.Random.Range(tradeInfo.reward_count_min, tradeInfo.reward_count_max + 1);
+
+        // The reward joins the user's stack of that stone (whose count the used stones then lower) or starts one.
+        ItemSlot owned = Single<GameInfo>.Instance.ItemInven.GetItem_byItemIndex(rewardInfo.index);
+        dummy.RewardItem = new eNetData.Common.Item();
+        dummy.RewardItem.ID = (owned != null) ? owned.ItemID : CreateItemKey();
+        dummy.RewardItem.ItemIDX = rewardInfo.index;
+        dummy.RewardItem.Count = ((owned != null) ? (int)owned.Amount : 0) + dummy.RewardItemCount;
+        dummy.RewardItem.Grade = 1;
+        dummy.RewardItem.EnchantLevel = 1;
+        dummy.RewardItem.StatList = new List<eNetData.Common.ItemStatData>();
+        dummy.LastGold = Single<GameInfo>.Instance.User.Gold - tradeInfo.gold_cost;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2861,6 +3016,137 @@ public class HttpRequest_Dummy : HttpRequest
         eNetData.Common.REQ_TUTORIAL dummy = new eNetData.Common.REQ_TUTORIAL();
         dummy.Step = 0;
         dummy.State = 0;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The floor's state, a new idle one on first use.
+    /// </summary>
+    private eNetData.Common.RES_EXPLORE_LIST_DATA GetExploreFloor(int exploreID)
+    {
+        eNetData.Common.RES_EXPLORE_LIST_DATA floor = null;
+        if (!_exploreFloors.TryGetValue(exploreID, out floor))
+        {
+            floor = new eNetData.Common.RES_EXPLORE_LIST_DATA();
+            floor.ExploreID = exploreID;
+            floor.HeroIDX = new List<int>();
+            _exploreFloors.Add(exploreID, floor);
+        }
+
+        return floor;
+    }
+
+    /// <summary>
+    /// The content shop of a type, its selling list made from the table on first use.
+    /// </summary>
+    private eNetData.Common.ContentShop GetContentShop(int shopType)
+    {
+        eNetData.Common.ContentShop shop = null;
+        if (!_contentShops.TryGetValue(shopType, out shop))
+        {
+            shop = new eNetData.Common.ContentShop();
+            shop.ShopType = shopType;
+            FillContentShop(shop);
+            _contentShops.Add(shopType, shop);
+        }
+
+        return shop;
+    }
+
+    /// <summary>
+    /// Puts every table row of the shop's type on sale, priced by the row, and sets the next reset a day on.
+    /// </summary>
+    private void FillContentShop(eNetData.Common.ContentShop shop)
+    {
+        shop.ResetTimeTs = GameServer.Instance.CurrentServerTime() + 86400;
+        shop.SellingList = new List<eNetData.Common.GameItemData>();
+        foreach (SHOP_ContentsInfo info in DbManager.Instance._data_SHOP_Contents._dataList)
+        {
+            if (info.contents_type != shop.ShopType)
+            {
+                continue;
+            }
+
+            eNetData.Common.GameItemData item = new eNetData.Common.GameItemData();
+            item.ItemType = info.item_type;
+            item.ItemCode = info.item_index.ToString();
+            item.ItemCount = info.item_value;
+            item.TempValue = info.buy_itemvalue;
+            shop.SellingList.Add(item);
+        }
+    }
+
+    private eNetData.Common.RES_BASE dummy_ContentShopRefresh(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CONTENTSHOP_REFRESH req = Unpack<eNetData.Common.REQ_CONTENTSHOP_REFRESH>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.ContentShop shop = GetContentShop(req.Type);
+        eNetData.Common.RES_CONTENTSHOP_REFRESH dummy = new eNetData.Common.RES_CONTENTSHOP_REFRESH();
+
+        // A paid refresh costs the cash of the refreshes already paid, as many times a day as the VIP level allows.
+        if (!req.Free)
+        {
+            Vip_TableInfo vipInfo = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+            int cost = Single<GameInfo>.Instance.ContentShopDat.GetRefreshCost(shop.RefreshCount);
+            if (vipInfo == null || shop.RefreshCount >= vipInfo.shop_reset || !Single<GameInfo>.Instance.User.HasCash(cost))
+            {
+                return Pack(dummy, eResType.ERROR_BUY_FAIL, eSubResType.SUB_NONE);
+            }
+
+            ++shop.RefreshCount;
+        }
+
+        FillContentShop(shop);
+        dummy.NewData = shop;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ContentShopBuy(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CONTENTSHOP_BUY req = Unpack<eNetData.Common.REQ_CONTENTSHOP_BUY>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.ContentShop shop = GetContentShop(req.Type);
+        eNetData.Common.RES_CONTENTSHOP_BUY dummy = new eNetData.Common.RES_CONTENTSHOP_BUY();
+
+        // A slot that is gone, sold or holds another item: ResCode 0 hands the client the list as it stands.
+        eNetData.Common.GameItemData item = (0 <= req.Index && req.Index < shop.SellingList.Count) ? shop.SellingList[req.Index] : null;
+        if (item == null || item.TempValue == 0 || item.ItemCode != req.ItemCode.ToString())
+        {
+            dummy.ResCode = 0;
+            dummy.NewData = shop;
+            return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+        }
+
+        // The price is paid in the shop's medal, from the user's medal stacks.
+        eDetailItemType medalType = eDetailItemType.None;
+        switch ((eNetData.Common.eContentsType)req.Type)
+        {
+            case eNetData.Common.eContentsType.ConquestShop: medalType = eDetailItemType.ConquestMedal; break;
+            case eNetData.Common.eContentsType.ArenaShop: medalType = eDetailItemType.ArenaMedal; break;
+            case eNetData.Common.eContentsType.AllianceShop: medalType = eDetailItemType.AllianceMedal; break;
+            case eNetData.Common.eContentsType.GuildShop: medalType = eDetailItemType.GuildMedal; break;
+        }
+        ItemSlot medal = Single<GameInfo>.Instance.ItemInven.GetItem_byItemType(medalType);
+        dummy.UseList = (medal != null) ? Single<GameInfo>.Instance.ItemInven.GetItemUseDataList_ByReqItemAmount(medal.ItemIndex, item.TempValue) : null;
+        if (dummy.UseList == null || dummy.UseList.Count == 0)
+        {
+            return Pack(dummy, eResType.ERROR_BUY_FAIL, eSubResType.SUB_NONE);
+        }
+
+        item.TempValue = 0;
+        dummy.ResCode = (int)eRESULTCODE.SUCCESS_SHOP_ITEM_BUY;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

@@ -21,8 +21,8 @@ public class TradeSelectSoulStoneUI : wUIPopup
 	long _hasSoulStoneCount;
 	
 	
-	public TradeSelectSoulStoneUI(eUI ui)
-		: base(ui)
+	public TradeSelectSoulStoneUI()
+		: base(eUI.TradeSelectSoulStone)
 	{
 	}
 	

@@ -184,6 +184,8 @@ public class TradeUI : CommonSelectSlotScrollViewUI<TradeCommonSlot, TradeCommon
 
 			ItemInfo itemInfo = DbManager.Instance._data_Item_List.GetData(recvData.RewardItem.ItemIDX);
 			UIManager.Instance.OpenAcquiredItemNotification(itemInfo, recvData.RewardItemCount, true);
+			// The traded stones are spent, so their selection goes too.
+			_selectSlots.ForEach(slot => slot.release());
 			RefreshUI();
 		});
 	}
