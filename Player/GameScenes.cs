@@ -87,7 +87,10 @@ public static class GameScenes
 		}
 		TerritoryUIManager ui = UnityEngine.Object.FindObjectOfType<TerritoryUIManager>();
 		foreach (Component dialog in new Component[] { ui.arenaUI, ui.arenaRewardUI, ui.arenaMatchingUI, ui.contentsLockUI })
+		{
+			GamePrefabs.AddParts(dialog);
 			dialog.gameObject.SetActive(false);
+		}
 	}
 
 	/// <summary>

@@ -46,6 +46,7 @@ public static partial class GamePrefabs
 			HeroInventoryItemBagUI bag = Template<HeroInventoryItemBagUI>(ui._scrollView.itemPrefab);
 			Add<HeroInventoryItemUI>(bag._itemPrefab)._gradeBack.AddComponent<UISprite>();
 		});
+		RegisterArena();
 	}
 
 	/// <summary>The prefab of a path under Prefabs/ whose name gives a class of the game: that class, filled.</summary>
@@ -64,9 +65,15 @@ public static partial class GamePrefabs
 	public static Component Add(GameObject go, Type type)
 	{
 		Component c = PlayerHost.AddFilled(go, type);
-		if (Parts.TryGetValue(type, out Action<Component> parts))
-			parts(c);
+		AddParts(c);
 		return c;
+	}
+
+	/// <summary>The parts of the object's class, on a scene object as on a prefab.</summary>
+	public static void AddParts(Component c)
+	{
+		if (Parts.TryGetValue(c.GetType(), out Action<Component> parts))
+			parts(c);
 	}
 
 	public static T Add<T>(GameObject go) where T : Component { return (T)Add(go, typeof(T)); }

@@ -37,7 +37,7 @@ public class ColosseumDeckSettingUI : wUIPopup {
     private int curTroop;
 
 	public ColosseumDeckSettingUI()
-		: base(eUI.ConquestAttackDeck)
+		: base(eUI.ColosseumDeckSettingUI)
 	{}
 	
 	public override void OnInitialize()

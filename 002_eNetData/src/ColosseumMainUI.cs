@@ -128,8 +128,8 @@ public class ColosseumMainUI : wUIPopup
 
         if (_uiName != null)
         {
-            // The title shows the name of structure 6 from the territory table.
-            StructureInfo info = DbManager.Instance._data_TerritoryG.GetStructureInfo(6);
+            // The title shows the name of structure 8 (the colosseum) from the territory table.
+            StructureInfo info = DbManager.Instance._data_TerritoryG.GetStructureInfo(8);
             string structureName = StringUtil.GetString(info.Name);
             _uiName.text = structureName;
         }

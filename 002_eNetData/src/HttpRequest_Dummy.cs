@@ -34,6 +34,16 @@ public class HttpRequest_Dummy : HttpRequest
     private long _nextItemKey = 1;
 
     /// <summary>
+    /// The users of the arena rankings answered so far, by GameID.
+    /// </summary>
+    private Dictionary<string, eNetData.Common.RankData> _rankedUsers = new Dictionary<string, eNetData.Common.RankData>();
+
+    /// <summary>
+    /// The arena modes whose season reward has been given.
+    /// </summary>
+    private HashSet<int> _arenaRewardsGiven = new HashSet<int>();
+
+    /// <summary>
     /// The lobby/chat TCP server's address as "host:port", set by a test; empty means no TCP server.
     /// </summary>
     public static string TcpServerSetting = string.Empty;
@@ -929,41 +939,28 @@ public class HttpRequest_Dummy : HttpRequest
 
         eNetData.Common.RES_RANK_DATA res = new eNetData.Common.RES_RANK_DATA();
 
-        // Only RankType 1 with SubType 0 or 1 fills the list. Any other combination returns an
-        // empty ranking as a success.
-        if (req.RankType == 1)
+        // The two arena rankings (RankType 1 ranked, 5 fair) with SubType 0 (top) or 1 (friends) fill the list. Any
+        // other combination returns an empty ranking as a success.
+        if ((req.RankType == (int)eArenaMode.ARENA_RANK || req.RankType == (int)eArenaMode.ARENA_FAIR_RANK) && (req.SubType == 0 || req.SubType == 1))
         {
-            // 아레나 랭킹
-            if (req.SubType == 0)
+            // 아레나 랭킹 / 친구 아레나 랭킹
+            string title = (req.SubType == 0) ? "상위군주 " : "친구군주 ";
+
+            // One entry per rank from MinRank to MaxRank inclusive. For example, 1 and 10 give
+            // ten entries ranked 1..10, and a MaxRank below MinRank gives none. The name
+            // suffix counts from 0, not from the rank.
+            for (int ii = 0; ii < req.MaxRank - req.MinRank + 1; ++ii)
             {
-                // One entry per rank from MinRank to MaxRank inclusive. For example, 1 and 10 give
-                // ten entries ranked 1..10, and a MaxRank below MinRank gives none. The name
-                // suffix counts from 0, not from the rank.
-                for (int ii = 0; ii < req.MaxRank - req.MinRank + 1; ++ii)
-                {
-                    eNetData.Common.RankData tmpData = new eNetData.Common.RankData();
-                    tmpData.Rank = req.MinRank + ii;
-                    tmpData.Name = "상위군주 " + ii.ToString();
-                    tmpData.Rate = 98;
-                    tmpData.Score = 990;
+                eNetData.Common.RankData tmpData = new eNetData.Common.RankData();
+                tmpData.Rank = req.MinRank + ii;
+                tmpData.Name = title + ii.ToString();
+                tmpData.Rate = 98;
+                tmpData.Score = 990;
+                // Each ranked user has its own GameID and is kept, so that a detail request finds it.
+                tmpData.GameID = string.Format("Rank{0}_{1}_{2}", req.RankType, req.SubType, tmpData.Rank);
+                _rankedUsers[tmpData.GameID] = tmpData;
 
-                    res.RankList.Add(tmpData);
-                }
-            }
-            else if (req.SubType == 1)
-            {
-                // 친구 아레나 랭킹
-
-                for (int ii = 0; ii < req.MaxRank - req.MinRank + 1; ++ii)
-                {
-                    eNetData.Common.RankData tmpData = new eNetData.Common.RankData();
-                    tmpData.Rank = req.MinRank + ii;
-                    tmpData.Name = "친구군주 " + ii.ToString();
-                    tmpData.Rate = 98;
-                    tmpData.Score = 990;
-
-                    res.RankList.Add(tmpData);
-                }
+                res.RankList.Add(tmpData);
             }
         }        
 
@@ -995,19 +992,21 @@ public class HttpRequest_Dummy : HttpRequest
         dummyRank.Rank = 109800;
         res.RankInfo = dummyRank;
 
-        // Five fixed heroes in a set order, all at grade 5, level 10 and enchant 1.
-        for (int ii = 0; ii < 5; ++ii)
+        // A user of a ranking answered before: the name and rank shown there.
+        eNetData.Common.RankData ranked = null;
+        if (req.GameID != null && _rankedUsers.TryGetValue(req.GameID, out ranked))
+        {
+            res.Name = ranked.Name;
+            res.RankInfo = ranked;
+            res.ResCode = 100;
+        }
+
+        // The first five heroes of the hero table, all at grade 5, level 10 and enchant 1.
+        HeroInfo[] heroes = DbManager.Instance._data_hero._dataList;
+        for (int ii = 0; ii < 5 && ii < heroes.Length; ++ii)
         {
             eNetData.Common.HeroSimple dummyHero = new eNetData.Common.HeroSimple();
-
-            switch (ii)
-            {
-                case 0: dummyHero.HeroIdx = 5001; break;
-                case 1: dummyHero.HeroIdx = 4002; break;
-                case 2: dummyHero.HeroIdx = 5002; break;
-                case 3: dummyHero.HeroIdx = 1003; break;
-                case 4: dummyHero.HeroIdx = 1002; break;
-            }
+            dummyHero.HeroIdx = heroes[ii].index;
 
             dummyHero.HeroGrade = 5;
             dummyHero.HeroLevel = 10;
@@ -1029,7 +1028,15 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_ARENA_REWARD dummy = new eNetData.Common.RES_ARENA_REWARD();
-        dummy.ResCode = 0;
+
+        // A mode's season reward (1 ranked, 2 fair) is given once: the weekly reward of the grade that the user's
+        // score and rank reach in the rank reward table. The answer is that grade, 0 when there is nothing to give.
+        MyAreneRankData myRank = (req.ModeType == 2) ? Single<GameInfo>.Instance.Arena._myArenaFairRankInfo : Single<GameInfo>.Instance.Arena._myArenaRankInfo;
+        ArenaRankRewardInfo grade = DbManager.Instance._data_arenaRankReward.FindGradeInfo(myRank.Score, myRank.Rank);
+        if (grade != null && grade.week_rewardtype > 0 && _arenaRewardsGiven.Add(req.ModeType))
+        {
+            dummy.ResCode = grade.arenarank_grade;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

@@ -1,0 +1,51 @@
+using System.Linq;
+using UnityEngine;
+
+public static partial class GamePrefabs
+{
+	/// <summary>The arena's and the colosseum's dialogs: their ranking rows, deck slots and list templates.</summary>
+	static void RegisterArena()
+	{
+		Part<ArenaUI>(ui => ui._itemList = Children<ArenaRankingItem>(ui.gameObject, "RankItem", 5).ToList());
+		Part<ColosseumMainUI>(ui => ui._itemList = Children<ArenaRankingItem>(ui.gameObject, "RankItem", 5).ToList());
+		// The matching messages blink (SetMatchingMessage turns their TweenAlpha on and off); each list its row.
+		Part<ArenaMatchingUI>(ui =>
+		{
+			foreach (UILabel message in new[] { ui._matchingMessage, ui.friendList._matchingMessage, ui.inviteMstList._matchingMessage })
+				message.gameObject.AddComponent<TweenAlpha>();
+			// The lists lie deeper in the scene than filling reaches: their row templates are made here.
+			Template<ArenaMatchingUI_FriendList_Item>(ui.friendList._scrollView.itemPrefab = Places(ui.friendList._scrollView.gameObject, "Item", 1)[0]);
+			Template<ArenaMatchingUI_InviteMsgList_Item>(ui.inviteMstList._scrollView.itemPrefab = Places(ui.inviteMstList._scrollView.gameObject, "Item", 1)[0]);
+		});
+		Part<UserDetailInfoUI_Arena>(ui => ui._deckHeroItem = Children<UserDetailInfoHeroItem>(ui.gameObject, "DeckHero", 5).ToList());
+		Part<UserDetailInfoHeroItem>(item => item._gradeStar.AddComponent<UISprite>());
+		// Both teams' slot positions: OnInitialize puts a HeroItem_Long under each when the dialog is made.
+		Part<ColosseumEntireDeckUI>(ui =>
+		{
+			ui._firstDeckHeroes = Places(ui.gameObject, "FirstDeckHero", 5);
+			ui._secondDeckHeroes = Places(ui.gameObject, "SecondDeckHero", 5);
+		});
+		Part<ColosseumDeckSettingUI>(ui =>
+		{
+			ui._heroPos = Places(ui.gameObject, "HeroPos", 5);
+			// The row's cell is a prefab of its own: a copy of the row does not carry a live cell of its own.
+			Template<ColosseumDeckItemUI_InvenBag>(ui._scrollView.itemPrefab)._itemPrefab = Resources.Load<GameObject>("Prefabs/NGUI_Prefabs/ColosseumDeckItemUI_Inven");
+		});
+		Part<HeroSlotImage_Long>(slot =>
+		{
+			slot.gameObject.AddComponent<UIPanel>();
+			slot._gradeBack.AddComponent<UISprite>();
+		});
+	}
+
+	/// <summary>count new empty children: places that the code puts objects under.</summary>
+	static GameObject[] Places(GameObject parent, string name, int count)
+	{
+		return Enumerable.Range(0, count).Select(i =>
+		{
+			GameObject place = new GameObject(name + i);
+			place.transform.parent = parent.transform;
+			return place;
+		}).ToArray();
+	}
+}
