@@ -87,10 +87,10 @@ public static class GameScenes
 		}
 		TerritoryUIManager ui = UnityEngine.Object.FindObjectOfType<TerritoryUIManager>();
 		foreach (Component dialog in new Component[] { ui.arenaUI, ui.arenaRewardUI, ui.arenaMatchingUI, ui.contentsLockUI })
-		{
 			GamePrefabs.AddParts(dialog);
+		// The matching dialog closes itself in its Start; had it never started, its first opening would close it.
+		foreach (Component dialog in new Component[] { ui.arenaUI, ui.arenaRewardUI, ui.contentsLockUI })
 			dialog.gameObject.SetActive(false);
-		}
 	}
 
 	/// <summary>

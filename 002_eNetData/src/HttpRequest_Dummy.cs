@@ -44,6 +44,11 @@ public class HttpRequest_Dummy : HttpRequest
     private HashSet<int> _arenaRewardsGiven = new HashSet<int>();
 
     /// <summary>
+    /// The arena invites sent so far, by "invited name/mode".
+    /// </summary>
+    private Dictionary<string, List<eNetData.Common.ArenaInvite>> _arenaInvites = new Dictionary<string, List<eNetData.Common.ArenaInvite>>();
+
+    /// <summary>
     /// The lobby/chat TCP server's address as "host:port", set by a test; empty means no TCP server.
     /// </summary>
     public static string TcpServerSetting = string.Empty;
@@ -1052,6 +1057,34 @@ public class HttpRequest_Dummy : HttpRequest
 
         eNetData.Common.RES_ARENA_INVITE dummy = new eNetData.Common.RES_ARENA_INVITE();
 
+        // 1: the target is the sender; 100: a friend or a ranked user of that name gets the invite, kept for its
+        // invite list; 0: no such user.
+        bool known = Single<GameInfo>.Instance.Friend.FindFriend_byName(req.InviteGameName) != null;
+        foreach (eNetData.Common.RankData ranked in _rankedUsers.Values)
+        {
+            known = known || ranked.Name == req.InviteGameName;
+        }
+
+        if (req.InviteGameName == req.GameName)
+        {
+            dummy.ResCode = 1;
+        }
+        else if (known)
+        {
+            eNetData.Common.ArenaInvite invite = new eNetData.Common.ArenaInvite();
+            invite.GameName = req.GameName;
+            invite.PIN = req.PIN;
+            invite.Channel = req.Channel;
+            invite.InviteTs = GameServer.Instance.CurrentServerTime();
+            string key = string.Format("{0}/{1}", req.InviteGameName, req.ModeType);
+            if (!_arenaInvites.ContainsKey(key))
+            {
+                _arenaInvites[key] = new List<eNetData.Common.ArenaInvite>();
+            }
+            _arenaInvites[key].Add(invite);
+            dummy.ResCode = 100;
+        }
+
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
@@ -1065,6 +1098,11 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_ARENA_INVITE_LIST dummy = new eNetData.Common.RES_ARENA_INVITE_LIST();
+
+        // The invites sent to this user for the mode.
+        List<eNetData.Common.ArenaInvite> invites = null;
+        _arenaInvites.TryGetValue(string.Format("{0}/{1}", req.GameName, req.ModeType), out invites);
+        dummy.ArenaInviteList = new List<eNetData.Common.ArenaInvite>(invites ?? new List<eNetData.Common.ArenaInvite>());
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

@@ -141,6 +141,39 @@ namespace eNetData.Tests
 			}
 		}
 
+		// The invited side of a friendly match: the matching dialog lists the invites that the server holds for the
+		// user (none) and takes the host's PIN, with which matching would start; without a TCP link it closes.
+		[Fact]
+		public void TheInvitedSideListsItsInvitesAndTakesThePin()
+		{
+			try
+			{
+				GameStart.Fresh("ArenaInvited");
+				OpenArena("OnClick_OpenArenaRankUI");
+				PlayerCommands.Do("tap ArenaUI.OnClick_FriendlyMatchStart");
+				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
+				PlayerCommands.Do("tap TroopOrganizationUI.OpenFriendlyMatchUI");
+				PlayerCommands.Do("tap ArenaFriendlyMatchUI.OnClick_FriendlyMatchStartBt");
+
+				ArenaMatchingUI matching = TerritoryUIManager.Instance.arenaMatchingUI;
+				Assert.True(matching.IsVisible);
+				Assert.True(matching.FriendlyMatchFindUserUI.activeSelf);
+				Assert.Equal("0", matching.inviteMstList._InviteCount.text);
+
+				PlayerCommands.Do("type ArenaMatchingUI._tempPIN 1234");
+				PlayerCommands.Do("tap ArenaMatchingUI.OnClick_FriendlyMatchFindUser");
+
+				Assert.Equal("1234", GameGlobal.Inst.GetFriendlyMatchInfoTempPIN());
+				Assert.Equal(new[] { "TCP_ArenaBattle_ConnectError" }, Messages());
+				Assert.False(matching.IsVisible);
+			}
+			finally
+			{
+				PlayerHost.Reset();
+				GameStart.ForgetGameSingletons();
+			}
+		}
+
 		static ColosseumDeckSettingUI OpenColosseumDeck()
 		{
 			PlayerCommands.Do("tap Structure.OpenUI BD_COLOSEUM");
