@@ -103,12 +103,6 @@ public static class GameScenes
 			new GameObject("States", typeof(UnitStateManager)).transform.parent = go.transform;
 			new GameObject("UIPos").transform.parent = go.transform;
 		});
-		// The unit model: its animator (the controller comes from the bundle) and a mesh.
-		PlayerHost.RegisterPrefab("bd_gamedata/unit_sword01_p", go =>
-		{
-			go.AddComponent<Animator>();
-			new GameObject("Model", typeof(SkinnedMeshRenderer)).transform.parent = go.transform;
-		});
 		scBattleInfo info = battle._battleSceneInfo;
 		info._battleMode = BattleMode.SINGLE_PLAY;
 		info._userHeroList = new List<int> { 1001, 3001 };

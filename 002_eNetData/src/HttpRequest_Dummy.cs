@@ -38,6 +38,12 @@ public class HttpRequest_Dummy : HttpRequest
     /// </summary>
     public static string TcpServerSetting = string.Empty;
 
+    /// <summary>
+    /// The heroes on offer for persuasion, drawn from the persuade table until their reset time; null before the first
+    /// request.
+    /// </summary>
+    private eNetData.Common.PersuadeData _persuade = null;
+
     public HttpRequest_Dummy()
     {
 
@@ -128,6 +134,11 @@ public class HttpRequest_Dummy : HttpRequest
             _creators.Add(eHttpRequestUrl.WcInappList, dummy_InappList);
             _creators.Add(eHttpRequestUrl.WcShopPackageGet, dummy_LevelUpPackage_GetReward);
             _creators.Add(eHttpRequestUrl.WcDayOfToday, dummy_DayOfToday);
+            // Heroes: master hero, soul-stone purchase, skill point charge, wake-up reward.
+            _creators.Add(eHttpRequestUrl.WcChangeMasterHero, dummy_ChangeMasterHero);
+            _creators.Add(eHttpRequestUrl.WcHeroPieceGotcha, dummy_HeroPieceGotcha);
+            _creators.Add(eHttpRequestUrl.WcSkillPointCharge, dummy_SkillPointCharge);
+            _creators.Add(eHttpRequestUrl.HeroWakeupReward, dummy_HeroWakeupReward);
         }
     }
 
@@ -380,6 +391,20 @@ public class HttpRequest_Dummy : HttpRequest
                         newHero.CustomAI_Types = new List<int>();
                         newHero.Skills = new List<eNetData.Common.Skill>();
                         newHero.ItemSlot = new List<eNetData.Common.Item>();
+
+                        // The hero's table skills that its grade has learned start at level 1.
+                        HeroInfo heroInfo = DbManager.Instance._data_hero.GetHeroInfo(newHero.HeroIDX);
+                        int[] skillIndex = (heroInfo != null) ? new int[] { heroInfo.active_skill1, heroInfo.active_skill2, heroInfo.passive_skill1, heroInfo.passive_skill2 } : new int[0];
+
+                        for (int jj = 0; jj < skillIndex.Length; ++jj)
+                        {
+                            SkillInfo skillInfo = DbManager.Instance._data_skill.GetData(skillIndex[jj]);
+
+                            if (skillInfo != null && skillInfo.Grade_Learn <= newHero.Grade)
+                            {
+                                newHero.Skills.Add(new eNetData.Common.Skill() { SkillIDX = skillInfo.id, Level = 1 });
+                            }
+                        }
 
                         eNetData.Common.Item newWeapon = new eNetData.Common.Item();
                         newWeapon.ID = CreateItemKey();
@@ -2389,6 +2414,9 @@ public class HttpRequest_Dummy : HttpRequest
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// Draws the offers when there are none or their day is over.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_GetPersuadeData(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_GET_PERSUADE_DATA req = Unpack<eNetData.Common.REQ_GET_PERSUADE_DATA>(data);
@@ -2398,11 +2426,64 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        if (_persuade == null || _persuade.NextResetTime <= GameServer.Instance.CurrentServerTime())
+        {
+            _persuade = new eNetData.Common.PersuadeData();
+            _persuade.ResetCount = 0;
+            DrawPersuadeOffers();
+        }
+
         eNetData.Common.RES_GET_PERSUADE_DATA dummy = new eNetData.Common.RES_GET_PERSUADE_DATA();
+        dummy.Data = _persuade;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// Three offers from the persuade table, each row at most once, drawn by its probability weight, for one day.
+    /// </summary>
+    private void DrawPersuadeOffers()
+    {
+        List<HeropersuadeGroupInfo> rows = new List<HeropersuadeGroupInfo>(DbManager.Instance._data_HeroPersuadeGroup._dataList);
+
+        _persuade.GameID = Single<GameInfo>.Instance.User.GameID;
+        _persuade.NextResetTime = GameServer.Instance.CurrentServerTime() + 24 * 60 * 60;
+        _persuade.PersuadeList = new List<eNetData.Common.Persuade>();
+
+        for (int no = 1; no <= 3 && rows.Count > 0; ++no)
+        {
+            int total = 0;
+            rows.ForEach(row => total += row.probability);
+
+            int pick = UnityEngine.Random.Range(0, total);
+            HeropersuadeGroupInfo info = rows[rows.Count - 1];
+
+            for (int ii = 0; ii < rows.Count; ++ii)
+            {
+                if (pick < rows[ii].probability)
+                {
+                    info = rows[ii];
+                    break;
+                }
+                pick -= rows[ii].probability;
+            }
+            rows.Remove(info);
+
+            eNetData.Common.Persuade persuade = new eNetData.Common.Persuade();
+            persuade.No = no;
+            persuade.PersuadeGroup = info.group;
+            persuade.PersuadeGroupIndex = info.index;
+            persuade.Count = 0;
+            persuade.IsPersuaded = false;
+
+            _persuade.PersuadeList.Add(persuade);
+        }
+    }
+
+    /// <summary>
+    /// New offers for cash: ResCode 0 without the refresh count's price, 1 past the VIP level's refreshes a day, 10
+    /// when there are no offers to replace.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ResetPersuadeData(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_RESET_PERSUADE_DATA req = Unpack<eNetData.Common.REQ_RESET_PERSUADE_DATA>(data);
@@ -2413,24 +2494,126 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_RESET_PERSUADE_DATA dummy = new eNetData.Common.RES_RESET_PERSUADE_DATA();
-        dummy.ResCode = 100;
+        Vip_TableInfo vipInfo = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+
+        if (_persuade == null || _persuade.NextResetTime <= GameServer.Instance.CurrentServerTime())
+        {
+            dummy.ResCode = 10;
+        }
+        else if (vipInfo == null || _persuade.ResetCount >= vipInfo.HeroPersuade_Reset)
+        {
+            dummy.ResCode = 1;
+        }
+        else if (Single<GameInfo>.Instance.User.HasCash(DbManager.Instance._data_BuyCountCost.GetHeroPersuadeRefreshCost(_persuade.ResetCount)) == false)
+        {
+            dummy.ResCode = 0;
+        }
+        else
+        {
+            DrawPersuadeOffers();
+            _persuade.ResetCount += 1;
+
+            dummy.ResCode = 100;
+            dummy.Data = _persuade;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// A persuasion of an offer not yet won: for cash it always succeeds; for gold, at the attempt count's price, it
+    /// succeeds by that attempt's probability and a failure raises the count. A success brings the offer's soul
+    /// stones; a failure answers without item lists.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_TryPersuade(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_TRY_PERSUADE req = Unpack<eNetData.Common.REQ_TRY_PERSUADE>(data);
 
-        if (req == null)
+        if (req == null || _persuade == null)
         {
             return null;
+        }
+
+        eNetData.Common.Persuade persuade = _persuade.PersuadeList.Find(offer => offer.No == req.No);
+        HeropersuadeGroupInfo info = (persuade != null) ? DbManager.Instance._data_HeroPersuadeGroup.GetData(persuade.PersuadeGroupIndex) : null;
+
+        if (info == null || persuade.IsPersuaded)
+        {
+            return null;
+        }
+
+        int[] goldCost = { info.persuade1_gold, info.persuade2_gold, info.persuade3_gold };
+        int[] goldProbability = { info.persuade1_probability, info.persuade2_probability, info.persuade3_probability };
+        int attempt = Mathf.Min(persuade.Count, goldCost.Length - 1);
+        bool success;
+
+        if (req.IsInstantly)
+        {
+            if (Single<GameInfo>.Instance.User.HasCash(info.persuade_cashCost) == false)
+            {
+                return null;
+            }
+            success = true;
+        }
+        else
+        {
+            if (Single<GameInfo>.Instance.User.HasGold(goldCost[attempt]) == false)
+            {
+                return null;
+            }
+            success = UnityEngine.Random.Range(0, 100) < goldProbability[attempt];
         }
 
         eNetData.Common.RES_TRY_PERSUADE dummy = new eNetData.Common.RES_TRY_PERSUADE();
         dummy.ResCode = 100;
 
+        if (success)
+        {
+            persuade.IsPersuaded = true;
+
+            ItemInfo stoneInfo = DbManager.Instance._data_Item_List.GetData(info.item_index);
+
+            eNetData.Common.GameItemData itemData = new eNetData.Common.GameItemData();
+            itemData.ItemType = info.item_type;
+            itemData.ItemCount = info.item_value;
+            itemData.ItemCode = info.item_index.ToString();
+
+            dummy.ItemDataList = new List<eNetData.Common.GameItemData>();
+            dummy.ItemDataList.Add(itemData);
+            dummy.ResItemList = new List<eNetData.Common.Item>();
+
+            if (stoneInfo != null)
+            {
+                dummy.ResItemList.Add(AddedToStack(stoneInfo, info.item_value));
+            }
+        }
+        else if (req.IsInstantly == false)
+        {
+            persuade.Count += 1;
+        }
+
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The item that count more of a kind make: the stack already held grown, or a new item.
+    /// </summary>
+    private eNetData.Common.Item AddedToStack(ItemInfo itemInfo, int count)
+    {
+        ItemSlot stack = Single<GameInfo>.Instance.ItemInven.GetItem_byItemIndex(itemInfo.index);
+        bool held = stack != null && stack.IsEmpty() == false;
+
+        eNetData.Common.Item item = new eNetData.Common.Item();
+        item.ID = held ? stack.ItemID : CreateItemKey();
+        item.ItemIDX = itemInfo.index;
+        item.ItemType = (int)itemInfo.type;
+        item.Count = (held ? stack.Amount : 0) + count;
+        item.Grade = 1;
+        item.EnchantLevel = 1;
+        item.SocketNum = 0;
+        item.StatList = new List<eNetData.Common.ItemStatData>();
+
+        return item;
     }
 
     private eNetData.Common.RES_BASE dummy_EquipItem(eNetData.Common.REQ_DATA data)
@@ -2780,13 +2963,156 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        int lastSkillPt = Single<GameInfo>.Instance.Skill.SkillPoint;
-        int lastGold = Single<GameInfo>.Instance.User.Gold;
+        // The skill must be the hero's, below the level table's top and the hero's enchant cap, and the next level's
+        // gold and one skill point must be held.
+        SkillSlot skill = hero.GetSkill(req.SkillIndex);
+        SKill_LevelInfo levelInfo = (skill != null) ? DbManager.Instance._data_SkillLevel.GetData(skill.Level + 1) : null;
+
+        if (levelInfo == null || skill.Level >= DbManager.Instance._data_Hero_EnchantBase.GetLimitSkillLevel(hero.EnchantLevel) ||
+            Single<GameInfo>.Instance.Skill.HasSkillPoint() == false || Single<GameInfo>.Instance.User.HasGold(levelInfo.requireGold) == false)
+        {
+            return null;
+        }
+
+        int lastSkillPt = Single<GameInfo>.Instance.Skill.SkillPoint - 1;
+        int lastGold = Single<GameInfo>.Instance.User.Gold - levelInfo.requireGold;
 
         eNetData.Common.RES_SKILL_LEVEL_UP dummy = new eNetData.Common.RES_SKILL_LEVEL_UP();
-        // Both values are the current ones, so the client sees no change in skill points or gold.
+        // What is left after paying one skill point and the next level's gold.
         dummy.LastSkillPt = lastSkillPt;
         dummy.LastGold = lastGold;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The new master must be an owned hero: the key and the table index name the same one.
+    /// </summary>
+    private eNetData.Common.RES_BASE dummy_ChangeMasterHero(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CHANGE_MASTER_HERO req = Unpack<eNetData.Common.REQ_CHANGE_MASTER_HERO>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        HeroSlot hero = Single<GameInfo>.Instance.HeroInven.GetHero_ByKey(req.NextID);
+
+        if (hero == null || hero.IsEmpty() || hero.HeroID != req.MasterHeroIDX)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_BASE dummy = new eNetData.Common.RES_BASE();
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// Sells a hero's soul stones for cash: the purchase count's price from the buy cost table, up to the VIP level's
+    /// purchases a day. One purchase brings the stones the hero's next grade needs, added to the stack already held.
+    /// </summary>
+    private eNetData.Common.RES_BASE dummy_HeroPieceGotcha(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_HERO_PIECE_GOTCHA req = Unpack<eNetData.Common.REQ_HERO_PIECE_GOTCHA>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        HeroSlot hero = Single<GameInfo>.Instance.HeroInven.all_GetHero(req.HeroIndex);
+
+        if (hero == null || hero.IsEmpty() || hero.SlotHeroInfo == null)
+        {
+            return null;
+        }
+
+        ItemInfo pieceInfo = DbManager.Instance._data_Item_List.GetData(hero.SlotHeroInfo.hero_piece_item);
+        int nextGrade = DbManager.Instance._data_Hero_Grade.GetNextGrade(hero.SlotHeroInfo.grade_index, hero.Grade);
+        int addedCount = DbManager.Instance._data_Hero_Grade.GetRequiredSoulStone(hero.SlotHeroInfo.grade_index, nextGrade);
+
+        int purchaseCount = Single<GameInfo>.Instance.HeroInven.SoulStonePurchaseInfo.GetPurchaseCountByHeroIndex(req.HeroIndex);
+        int cashCost = DbManager.Instance._data_BuyCountCost.GetChargeSoulStoneCost(purchaseCount);
+        Vip_TableInfo vipInfo = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+
+        if (pieceInfo == null || addedCount <= 0 || vipInfo == null || purchaseCount >= vipInfo.HeroBuy ||
+            Single<GameInfo>.Instance.User.HasCash(cashCost) == false)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_HERO_PEICE_GOTCHA dummy = new eNetData.Common.RES_HERO_PEICE_GOTCHA();
+        dummy.Gotcha = new eNetData.Common.HeroPieceGotcha();
+        dummy.Gotcha.HeroIndex = req.HeroIndex;
+        dummy.Gotcha.Count = purchaseCount + 1;
+        dummy.Gotcha.NextResetTime = GameServer.Instance.CurrentServerTime() + 24 * 60 * 60;
+        dummy.AddedItemList = new List<eNetData.Common.Item>();
+        dummy.AddedItemList.Add(AddedToStack(pieceInfo, addedCount));
+        dummy.AddedCount = addedCount;
+        dummy.RemainCash = Single<GameInfo>.Instance.User.Cash - cashCost;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// Refills the skill points to the user level's limit for cash, only once none are left, at the buy count's price
+    /// and up to the VIP level's charges.
+    /// </summary>
+    private eNetData.Common.RES_BASE dummy_SkillPointCharge(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_SKILL_POINT_CHARGE req = Unpack<eNetData.Common.REQ_SKILL_POINT_CHARGE>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        int buyCount = Single<GameInfo>.Instance.Skill.SkillPointBuyCount;
+        int cashCost = DbManager.Instance._data_BuyCountCost.GetChargeSkillPointCost(buyCount);
+        Vip_TableInfo vipInfo = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+
+        if (Single<GameInfo>.Instance.Skill.HasSkillPoint() || vipInfo == null || buyCount >= vipInfo.skillPoint ||
+            Single<GameInfo>.Instance.User.HasCash(cashCost) == false)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_SKILL_POINT_CHARGE dummy = new eNetData.Common.RES_SKILL_POINT_CHARGE();
+        dummy.SkillPoint = Single<GameInfo>.Instance.Skill.MaxSkillPoint;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// A wake-up reward is the owned hero's next history step after the one claimed, once its enchant level has
+    /// reached that step.
+    /// </summary>
+    private eNetData.Common.RES_BASE dummy_HeroWakeupReward(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_HERO_WAKEUP_REWARD req = Unpack<eNetData.Common.REQ_HERO_WAKEUP_REWARD>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        HeroSlot hero = Single<GameInfo>.Instance.HeroInven.GetHero(req.HeroID);
+
+        if (hero == null || hero.IsEmpty())
+        {
+            return null;
+        }
+
+        HistoryRewardInfo reward = DbManager.Instance._data_HistoryReward.getNextData(hero.HeroID, hero.EnchantRewardStep);
+
+        if (reward == null || reward.HistoryReward_Enchant != req.WakeUpStepIndex || hero.EnchantLevel < reward.HistoryReward_Enchant)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_BASE dummy = new eNetData.Common.RES_BASE();
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
