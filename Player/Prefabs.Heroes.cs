@@ -60,6 +60,30 @@ public static partial class GamePrefabs
 		// Hero persuade: a card a hero on offer.
 		Part<HeroPersuadeUI>(ui => ui._cardList = Children<HeroPersuadeUI_Card>(ui.gameObject, "Card", 3));
 
+		// The troop organisation screen: the inventory's row template holding the hero cell template, the five deck
+		// slots.
+		Part<TroopOrganizationUI>(ui =>
+		{
+			TroopOrganizationUIHeroInven row = Template<TroopOrganizationUIHeroInven>(ui.heroInvenScrollView.itemPrefab);
+			// The row's scroll item is the one on the row itself, that the list gives it.
+			UnityEngine.Object.DestroyImmediate(row._scrollItem.gameObject);
+			row._scrollItem = null;
+			// The row makes its cells, active, from the cell prefab (an asset, not a child of the row).
+			UnityEngine.Object.DestroyImmediate(row.heroItemPrefab);
+			row.heroItemPrefab = Resources.Load<GameObject>("Prefabs/TroopOrganizationUIHeroInvenItem");
+			ui._heroSlots = Children<HeroSlotImage_Long>(ui.gameObject, "HeroSlot", 5);
+		});
+		Part<TroopOrganizationUIHeroInvenItem>(cell => cell.item._gradeBg.AddComponent<UISprite>());
+		Part<HeroSlotImage_Long>(slot => slot._gradeBack.AddComponent<UISprite>());
+		// The position map: its heroes are the dialog's, its slot template, the hero icon the heroes are made from.
+		Part<HeroPosInfoUI>(ui =>
+		{
+			ui.map.heroes = ui.heroes;
+			Template<HeroPosInfoUIMapSlot>(ui.map.template);
+			Add<HeroPosInfoUIIcon>(ui.heroes._prefabHeroIcon);
+		});
+		Part<HeroPosInfoUIIcon>(icon => icon._gradeBg.AddComponent<UISprite>());
+
 		// The hero model that the effects and the battle show: its animator (the controller comes from the bundle)
 		// and a mesh.
 		PlayerHost.RegisterPrefab("bd_gamedata/unit_sword01_p", go =>

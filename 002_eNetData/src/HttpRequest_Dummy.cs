@@ -2404,9 +2404,32 @@ public class HttpRequest_Dummy : HttpRequest
     {
         eNetData.Common.REQ_CONQUEST_SAVE_DECK req = Unpack<eNetData.Common.REQ_CONQUEST_SAVE_DECK>(data);
 
-        if (req == null)
+        if (req == null || req.DeckList == null)
         {
             return null;
+        }
+
+        // A hero deck (Type 1) holds one to five of the user's heroes, each once, each on its own place of the
+        // five by three position map.
+        if (req.Type == 1)
+        {
+            HashSet<int> heroes = new HashSet<int>();
+            HashSet<int> places = new HashSet<int>();
+
+            if (req.DeckList.Count <= 0 || req.DeckList.Count > 5)
+            {
+                return null;
+            }
+
+            foreach (eNetData.Common.DeckHero deckHero in req.DeckList)
+            {
+                if (Single<GameInfo>.Instance.HeroInven.HasHero(deckHero.HeroIndex) == false || heroes.Add(deckHero.HeroIndex) == false ||
+                    deckHero.PositionX < 0 || deckHero.PositionX >= 5 || deckHero.PositionY < 0 || deckHero.PositionY >= 3 ||
+                    places.Add(deckHero.PositionY * 5 + deckHero.PositionX) == false)
+                {
+                    return null;
+                }
+            }
         }
 
         eNetData.Common.RES_BASE dummy = new eNetData.Common.RES_BASE();
