@@ -61,6 +61,10 @@ namespace eNetData.Tests
 				Assert.Equal(hero.HeroName, ui._heroName.text);
 				Assert.Equal("Lv." + hero.Level, ui._heroLevel.text);
 				Assert.Equal(StringUtil.NumberText(hero.MaxHP), ((HeroInfoUI_HeroPage)ui._pages[0])._hpTotal.text);
+
+				// A long press on an enemy's slot shows the hero read-only.
+				UIManager.Instance.OpenTargetHeroInfo(hero);
+				Assert.Equal(hero.HeroName, UnityEngine.Object.FindObjectOfType<TargetHeroInfoUI>()._heroName.text);
 			});
 		}
 
