@@ -48,6 +48,7 @@ public static partial class GamePrefabs
 		});
 		RegisterShops();
 		RegisterArena();
+		RegisterHeroes();
 	}
 
 	/// <summary>The prefab of a path under Prefabs/ whose name gives a class of the game: that class, filled.</summary>
