@@ -49,6 +49,7 @@ public static partial class GamePrefabs
 		RegisterShops();
 		RegisterArena();
 		RegisterHeroes();
+		RegisterItems();
 	}
 
 	/// <summary>The prefab of a path under Prefabs/ whose name gives a class of the game: that class, filled.</summary>

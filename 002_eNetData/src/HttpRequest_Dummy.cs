@@ -178,6 +178,13 @@ public class HttpRequest_Dummy : HttpRequest
             _creators.Add(eHttpRequestUrl.WcHeroPieceGotcha, dummy_HeroPieceGotcha);
             _creators.Add(eHttpRequestUrl.WcSkillPointCharge, dummy_SkillPointCharge);
             _creators.Add(eHttpRequestUrl.HeroWakeupReward, dummy_HeroWakeupReward);
+
+            // items: use, take off, socket attach, composite and promotion
+            _creators.Add(eHttpRequestUrl.WcItemUse, dummy_ItemUse);
+            _creators.Add(eHttpRequestUrl.WcTakeOffItem, dummy_TakeOffItem);
+            _creators.Add(eHttpRequestUrl.WcAttachSocket, dummy_AttachSocket);
+            _creators.Add(eHttpRequestUrl.WcItemCombine, dummy_ItemCombine);
+            _creators.Add(eHttpRequestUrl.WcUpgradeItem, dummy_ItemUpgrade);
         }
     }
 
@@ -234,6 +241,30 @@ public class HttpRequest_Dummy : HttpRequest
         long result = _nextItemKey;
         _nextItemKey += 1;
         return result;
+    }
+
+    /// <summary>
+    /// An item comes with as many empty sockets as its table row allows; an unknown index has none.
+    /// </summary>
+    private int SocketCount(int itemIndex)
+    {
+        ItemInfo itemInfo = DbManager.Instance._data_Item_List.GetData(itemIndex);
+        return (itemInfo != null) ? itemInfo.limit_socket : 0;
+    }
+
+    /// <summary>
+    /// An equipment item the request names: worn by the hero when a hero key is given, otherwise in
+    /// the bag. Null when it is not there.
+    /// </summary>
+    private ItemSlot FindEquipment(long heroID, long itemID)
+    {
+        if (heroID > 0)
+        {
+            HeroSlot hero = Single<GameInfo>.Instance.HeroInven.GetHero_ByKey(heroID);
+            return (hero != null && hero.IsEmpty() == false) ? hero.GetEquipItem_ByID(itemID) : null;
+        }
+
+        return Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(itemID);
     }
 
     /// <summary>
@@ -452,7 +483,7 @@ public class HttpRequest_Dummy : HttpRequest
                         newWeapon.Count = 1;
                         newWeapon.Grade = 1;
                         newWeapon.EnchantLevel = 1;
-                        newWeapon.SocketNum = 0;
+                        newWeapon.SocketNum = SocketCount(newWeapon.ItemIDX);
                         newWeapon.StatList = new List<eNetData.Common.ItemStatData>();
 
                         eNetData.Common.Item newArmor = new eNetData.Common.Item();
@@ -462,7 +493,7 @@ public class HttpRequest_Dummy : HttpRequest
                         newArmor.Count = 1;
                         newArmor.Grade = 1;
                         newArmor.EnchantLevel = 1;
-                        newArmor.SocketNum = 0;
+                        newArmor.SocketNum = SocketCount(newArmor.ItemIDX);
                         newArmor.StatList = new List<eNetData.Common.ItemStatData>();
 
                         eNetData.Common.Item newRing = new eNetData.Common.Item();
@@ -472,7 +503,7 @@ public class HttpRequest_Dummy : HttpRequest
                         newRing.Count = 1;
                         newRing.Grade = 1;
                         newRing.EnchantLevel = 1;
-                        newRing.SocketNum = 0;
+                        newRing.SocketNum = SocketCount(newRing.ItemIDX);
                         newRing.StatList = new List<eNetData.Common.ItemStatData>();
 
                         eNetData.Common.Item newHelmet = new eNetData.Common.Item();
@@ -482,7 +513,7 @@ public class HttpRequest_Dummy : HttpRequest
                         newHelmet.Count = 1;
                         newHelmet.Grade = 1;
                         newHelmet.EnchantLevel = 1;
-                        newHelmet.SocketNum = 0;
+                        newHelmet.SocketNum = SocketCount(newHelmet.ItemIDX);
                         newHelmet.StatList = new List<eNetData.Common.ItemStatData>();
 
                         // Slots are filled in the order weapon, armor, ring, helmet.
@@ -546,6 +577,7 @@ public class HttpRequest_Dummy : HttpRequest
                         31101, 31201, 32101, 32201, 33101, 34201,
                         22052, 22071, 22090,
                         21001, 21002, 15001,
+                        53001, 41101, 41102,
                     };
 
                     // Indices with no row in the item table are skipped, so the inventory may hold
@@ -566,6 +598,8 @@ public class HttpRequest_Dummy : HttpRequest
                         // 1..limit_stack-1 when limit_stack is above 1.
                         item.Count = UnityEngine.Random.Range(1, itemInfo.limit_stack);
                         item.EnchantLevel = 1;
+                        item.Grade = (int)itemInfo.grade;
+                        item.SocketNum = SocketCount(item.ItemIDX);
 
                         inventoryData.ListItem.Add(item);
                     }
@@ -2850,7 +2884,35 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        ItemSlot target = FindEquipment(req.HeroID, req.TargetItemID);
+
+        if (target == null || target.IsEmpty() == true || req.MaterialItemIDList == null || req.MaterialItemIDList.Count <= 0)
+        {
+            return null;
+        }
+
+        // Each material comes from the bag and costs its own infuse price.
+        int cost = 0;
+
+        for (int ii = 0; ii < req.MaterialItemIDList.Count; ++ii)
+        {
+            ItemSlot material = Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(req.MaterialItemIDList[ii]);
+
+            if (material == null || material.IsEmpty() == true || material.ItemID == target.ItemID)
+            {
+                return null;
+            }
+
+            cost += material.GetCostForMaterial();
+        }
+
+        if (Single<GameInfo>.Instance.User.HasGold(cost) == false)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_ENCHANT_EQUIPMENT dummy = new eNetData.Common.RES_ENCHANT_EQUIPMENT();
+        dummy.RemainGold = Single<GameInfo>.Instance.User.Gold - cost;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2864,7 +2926,289 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        ItemSummonInfo info = null;
+
+        foreach (ItemSummonInfo row in DbManager.Instance._data_ItemSummon._dataList)
+        {
+            if (row.summon_index == req.SummonIndex)
+            {
+                info = row;
+            }
+        }
+
+        if (info == null)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_SUMMON_ITEM dummy = new eNetData.Common.RES_SUMMON_ITEM();
+
+        if (req.IsFree == true)
+        {
+            // A free summon is refused once the day's free count is used.
+            eNetData.Common.FreeSummonInfo used = Single<GameInfo>.Instance.ItemSummon.GetUserFreeSummonInfo_BySummonIndex(info.summon_index);
+
+            if (info.freesummon_count <= 0 || (used != null && used.SummonCount >= info.freesummon_count))
+            {
+                return null;
+            }
+        }
+        else
+        {
+            // The same price the client takes off after the answer: ResCode 0 is short of gold,
+            // 1 short of cash.
+            int price = (req.IsOneTime == true)
+                ? (req.isDiscount == true ? info.requireitem_value1 / 2 : (req.isRetry == true ? info.retry_Cost_Value1 : info.requireitem_value1))
+                : (req.isRetry == true ? info.retry_Cost_Value10 : info.requireitem_value10);
+
+            if (Single<GameInfo>.Instance.ItemSummon.CheckCost((eDetailItemType)info.requireitem_type, price) == false)
+            {
+                dummy.ResCode = ((eDetailItemType)info.requireitem_type == eDetailItemType.Cash) ? 1 : 0;
+
+                return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+            }
+        }
+
+        List<ItemSummon_RewardGroupInfo> group = new List<ItemSummon_RewardGroupInfo>();
+        int totalChance = 0;
+
+        foreach (ItemSummon_RewardGroupInfo row in DbManager.Instance._data_ItemSummon_RewardGroup._dataList)
+        {
+            if (row.index == info.rewarditem_groupid && row.chance > 0)
+            {
+                group.Add(row);
+                totalChance += row.chance;
+            }
+        }
+
+        if (group.Count <= 0)
+        {
+            return null;
+        }
+
+        dummy.AddedItemList = new List<eNetData.Common.Item>();
+        dummy.ItemDataList = new List<eNetData.Common.GameItemData>();
+
+        // Each draw picks one row of the reward group, weighted by its chance.
+        for (int ii = 0; ii < (req.IsOneTime == true ? 1 : 10); ++ii)
+        {
+            int pick = UnityEngine.Random.Range(0, totalChance);
+            ItemSummon_RewardGroupInfo reward = group[group.Count - 1];
+
+            foreach (ItemSummon_RewardGroupInfo row in group)
+            {
+                if (pick < row.chance)
+                {
+                    reward = row;
+                    break;
+                }
+
+                pick -= row.chance;
+            }
+
+            ItemInfo itemInfo = DbManager.Instance._data_Item_List.GetData(reward.reward_index);
+
+            if (itemInfo == null)
+            {
+                return null;
+            }
+
+            eNetData.Common.Item item = new eNetData.Common.Item();
+            item.ID = CreateItemKey();
+            item.ItemIDX = itemInfo.index;
+            item.ItemType = (int)itemInfo.type;
+            item.Count = reward.reward_value;
+            item.Grade = (int)itemInfo.grade;
+            item.EnchantLevel = 1;
+            item.SocketNum = SocketCount(itemInfo.index);
+            item.StatList = new List<eNetData.Common.ItemStatData>();
+            dummy.AddedItemList.Add(item);
+
+            eNetData.Common.GameItemData itemData = new eNetData.Common.GameItemData();
+            itemData.ItemCode = itemInfo.index.ToString();
+            itemData.ItemType = (int)itemInfo.type;
+            itemData.ItemCount = reward.reward_value;
+            dummy.ItemDataList.Add(itemData);
+        }
+
+        dummy.ResCode = 100;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ItemUse(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_ITEM_USE req = Unpack<eNetData.Common.REQ_ITEM_USE>(data);
+
+        if (req == null || req.UseInfo == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_ITEM_USE dummy = new eNetData.Common.RES_ITEM_USE();
+        dummy.ResCode = UseItemResultCode.UseItemCode_OK;
+
+        // Each use gives what its row's use function names, use_function_value per item used; an
+        // item the server can't use answers code 1.
+        for (int ii = 0; ii < req.UseInfo.Count; ++ii)
+        {
+            eNetData.Common.ItemUseData useData = req.UseInfo[ii];
+            ItemSlot item = Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(useData.ItemID);
+
+            if (item == null || item.IsEmpty() == true || item.Amount < useData.Count)
+            {
+                return null;
+            }
+
+            ItemInfo itemInfo = item.GetItemInfo();
+            int value = itemInfo.use_function_value * useData.Count;
+
+            switch (itemInfo.use_function_type)
+            {
+                case eItemUseType.IncreaseGold:
+                    dummy.AddGold += value;
+                    break;
+                case eItemUseType.IncreaseStamina:
+                    dummy.AddStamina += value;
+                    break;
+                case eItemUseType.IncreaseCash:
+                    dummy.AddCash += value;
+                    break;
+                case eItemUseType.IncreaseUserExp:
+                case eItemUseType.IncreaseHeroExp:
+                    dummy.AddExp += value;
+                    break;
+                case eItemUseType.ChargeSkillPoint:
+                    dummy.AddSkillPoint += value;
+                    break;
+                default:
+                    dummy.ResCode = 1;
+                    break;
+            }
+        }
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_TakeOffItem(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_TAKE_OFF_ITEM req = Unpack<eNetData.Common.REQ_TAKE_OFF_ITEM>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        HeroSlot hero = Single<GameInfo>.Instance.HeroInven.GetHero_ByKey(req.HeroID);
+        ItemSlot item = FindEquipment(req.HeroID, req.ItemID);
+
+        // The bag needs room, and the user the take-off price.
+        if (hero == null || item == null || Single<GameInfo>.Instance.ItemInven.HasEmptySlot(1) == false ||
+            Single<GameInfo>.Instance.User.HasGold(Single<GameInfo>.Instance.IGrade.GetRemoveEquipCost(item)) == false)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_TAKE_OFF_ITEM dummy = new eNetData.Common.RES_TAKE_OFF_ITEM();
+        dummy.AddedItem = item.CloneServerData();
+        dummy.Hero = hero.CloneServerData();
+        dummy.Hero.ItemSlot.RemoveAll(worn => worn.ID == req.ItemID);
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_AttachSocket(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_ATTACH_SOCKET req = Unpack<eNetData.Common.REQ_ATTACH_SOCKET>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        ItemSlot equipment = FindEquipment(req.HeroID, req.EquipmentItemID);
+        ItemSlot socket = Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(req.SocketItemID);
+
+        if (equipment == null || equipment.GetSocketAt(req.SlotNum) == null ||
+            socket == null || socket.IsEmpty() == true || socket.GetItemInfo().sortType != eItemCategory.Socket)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_ATTACH_SOCKET dummy = new eNetData.Common.RES_ATTACH_SOCKET();
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ItemCombine(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_ITEM_COMBINE req = Unpack<eNetData.Common.REQ_ITEM_COMBINE>(data);
+
+        if (req == null || req.TargetList == null || req.TargetList.Count < 2)
+        {
+            return null;
+        }
+
+        // The target first, then the material from the bag, which must be the item its composite
+        // row asks for.
+        ItemSlot target = FindEquipment(req.HeroID, req.TargetList[0]);
+        ItemSlot material = Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(req.TargetList[1]);
+
+        if (target == null || material == null || material.IsEmpty() == true || material.ItemID == target.ItemID)
+        {
+            return null;
+        }
+
+        Single<GameInfo>.Instance.IMix.Initialize();
+        ItemMixData mix = Single<GameInfo>.Instance.IMix.GetData(target.ItemIndex, (int)eItemEnchantType.ITEM_COMPOSITE);
+
+        if (mix == null || mix.GetInfo().mix_item_index != material.ItemIndex ||
+            Single<GameInfo>.Instance.User.HasGold(target.GetCostComposite()) == false)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_ITEM_COMBINE dummy = new eNetData.Common.RES_ITEM_COMBINE();
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ItemUpgrade(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_UPGRADE_ITEM req = Unpack<eNetData.Common.REQ_UPGRADE_ITEM>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        ItemSlot target = FindEquipment(req.HeroID, req.ItemID);
+
+        if (target == null)
+        {
+            return null;
+        }
+
+        Single<GameInfo>.Instance.IMix.Initialize();
+        ItemMixData mix = Single<GameInfo>.Instance.IMix.GetData(target.ItemIndex, (int)eItemEnchantType.ITEM_PROMOTION);
+        int cost = target.GetCostPromotion();
+
+        if (mix == null || Single<GameInfo>.Instance.User.HasGold(cost) == false)
+        {
+            return null;
+        }
+
+        // The promotion row's materials, taken from the bag's stacks in order.
+        List<eNetData.Common.ItemUseData> useList = Single<GameInfo>.Instance.ItemInven.GetItemUseDataList_ByReqItemAmount(mix.GetInfo().mix_item_index, mix.GetInfo().mix_item_value);
+
+        if (mix.GetInfo().mix_item_value > 0 && useList.Count <= 0)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_UPGRADE_ITEM dummy = new eNetData.Common.RES_UPGRADE_ITEM();
+        dummy.RemainGold = Single<GameInfo>.Instance.User.Gold - cost;
+        dummy.UseList = useList;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

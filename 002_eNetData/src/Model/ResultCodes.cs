@@ -13,7 +13,7 @@ public enum DungeonType
 /// </summary>
 public static class UseItemResultCode
 {
-	public const int UseItemCode_OK = 0;
+	public const int UseItemCode_OK = 100;
 }
 
 /// <summary>

@@ -1,8 +1,7 @@
 using UnityEngine;
-using ns;
 
 /// <summary>
-/// One slot of the item inventory list, showing the inventory item at its index. A click shows
+/// One slot of the item inventory list, showing the item the inventory lists at its index. A click shows
 /// the item's details in the inventory; the selection mark follows the inventory's choice every
 /// frame.
 /// </summary>
@@ -33,7 +32,7 @@ public class ItemInventoryItemUI : MonoBehaviour
 
 	public virtual void RefreshUI()
 	{
-		ItemSlot slot = Single<GameInfo>.Instance.ItemInven.GetItemAt(_itemIndex);
+		ItemSlot slot = Inventory != null ? Inventory.GetItemAt(_itemIndex) : null;
 		if (slot == null || slot.IsEmpty())
 			return;
 
@@ -54,7 +53,7 @@ public class ItemInventoryItemUI : MonoBehaviour
 	public void OnClick_Item()
 	{
 		if (Inventory != null)
-			Inventory.ShowItemInfo(Single<GameInfo>.Instance.ItemInven.GetItemAt(_itemIndex));
+			Inventory.ShowItemInfo(Inventory.GetItemAt(_itemIndex));
 	}
 
 	private ItemInventoryUI Inventory

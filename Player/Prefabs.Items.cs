@@ -1,0 +1,35 @@
+using UnityEngine;
+
+/// <summary>
+/// The item screens' parts: the inventory's rows and cells, tab buttons and socket lines, the hero
+/// pick's rows, the equipment screens' option and socket lines, and the item summon's rows and
+/// result cards.
+/// </summary>
+public static partial class GamePrefabs
+{
+	static void RegisterItems()
+	{
+		Part<ItemInventoryUI>(ui =>
+		{
+			ui._scrollView.maxPerLine = 5;
+			Add<ItemInventoryItemUI>(Template<ItemInventoryItemBag>(ui._scrollView.itemPrefab)._itemPrefab);
+			ui._tabButtons = Children<UIButton>(ui.gameObject, "_tab", 5);
+			ui._itemInfo._socketOption = Children<ItemInventoryUI_ItemInfo_SocketItemOption>(ui._itemInfo.gameObject, "_socketOption", 2);
+			ui._selectHero._scrollView.maxPerLine = 1;
+			Add<ItemInventoryUI_SelectHero_EquipItem>(Template<ItemInventoryUI_SelectHero_EquipItemBag>(ui._selectHero._scrollView.itemPrefab)._itemPrefab);
+		});
+		Part<ItemInventoryUI_SelectHero_EquipItem>(cell =>
+		{
+			cell._slotImage = Children<UISprite>(cell.gameObject, "_slotImage", 4);
+			cell._itemImage = Children<UISprite>(cell.gameObject, "_itemImage", 4);
+			cell._Grade_Back.AddComponent<UISprite>();
+		});
+		Part<ItemInventoryUI_ItemInfo_SocketItemOption>(line => line._options = Children<UILabel>(line.gameObject, "_option", 2));
+		Part<ItemEquipmentConfirmUI>(ui =>
+		{
+			ui._oldItem_Options = Children<UILabel>(ui.gameObject, "_oldItem_Option", 2);
+			ui._newItem_Options = Children<UILabel>(ui.gameObject, "_newItem_Option", 2);
+		});
+		Part<ItemEquipmentTakeOffUI>(ui => ui._item_Options = Children<UILabel>(ui.gameObject, "_item_Option", 2));
+	}
+}
