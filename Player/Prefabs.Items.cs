@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -31,5 +32,21 @@ public static partial class GamePrefabs
 			ui._newItem_Options = Children<UILabel>(ui.gameObject, "_newItem_Option", 2);
 		});
 		Part<ItemEquipmentTakeOffUI>(ui => ui._item_Options = Children<UILabel>(ui.gameObject, "_item_Option", 2));
+		Part<ItemEquipmentUI>(ui =>
+		{
+			ItemEquipmentUI_ItemInfo_OldItem old = ui._oldItemInfo;
+			old._socketButton = Children<UIButton>(old.gameObject, "_socketButton", 2);
+			old._socketButtonText = Children<UILabel>(old.gameObject, "_socketButtonText", 2);
+			old._socketSelect = Children<Transform>(old.gameObject, "_socketSelect", 2).Select(t => t.gameObject).ToArray();
+			old._socketOption = Children<ItemEquipmentUI_ItemInfo_Option>(old.gameObject, "_socketOption", 2);
+			ui._newItemInfo._socketOption = Children<ItemEquipmentUI_ItemInfo_Option>(ui._newItemInfo.gameObject, "_socketOption", 2);
+			ui._itemList._scrollView.maxPerLine = 1;
+			Template<ItemEquipmentUI_ItemListItem>(ui._itemList._scrollView.itemPrefab);
+		});
+		// The hero info's grade star, which a refresh after an equip reads, while no part of the hero
+		// screens gives it (theirs replaces this one).
+		if (!Parts.ContainsKey(typeof(HeroInfoUI)))
+			Part<HeroInfoUI>(ui => ui._heroGradeStar.AddComponent<UISprite>());
+		Part<ItemEquipmentUI_ItemInfo_Option>(line => line._options = Children<UILabel>(line.gameObject, "_option", 2));
 	}
 }
