@@ -37,7 +37,7 @@ public static partial class GamePrefabs
 			ItemEquipmentUI_ItemInfo_OldItem old = ui._oldItemInfo;
 			old._socketButton = Children<UIButton>(old.gameObject, "_socketButton", 2);
 			old._socketButtonText = Children<UILabel>(old.gameObject, "_socketButtonText", 2);
-			old._socketSelect = Children<Transform>(old.gameObject, "_socketSelect", 2).Select(t => t.gameObject).ToArray();
+			old._socketSelect = Objects(old.gameObject, "_socketSelect", 2);
 			old._socketOption = Children<ItemEquipmentUI_ItemInfo_Option>(old.gameObject, "_socketOption", 2);
 			ui._newItemInfo._socketOption = Children<ItemEquipmentUI_ItemInfo_Option>(ui._newItemInfo.gameObject, "_socketOption", 2);
 			ui._itemList._scrollView.maxPerLine = 1;
@@ -48,5 +48,40 @@ public static partial class GamePrefabs
 		if (!Parts.ContainsKey(typeof(HeroInfoUI)))
 			Part<HeroInfoUI>(ui => ui._heroGradeStar.AddComponent<UISprite>());
 		Part<ItemEquipmentUI_ItemInfo_Option>(line => line._options = Children<UILabel>(line.gameObject, "_option", 2));
+
+		// The item summon: a row per summon, with its two backgrounds; the row finds its popup and
+		// scroll item itself, so those stay empty, as does the popup's last-used row. The result
+		// holds one card for a single summon and ten for ten.
+		Part<ItemSummonUI>(ui =>
+		{
+			ui._scrollView.maxPerLine = 1;
+			Template<ItemSummonUI_Item>(ui._scrollView.itemPrefab);
+			Object.DestroyImmediate(ui._item.gameObject);
+			ui._item = null;
+			ui._result.reqItem_Value1 = Children<ItemSummonUI_ResultItem>(ui._result.gameObject, "reqItem_Value1_", 1);
+			ui._result.reqItem_Value10 = Children<ItemSummonUI_ResultItem>(ui._result.gameObject, "reqItem_Value10_", 10);
+		});
+		Part<ItemSummonUI_Item>(row =>
+		{
+			Object.DestroyImmediate(row._parents.gameObject);
+			Object.DestroyImmediate(row._scrollItem.gameObject);
+			row._parents = null;
+			row._scrollItem = null;
+			row._objBackGround = Objects(row.gameObject, "_objBackGround", 2);
+		});
+		// A card's faces by grade (0 and 3 are shown); each back carries its grade icon.
+		Part<ItemSummonUI_ResultItem>(card =>
+		{
+			card._frontCard = Objects(card.gameObject, "_frontCard", 4);
+			card._backCard = Objects(card.gameObject, "_backCard", 4);
+			foreach (GameObject back in card._backCard)
+				Child<UISprite>(back, "img_CardGradeIcon");
+		});
+	}
+
+	/// <summary>An array of count new empty children.</summary>
+	static GameObject[] Objects(GameObject parent, string name, int count)
+	{
+		return Children<Transform>(parent, name, count).Select(t => t.gameObject).ToArray();
 	}
 }
