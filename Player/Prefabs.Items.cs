@@ -13,11 +13,13 @@ public static partial class GamePrefabs
 		Part<ItemInventoryUI>(ui =>
 		{
 			ui._scrollView.maxPerLine = 5;
-			Add<ItemInventoryItemUI>(Template<ItemInventoryItemBag>(ui._scrollView.itemPrefab)._itemPrefab);
+			Cell<ItemInventoryItemUI>(Template<ItemInventoryItemBag>(ui._scrollView.itemPrefab));
 			ui._tabButtons = Children<UIButton>(ui.gameObject, "_tab", 5);
 			ui._itemInfo._socketOption = Children<ItemInventoryUI_ItemInfo_SocketItemOption>(ui._itemInfo.gameObject, "_socketOption", 2);
 			ui._selectHero._scrollView.maxPerLine = 1;
-			Add<ItemInventoryUI_SelectHero_EquipItem>(Template<ItemInventoryUI_SelectHero_EquipItemBag>(ui._selectHero._scrollView.itemPrefab)._itemPrefab);
+			ItemInventoryUI_SelectHero_EquipItemBag heroRow = Template<ItemInventoryUI_SelectHero_EquipItemBag>(ui._selectHero._scrollView.itemPrefab);
+			Object.DestroyImmediate(heroRow._itemPrefab);
+			heroRow._itemPrefab = CellPrefab<ItemInventoryUI_SelectHero_EquipItem>();
 		});
 		Part<ItemInventoryUI_SelectHero_EquipItem>(cell =>
 		{
@@ -49,6 +51,14 @@ public static partial class GamePrefabs
 			Part<HeroInfoUI>(ui => ui._heroGradeStar.AddComponent<UISprite>());
 		Part<ItemEquipmentUI_ItemInfo_Option>(line => line._options = Children<UILabel>(line.gameObject, "_option", 2));
 
+		// The infuse screen's material list: rows of material cells.
+		Part<ItemInfuseUI>(ui =>
+		{
+			ui._scrollView.maxPerLine = 5;
+			Cell<ItemInfuseUI_MaterialItem>(Template<ItemInventoryItemBag>(ui._scrollView.itemPrefab));
+			ui._itemInfo._socketOption = Children<ItemInfuseUI_ItemInfo_SocketItemOption>(ui._itemInfo.gameObject, "_socketOption", 2);
+		});
+
 		// The item summon: a row per summon, with its two backgrounds; the row finds its popup and
 		// scroll item itself, so those stay empty, as does the popup's last-used row. The result
 		// holds one card for a single summon and ten for ten.
@@ -77,6 +87,21 @@ public static partial class GamePrefabs
 			foreach (GameObject back in card._backCard)
 				Child<UISprite>(back, "img_CardGradeIcon");
 		});
+	}
+
+	/// <summary>
+	/// A row's cell template is a prefab of its own, as in the project: it is not a live object
+	/// under each row, so a tap finds only the cells the row made.
+	/// </summary>
+	static GameObject CellPrefab<T>() where T : Component
+	{
+		return (GameObject)Resources.Load("Prefabs/NGUI_Prefabs/" + typeof(T).Name);
+	}
+
+	static void Cell<T>(ItemInventoryItemBag row) where T : Component
+	{
+		Object.DestroyImmediate(row._itemPrefab);
+		row._itemPrefab = CellPrefab<T>();
 	}
 
 	/// <summary>An array of count new empty children.</summary>

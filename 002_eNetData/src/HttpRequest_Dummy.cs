@@ -577,7 +577,7 @@ public class HttpRequest_Dummy : HttpRequest
                         31101, 31201, 32101, 32201, 33101, 34201,
                         22052, 22071, 22090,
                         21001, 21002, 15001,
-                        53001, 41101, 41102,
+                        53001, 41101, 41102, 31101,
                     };
 
                     // Indices with no row in the item table are skipped, so the inventory may hold
