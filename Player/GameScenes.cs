@@ -91,8 +91,10 @@ public static class GameScenes
 	}
 
 	/// <summary>
-	/// The battle scene as set up for single play: its own map, both sides' heroes, the battle manager with the
-	/// facade of every battle part, and the battle interface panels, made once the scene object is current.
+	/// The battle scene as it holds its parts: the battle settings of each mode, the battle manager with the facade of
+	/// every battle part, and the battle interface panels, made once the scene object is current. The mode, both
+	/// sides and the map come from the scene data that the code hands the scene and from the tables; the map rows'
+	/// environment scenes are blank.
 	/// </summary>
 	static void BuildBattle(scBattle battle)
 	{
@@ -109,17 +111,9 @@ public static class GameScenes
 			go.AddComponent<Animator>();
 			new GameObject("Model", typeof(SkinnedMeshRenderer)).transform.parent = go.transform;
 		});
-		scBattleInfo info = battle._battleSceneInfo;
-		info._battleMode = BattleMode.SINGLE_PLAY;
-		info._userHeroList = new List<int> { 1001, 3001 };
-		info._enemyHeroList = new List<int> { 1002, 5002 };
-		info._info_AdventureBattle = ScriptableObject.CreateInstance<scBattle_AdventureBattleInfo>();
-		info._info_AdventureBattle._testHeroInfoList = new List<AdvBattle_TestHeroInfo>();
-		info._info_AdventureBattle._testHeroInfoList_enemy = new List<AdvBattle_TestHeroInfo>();
-		Material tiles = new Material(Shader.Find("Unlit/Texture"));
-		tiles.mainTexture = new Texture2D(32, 32) { name = "tile_plain" };
-		info._info_AdventureBattle._mapInfo = new BattleMapInfo { _tiledMapAsset = Resources.Load<TextAsset>("TiledMap/battle_plain"), _materialList = new[] { tiles }, _borderMapInfo = new TiledMapInfo(), _environmentPrefab = "plain" };
-		PlayerHost.RegisterScene("sc_plain", () => { });
+		battle._battleSceneInfo._info_AdventureBattle = ScriptableObject.CreateInstance<scBattle_AdventureBattleInfo>();
+		foreach (BattleMapInfo map in DbManager.Instance._data_battleMap._dataList)
+			PlayerHost.RegisterScene("sc_" + map._environmentPrefab, () => { });
 		battle._singlePlayMgrPrefab = Resources.Load<GameObject>("Prefabs/Battle/SinglePlayManager");
 
 		PlayerHost.RegisterPrefab("Prefabs/Battle/Tile", go => go.AddComponent<Tile>());
@@ -156,11 +150,12 @@ public static class GameScenes
 		gameMgr._battleInfo._player1Info = new PlayerInfo();
 		gameMgr._battleInfo._player2Info = new PlayerInfo();
 		gameMgr._battleInfo._unitPrefab = Resources.Load<GameObject>("Prefabs/Battle/Unit");
-		Type[] panels = { typeof(ControlUI), typeof(ElementalUI), null, typeof(UnitUI), null, typeof(TurnUI), null, null, null, typeof(MissionInfoPanel), null, typeof(SkillInfoPanel),
+		Type[] panels = { typeof(ControlUI), typeof(ElementalUI), null, typeof(UnitUI), null, typeof(TurnUI), null, null, null, typeof(MissionInfoPanel), typeof(PauseMenuPanel), typeof(SkillInfoPanel),
 			typeof(SkillInfoPanel), null, null, typeof(TurnCountUI), null, null, typeof(AutoButtonUI), null, null, null, typeof(PauseMenuPanel),
 			typeof(BattleResultPanel), null, typeof(BattleSimulationUI), typeof(HeroDetailInfoPanel) };
 		BattleUI battleUI = gameMgr._facade._BattleUI;
 		battleUI._uiCamTransform.gameObject.AddComponent<Camera>();
+		GamePrefabs.Add<HeroDialogueUI>(battleUI._dialogueUI_Pefab);
 		List<BattleUI_Element> uiList = (List<BattleUI_Element>)typeof(BattleUI).GetField("_uiList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(battleUI);
 		PlayerHost.RegisterPrefab("Prefabs/Battle/UnitInfoUI", go => PlayerHost.AddFilled<UnitInfoUI>(go));
 		PlayerHost.RegisterPrefab("Prefabs/Battle/HeroSlotUI", go => PlayerHost.AddFilled<UIWidget>(PlayerHost.AddFilled<HeroSlotUI>(go)._nextDispObj));
@@ -171,7 +166,8 @@ public static class GameScenes
 		ControlUI controlUI = null;
 		for (int i = 0; i < (int)BattleUI_ID.COUNT; i++)
 		{
-			GameObject panel = i < panels.Length && panels[i] != null ? PlayerHost.CreateRoot(((BattleUI_ID)i).ToString(), panels[i]) : null;
+			// The pause menu is also the option panel that BattleUI resumes the battle with.
+			GameObject panel = i == (int)BattleUI_ID.OPTION_PANEL ? null : i < panels.Length && panels[i] != null ? PlayerHost.CreateRoot(((BattleUI_ID)i).ToString(), panels[i]) : null;
 			if (panel != null)
 				panel.transform.parent = battleUI.transform;
 			uiList.Add(panel != null ? panel.GetComponent<BattleUI_Element>() : null);
@@ -183,6 +179,8 @@ public static class GameScenes
 			if (panel != null && panel.GetComponent<TurnUI>() != null)
 				panel.GetComponent<TurnUI>().CharImaPre = Resources.Load<GameObject>("Prefabs/Battle/HeroSlotUI");
 		}
+		uiList[(int)BattleUI_ID.OPTION_PANEL] = uiList[(int)BattleUI_ID.PAUSE_MENU_PANEL];
+		BuildPauseAndResult((PauseMenuPanel)uiList[(int)BattleUI_ID.PAUSE_MENU_PANEL], (BattleResultPanel)uiList[(int)BattleUI_ID.BATTLE_RESULT_PANEL]);
 		// The buttons in ControlUI's order, each named for what it does (a tap is UIEventTrigger.OnClick on it).
 		string[] buttons = { "Skill1", "Skill2", "CancelTargeting", "Auto", "EndTurn", "Cancel", "NormalAttack" };
 		controlUI._buttonList = new ControlButtonUI[buttons.Length];
@@ -191,6 +189,30 @@ public static class GameScenes
 			Type button = i == ControlUI.SKILL1 || i == ControlUI.SKILL2 || i == ControlUI.NORMAL_ATTACK_BUTTON ? typeof(SkillButtonUI) : typeof(ControlButtonUI);
 			controlUI._buttonList[i] = (ControlButtonUI)PlayerHost.CreateRoot(buttons[i], button).GetComponent(button);
 			controlUI._buttonList[i].transform.parent = controlUI.transform;
+		}
+	}
+
+	/// <summary>
+	/// The pause button that opens the pause menu, and the result panel: both shown only when needed, the result's
+	/// animation (its controller from the bundle) handing over to the card round, whose cards turn over on a tap.
+	/// </summary>
+	static void BuildPauseAndResult(PauseMenuPanel pause, BattleResultPanel result)
+	{
+		pause._showOnlyIfNeeded = result._showOnlyIfNeeded = true;
+		GameObject pauseButton = new GameObject("Pause");
+		pauseButton.transform.parent = BattleUI.Instance.transform;
+		pauseButton.AddComponent<UIEventTrigger>().onClick.Add(new EventDelegate(pause, "OnBattlePause"));
+
+		BattleReward_CardSelect cards = result._cardSelect;
+		result._animator = cards.gameObject.AddComponent<Animator>();
+		result._animator.runtimeAnimatorController = BundleManager.Inst.Load("battle_result", typeof(RuntimeAnimatorController)) as RuntimeAnimatorController;
+		cards._acquisitionUIList = GamePrefabs.Children<BattleRewardCardAcquisionUI>(cards._selectCardObj, "Card", 3);
+		foreach (BattleRewardCardAcquisionUI card in cards._acquisitionUIList)
+		{
+			card._back.name = card.name;
+			EventDelegate pick = new EventDelegate(cards, "On_SelectCard");
+			pick.parameters[0] = new EventDelegate.Parameter(card._back, null);
+			card._back.AddComponent<UIEventTrigger>().onClick.Add(pick);
 		}
 	}
 

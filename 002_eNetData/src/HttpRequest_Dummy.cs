@@ -38,6 +38,10 @@ public class HttpRequest_Dummy : HttpRequest
     /// </summary>
     public static string TcpServerSetting = string.Empty;
 
+    /// <summary>The user's fields and dungeons (clears, stars, plays today), and the dungeon entries by battle key.</summary>
+    private eNetData.Common.SendDungeonInfo _dungeonData;
+    private Dictionary<string, eNetData.Common.REQ_ENTER_DUNGEON> _dungeonEntries = new Dictionary<string, eNetData.Common.REQ_ENTER_DUNGEON>();
+
     public HttpRequest_Dummy()
     {
 
@@ -221,7 +225,7 @@ public class HttpRequest_Dummy : HttpRequest
 
     /// <summary>
     /// Builds the fresh profile used by both join and login, with fixed starting resources: 250000
-    /// gold, 5 social points, 10 skill points, level 5, 10000 stamina and tutorial step 0.
+    /// gold, 5 social points, 10 skill points, level 5, the full stamina of that level and tutorial step 0.
     /// </summary>
     private eNetData.Common.UserData CreateUserData(string name = null)
     {
@@ -234,7 +238,7 @@ public class HttpRequest_Dummy : HttpRequest
         newData.SkillPoint = 10;
         newData.Level = 5;
         newData.Tutorial = 0;
-        newData.Stamina = 10000;
+        newData.Stamina = DbManager.Instance._data_UserLevel.GetData(newData.Level).maxStamina;
         newData.GameID = "DummyGameID";
         newData.AuthTokenG = "DummyGameToken";
 
@@ -510,12 +514,7 @@ public class HttpRequest_Dummy : HttpRequest
                 break;
             case eNetData.Common.eGetGameDataType.DUNGEON:
                 {
-                    eNetData.Common.SendDungeonInfo dungeonData = new eNetData.Common.SendDungeonInfo();
-                    dungeonData.Field_List = new List<eNetData.Common.FieldState>();
-                    dungeonData.Dungeon_List = new List<eNetData.Common.DungeonState>();
-                    dungeonData.RewardState = new eNetData.Common.DungeonRewardData();
-
-                    dummy.ResData1 = NSJson.Serialize(dungeonData);
+                    dummy.ResData1 = NSJson.Serialize(DungeonData());
                 }
                 break;
             case eNetData.Common.eGetGameDataType.ARENA:
@@ -779,9 +778,17 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // Only an open dungeon with plays left today is entered; the battle key names the entry for its leave.
+        DungeonTableInfo dungeon = DbManager.Instance._data_DungeonTable.GetDungeonInfo(req.DungeonId);
+        eNetData.Common.DungeonState state = FindDungeonState(req.DungeonId);
+        if (dungeon == null || state == null || (dungeon.Day_Clear_Count > 0 && state.ClearCount >= dungeon.Day_Clear_Count))
+        {
+            return null;
+        }
+
         eNetData.Common.RES_ENTER_DUNGEON dummy = new eNetData.Common.RES_ENTER_DUNGEON();
-        // The same battle key is sent for every dungeon entry.
-        dummy.BattleKey = "123456789";
+        dummy.BattleKey = string.Format("{0}-{1}", req.DungeonId, _dungeonEntries.Count + 1);
+        _dungeonEntries[dummy.BattleKey] = req;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -795,7 +802,36 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        eNetData.Common.REQ_ENTER_DUNGEON entry;
+        if (req.BattleKey == null || _dungeonEntries.TryGetValue(req.BattleKey, out entry) == false)
+        {
+            return null;
+        }
+        _dungeonEntries.Remove(req.BattleKey);
+
+        DungeonTableInfo dungeon = DbManager.Instance._data_DungeonTable.GetDungeonInfo(entry.DungeonId);
         eNetData.Common.RES_LEAVE_DUNGEON dummy = new eNetData.Common.RES_LEAVE_DUNGEON();
+        dummy.UseList = req.UseList;
+        dummy.Reward = new List<eNetData.Common.Item>();
+        dummy.ItemData = new List<eNetData.Common.GameItemData>();
+        if (req.Clear)
+        {
+            // A star for the clear and one more for each hero short of falling, three at most; the
+            // sub mission is a clear within its number of turns, which the client sends as ClearPoint.
+            int fallen = 0;
+            if (req.listDeck != null)
+            {
+                fallen = req.listDeck.FindAll(x => x.HP <= 0).Count;
+            }
+            dummy.ClearPoint = Mathf.Clamp(3 - fallen, 1, 3);
+            dummy.SubMissionClear = dungeon.Sub_Mission > 1 && req.ClearPoint <= dungeon.Sub_Value;
+            ClearDungeon(dungeon, dummy, 1);
+            if (dummy.SubMissionClear && FindDungeonState(dungeon.Index).SMissionState == 0)
+            {
+                FindDungeonState(dungeon.Index).SMissionState = 1;
+            }
+            OpenDungeon(dungeon.NextDungeonTable);
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -809,8 +845,38 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // 100 resets today's clears; 1 when the VIP level has no resets left, 2 when the cash is short, 3 when
+        // the dungeon has no clears to reset.
+        eNetData.Common.DungeonState state = FindDungeonState(req.DungeonId);
+        Vip_TableInfo vip = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+        int cost = 0;
+        foreach (BuyCount_CostInfo buyCount in DbManager.Instance._data_BuyCountCost._dataList)
+        {
+            if (state != null && buyCount.buy_count == state.InitCount)
+            {
+                cost = buyCount.dungeonPlay_reset;
+            }
+        }
+
         eNetData.Common.RES_INIT_CLEARCOUNT res = new eNetData.Common.RES_INIT_CLEARCOUNT();
-        res.ResCode = 3;
+        res.ResCode = 100;
+        if (state == null || state.ClearCount <= 0)
+        {
+            res.ResCode = 3;
+        }
+        else if (vip == null || state.InitCount >= vip.dungeon_playcountreset)
+        {
+            res.ResCode = 1;
+        }
+        else if (Single<GameInfo>.Instance.User.Cash < cost)
+        {
+            res.ResCode = 2;
+        }
+        else
+        {
+            state.ClearCount = 0;
+            state.InitCount += 1;
+        }
 
         return Pack(res, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -824,7 +890,29 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // A dungeon cleared with three stars is cleared again at once for a ticket a clear, within today's plays.
+        DungeonTableInfo dungeon = DbManager.Instance._data_DungeonTable.GetDungeonInfo(req.DungeonId);
+        eNetData.Common.DungeonState state = FindDungeonState(req.DungeonId);
+        int tickets = 0;
+        if (req.UseInfoList != null)
+        {
+            foreach (eNetData.Common.ItemUseData use in req.UseInfoList)
+            {
+                tickets += use.Count;
+            }
+        }
+        if (dungeon == null || state == null || state.Point < 3 || req.ClearCount <= 0 || tickets < req.ClearCount
+            || (dungeon.Day_Clear_Count > 0 && state.ClearCount + req.ClearCount > dungeon.Day_Clear_Count))
+        {
+            return null;
+        }
+
         eNetData.Common.RES_LEAVE_DUNGEON dummy = new eNetData.Common.RES_LEAVE_DUNGEON();
+        dummy.ClearPoint = state.Point;
+        dummy.UseList = req.UseInfoList;
+        dummy.Reward = new List<eNetData.Common.Item>();
+        dummy.ItemData = new List<eNetData.Common.GameItemData>();
+        ClearDungeon(dungeon, dummy, req.ClearCount);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -837,6 +925,17 @@ public class HttpRequest_Dummy : HttpRequest
         {
             return null;
         }
+
+        // A step above the last one taken whose stars the user's clears reach.
+        eNetData.Common.SendDungeonInfo dungeonData = DungeonData();
+        StarGetRewardInfo step = Array.Find(DbManager.Instance._data_StarGetReward._dataList, x => x.index == req.StepIndex);
+        int stars = 0;
+        dungeonData.Dungeon_List.ForEach(x => stars += x.Point);
+        if (step == null || step.index <= dungeonData.RewardState.StepIndex || stars < step.require_star)
+        {
+            return null;
+        }
+        dungeonData.RewardState.StepIndex = step.index;
 
         UnityEngine.Object dummy = new UnityEngine.Object();
 
@@ -851,6 +950,14 @@ public class HttpRequest_Dummy : HttpRequest
         {
             return null;
         }
+
+        // Only an achieved sub mission whose reward is not taken yet.
+        eNetData.Common.DungeonState state = FindDungeonState(req.DungeonID);
+        if (state == null || state.SMissionState != 1)
+        {
+            return null;
+        }
+        state.SMissionState = 2;
 
         UnityEngine.Object dummy = new UnityEngine.Object();
 
@@ -872,6 +979,98 @@ public class HttpRequest_Dummy : HttpRequest
         dummy.Day = (int)(System.DateTime.Today.DayOfWeek);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The user's adventure progress: a new user has the first normal dungeon open and every day-of-week dungeon.
+    /// </summary>
+    private eNetData.Common.SendDungeonInfo DungeonData()
+    {
+        if (_dungeonData == null)
+        {
+            _dungeonData = new eNetData.Common.SendDungeonInfo();
+            _dungeonData.Field_List = new List<eNetData.Common.FieldState>();
+            _dungeonData.Dungeon_List = new List<eNetData.Common.DungeonState>();
+            _dungeonData.RewardState = new eNetData.Common.DungeonRewardData();
+
+            FieldTableInfo first = Array.Find(DbManager.Instance._data_FieldTable._dataList, x => x.FieldType == (int)eFieldType.NORMAL && x.IsOutput == 0);
+            if (first != null && first.DungeonIndex.Count > 0)
+            {
+                OpenDungeon(first.DungeonIndex[0]);
+            }
+            foreach (FieldTableInfo field in DbManager.Instance._data_FieldTable._dataList)
+            {
+                if (field.FieldType == (int)eFieldType.DAYOFWEEK && field.IsOutput == 0)
+                {
+                    field.DungeonIndex.ForEach(OpenDungeon);
+                }
+            }
+        }
+
+        return _dungeonData;
+    }
+
+    private eNetData.Common.DungeonState FindDungeonState(int dungeonId)
+    {
+        return DungeonData().Dungeon_List.Find(x => x.DungeonID == dungeonId);
+    }
+
+    /// <summary>The dungeon's state, and its field's, when they are not there yet.</summary>
+    private void OpenDungeon(int dungeonId)
+    {
+        FieldTableInfo field = Array.Find(DbManager.Instance._data_FieldTable._dataList, x => x.DungeonIndex.Contains(dungeonId));
+        if (field == null || FindDungeonState(dungeonId) != null)
+        {
+            return;
+        }
+
+        if (_dungeonData.Field_List.Exists(x => x.FieldId == field.Index) == false)
+        {
+            eNetData.Common.FieldState fieldState = new eNetData.Common.FieldState();
+            fieldState.FieldId = field.Index;
+            fieldState.FieldType = field.FieldType;
+            _dungeonData.Field_List.Add(fieldState);
+        }
+
+        eNetData.Common.DungeonState state = new eNetData.Common.DungeonState();
+        state.ParentField = field.Index;
+        state.DungeonID = dungeonId;
+        _dungeonData.Dungeon_List.Add(state);
+    }
+
+    /// <summary>
+    /// Counts the clears and the best stars, and answers what they earn: the dungeon's gold and experience, and
+    /// its reward group's items, each also a card of the result's card round.
+    /// </summary>
+    private void ClearDungeon(DungeonTableInfo dungeon, eNetData.Common.RES_LEAVE_DUNGEON res, int clearCount)
+    {
+        eNetData.Common.DungeonState state = FindDungeonState(dungeon.Index);
+        state.Point = Mathf.Max(state.Point, res.ClearPoint);
+        state.ClearCount += clearCount;
+
+        res.Gold = dungeon.Reward_Gold * clearCount;
+        res.HeroExp = dungeon.Reward_Hero_Exp * clearCount;
+        res.UserExp = dungeon.Reward_Account_Exp * clearCount;
+        foreach (Reward_GroupInfo reward in DbManager.Instance._data_RewardGroup._dataList)
+        {
+            if (reward.index != dungeon.Reward_Group)
+            {
+                continue;
+            }
+
+            eNetData.Common.Item item = new eNetData.Common.Item();
+            item.ID = CreateItemKey();
+            item.ItemIDX = reward.reward_index;
+            item.Count = reward.reward_value * clearCount;
+            res.Reward.Add(item);
+
+            eNetData.Common.GameItemData card = new eNetData.Common.GameItemData();
+            card.ItemCode = reward.reward_index.ToString();
+            card.ItemCount = item.Count;
+            // The mark of a card round's reward.
+            card.TempValue = 99999999;
+            res.ItemData.Add(card);
+        }
     }
 
     private eNetData.Common.RES_BASE dummy_ArenaMatchCheck(eNetData.Common.REQ_DATA data)

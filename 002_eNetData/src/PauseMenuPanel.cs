@@ -278,7 +278,11 @@ public class PauseMenuPanel : BattlePopUpPanel
 		}
 	}
 
-	internal static void Process_AdventureBattle_Cancel(BattleResultInfo resultInfo = null)
+	/// <summary>
+	/// The exit type tells the territory what to open after the battle (a re-challenge, the next
+	/// stage, the stage page); a give-up opens nothing.
+	/// </summary>
+	internal static void Process_AdventureBattle_Cancel(BattleResultInfo resultInfo = null, eBattleExitType exitType = eBattleExitType.NONE)
 	{
 		// Assumes the battle was started from an adventure battle. Otherwise the cast gives null
 		// and the field reads throw.
@@ -290,6 +294,9 @@ public class PauseMenuPanel : BattlePopUpPanel
 		sd.FieldId = _scBattle_Init._fieldIndex;
 		sd.FieldType = _scBattle_Init._fieldType;
 		sd.resultInfo = new BattleResultInfo(resultInfo);
+		sd.Type = exitType;
+		sd.IsRepeatBattle = ns.Single<GameInfo>.Instance.Adventure.IsRepeatBattle;
+		sd.RepeatBattleCount = ns.Single<GameInfo>.Instance.Adventure.RepeatBattleCount;
 		// Copies the deck list so the result data does not share the BattleRecord list.
 		sd._deckHeroList = new System.Collections.Generic.List<eNetData.Common.DeckHero>();
 		sd._deckHeroList.AddRange(BattleRecord.Inst._deckHeroList);

@@ -110,9 +110,18 @@ namespace UnityEngine
 			else if (type == typeof(Sprite)) result = new Sprite();
 			else if (type == typeof(AudioClip) || (type == typeof(Object) && AudioExtensions.Contains(ext))) result = new AudioClip();
 			else if (type == typeof(RuntimeAnimatorController)) result = RuntimeAnimatorController.Read(File.ReadAllText(file));
-			else if (type == typeof(Material) || (type == typeof(Object) && ext == ".mat")) result = new Material((Shader)null);
+			else if (type == typeof(Material) || (type == typeof(Object) && ext == ".mat")) result = ext == ".mat" ? ReadMaterial(file) : new Material((Shader)null);
 			if (result != null) result.name = name;
 			return result;
+		}
+
+		// A material file names its shader and its main texture: {"shader": "Unlit/Texture", "_MainTex": "tile_plain"}.
+		static Material ReadMaterial(string file)
+		{
+			Dictionary<string, string> props = JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(file));
+			Material material = new Material(props.TryGetValue("shader", out string shader) ? Shader.Find(shader) : null);
+			if (props.TryGetValue("_MainTex", out string texture)) material.mainTexture = new Texture2D(2, 2) { name = texture };
+			return material;
 		}
 
 		// The asset's own class: the class named by a top-level "m_Script" when it fits the type asked for,

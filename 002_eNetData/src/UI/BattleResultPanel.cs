@@ -49,6 +49,25 @@ public class BattleResultPanel : BattleUI_Element
 	/// </summary>
 	public void OnBattleExit_ReChallenge()
 	{
+		PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo, eBattleExitType.RECHALLENGE);
+	}
+
+	/// <summary>
+	/// Leaves the adventure battle for the territory with its result; the next stage's detail or the
+	/// stage page opens there.
+	/// </summary>
+	public void OnBattleExit()
+	{
 		PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo);
+	}
+
+	public void OnBattleExit_NextDungeon()
+	{
+		PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo, eBattleExitType.NEXTDUNGEON);
+	}
+
+	public void OnBattleExit_StagePage()
+	{
+		PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo, eBattleExitType.STAGEPAGE);
 	}
 }

@@ -1,0 +1,52 @@
+using System.Linq;
+using UnityEngine;
+
+/// <summary>The adventure's dialogs: the field pages with their stage icons, the day-of-week map and the stage detail.</summary>
+public static partial class GamePrefabs
+{
+	static void RegisterAdventure()
+	{
+		// The field pager: its position markers on a grid, and the page template that holds the stage icon template.
+		Part<SelectAdventureUI>(ui =>
+		{
+			ui.FiledPosition.AddComponent<UIGrid>();
+			ui.FiledPosition.AddComponent<UIPanel>();
+			ui.Points = Children<UISprite>(ui.FiledPosition, "Point", 10).Select((point, i) =>
+			{
+				point.gameObject.AddComponent<SelectAdventureUIPoint>().index = i;
+				return point.gameObject;
+			}).ToArray();
+			Template<UIWidget>(ui.pageScrollView.itemPrefab);
+			Add<AdventurePage>(ui.pageScrollView.itemPrefab);
+		});
+		Part<AdventurePage>(page =>
+		{
+			page.thisItem = Unfilled(page.thisItem);
+			Template<AdventureArea>(page.areaPrefab.gameObject);
+		});
+		Part<AdventureArea>(area =>
+		{
+			area._scrollItem = Unfilled(area._scrollItem);
+			area.clearGradeIcons = Children<UISprite>(area.gameObject, "Star", 3);
+		});
+
+		Part<SelectDayOfWeekUI>(ui => Template<DayOfWeekArea>(ui._areaObject));
+
+		// The stage detail: its clear stars, the enemy heroes and the rewards.
+		Part<DungeonUIDetailInfo>(ui =>
+		{
+			ui.sprClearGrade = Children<UISprite>(ui.gameObject, "Star", 3);
+			ui.heroList = Children<HeroSlotImage_Long>(ui.gameObject, "Enemy", 5);
+			ui.rewordItems = Children<DungeonUIDetailInfo_RewordItem>(ui.gameObject, "Reward", 3);
+		});
+		// A hero card's grade stars are laid out from a sprite (the heroes' area holds the card's parts too).
+		Part<HeroSlotImage_Long>(card => card._gradeBack.AddComponent<UISprite>());
+	}
+
+	/// <summary>A reference that the prefab leaves empty for the code to set: the child that filling made goes.</summary>
+	static T Unfilled<T>(T filled) where T : Component
+	{
+		Object.DestroyImmediate(filled.gameObject);
+		return null;
+	}
+}
