@@ -39,8 +39,25 @@ public static partial class GamePrefabs
 			ui.heroList = Children<HeroSlotImage_Long>(ui.gameObject, "Enemy", 5);
 			ui.rewordItems = Children<DungeonUIDetailInfo_RewordItem>(ui.gameObject, "Reward", 3);
 		});
+		// The auto-clear result: the deck's heroes and the rewards, each a grid of rows made from its template.
+		Part<ImmediatelyClearResultUI>(ui =>
+		{
+			ui.heroItemGrid.AddComponent<UIGrid>();
+			ui.rewardItemGrid.AddComponent<UIGrid>();
+			ui.scrollViewPanel.AddComponent<UIScrollView>();
+			ui.heroItemPrefab = Asset<ImmediatelyClearResultUIHero>(ui.heroItemPrefab);
+			ui.rewardItemPrefab = Asset<ImmediatelyClearResultUIReward>(ui.rewardItemPrefab);
+		});
+		Part<ImmediatelyClearResultUIHero>(hero => hero.item._gradeBackIcon.AddComponent<UISprite>());
 		// A hero card's grade stars are laid out from a sprite (the heroes' area holds the card's parts too).
 		Part<HeroSlotImage_Long>(card => card._gradeBack.AddComponent<UISprite>());
+	}
+
+	/// <summary>A row prefab that the code instantiates as it is (live): the class's own prefab asset instead of a child.</summary>
+	static GameObject Asset<T>(GameObject filled) where T : Component
+	{
+		Object.DestroyImmediate(filled);
+		return Resources.Load<GameObject>("Prefabs/" + typeof(T).Name);
 	}
 
 	/// <summary>A reference that the prefab leaves empty for the code to set: the child that filling made goes.</summary>

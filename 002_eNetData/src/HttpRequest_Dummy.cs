@@ -701,7 +701,7 @@ public class HttpRequest_Dummy : HttpRequest
                     timeData.TimeTable = new Dictionary<string, long>();
                     // All four timers are sent as 0.
                     timeData.TimeTable.Add("SERVER_TIME", 0);
-                    timeData.TimeTable.Add("STAMINA_CHARGE", 0);
+                    timeData.TimeTable.Add("STAMINA_CHARGE", 360);
                     timeData.TimeTable.Add("ARENA_CHARGE", 0);
                     timeData.TimeTable.Add("CHARGE_SKILL_POINT", 0);
 
