@@ -30,7 +30,7 @@ public static partial class GamePrefabs
 			area.clearGradeIcons = Children<UISprite>(area.gameObject, "Star", 3);
 		});
 
-		Part<SelectDayOfWeekUI>(ui => Template<DayOfWeekArea>(ui._areaObject));
+		Part<SelectDayOfWeekUI>(ui => ui._areaObject = Asset<DayOfWeekArea>(ui._areaObject));
 
 		// The stage detail: its clear stars, the enemy heroes and the rewards.
 		Part<DungeonUIDetailInfo>(ui =>
