@@ -1,0 +1,158 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace eNetData.Tests
+{
+	public class AdventureTests
+	{
+		static AdventureData Adventure { get { return ns.Single<GameInfo>.Instance.Adventure; } }
+
+		static T Open<T>() where T : Component { return Object.FindObjectOfType<T>(); }
+
+		static string Message<T>() where T : wUISystemPopup { return Open<T>()._message.text; }
+
+		// The pause button stops the battle; quitting from its menu, confirmed, leaves for Territory as a give-up:
+		// nothing cleared, no stamina spent, time running again.
+		[Fact]
+		public void ThePauseMenusQuitLeavesTheBattleForTerritoryAsAGiveUp()
+		{
+			try
+			{
+				GameStart.Fresh("AdventurePause");
+				int stamina = ns.Single<GameInfo>.Instance.User.Stamina;
+				BattleRunTests.EnterStage("Area0");
+				PlayerCommands.Do("frames 300");
+				PlayerCommands.Do("tap UIEventTrigger.OnClick Pause");
+				Assert.Equal(0f, Time.timeScale);
+				Assert.True(BattleUI.Instance.GetUI(BattleUI_ID.PAUSE_MENU_PANEL).gameObject.activeSelf);
+
+				PlayerCommands.Do("tap PauseMenuPanel.OnBattleExit");
+				Assert.Equal("Warning_Giveupgame_dungeon", Message<MessageBox2>());
+				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
+
+				Assert.Equal(GameScenes.Territory, PlayerHost.CurrentScene);
+				Assert.Equal(1f, Time.timeScale);
+				Assert.Equal(stamina, ns.Single<GameInfo>.Instance.User.Stamina);
+				Assert.Equal(0, Adventure.GetDungeonState((int)eFieldType.NORMAL, 1).Point);
+			}
+			finally
+			{
+				PlayerHost.Reset();
+				GameStart.ForgetGameSingletons();
+			}
+		}
+
+		// After a three-star win: the next stage asks a higher level, the sub mission's reward is taken, a ticket
+		// clears the stage at once, and the day's plays are reset for cash.
+		[Fact]
+		public void AfterAWinTheStageIsClearedWithATicketItsSubMissionPaidAndItsPlaysReset()
+		{
+			try
+			{
+				GameStart.Fresh("AdventureTicket");
+				UserInfo user = ns.Single<GameInfo>.Instance.User;
+				BattleRunTests.EnterStage("Area0");
+				Assert.True(BattleRunTests.PlayToEnd()._resultInfo._isWin);
+				PlayerCommands.Do("tap BattleResultPanel.OnBattleExit");
+				Assert.Equal(3, Adventure.GetDungeonState((int)eFieldType.NORMAL, 1).Point);
+
+				PlayerCommands.Do("tap Structure.OpenUI BD_CATTLE");
+				PlayerCommands.Do("tap AdventureArea.OnClick_DungeonBt Area1");
+				Assert.StartsWith("Pop_Limitation_PlayerLevel(10)", Message<MessageBox1>());
+				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
+
+				PlayerCommands.Do("tap AdventureArea.OnClick_DungeonBt Area0");
+				PlayerCommands.Do("tap DungeonUIDetailInfo_SubMission.OnClick_GetRewardItem");
+				Assert.Equal(2, Adventure.GetDungeonState((int)eFieldType.NORMAL, 1).SMissionState);
+				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
+
+				int stamina = user.Stamina;
+				PlayerCommands.Do("tap DungeonUIDetailInfo.OnClick_DungeonClearTicket");
+				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
+				Assert.NotNull(Open<ImmediatelyClearResultUI>());
+				Assert.Equal(2, Adventure.GetDungeonClearCount((int)eFieldType.NORMAL, 1));
+				Assert.Equal(stamina - 6, user.Stamina);
+				Assert.Equal(3, ns.Single<GameInfo>.Instance.ItemInven.GetItemAmount_ByItemIndex(26001));
+				Assert.Equal("3 / 5", Open<DungeonUIDetailInfo>().labelDayClearCount.text);
+
+				int cash = user.Cash;
+				PlayerCommands.Do("tap DungeonUIDetailInfo.OnClick_ResetDayClearCount");
+				PlayerCommands.Do("tap DungeonDailyClearCountUI.OnClick_Ok");
+				Assert.Equal("Sys_Warning_Clear_Reset04", Message<MessageBox1>());
+				Assert.Equal(0, Adventure.GetDungeonClearCount((int)eFieldType.NORMAL, 1));
+				Assert.Equal(cash - 50, user.Cash);
+				Assert.Equal("5 / 5", Open<DungeonUIDetailInfo>().labelDayClearCount.text);
+			}
+			finally
+			{
+				PlayerHost.Reset();
+				GameStart.ForgetGameSingletons();
+			}
+		}
+
+		// The day-of-week building shows today's stages (the first open, the next locked behind it) and opens one;
+		// the tower building opens the stage pager.
+		[Fact]
+		public void TheDayOfWeekDialogShowsTodaysStagesAndOpensOneAndTheTowerOpens()
+		{
+			try
+			{
+				GameStart.Fresh("AdventureWeek");
+				PlayerCommands.Do("tap Structure.OpenUI BD_WEEKDAYUNGEON");
+				SelectDayOfWeekUI week = Open<SelectDayOfWeekUI>();
+				Assert.Equal("WeekField_" + (int)System.DateTime.Today.DayOfWeek, week._info.text);
+				Assert.Equal(new[] { "Dungeon_101", "Dungeon_102" }, Object.FindObjectsOfType<DayOfWeekArea>().Select(a => a.name).OrderBy(n => n));
+
+				PlayerCommands.Do("tap DayOfWeekArea.OnClick_Dungeon Dungeon_102");
+				Assert.Equal("Pop_invisibility_entrance", Message<MessageBox1>());
+				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
+				PlayerCommands.Do("tap DayOfWeekArea.OnClick_Dungeon Dungeon_101");
+				Assert.Equal("Dungeon_101", Open<DungeonUIDetailInfo>().labelDungeonName.text);
+				Assert.Null(Open<SelectDayOfWeekUI>());
+
+				PlayerCommands.Do("tap DungeonUIDetailInfo.OnClick_Close");
+				PlayerCommands.Do("tap Structure.OpenUI BD_ADV_TOWER");
+				Assert.StartsWith("SelectAdvTowerUI", Open<SelectAdventureUI>().name);
+			}
+			finally
+			{
+				PlayerHost.Reset();
+				GameStart.ForgetGameSingletons();
+			}
+		}
+
+		// Short of stamina, Start asks to buy some and sends nothing; the offline server refuses a stage not open,
+		// an auto-clear before three stars, a leave without an entry, and a reset with no clears.
+		[Fact]
+		public void NoEntryShortOfStaminaAndTheServerRefusesWhatItsStateDoesNotAllow()
+		{
+			try
+			{
+				GameStart.Fresh("AdventureRules");
+				ns.Single<GameInfo>.Instance.User.Stamina = 5;
+				BattleRunTests.EnterStage("Area0");
+				Assert.Equal("Sys_AdmissionValue_Shortage", Message<MessageBox2>());
+				Assert.Equal(GameScenes.Territory, PlayerHost.CurrentScene);
+				Assert.True(Open<TroopOrganizationUI>()._battleStartButton.isEnabled);
+
+				HttpProcessor server = GameServer.Instance.Request;
+				eNetData.Common.eResType enter = eNetData.Common.eResType.ERROR_SUCCESS, clear = enter, leave = enter;
+				int reset = 0;
+				server.request_EnterDungeon(2, 1, (int)eFieldType.NORMAL, (data, state) => enter = state);
+				server.request_UseAutoClear(new eNetData.Common.REQ_USE_AUTOCLEAR { FieldType = 1, FieldId = 1, DungeonId = 1, ClearCount = 1, UseInfoList = new System.Collections.Generic.List<eNetData.Common.ItemUseData>() }, (data, state) => clear = state);
+				server.request_LeaveDungeon(new eNetData.Common.REQ_LEAVE_DUNGEON { BattleKey = "1-1", Clear = true }, (data, state) => leave = state);
+				server.request_InitClearCount(1, 1, 1, (data, state) => reset = ((eNetData.Common.RES_INIT_CLEARCOUNT)data).ResCode);
+				Assert.NotEqual(eNetData.Common.eResType.ERROR_SUCCESS, enter);
+				Assert.NotEqual(eNetData.Common.eResType.ERROR_SUCCESS, clear);
+				Assert.NotEqual(eNetData.Common.eResType.ERROR_SUCCESS, leave);
+				Assert.Equal(3, reset);
+			}
+			finally
+			{
+				PlayerHost.Reset();
+				GameStart.ForgetGameSingletons();
+			}
+		}
+	}
+}
