@@ -87,6 +87,9 @@ public static class GameScenes
 		}
 		TerritoryUIManager ui = UnityEngine.Object.FindObjectOfType<TerritoryUIManager>();
 		foreach (Component dialog in new Component[] { ui.arenaUI, ui.arenaRewardUI, ui.arenaMatchingUI, ui.contentsLockUI })
+			GamePrefabs.AddParts(dialog);
+		// The matching dialog closes itself in its Start; had it never started, its first opening would close it.
+		foreach (Component dialog in new Component[] { ui.arenaUI, ui.arenaRewardUI, ui.contentsLockUI })
 			dialog.gameObject.SetActive(false);
 	}
 
@@ -104,12 +107,6 @@ public static class GameScenes
 			go.AddComponent<SphereCollider>();
 			new GameObject("States", typeof(UnitStateManager)).transform.parent = go.transform;
 			new GameObject("UIPos").transform.parent = go.transform;
-		});
-		// The unit model: its animator (the controller comes from the bundle) and a mesh.
-		PlayerHost.RegisterPrefab("bd_gamedata/unit_sword01_p", go =>
-		{
-			go.AddComponent<Animator>();
-			new GameObject("Model", typeof(SkinnedMeshRenderer)).transform.parent = go.transform;
 		});
 		battle._battleSceneInfo._info_AdventureBattle = ScriptableObject.CreateInstance<scBattle_AdventureBattleInfo>();
 		foreach (BattleMapInfo map in DbManager.Instance._data_battleMap._dataList)

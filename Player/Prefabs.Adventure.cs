@@ -49,8 +49,6 @@ public static partial class GamePrefabs
 			ui.rewardItemPrefab = Asset<ImmediatelyClearResultUIReward>(ui.rewardItemPrefab);
 		});
 		Part<ImmediatelyClearResultUIHero>(hero => hero.item._gradeBackIcon.AddComponent<UISprite>());
-		// A hero card's grade stars are laid out from a sprite (the heroes' area holds the card's parts too).
-		Part<HeroSlotImage_Long>(card => card._gradeBack.AddComponent<UISprite>());
 	}
 
 	/// <summary>A row prefab that the code instantiates as it is (live): the class's own prefab asset instead of a child.</summary>

@@ -34,6 +34,21 @@ public class HttpRequest_Dummy : HttpRequest
     private long _nextItemKey = 1;
 
     /// <summary>
+    /// The users of the arena rankings answered so far, by GameID.
+    /// </summary>
+    private Dictionary<string, eNetData.Common.RankData> _rankedUsers = new Dictionary<string, eNetData.Common.RankData>();
+
+    /// <summary>
+    /// The arena modes whose season reward has been given.
+    /// </summary>
+    private HashSet<int> _arenaRewardsGiven = new HashSet<int>();
+
+    /// <summary>
+    /// The arena invites sent so far, by "invited name/mode".
+    /// </summary>
+    private Dictionary<string, List<eNetData.Common.ArenaInvite>> _arenaInvites = new Dictionary<string, List<eNetData.Common.ArenaInvite>>();
+
+    /// <summary>
     /// The lobby/chat TCP server's address as "host:port", set by a test; empty means no TCP server.
     /// </summary>
     public static string TcpServerSetting = string.Empty;
@@ -41,6 +56,27 @@ public class HttpRequest_Dummy : HttpRequest
     /// <summary>The user's fields and dungeons (clears, stars, plays today), and the dungeon entries by battle key.</summary>
     private eNetData.Common.SendDungeonInfo _dungeonData;
     private Dictionary<string, eNetData.Common.REQ_ENTER_DUNGEON> _dungeonEntries = new Dictionary<string, eNetData.Common.REQ_ENTER_DUNGEON>();
+
+    /// <summary>
+    /// The shop products bought with game money, counted by shop index: the buy list handed back with the in-app list.
+    /// </summary>
+    private Dictionary<string, int> _shopBuyCounts = new Dictionary<string, int>();
+
+    /// <summary>
+    /// Each content shop's selling list, reset time and paid refresh count, by shop type.
+    /// </summary>
+    private Dictionary<int, eNetData.Common.ContentShop> _contentShops = new Dictionary<int, eNetData.Common.ContentShop>();
+
+    /// <summary>
+    /// The explore floors with their heroes, times and early finishes, by explore id.
+    /// </summary>
+    private Dictionary<int, eNetData.Common.RES_EXPLORE_LIST_DATA> _exploreFloors = new Dictionary<int, eNetData.Common.RES_EXPLORE_LIST_DATA>();
+
+    /// <summary>
+    /// The heroes on offer for persuasion, drawn from the persuade table until their reset time; null before the first
+    /// request.
+    /// </summary>
+    private eNetData.Common.PersuadeData _persuade = null;
 
     public HttpRequest_Dummy()
     {
@@ -132,6 +168,20 @@ public class HttpRequest_Dummy : HttpRequest
             _creators.Add(eHttpRequestUrl.WcInappList, dummy_InappList);
             _creators.Add(eHttpRequestUrl.WcShopPackageGet, dummy_LevelUpPackage_GetReward);
             _creators.Add(eHttpRequestUrl.WcDayOfToday, dummy_DayOfToday);
+
+            // shops, explore and trade
+            _creators.Add(eHttpRequestUrl.WcContentShopRefresh, dummy_ContentShopRefresh);
+            _creators.Add(eHttpRequestUrl.WcContentShopItemBuy, dummy_ContentShopBuy);
+            _creators.Add(eHttpRequestUrl.WcExploreList, dummy_ExploreList);
+            _creators.Add(eHttpRequestUrl.WcStartExplore, dummy_StartExplore);
+            _creators.Add(eHttpRequestUrl.WcEndExplore, dummy_EndExplore);
+            _creators.Add(eHttpRequestUrl.WcStartTrade, dummy_StartTrade);
+
+            // heroes: master hero, soul-stone purchase, skill point charge, wake-up reward
+            _creators.Add(eHttpRequestUrl.WcChangeMasterHero, dummy_ChangeMasterHero);
+            _creators.Add(eHttpRequestUrl.WcHeroPieceGotcha, dummy_HeroPieceGotcha);
+            _creators.Add(eHttpRequestUrl.WcSkillPointCharge, dummy_SkillPointCharge);
+            _creators.Add(eHttpRequestUrl.HeroWakeupReward, dummy_HeroWakeupReward);
         }
     }
 
@@ -385,6 +435,20 @@ public class HttpRequest_Dummy : HttpRequest
                         newHero.Skills = new List<eNetData.Common.Skill>();
                         newHero.ItemSlot = new List<eNetData.Common.Item>();
 
+                        // The hero's table skills that its grade has learned start at level 1.
+                        HeroInfo heroInfo = DbManager.Instance._data_hero.GetHeroInfo(newHero.HeroIDX);
+                        int[] skillIndex = (heroInfo != null) ? new int[] { heroInfo.active_skill1, heroInfo.active_skill2, heroInfo.passive_skill1, heroInfo.passive_skill2 } : new int[0];
+
+                        for (int jj = 0; jj < skillIndex.Length; ++jj)
+                        {
+                            SkillInfo skillInfo = DbManager.Instance._data_skill.GetData(skillIndex[jj]);
+
+                            if (skillInfo != null && skillInfo.Grade_Learn <= newHero.Grade)
+                            {
+                                newHero.Skills.Add(new eNetData.Common.Skill() { SkillIDX = skillInfo.id, Level = 1 });
+                            }
+                        }
+
                         eNetData.Common.Item newWeapon = new eNetData.Common.Item();
                         newWeapon.ID = CreateItemKey();
                         newWeapon.ItemIDX = weaponDummy[weaponIndex];
@@ -485,10 +549,11 @@ public class HttpRequest_Dummy : HttpRequest
                     {
                         31101, 31201, 32101, 32201, 33101, 34201,
                         22052, 22071, 22090,
+                        21001, 21002, 15001,
                     };
 
                     // Indices with no row in the item table are skipped, so the inventory may hold
-                    // fewer than nine items. Size stays 30 either way.
+                    // fewer than twelve items. Size stays 30 either way.
                     for (int ii = 0; ii < dummyItemIndex.Length; ++ii)
                     {
                         ItemInfo itemInfo = DbManager.Instance._data_Item_List.GetData(dummyItemIndex[ii]);
@@ -594,6 +659,11 @@ public class HttpRequest_Dummy : HttpRequest
                 {
                     eNetData.Common.GameDataArray<eNetData.Common.ContentShop> contentShopData = new eNetData.Common.GameDataArray<eNetData.Common.ContentShop>();
                     contentShopData.DataList = new List<eNetData.Common.ContentShop>();
+                    // The four medal shops as the server holds them.
+                    foreach (eNetData.Common.eContentsType shopType in new[] { eNetData.Common.eContentsType.ConquestShop, eNetData.Common.eContentsType.ArenaShop, eNetData.Common.eContentsType.AllianceShop, eNetData.Common.eContentsType.GuildShop })
+                    {
+                        contentShopData.DataList.Add(GetContentShop((int)shopType));
+                    }
 
                     dummy.ResData1 = NSJson.Serialize(contentShopData);
                 }
@@ -1128,41 +1198,28 @@ public class HttpRequest_Dummy : HttpRequest
 
         eNetData.Common.RES_RANK_DATA res = new eNetData.Common.RES_RANK_DATA();
 
-        // Only RankType 1 with SubType 0 or 1 fills the list. Any other combination returns an
-        // empty ranking as a success.
-        if (req.RankType == 1)
+        // The two arena rankings (RankType 1 ranked, 5 fair) with SubType 0 (top) or 1 (friends) fill the list. Any
+        // other combination returns an empty ranking as a success.
+        if ((req.RankType == (int)eArenaMode.ARENA_RANK || req.RankType == (int)eArenaMode.ARENA_FAIR_RANK) && (req.SubType == 0 || req.SubType == 1))
         {
-            // 아레나 랭킹
-            if (req.SubType == 0)
+            // 아레나 랭킹 / 친구 아레나 랭킹
+            string title = (req.SubType == 0) ? "상위군주 " : "친구군주 ";
+
+            // One entry per rank from MinRank to MaxRank inclusive. For example, 1 and 10 give
+            // ten entries ranked 1..10, and a MaxRank below MinRank gives none. The name
+            // suffix counts from 0, not from the rank.
+            for (int ii = 0; ii < req.MaxRank - req.MinRank + 1; ++ii)
             {
-                // One entry per rank from MinRank to MaxRank inclusive. For example, 1 and 10 give
-                // ten entries ranked 1..10, and a MaxRank below MinRank gives none. The name
-                // suffix counts from 0, not from the rank.
-                for (int ii = 0; ii < req.MaxRank - req.MinRank + 1; ++ii)
-                {
-                    eNetData.Common.RankData tmpData = new eNetData.Common.RankData();
-                    tmpData.Rank = req.MinRank + ii;
-                    tmpData.Name = "상위군주 " + ii.ToString();
-                    tmpData.Rate = 98;
-                    tmpData.Score = 990;
+                eNetData.Common.RankData tmpData = new eNetData.Common.RankData();
+                tmpData.Rank = req.MinRank + ii;
+                tmpData.Name = title + ii.ToString();
+                tmpData.Rate = 98;
+                tmpData.Score = 990;
+                // Each ranked user has its own GameID and is kept, so that a detail request finds it.
+                tmpData.GameID = string.Format("Rank{0}_{1}_{2}", req.RankType, req.SubType, tmpData.Rank);
+                _rankedUsers[tmpData.GameID] = tmpData;
 
-                    res.RankList.Add(tmpData);
-                }
-            }
-            else if (req.SubType == 1)
-            {
-                // 친구 아레나 랭킹
-
-                for (int ii = 0; ii < req.MaxRank - req.MinRank + 1; ++ii)
-                {
-                    eNetData.Common.RankData tmpData = new eNetData.Common.RankData();
-                    tmpData.Rank = req.MinRank + ii;
-                    tmpData.Name = "친구군주 " + ii.ToString();
-                    tmpData.Rate = 98;
-                    tmpData.Score = 990;
-
-                    res.RankList.Add(tmpData);
-                }
+                res.RankList.Add(tmpData);
             }
         }        
 
@@ -1194,19 +1251,21 @@ public class HttpRequest_Dummy : HttpRequest
         dummyRank.Rank = 109800;
         res.RankInfo = dummyRank;
 
-        // Five fixed heroes in a set order, all at grade 5, level 10 and enchant 1.
-        for (int ii = 0; ii < 5; ++ii)
+        // A user of a ranking answered before: the name and rank shown there.
+        eNetData.Common.RankData ranked = null;
+        if (req.GameID != null && _rankedUsers.TryGetValue(req.GameID, out ranked))
+        {
+            res.Name = ranked.Name;
+            res.RankInfo = ranked;
+            res.ResCode = 100;
+        }
+
+        // The first five heroes of the hero table, all at grade 5, level 10 and enchant 1.
+        HeroInfo[] heroes = DbManager.Instance._data_hero._dataList;
+        for (int ii = 0; ii < 5 && ii < heroes.Length; ++ii)
         {
             eNetData.Common.HeroSimple dummyHero = new eNetData.Common.HeroSimple();
-
-            switch (ii)
-            {
-                case 0: dummyHero.HeroIdx = 5001; break;
-                case 1: dummyHero.HeroIdx = 4002; break;
-                case 2: dummyHero.HeroIdx = 5002; break;
-                case 3: dummyHero.HeroIdx = 1003; break;
-                case 4: dummyHero.HeroIdx = 1002; break;
-            }
+            dummyHero.HeroIdx = heroes[ii].index;
 
             dummyHero.HeroGrade = 5;
             dummyHero.HeroLevel = 10;
@@ -1228,7 +1287,15 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_ARENA_REWARD dummy = new eNetData.Common.RES_ARENA_REWARD();
-        dummy.ResCode = 0;
+
+        // A mode's season reward (1 ranked, 2 fair) is given once: the weekly reward of the grade that the user's
+        // score and rank reach in the rank reward table. The answer is that grade, 0 when there is nothing to give.
+        MyAreneRankData myRank = (req.ModeType == 2) ? Single<GameInfo>.Instance.Arena._myArenaFairRankInfo : Single<GameInfo>.Instance.Arena._myArenaRankInfo;
+        ArenaRankRewardInfo grade = DbManager.Instance._data_arenaRankReward.FindGradeInfo(myRank.Score, myRank.Rank);
+        if (grade != null && grade.week_rewardtype > 0 && _arenaRewardsGiven.Add(req.ModeType))
+        {
+            dummy.ResCode = grade.arenarank_grade;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1244,6 +1311,34 @@ public class HttpRequest_Dummy : HttpRequest
 
         eNetData.Common.RES_ARENA_INVITE dummy = new eNetData.Common.RES_ARENA_INVITE();
 
+        // 1: the target is the sender; 100: a friend or a ranked user of that name gets the invite, kept for its
+        // invite list; 0: no such user.
+        bool known = Single<GameInfo>.Instance.Friend.FindFriend_byName(req.InviteGameName) != null;
+        foreach (eNetData.Common.RankData ranked in _rankedUsers.Values)
+        {
+            known = known || ranked.Name == req.InviteGameName;
+        }
+
+        if (req.InviteGameName == req.GameName)
+        {
+            dummy.ResCode = 1;
+        }
+        else if (known)
+        {
+            eNetData.Common.ArenaInvite invite = new eNetData.Common.ArenaInvite();
+            invite.GameName = req.GameName;
+            invite.PIN = req.PIN;
+            invite.Channel = req.Channel;
+            invite.InviteTs = GameServer.Instance.CurrentServerTime();
+            string key = string.Format("{0}/{1}", req.InviteGameName, req.ModeType);
+            if (!_arenaInvites.ContainsKey(key))
+            {
+                _arenaInvites[key] = new List<eNetData.Common.ArenaInvite>();
+            }
+            _arenaInvites[key].Add(invite);
+            dummy.ResCode = 100;
+        }
+
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
@@ -1258,6 +1353,11 @@ public class HttpRequest_Dummy : HttpRequest
 
         eNetData.Common.RES_ARENA_INVITE_LIST dummy = new eNetData.Common.RES_ARENA_INVITE_LIST();
 
+        // The invites sent to this user for the mode.
+        List<eNetData.Common.ArenaInvite> invites = null;
+        _arenaInvites.TryGetValue(string.Format("{0}/{1}", req.GameName, req.ModeType), out invites);
+        dummy.ArenaInviteList = new List<eNetData.Common.ArenaInvite>(invites ?? new List<eNetData.Common.ArenaInvite>());
+
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
@@ -1271,6 +1371,7 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_INAPPLIST dummy = new eNetData.Common.RES_INAPPLIST();
+        dummy.BuyList = NSJson.Serialize(_shopBuyCounts);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1475,6 +1576,11 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_EXPLORE_LIST dummy = new eNetData.Common.RES_EXPLORE_LIST();
+        dummy.Floors = new List<eNetData.Common.RES_EXPLORE_LIST_DATA>();
+        foreach (Explore_BaseInfo info in DbManager.Instance._data_ExploreBaseTable._dataList)
+        {
+            dummy.Floors.Add(GetExploreFloor(info.index));
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1488,7 +1594,34 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        Explore_BaseInfo info = DbManager.Instance._data_ExploreBaseTable.getData(req.ExploreID);
+        // A floor is explored by owned heroes that explore nowhere else, for one of the client's hour tabs.
+        if (info == null || req.HeroIDX == null || req.HeroIDX.Count == 0 || req.ExploreTime <= 0
+            || !req.HeroIDX.TrueForAll(id => Single<GameInfo>.Instance.HeroInven.HasHero(id) && !Single<GameInfo>.Instance.Explore.isExploringHero(id)))
+        {
+            return null;
+        }
+
+        if (Single<GameInfo>.Instance.User.Level < info.level_require)
+        {
+            return Pack(new eNetData.Common.RES_START_EXPLORE(), eResType.ERROR_FAIL, eSubResType.ERROR_EXPLORE_NOT_ENOUGH_ACCOUNT_LEVEL);
+        }
+
+        eNetData.Common.RES_EXPLORE_LIST_DATA floor = GetExploreFloor(req.ExploreID);
+        if (floor.HeroIDX.Count > 0)
+        {
+            return Pack(new eNetData.Common.RES_START_EXPLORE(), eResType.ERROR_FAIL, eSubResType.ERROR_EXPLORE_NOT_FINISH);
+        }
+
+        floor.HeroIDX = new List<int>(req.HeroIDX);
+        floor.StartTime = GameServer.Instance.CurrentServerTime();
+        floor.EndTime = floor.StartTime + req.ExploreTime * 3600L;
+
         eNetData.Common.RES_START_EXPLORE dummy = new eNetData.Common.RES_START_EXPLORE();
+        dummy.ExploreID = floor.ExploreID;
+        dummy.HeroIDX = floor.HeroIDX;
+        dummy.StartTime = floor.StartTime;
+        dummy.EndTime = floor.EndTime;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1502,7 +1635,43 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        Explore_BaseInfo info = DbManager.Instance._data_ExploreBaseTable.getData(req.ExploreID);
+        eNetData.Common.RES_EXPLORE_LIST_DATA floor = null;
+        if (info == null || !_exploreFloors.TryGetValue(req.ExploreID, out floor) || floor.HeroIDX.Count == 0)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_END_EXPLORE dummy = new eNetData.Common.RES_END_EXPLORE();
+        dummy.ExploreID = req.ExploreID;
+        dummy.Immediately = req.Immediately;
+
+        long remainTime = floor.EndTime - GameServer.Instance.CurrentServerTime();
+        if (req.Immediately && 0 < remainTime)
+        {
+            // Finishing early costs cost_rate / 10 cash a started minute left, at most cash_count times a floor.
+            if (floor.CashCount >= info.cash_count)
+            {
+                return Pack(dummy, eResType.ERROR_FAIL, eSubResType.ERROR_NOT_ANYMORE_IMMEDIATELY_END_EXPLORE);
+            }
+
+            dummy.UsedCash = ((int)(remainTime - 1) / 60 + 1) * info.cost_rate / 10;
+            if (!Single<GameInfo>.Instance.User.HasCash(dummy.UsedCash))
+            {
+                return Pack(dummy, eResType.ERROR_BUY_FAIL, eSubResType.SUB_NONE);
+            }
+
+            ++floor.CashCount;
+        }
+        else if (0 < remainTime)
+        {
+            return Pack(dummy, eResType.ERROR_FAIL, eSubResType.ERROR_EXPLORE_NOT_FINISH);
+        }
+
+        floor.HeroIDX.Clear();
+        floor.StartTime = 0;
+        floor.EndTime = 0;
+        dummy.CashCount = floor.CashCount;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2578,9 +2747,32 @@ public class HttpRequest_Dummy : HttpRequest
     {
         eNetData.Common.REQ_CONQUEST_SAVE_DECK req = Unpack<eNetData.Common.REQ_CONQUEST_SAVE_DECK>(data);
 
-        if (req == null)
+        if (req == null || req.DeckList == null)
         {
             return null;
+        }
+
+        // A hero deck (Type 1) holds one to five of the user's heroes, each once, each on its own place of the
+        // five by three position map.
+        if (req.Type == 1)
+        {
+            HashSet<int> heroes = new HashSet<int>();
+            HashSet<int> places = new HashSet<int>();
+
+            if (req.DeckList.Count <= 0 || req.DeckList.Count > 5)
+            {
+                return null;
+            }
+
+            foreach (eNetData.Common.DeckHero deckHero in req.DeckList)
+            {
+                if (Single<GameInfo>.Instance.HeroInven.HasHero(deckHero.HeroIndex) == false || heroes.Add(deckHero.HeroIndex) == false ||
+                    deckHero.PositionX < 0 || deckHero.PositionX >= 5 || deckHero.PositionY < 0 || deckHero.PositionY >= 3 ||
+                    places.Add(deckHero.PositionY * 5 + deckHero.PositionX) == false)
+                {
+                    return null;
+                }
+            }
         }
 
         eNetData.Common.RES_BASE dummy = new eNetData.Common.RES_BASE();
@@ -2588,6 +2780,9 @@ public class HttpRequest_Dummy : HttpRequest
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// Draws the offers when there are none or their day is over.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_GetPersuadeData(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_GET_PERSUADE_DATA req = Unpack<eNetData.Common.REQ_GET_PERSUADE_DATA>(data);
@@ -2597,11 +2792,64 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        if (_persuade == null || _persuade.NextResetTime <= GameServer.Instance.CurrentServerTime())
+        {
+            _persuade = new eNetData.Common.PersuadeData();
+            _persuade.ResetCount = 0;
+            DrawPersuadeOffers();
+        }
+
         eNetData.Common.RES_GET_PERSUADE_DATA dummy = new eNetData.Common.RES_GET_PERSUADE_DATA();
+        dummy.Data = _persuade;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// Three offers from the persuade table, each row at most once, drawn by its probability weight, for one day.
+    /// </summary>
+    private void DrawPersuadeOffers()
+    {
+        List<HeropersuadeGroupInfo> rows = new List<HeropersuadeGroupInfo>(DbManager.Instance._data_HeroPersuadeGroup._dataList);
+
+        _persuade.GameID = Single<GameInfo>.Instance.User.GameID;
+        _persuade.NextResetTime = GameServer.Instance.CurrentServerTime() + 24 * 60 * 60;
+        _persuade.PersuadeList = new List<eNetData.Common.Persuade>();
+
+        for (int no = 1; no <= 3 && rows.Count > 0; ++no)
+        {
+            int total = 0;
+            rows.ForEach(row => total += row.probability);
+
+            int pick = UnityEngine.Random.Range(0, total);
+            HeropersuadeGroupInfo info = rows[rows.Count - 1];
+
+            for (int ii = 0; ii < rows.Count; ++ii)
+            {
+                if (pick < rows[ii].probability)
+                {
+                    info = rows[ii];
+                    break;
+                }
+                pick -= rows[ii].probability;
+            }
+            rows.Remove(info);
+
+            eNetData.Common.Persuade persuade = new eNetData.Common.Persuade();
+            persuade.No = no;
+            persuade.PersuadeGroup = info.group;
+            persuade.PersuadeGroupIndex = info.index;
+            persuade.Count = 0;
+            persuade.IsPersuaded = false;
+
+            _persuade.PersuadeList.Add(persuade);
+        }
+    }
+
+    /// <summary>
+    /// New offers for cash: ResCode 0 without the refresh count's price, 1 past the VIP level's refreshes a day, 10
+    /// when there are no offers to replace.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ResetPersuadeData(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_RESET_PERSUADE_DATA req = Unpack<eNetData.Common.REQ_RESET_PERSUADE_DATA>(data);
@@ -2612,24 +2860,126 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_RESET_PERSUADE_DATA dummy = new eNetData.Common.RES_RESET_PERSUADE_DATA();
-        dummy.ResCode = 100;
+        Vip_TableInfo vipInfo = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+
+        if (_persuade == null || _persuade.NextResetTime <= GameServer.Instance.CurrentServerTime())
+        {
+            dummy.ResCode = 10;
+        }
+        else if (vipInfo == null || _persuade.ResetCount >= vipInfo.HeroPersuade_Reset)
+        {
+            dummy.ResCode = 1;
+        }
+        else if (Single<GameInfo>.Instance.User.HasCash(DbManager.Instance._data_BuyCountCost.GetHeroPersuadeRefreshCost(_persuade.ResetCount)) == false)
+        {
+            dummy.ResCode = 0;
+        }
+        else
+        {
+            DrawPersuadeOffers();
+            _persuade.ResetCount += 1;
+
+            dummy.ResCode = 100;
+            dummy.Data = _persuade;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// A persuasion of an offer not yet won: for cash it always succeeds; for gold, at the attempt count's price, it
+    /// succeeds by that attempt's probability and a failure raises the count. A success brings the offer's soul
+    /// stones; a failure answers without item lists.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_TryPersuade(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_TRY_PERSUADE req = Unpack<eNetData.Common.REQ_TRY_PERSUADE>(data);
 
-        if (req == null)
+        if (req == null || _persuade == null)
         {
             return null;
+        }
+
+        eNetData.Common.Persuade persuade = _persuade.PersuadeList.Find(offer => offer.No == req.No);
+        HeropersuadeGroupInfo info = (persuade != null) ? DbManager.Instance._data_HeroPersuadeGroup.GetData(persuade.PersuadeGroupIndex) : null;
+
+        if (info == null || persuade.IsPersuaded)
+        {
+            return null;
+        }
+
+        int[] goldCost = { info.persuade1_gold, info.persuade2_gold, info.persuade3_gold };
+        int[] goldProbability = { info.persuade1_probability, info.persuade2_probability, info.persuade3_probability };
+        int attempt = Mathf.Min(persuade.Count, goldCost.Length - 1);
+        bool success;
+
+        if (req.IsInstantly)
+        {
+            if (Single<GameInfo>.Instance.User.HasCash(info.persuade_cashCost) == false)
+            {
+                return null;
+            }
+            success = true;
+        }
+        else
+        {
+            if (Single<GameInfo>.Instance.User.HasGold(goldCost[attempt]) == false)
+            {
+                return null;
+            }
+            success = UnityEngine.Random.Range(0, 100) < goldProbability[attempt];
         }
 
         eNetData.Common.RES_TRY_PERSUADE dummy = new eNetData.Common.RES_TRY_PERSUADE();
         dummy.ResCode = 100;
 
+        if (success)
+        {
+            persuade.IsPersuaded = true;
+
+            ItemInfo stoneInfo = DbManager.Instance._data_Item_List.GetData(info.item_index);
+
+            eNetData.Common.GameItemData itemData = new eNetData.Common.GameItemData();
+            itemData.ItemType = info.item_type;
+            itemData.ItemCount = info.item_value;
+            itemData.ItemCode = info.item_index.ToString();
+
+            dummy.ItemDataList = new List<eNetData.Common.GameItemData>();
+            dummy.ItemDataList.Add(itemData);
+            dummy.ResItemList = new List<eNetData.Common.Item>();
+
+            if (stoneInfo != null)
+            {
+                dummy.ResItemList.Add(AddedToStack(stoneInfo, info.item_value));
+            }
+        }
+        else if (req.IsInstantly == false)
+        {
+            persuade.Count += 1;
+        }
+
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The item that count more of a kind make: the stack already held grown, or a new item.
+    /// </summary>
+    private eNetData.Common.Item AddedToStack(ItemInfo itemInfo, int count)
+    {
+        ItemSlot stack = Single<GameInfo>.Instance.ItemInven.GetItem_byItemIndex(itemInfo.index);
+        bool held = stack != null && stack.IsEmpty() == false;
+
+        eNetData.Common.Item item = new eNetData.Common.Item();
+        item.ID = held ? stack.ItemID : CreateItemKey();
+        item.ItemIDX = itemInfo.index;
+        item.ItemType = (int)itemInfo.type;
+        item.Count = (held ? stack.Amount : 0) + count;
+        item.Grade = 1;
+        item.EnchantLevel = 1;
+        item.SocketNum = 0;
+        item.StatList = new List<eNetData.Common.ItemStatData>();
+
+        return item;
     }
 
     private eNetData.Common.RES_BASE dummy_EquipItem(eNetData.Common.REQ_DATA data)
@@ -2957,7 +3307,20 @@ public class HttpRequest_Dummy : HttpRequest
         item.StatList = new List<eNetData.Common.ItemStatData>();
 
         eNetData.Common.RES_SHOPITEMBUY dummy = new eNetData.Common.RES_SHOPITEMBUY();
-        dummy.ResCode = 100;
+
+        // Real-money products are bought through billing; a game-money price must be covered by what the user holds.
+        int price = shopItem.Info.buy_itemvalue;
+        if (shopItem.Info.PayType_Money()
+            || (shopItem.Info.buy_item_type == eDetailItemType.Cash && !Single<GameInfo>.Instance.User.HasCash(price))
+            || (shopItem.Info.buy_item_type == eDetailItemType.Gold && Single<GameInfo>.Instance.User.Gold < price))
+        {
+            return Pack(dummy, eResType.ERROR_BUY_FAIL, eSubResType.SUB_NONE);
+        }
+
+        int buyCount = 0;
+        _shopBuyCounts.TryGetValue(req.ShopCode, out buyCount);
+        _shopBuyCounts[req.ShopCode] = buyCount + 1;
+        dummy.ResCode = (int)eRESULTCODE.SUCCESS_SHOP_ITEM_BUY;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2979,13 +3342,156 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        int lastSkillPt = Single<GameInfo>.Instance.Skill.SkillPoint;
-        int lastGold = Single<GameInfo>.Instance.User.Gold;
+        // The skill must be the hero's, below the level table's top and the hero's enchant cap, and the next level's
+        // gold and one skill point must be held.
+        SkillSlot skill = hero.GetSkill(req.SkillIndex);
+        SKill_LevelInfo levelInfo = (skill != null) ? DbManager.Instance._data_SkillLevel.GetData(skill.Level + 1) : null;
+
+        if (levelInfo == null || skill.Level >= DbManager.Instance._data_Hero_EnchantBase.GetLimitSkillLevel(hero.EnchantLevel) ||
+            Single<GameInfo>.Instance.Skill.HasSkillPoint() == false || Single<GameInfo>.Instance.User.HasGold(levelInfo.requireGold) == false)
+        {
+            return null;
+        }
+
+        int lastSkillPt = Single<GameInfo>.Instance.Skill.SkillPoint - 1;
+        int lastGold = Single<GameInfo>.Instance.User.Gold - levelInfo.requireGold;
 
         eNetData.Common.RES_SKILL_LEVEL_UP dummy = new eNetData.Common.RES_SKILL_LEVEL_UP();
-        // Both values are the current ones, so the client sees no change in skill points or gold.
+        // What is left after paying one skill point and the next level's gold.
         dummy.LastSkillPt = lastSkillPt;
         dummy.LastGold = lastGold;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The new master must be an owned hero: the key and the table index name the same one.
+    /// </summary>
+    private eNetData.Common.RES_BASE dummy_ChangeMasterHero(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CHANGE_MASTER_HERO req = Unpack<eNetData.Common.REQ_CHANGE_MASTER_HERO>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        HeroSlot hero = Single<GameInfo>.Instance.HeroInven.GetHero_ByKey(req.NextID);
+
+        if (hero == null || hero.IsEmpty() || hero.HeroID != req.MasterHeroIDX)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_BASE dummy = new eNetData.Common.RES_BASE();
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// Sells a hero's soul stones for cash: the purchase count's price from the buy cost table, up to the VIP level's
+    /// purchases a day. One purchase brings the stones the hero's next grade needs, added to the stack already held.
+    /// </summary>
+    private eNetData.Common.RES_BASE dummy_HeroPieceGotcha(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_HERO_PIECE_GOTCHA req = Unpack<eNetData.Common.REQ_HERO_PIECE_GOTCHA>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        HeroSlot hero = Single<GameInfo>.Instance.HeroInven.all_GetHero(req.HeroIndex);
+
+        if (hero == null || hero.IsEmpty() || hero.SlotHeroInfo == null)
+        {
+            return null;
+        }
+
+        ItemInfo pieceInfo = DbManager.Instance._data_Item_List.GetData(hero.SlotHeroInfo.hero_piece_item);
+        int nextGrade = DbManager.Instance._data_Hero_Grade.GetNextGrade(hero.SlotHeroInfo.grade_index, hero.Grade);
+        int addedCount = DbManager.Instance._data_Hero_Grade.GetRequiredSoulStone(hero.SlotHeroInfo.grade_index, nextGrade);
+
+        int purchaseCount = Single<GameInfo>.Instance.HeroInven.SoulStonePurchaseInfo.GetPurchaseCountByHeroIndex(req.HeroIndex);
+        int cashCost = DbManager.Instance._data_BuyCountCost.GetChargeSoulStoneCost(purchaseCount);
+        Vip_TableInfo vipInfo = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+
+        if (pieceInfo == null || addedCount <= 0 || vipInfo == null || purchaseCount >= vipInfo.HeroBuy ||
+            Single<GameInfo>.Instance.User.HasCash(cashCost) == false)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_HERO_PEICE_GOTCHA dummy = new eNetData.Common.RES_HERO_PEICE_GOTCHA();
+        dummy.Gotcha = new eNetData.Common.HeroPieceGotcha();
+        dummy.Gotcha.HeroIndex = req.HeroIndex;
+        dummy.Gotcha.Count = purchaseCount + 1;
+        dummy.Gotcha.NextResetTime = GameServer.Instance.CurrentServerTime() + 24 * 60 * 60;
+        dummy.AddedItemList = new List<eNetData.Common.Item>();
+        dummy.AddedItemList.Add(AddedToStack(pieceInfo, addedCount));
+        dummy.AddedCount = addedCount;
+        dummy.RemainCash = Single<GameInfo>.Instance.User.Cash - cashCost;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// Refills the skill points to the user level's limit for cash, only once none are left, at the buy count's price
+    /// and up to the VIP level's charges.
+    /// </summary>
+    private eNetData.Common.RES_BASE dummy_SkillPointCharge(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_SKILL_POINT_CHARGE req = Unpack<eNetData.Common.REQ_SKILL_POINT_CHARGE>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        int buyCount = Single<GameInfo>.Instance.Skill.SkillPointBuyCount;
+        int cashCost = DbManager.Instance._data_BuyCountCost.GetChargeSkillPointCost(buyCount);
+        Vip_TableInfo vipInfo = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+
+        if (Single<GameInfo>.Instance.Skill.HasSkillPoint() || vipInfo == null || buyCount >= vipInfo.skillPoint ||
+            Single<GameInfo>.Instance.User.HasCash(cashCost) == false)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_SKILL_POINT_CHARGE dummy = new eNetData.Common.RES_SKILL_POINT_CHARGE();
+        dummy.SkillPoint = Single<GameInfo>.Instance.Skill.MaxSkillPoint;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// A wake-up reward is the owned hero's next history step after the one claimed, once its enchant level has
+    /// reached that step.
+    /// </summary>
+    private eNetData.Common.RES_BASE dummy_HeroWakeupReward(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_HERO_WAKEUP_REWARD req = Unpack<eNetData.Common.REQ_HERO_WAKEUP_REWARD>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        HeroSlot hero = Single<GameInfo>.Instance.HeroInven.GetHero(req.HeroID);
+
+        if (hero == null || hero.IsEmpty())
+        {
+            return null;
+        }
+
+        HistoryRewardInfo reward = DbManager.Instance._data_HistoryReward.getNextData(hero.HeroID, hero.EnchantRewardStep);
+
+        if (reward == null || reward.HistoryReward_Enchant != req.WakeUpStepIndex || hero.EnchantLevel < reward.HistoryReward_Enchant)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_BASE dummy = new eNetData.Common.RES_BASE();
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -3043,6 +3549,50 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_START_TRADE dummy = new eNetData.Common.RES_START_TRADE();
+        dummy.SourceItemDatas = new List<eNetData.Common.ItemUseData>();
+
+        // Exactly 10 soul stones, each taken from what the user holds, and the table's gold.
+        int stoneCount = 0;
+        foreach (eNetData.Common.REQ_START_TRADE_DATA trade in req.Datas ?? new List<eNetData.Common.REQ_START_TRADE_DATA>())
+        {
+            ItemInfo stone = DbManager.Instance._data_Item_List.GetData(trade.ItemId);
+            List<eNetData.Common.ItemUseData> use = Single<GameInfo>.Instance.ItemInven.GetItemUseDataList_ByReqItemAmount(trade.ItemId, trade.TradeCount);
+            if (stone == null || stone.type != eDetailItemType.SoulStone || trade.TradeCount <= 0 || use.Count == 0)
+            {
+                return Pack(dummy, eResType.ERROR_FAIL, eSubResType.TradeUILackPiece);
+            }
+
+            dummy.SourceItemDatas.AddRange(use);
+            stoneCount += trade.TradeCount;
+        }
+
+        TradeInfo tradeInfo = DbManager.Instance._data_TradeTable.getData();
+        if (stoneCount != 10)
+        {
+            return Pack(dummy, eResType.ERROR_FAIL, eSubResType.TradeUILackPiece);
+        }
+        if (Single<GameInfo>.Instance.User.Gold < tradeInfo.gold_cost)
+        {
+            return Pack(dummy, eResType.ERROR_FAIL, eSubResType.TradeUILackGold);
+        }
+
+        // The reward is one of the soul stones, as many as the table's range (raised by the boost's) gives.
+        List<ItemInfo> stones = new List<ItemInfo>(DbManager.Instance._data_Item_List._dataList).FindAll(x => x.type == eDetailItemType.SoulStone);
+        ItemInfo rewardInfo = stones[UnityEngine.Random.Range(0, stones.Count)];
+        dummy.RewardItemCount = req.IsBoost
+            ? UnityEngine.Random.Range(tradeInfo.reward_count_min + tradeInfo.boost_min, tradeInfo.reward_count_max + tradeInfo.boost_max + 1)
+            : UnityEngine.Random.Range(tradeInfo.reward_count_min, tradeInfo.reward_count_max + 1);
+
+        // The reward joins the user's stack of that stone (whose count the used stones then lower) or starts one.
+        ItemSlot owned = Single<GameInfo>.Instance.ItemInven.GetItem_byItemIndex(rewardInfo.index);
+        dummy.RewardItem = new eNetData.Common.Item();
+        dummy.RewardItem.ID = (owned != null) ? owned.ItemID : CreateItemKey();
+        dummy.RewardItem.ItemIDX = rewardInfo.index;
+        dummy.RewardItem.Count = ((owned != null) ? (int)owned.Amount : 0) + dummy.RewardItemCount;
+        dummy.RewardItem.Grade = 1;
+        dummy.RewardItem.EnchantLevel = 1;
+        dummy.RewardItem.StatList = new List<eNetData.Common.ItemStatData>();
+        dummy.LastGold = Single<GameInfo>.Instance.User.Gold - tradeInfo.gold_cost;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -3060,6 +3610,137 @@ public class HttpRequest_Dummy : HttpRequest
         eNetData.Common.REQ_TUTORIAL dummy = new eNetData.Common.REQ_TUTORIAL();
         dummy.Step = 0;
         dummy.State = 0;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The floor's state, a new idle one on first use.
+    /// </summary>
+    private eNetData.Common.RES_EXPLORE_LIST_DATA GetExploreFloor(int exploreID)
+    {
+        eNetData.Common.RES_EXPLORE_LIST_DATA floor = null;
+        if (!_exploreFloors.TryGetValue(exploreID, out floor))
+        {
+            floor = new eNetData.Common.RES_EXPLORE_LIST_DATA();
+            floor.ExploreID = exploreID;
+            floor.HeroIDX = new List<int>();
+            _exploreFloors.Add(exploreID, floor);
+        }
+
+        return floor;
+    }
+
+    /// <summary>
+    /// The content shop of a type, its selling list made from the table on first use.
+    /// </summary>
+    private eNetData.Common.ContentShop GetContentShop(int shopType)
+    {
+        eNetData.Common.ContentShop shop = null;
+        if (!_contentShops.TryGetValue(shopType, out shop))
+        {
+            shop = new eNetData.Common.ContentShop();
+            shop.ShopType = shopType;
+            FillContentShop(shop);
+            _contentShops.Add(shopType, shop);
+        }
+
+        return shop;
+    }
+
+    /// <summary>
+    /// Puts every table row of the shop's type on sale, priced by the row, and sets the next reset a day on.
+    /// </summary>
+    private void FillContentShop(eNetData.Common.ContentShop shop)
+    {
+        shop.ResetTimeTs = GameServer.Instance.CurrentServerTime() + 86400;
+        shop.SellingList = new List<eNetData.Common.GameItemData>();
+        foreach (SHOP_ContentsInfo info in DbManager.Instance._data_SHOP_Contents._dataList)
+        {
+            if (info.contents_type != shop.ShopType)
+            {
+                continue;
+            }
+
+            eNetData.Common.GameItemData item = new eNetData.Common.GameItemData();
+            item.ItemType = info.item_type;
+            item.ItemCode = info.item_index.ToString();
+            item.ItemCount = info.item_value;
+            item.TempValue = info.buy_itemvalue;
+            shop.SellingList.Add(item);
+        }
+    }
+
+    private eNetData.Common.RES_BASE dummy_ContentShopRefresh(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CONTENTSHOP_REFRESH req = Unpack<eNetData.Common.REQ_CONTENTSHOP_REFRESH>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.ContentShop shop = GetContentShop(req.Type);
+        eNetData.Common.RES_CONTENTSHOP_REFRESH dummy = new eNetData.Common.RES_CONTENTSHOP_REFRESH();
+
+        // A paid refresh costs the cash of the refreshes already paid, as many times a day as the VIP level allows.
+        if (!req.Free)
+        {
+            Vip_TableInfo vipInfo = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+            int cost = Single<GameInfo>.Instance.ContentShopDat.GetRefreshCost(shop.RefreshCount);
+            if (vipInfo == null || shop.RefreshCount >= vipInfo.shop_reset || !Single<GameInfo>.Instance.User.HasCash(cost))
+            {
+                return Pack(dummy, eResType.ERROR_BUY_FAIL, eSubResType.SUB_NONE);
+            }
+
+            ++shop.RefreshCount;
+        }
+
+        FillContentShop(shop);
+        dummy.NewData = shop;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ContentShopBuy(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CONTENTSHOP_BUY req = Unpack<eNetData.Common.REQ_CONTENTSHOP_BUY>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.ContentShop shop = GetContentShop(req.Type);
+        eNetData.Common.RES_CONTENTSHOP_BUY dummy = new eNetData.Common.RES_CONTENTSHOP_BUY();
+
+        // A slot that is gone, sold or holds another item: ResCode 0 hands the client the list as it stands.
+        eNetData.Common.GameItemData item = (0 <= req.Index && req.Index < shop.SellingList.Count) ? shop.SellingList[req.Index] : null;
+        if (item == null || item.TempValue == 0 || item.ItemCode != req.ItemCode.ToString())
+        {
+            dummy.ResCode = 0;
+            dummy.NewData = shop;
+            return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+        }
+
+        // The price is paid in the shop's medal, from the user's medal stacks.
+        eDetailItemType medalType = eDetailItemType.None;
+        switch ((eNetData.Common.eContentsType)req.Type)
+        {
+            case eNetData.Common.eContentsType.ConquestShop: medalType = eDetailItemType.ConquestMedal; break;
+            case eNetData.Common.eContentsType.ArenaShop: medalType = eDetailItemType.ArenaMedal; break;
+            case eNetData.Common.eContentsType.AllianceShop: medalType = eDetailItemType.AllianceMedal; break;
+            case eNetData.Common.eContentsType.GuildShop: medalType = eDetailItemType.GuildMedal; break;
+        }
+        ItemSlot medal = Single<GameInfo>.Instance.ItemInven.GetItem_byItemType(medalType);
+        dummy.UseList = (medal != null) ? Single<GameInfo>.Instance.ItemInven.GetItemUseDataList_ByReqItemAmount(medal.ItemIndex, item.TempValue) : null;
+        if (dummy.UseList == null || dummy.UseList.Count == 0)
+        {
+            return Pack(dummy, eResType.ERROR_BUY_FAIL, eSubResType.SUB_NONE);
+        }
+
+        item.TempValue = 0;
+        dummy.ResCode = (int)eRESULTCODE.SUCCESS_SHOP_ITEM_BUY;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

@@ -81,7 +81,7 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap DungeonDailyClearCountUI.OnClick_Ok");
 				Assert.Equal("Sys_Warning_Clear_Reset04", Message<MessageBox1>());
 				Assert.Equal(0, Adventure.GetDungeonClearCount((int)eFieldType.NORMAL, 1));
-				Assert.Equal(cash - 50, user.Cash);
+				Assert.Equal(cash - DbManager.Instance._data_BuyCountCost._dataList[0].dungeonPlay_reset, user.Cash);
 				Assert.Equal("5 / 5", Open<DungeonUIDetailInfo>().labelDayClearCount.text);
 			}
 			finally
