@@ -50,6 +50,7 @@ public static partial class GamePrefabs
 		RegisterArena();
 		RegisterHeroes();
 		RegisterItems();
+		RegisterAdventure();
 	}
 
 	/// <summary>The prefab of a path under Prefabs/ whose name gives a class of the game: that class, filled.</summary>
