@@ -29,7 +29,7 @@ public static class GameScenes
 		PlayerHost.RegisterScene(Loading, () => BuildScene<scLoading>(null));
 		PlayerHost.RegisterScene(Territory, () => BuildScene<scTerritory>(BuildTerritory, typeof(StructureManager), typeof(TerritoryUIManager), typeof(TroopOrganizationInfo)));
 		PlayerHost.RegisterScene(Battle, () => BuildScene<scBattle>(BuildBattle));
-		PlayerHost.RegisterScene(Conquest, () => BuildScene<scConquest>(null));
+		PlayerHost.RegisterScene(Conquest, () => BuildScene<scConquest>(BuildConquest));
 	}
 
 	/// <summary>
@@ -88,6 +88,18 @@ public static class GameScenes
 		TerritoryUIManager ui = UnityEngine.Object.FindObjectOfType<TerritoryUIManager>();
 		foreach (Component dialog in new Component[] { ui.arenaUI, ui.arenaRewardUI, ui.arenaMatchingUI, ui.contentsLockUI })
 			dialog.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// The conquest map: its image takes the map's touches, the tiles go under the area list from the left top
+	/// corner, both at the map's origin, and the main camera (Unity's default, a perspective one) looks at it.
+	/// </summary>
+	static void BuildConquest(scConquest conquest)
+	{
+		conquest._conquestMap._mapImage.gameObject.AddComponent<ConquestMapMouseEvent>();
+		GameObject camera = new GameObject("Main Camera", typeof(Camera));
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0f, 0f, -10f);
 	}
 
 	/// <summary>

@@ -1039,6 +1039,11 @@ public class HttpProcessor
 	// 원정대전 HP 리셋
 	public void request_ConquestHpReset( HttpNotifyCallback notify)
 	{
+		Request<eNetData.Common.RES_CONQUEST_HP_RECOVER>(
+			eNetData.Common.eHttpRequestUrl.WcConquestHpRecover,
+			new eNetData.Common.REQ_CONQUEST_HP_RECOVER(),
+			notify
+		);
 	}
 
 	// 원정 대전 로그 정보

@@ -151,6 +151,11 @@ public class HttpRequest_Dummy : HttpRequest
             _creators.Add(eHttpRequestUrl.WcStartExplore, dummy_StartExplore);
             _creators.Add(eHttpRequestUrl.WcEndExplore, dummy_EndExplore);
             _creators.Add(eHttpRequestUrl.WcStartTrade, dummy_StartTrade);
+            // conquest
+            _creators.Add(eHttpRequestUrl.WcConquestResetMission, dummy_ConquestResetMission);
+            _creators.Add(eHttpRequestUrl.WcConquestGetReward, dummy_ConquestGetReward);
+            _creators.Add(eHttpRequestUrl.WcConquestLogInfo, dummy_ConquestLogInfo);
+            _creators.Add(eHttpRequestUrl.WcConquestHpRecover, dummy_ConquestHpRecover);
         }
     }
 
@@ -258,6 +263,8 @@ public class HttpRequest_Dummy : HttpRequest
         newData.Level = 5;
         newData.Tutorial = 0;
         newData.Stamina = 10000;
+        // A new user starts with the conquest tickets that free recharge fills.
+        newData.ConquestTicket = 10;
         newData.GameID = "DummyGameID";
         newData.AuthTokenG = "DummyGameToken";
 
@@ -582,6 +589,11 @@ public class HttpRequest_Dummy : HttpRequest
                 {
                     eNetData.Common.ConquestData conquestData = new eNetData.Common.ConquestData();
                     eNetData.Common.RankData rankData = new eNetData.Common.RankData();
+                    // "1" tells that today's reward was taken.
+                    conquestData.Temp = _conquestDailyTaken ? "1" : "0";
+                    conquestData.Win = _conquestWin;
+                    conquestData.Lose = _conquestLose;
+                    conquestData.Score = _conquestScore;
 
                     dummy.ResData1 = NSJson.Serialize(conquestData);
                     dummy.ResData2 = NSJson.Serialize(rankData);
@@ -589,9 +601,19 @@ public class HttpRequest_Dummy : HttpRequest
                 break;
             case eNetData.Common.eGetGameDataType.CONQUEST_MAP:
                 {
+                    // The user's areas: the safe zones every user starts with, then those won since.
                     List<eNetData.Common.ConquestMapData> mapList = new List<eNetData.Common.ConquestMapData>();
+                    HashSet<int> held = Single<GameInfo>.Instance.Conquest.Territory.getTerritoryAreaIds();
+                    foreach (ConquestMapAreaInfo area in DbManager.Instance._data_ConquestArea._dataList)
+                    {
+                        if (area.safe_zone != 0 || held.Contains(area.index))
+                        {
+                            mapList.Add(new eNetData.Common.ConquestMapData { MapID = area.index });
+                        }
+                    }
 
-                    dummy.ResData1 = NSJson.Serialize(mapList);
+                    dummy.ResData1 = NSJson.Serialize(new eNetData.Common.GameDataArray<eNetData.Common.ConquestMapData> { DataList = mapList });
+                    dummy.ResData2 = NSJson.Serialize(ConquestRematchCost);
                 }
                 break;
             case eNetData.Common.eGetGameDataType.CONQUEST_MAP_PLUNDER:
@@ -734,6 +756,8 @@ public class HttpRequest_Dummy : HttpRequest
                     timeData.TimeTable.Add("STAMINA_CHARGE", 0);
                     timeData.TimeTable.Add("ARENA_CHARGE", 0);
                     timeData.TimeTable.Add("CHARGE_SKILL_POINT", 0);
+                    // A conquest ticket comes back every half hour.
+                    timeData.TimeTable.Add("CONQUEST_TICKET_CHARGE", 1800);
 
                     dummy.ResData1 = NSJson.Serialize(timeData);
                 }
@@ -1184,6 +1208,86 @@ public class HttpRequest_Dummy : HttpRequest
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// The conquest state the offline server keeps for its user: the matches offered (by match ID) with their area
+    /// and type, the battles started from them (battle ID to match ID), the war log, the season's score and whether today's reward was
+    /// taken. The gold cost of a rematch by the round it is in.
+    /// </summary>
+    private Dictionary<string, eNetData.Common.RES_CONQUEST_MATCH> _conquestMatches = new Dictionary<string, eNetData.Common.RES_CONQUEST_MATCH>();
+    private Dictionary<string, int[]> _conquestMatchAreas = new Dictionary<string, int[]>();
+    private Dictionary<string, string> _conquestBattles = new Dictionary<string, string>();
+    private List<eNetData.Common.ConquestBattleLog> _conquestLogs = new List<eNetData.Common.ConquestBattleLog>();
+    private int _conquestScore = 0;
+    private int _conquestWin = 0;
+    private int _conquestLose = 0;
+    private bool _conquestDailyTaken = false;
+    private long _nextConquestKey = 1;
+    private static readonly Dictionary<string, int> ConquestRematchCost = new Dictionary<string, int> { { "1", 100 }, { "2", 200 }, { "3", 300 } };
+
+    /// <summary>
+    /// An opponent for the area: an NPC group that the NPC match rows allow for the user's area count (the first
+    /// row whose area count is reached, by its chance), its heroes at their grid places and level. ResCode 13 when
+    /// the area is unknown or no group fits, 0 when the user lacks a ticket for a plain match.
+    /// </summary>
+    private eNetData.Common.RES_CONQUEST_MATCH CreateConquestMatch(int mapID, int matchType, bool needsTicket)
+    {
+        eNetData.Common.RES_CONQUEST_MATCH match = new eNetData.Common.RES_CONQUEST_MATCH();
+        ConquestMapAreaInfo area = DbManager.Instance._data_ConquestArea.GetData(mapID);
+        if (area == null || Single<GameInfo>.Instance.User.Level < area.limit_level)
+        {
+            match.ResCode = (int)eConquestMatchErrorCode.NOT_FOUND_POSSIBLE_MATCH;
+            return match;
+        }
+        if (needsTicket && Single<GameInfo>.Instance.User.ConquestTicket < 1)
+        {
+            match.ResCode = (int)eConquestMatchErrorCode.IS_NOT_CONQUEST_TIME;
+            return match;
+        }
+
+        int areaCount = Single<GameInfo>.Instance.Conquest.Territory.AreaCount;
+        List<Conquest_NPC_ListInfo> groups = new List<Conquest_NPC_ListInfo>();
+        foreach (Conquest_NPC_MatchInfo rule in DbManager.Instance._data_Conquest_Npc_Match._dataList)
+        {
+            if (areaCount >= rule.area_count && UnityEngine.Random.Range(0, 100) < rule.chance)
+            {
+                groups = new List<Conquest_NPC_ListInfo>(Array.FindAll(DbManager.Instance._data_Conquest_Npc_List._dataList,
+                    npc => npc.group_index >= rule.match_group_min && npc.group_index <= rule.match_group_max));
+                break;
+            }
+        }
+        if (groups.Count == 0)
+        {
+            match.ResCode = (int)eConquestMatchErrorCode.NOT_FOUND_POSSIBLE_MATCH;
+            return match;
+        }
+
+        Conquest_NPC_ListInfo npc = groups[UnityEngine.Random.Range(0, groups.Count)];
+        match.ConquestNpcGroupIndex = npc.group_index;
+        match.Name = npc.name;
+        match.Grade = 1;
+        match.MapCount = 1;
+        match.BlockList = new List<int>();
+        match.DeckList = new List<eNetData.Common.DeckHero>();
+        match.HeroList = new List<eNetData.Common.Hero>();
+        for (int ii = 0; ii < npc.hero_id.Count; ++ii)
+        {
+            Vector2_Int grid = ii < npc.hero_grid.Count ? npc.hero_grid[ii] : new Vector2_Int();
+            match.DeckList.Add(new eNetData.Common.DeckHero { HeroIndex = npc.hero_id[ii], PositionX = grid.x, PositionY = grid.y });
+            match.HeroList.Add(new eNetData.Common.Hero { ID = CreateHeroKey(), HeroIDX = npc.hero_id[ii], Level = npc.level, Grade = 1, MaxSlotCount = 30,
+                CustomAI_Types = new List<int>(), Skills = new List<eNetData.Common.Skill>(), ItemSlot = new List<eNetData.Common.Item>() });
+        }
+        match.MatchConquestTicket = needsTicket ? 1 : 0;
+        match.MatchID = string.Format("ConquestMatch{0}", _nextConquestKey++);
+        match.MatchLogID = string.Format("ConquestLog{0}", _nextConquestKey++);
+        match.MatchTimeTS = GameServer.Instance.CurrentServerTime();
+        match.RematchAllow = true;
+        match.ResCode = (int)eConquestMatchErrorCode.SUCCESS;
+
+        _conquestMatches[match.MatchID] = match;
+        _conquestMatchAreas[match.MatchID] = new int[] { mapID, matchType };
+        return match;
+    }
+
     private eNetData.Common.RES_BASE dummy_ConquestMatch(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_MATCH req = Unpack<eNetData.Common.REQ_CONQUEST_MATCH>(data);
@@ -1193,7 +1297,8 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        eNetData.Common.RES_CONQUEST_MATCH dummy = new eNetData.Common.RES_CONQUEST_MATCH();
+        // A revenge or a new try on the last attacked area names its target and costs no ticket.
+        eNetData.Common.RES_CONQUEST_MATCH dummy = CreateConquestMatch(req.MapID, req.MatchType, string.IsNullOrEmpty(req.RevengeID));
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1207,7 +1312,17 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // Another opponent for the same area, at a ticket.
         eNetData.Common.RES_CONQUEST_MATCH dummy = new eNetData.Common.RES_CONQUEST_MATCH();
+        int[] matched;
+        if (req.MatchID != null && _conquestMatchAreas.TryGetValue(req.MatchID, out matched))
+        {
+            dummy = CreateConquestMatch(matched[0], matched[1], true);
+        }
+        else
+        {
+            dummy.ResCode = (int)eConquestMatchErrorCode.UNKNOWN_MATCH_KEY;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1216,30 +1331,74 @@ public class HttpRequest_Dummy : HttpRequest
     {
         eNetData.Common.REQ_CONQUEST_BATTLE req = Unpack<eNetData.Common.REQ_CONQUEST_BATTLE>(data);
 
-        if (req == null)
+        // A battle starts only from a match offered and with a deck.
+        if (req == null || req.MatchID == null || !_conquestMatchAreas.ContainsKey(req.MatchID) || req.DeckList == null || req.DeckList.Count == 0)
         {
             return null;
         }
 
         eNetData.Common.RES_CONQUEST_BATTLE dummy = new eNetData.Common.RES_CONQUEST_BATTLE();
+        dummy.BattleID = string.Format("ConquestBattle{0}", _nextConquestKey++);
+        dummy.MatchType = _conquestMatchAreas[req.MatchID][1];
+        _conquestBattles[dummy.BattleID] = req.MatchID;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// The battle is won when it was not given up and none of the opponent's heroes has HP left; the score moves by
+    /// the count of the Win or Lose reward row, and the battle goes into the war log.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestBattleLeave(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_BATTLE_LEAVE req = Unpack<eNetData.Common.REQ_CONQUEST_BATTLE_LEAVE>(data);
 
-        if (req == null)
+        string matchID;
+        if (req == null || req.BattleID == null || !_conquestBattles.TryGetValue(req.BattleID, out matchID))
         {
             return null;
         }
+        _conquestBattles.Remove(req.BattleID);
+        eNetData.Common.RES_CONQUEST_MATCH match = _conquestMatches[matchID];
+        int[] matched = _conquestMatchAreas[matchID];
+
+        bool win = !req.GiveUp && req.TDeckInfo != null && req.TDeckInfo.TrueForAll(hero => hero.HP <= 0);
+        eConquestRewardType resultType = win ? eConquestRewardType.Win : eConquestRewardType.Lose;
+        ConquestRewardInfo row = Array.Find(DbManager.Instance._data_ConquestReward._dataList, r => r.type == resultType);
+        int addScore = row != null ? row.count : 0;
+        _conquestScore = Math.Max(0, _conquestScore + addScore);
+        if (win) { _conquestWin++; } else { _conquestLose++; }
+
+        eNetData.Common.ConquestBattleLog log = new eNetData.Common.ConquestBattleLog();
+        log.LogID = match.MatchLogID;
+        log.MatchID = matchID;
+        log.MapID = matched[0];
+        log.MapCount = match.MapCount;
+        log.BattleType = matched[1];
+        log.TName = match.Name;
+        log.TGrade = match.Grade;
+        log.TLevel = match.HeroList.Count > 0 ? match.HeroList[0].Level : 0;
+        log.TimeTS = GameServer.Instance.CurrentServerTime();
+        log.Win = win;
+        log.IsRealBattle = true;
+        _conquestLogs.Add(log);
 
         eNetData.Common.RES_CONQUEST_BATTLE_LEAVE dummy = new eNetData.Common.RES_CONQUEST_BATTLE_LEAVE();
+        dummy.MapID = matched[0];
+        dummy.AddScore = addScore;
+        dummy.LastScore = _conquestScore;
+        dummy.Win = _conquestWin;
+        dummy.Lose = _conquestLose;
+        dummy.Log = log;
+        dummy.ItemList = new List<eNetData.Common.Item>();
+        dummy.ReardList = new List<eNetData.Common.GameItemData>();
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// 100 when the user's area count has a daily reward row and it was not taken today, else 0.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestDailyReward(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_DAILY_ITEM req = Unpack<eNetData.Common.REQ_CONQUEST_DAILY_ITEM>(data);
@@ -1249,11 +1408,20 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        int areaCount = Single<GameInfo>.Instance.Conquest.Territory.AreaCount;
+        bool hasReward = Array.Exists(DbManager.Instance._data_ConquestReward._dataList,
+            r => r.type == eConquestRewardType.TerritoryCount && r.min <= areaCount && areaCount <= r.max);
+
         eNetData.Common.RES_CONQUEST_DAILY_ITEM dummy = new eNetData.Common.RES_CONQUEST_DAILY_ITEM();
+        dummy.ResCode = (hasReward && !_conquestDailyTaken) ? 100 : 0;
+        _conquestDailyTaken = _conquestDailyTaken || hasReward;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// No season has ended for the offline server's user: 0, nothing to take.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestSeasonReward(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_SEASON_REWARD req = Unpack<eNetData.Common.REQ_CONQUEST_SEASON_REWARD>(data);
@@ -1264,24 +1432,35 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_CONQUEST_SEASON_REWARD dummy = new eNetData.Common.RES_CONQUEST_SEASON_REWARD();
+        dummy.ResCode = 0;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// The area's plunder mission starts again; the reset count goes up by one and the user's cash stays as it is.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestResetMission(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_RESET_MISSION req = Unpack<eNetData.Common.REQ_CONQUEST_RESET_MISSION>(data);
 
-        if (req == null)
+        if (req == null || DbManager.Instance._data_ConquestArea.GetData(req.MapID) == null)
         {
             return null;
         }
 
         eNetData.Common.RES_CONQUEST_RESET_MISSION dummy = new eNetData.Common.RES_CONQUEST_RESET_MISSION();
+        dummy.MapID = req.MapID;
+        dummy.ResetCount = Single<GameInfo>.Instance.Conquest.Plunder.getResetCount(req.MapID) + 1;
+        dummy.RemainCash = (int)Single<GameInfo>.Instance.User.Cash;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// The first-conquest rewards of every area count the user has reached since the last taken: how many there
+    /// were and the area count now counted as taken.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestGetReward(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_GET_REWARD req = Unpack<eNetData.Common.REQ_CONQUEST_GET_REWARD>(data);
@@ -1291,7 +1470,42 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        int taken = Single<GameInfo>.Instance.Conquest.RecvFirstRewardAreaCount;
+        int areaCount = Single<GameInfo>.Instance.Conquest.Territory.AreaCount;
         eNetData.Common.RES_CONQUEST_GET_REWARD dummy = new eNetData.Common.RES_CONQUEST_GET_REWARD();
+        dummy.RecvRewardItemCount = Array.FindAll(DbManager.Instance._data_ConquestGetReward._dataList,
+            r => r.require_totalarea > taken && r.require_totalarea <= areaCount).Length;
+        dummy.RecvFirstRewardAreaCount = Math.Max(taken, areaCount);
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ConquestLogInfo(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CONQUEST_LOG_INFO req = Unpack<eNetData.Common.REQ_CONQUEST_LOG_INFO>(data);
+
+        eNetData.Common.ConquestBattleLog log = req != null ? _conquestLogs.Find(l => l.LogID == req.LogID) : null;
+        if (log == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_CONQUEST_LOG_INFO dummy = new eNetData.Common.RES_CONQUEST_LOG_INFO();
+        dummy.Log = log;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ConquestHpRecover(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CONQUEST_HP_RECOVER req = Unpack<eNetData.Common.REQ_CONQUEST_HP_RECOVER>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_CONQUEST_HP_RECOVER dummy = new eNetData.Common.RES_CONQUEST_HP_RECOVER();
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

@@ -87,6 +87,14 @@ namespace eNetData.Common
 		public int RecvRewardItemCount;
 	}
 
+	public class REQ_CONQUEST_HP_RECOVER : REQ_BASE
+	{
+	}
+
+	public class RES_CONQUEST_HP_RECOVER
+	{
+	}
+
 	public class REQ_CONQUEST_LOG_INFO : REQ_BASE
 	{
 		public string LogID;

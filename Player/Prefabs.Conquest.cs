@@ -1,0 +1,86 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>The conquest scene's prefab parts: the map tile, the side panels, the area, matching and deck dialogs.</summary>
+public static partial class GamePrefabs
+{
+	static void RegisterConquest()
+	{
+		// A tile's attack marker pulses with the others through its colour tween.
+		Part<ConquestAreaTile>(tile => tile._conquestPossible.AddComponent<TweenColor>());
+		// The review panel's parts in its order (info, buff, reward, rank); it slides in and out.
+		Part<ConquestReviewUI>(ui =>
+		{
+			SlidingPanel(ui._controller);
+			ui._subUi.Add(Child<ConquestReviewUIInfo>(ui.gameObject, "Info"));
+			ui._subUi.Add(Child<ConquestReviewUIBuff>(ui.gameObject, "Buff"));
+			ui._subUi.Add(Child<ConquestReviewUIReward>(ui.gameObject, "Reward"));
+			ui._subUi.Add(Child<ConquestReviewUIRank>(ui.gameObject, "Rank"));
+		});
+		Part<ConquestMissionRewardUI>(ui =>
+		{
+			SlidingPanel(ui._controller);
+			Panel(ui._scrollView, ui.gameObject, "ScrollView");
+		});
+		// The area's four panels, one shown at a time.
+		Part<ConquestAreaInfoUI>(ui =>
+		{
+			Panel(ui._notMatching, ui.gameObject, "NotMatching");
+			Panel(ui._conquest, ui.gameObject, "Conquest");
+			Panel(ui._plunder, ui.gameObject, "Plunder");
+			Panel(ui._revenge, ui.gameObject, "Revenge");
+		});
+		// The five places of each side's heroes; a hero's grade stars are a sprite.
+		Part<ConquestMatchingUI>(ui =>
+		{
+			ui._myHeroes = Places(ui.gameObject, "MyHero", 5);
+			ui._targetHeroes = Places(ui.gameObject, "TargetHero", 5);
+		});
+		Part<ConquestMatchingItemUI>(item => item._gradeStar.AddComponent<UISprite>());
+		Part<ConquestAttackDeckItemUI_Deck>(item => item._gradeStar.AddComponent<UISprite>());
+		// The attack deck: its six places and the hero list's row holding the hero cell.
+		Part<ConquestAttackDeckUI>(ui =>
+		{
+			ui._heroPos = Places(ui.gameObject, "HeroPos", 6);
+			ui._scrollView.maxPerLine = 4;
+			ConquestAttackDeckItemUI_InvenBag bag = Template<ConquestAttackDeckItemUI_InvenBag>(ui._scrollView.itemPrefab);
+			Add<ConquestAttackDeckItemUI_Inven>(bag._itemPrefab)._gradeStar.AddComponent<UISprite>();
+		});
+	}
+
+	/// <summary>A panel that slides between its open and closed places, each with its button.</summary>
+	static void SlidingPanel(ConquestSmoothOpenCloseUIController controller)
+	{
+		Panel(controller._open, controller.gameObject, "Open");
+		Panel(controller._close, controller.gameObject, "Close");
+	}
+
+	/// <summary>
+	/// A dialog's [Serializable] part: its own object under the dialog (its _gameObject), with a new child for each
+	/// object or component it refers to, as the prefab holds them.
+	/// </summary>
+	static void Panel(object panel, GameObject dialog, string name)
+	{
+		GameObject root = new GameObject(name);
+		root.transform.parent = dialog.transform;
+		foreach (FieldInfo field in panel.GetType().GetFields())
+		{
+			if (field.FieldType == typeof(GameObject))
+				field.SetValue(panel, field.Name == "_gameObject" ? root : Places(root, field.Name, 1)[0]);
+			else if (typeof(Component).IsAssignableFrom(field.FieldType))
+				field.SetValue(panel, Add(Places(root, field.Name, 1)[0], field.FieldType));
+		}
+	}
+
+	/// <summary>count new empty children: the places where the code puts what it makes.</summary>
+	static GameObject[] Places(GameObject parent, string name, int count)
+	{
+		return Enumerable.Range(0, count).Select(i =>
+		{
+			GameObject place = new GameObject(count > 1 ? name + i : name);
+			place.transform.parent = parent.transform;
+			return place;
+		}).ToArray();
+	}
+}
