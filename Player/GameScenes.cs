@@ -128,9 +128,13 @@ public static class GameScenes
 		info._info_AdventureBattle = ScriptableObject.CreateInstance<scBattle_AdventureBattleInfo>();
 		info._info_AdventureBattle._testHeroInfoList = new List<AdvBattle_TestHeroInfo>();
 		info._info_AdventureBattle._testHeroInfoList_enemy = new List<AdvBattle_TestHeroInfo>();
+		info._info_ConquestBattle = ScriptableObject.CreateInstance<scBattle_ConquestBattleInfo>();
 		Material tiles = new Material(Shader.Find("Unlit/Texture"));
 		tiles.mainTexture = new Texture2D(32, 32) { name = "tile_plain" };
 		info._info_AdventureBattle._mapInfo = new BattleMapInfo { _tiledMapAsset = Resources.Load<TextAsset>("TiledMap/battle_plain"), _materialList = new[] { tiles }, _borderMapInfo = new TiledMapInfo(), _environmentPrefab = "plain" };
+		// The battle map table's maps (a conquest battle's) draw with the same blank tile.
+		foreach (BattleMapInfo map in DbManager.Instance._data_battleMap._dataList)
+			map._materialList = map._materialList != null && map._materialList.Length > 0 ? map._materialList : new[] { tiles };
 		PlayerHost.RegisterScene("sc_plain", () => { });
 		battle._singlePlayMgrPrefab = Resources.Load<GameObject>("Prefabs/Battle/SinglePlayManager");
 
