@@ -625,9 +625,7 @@ public class HttpRequest_Dummy : HttpRequest
                 break;
             case eNetData.Common.eGetGameDataType.CONQUEST_LOG:
                 {
-                    List<eNetData.Common.ConquestBattleLog> battleLogList = new List<eNetData.Common.ConquestBattleLog>();
-
-                    dummy.ResData1 = NSJson.Serialize(battleLogList);
+                    dummy.ResData1 = NSJson.Serialize(new eNetData.Common.GameDataArray<eNetData.Common.ConquestBattleLog> { DataList = _conquestLogs });
                 }
                 break;
             case eNetData.Common.eGetGameDataType.CONQUEST_SEASON:
