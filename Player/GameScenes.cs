@@ -92,7 +92,9 @@ public static class GameScenes
 
 	/// <summary>
 	/// The conquest map: its image takes the map's touches, the tiles go under the area list from the left top
-	/// corner, both at the map's origin, and the main camera (Unity's default, a perspective one) looks at it.
+	/// corner, both at the map's origin, and the main camera (Unity's default, a perspective one) looks at it. With
+	/// no touch device the map reads its press at screen point (0, 0) and depth 0, which such a camera turns into its
+	/// own position: a press on the map lands on the area at the map's origin (the deployment's first cell).
 	/// </summary>
 	static void BuildConquest(scConquest conquest)
 	{
