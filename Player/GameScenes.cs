@@ -29,7 +29,7 @@ public static class GameScenes
 		PlayerHost.RegisterScene(Loading, () => BuildScene<scLoading>(null));
 		PlayerHost.RegisterScene(Territory, () => BuildScene<scTerritory>(BuildTerritory, typeof(StructureManager), typeof(TerritoryUIManager), typeof(TroopOrganizationInfo)));
 		PlayerHost.RegisterScene(Battle, () => BuildScene<scBattle>(BuildBattle));
-		PlayerHost.RegisterScene(Conquest, () => BuildScene<scConquest>(null));
+		PlayerHost.RegisterScene(Conquest, () => BuildScene<scConquest>(BuildConquest));
 	}
 
 	/// <summary>
@@ -94,6 +94,20 @@ public static class GameScenes
 	}
 
 	/// <summary>
+	/// The conquest map: its image takes the map's touches, the tiles go under the area list from the left top
+	/// corner, both at the map's origin, and the main camera (Unity's default, a perspective one) looks at it. With
+	/// no touch device the map reads its press at screen point (0, 0) and depth 0, which such a camera turns into its
+	/// own position: a press on the map lands on the area at the map's origin (the deployment's first cell).
+	/// </summary>
+	static void BuildConquest(scConquest conquest)
+	{
+		conquest._conquestMap._mapImage.gameObject.AddComponent<ConquestMapMouseEvent>();
+		GameObject camera = new GameObject("Main Camera", typeof(Camera));
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0f, 0f, -10f);
+	}
+
+	/// <summary>
 	/// The battle scene as it holds its parts: the battle settings of each mode, the battle manager with the facade of
 	/// every battle part, and the battle interface panels, made once the scene object is current. The mode, both
 	/// sides and the map come from the scene data that the code hands the scene and from the tables; the map rows'
@@ -108,7 +122,10 @@ public static class GameScenes
 			new GameObject("States", typeof(UnitStateManager)).transform.parent = go.transform;
 			new GameObject("UIPos").transform.parent = go.transform;
 		});
-		battle._battleSceneInfo._info_AdventureBattle = ScriptableObject.CreateInstance<scBattle_AdventureBattleInfo>();
+		// Each mode's battle settings, an asset of the scene.
+		foreach (System.Reflection.FieldInfo settings in typeof(scBattleInfo).GetFields())
+			if (typeof(ScriptableObject).IsAssignableFrom(settings.FieldType))
+				settings.SetValue(battle._battleSceneInfo, ScriptableObject.CreateInstance(settings.FieldType));
 		foreach (BattleMapInfo map in DbManager.Instance._data_battleMap._dataList)
 			PlayerHost.RegisterScene("sc_" + map._environmentPrefab, () => { });
 		battle._singlePlayMgrPrefab = Resources.Load<GameObject>("Prefabs/Battle/SinglePlayManager");

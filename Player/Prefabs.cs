@@ -51,6 +51,7 @@ public static partial class GamePrefabs
 		RegisterHeroes();
 		RegisterItems();
 		RegisterAdventure();
+		RegisterConquest();
 	}
 
 	/// <summary>The prefab of a path under Prefabs/ whose name gives a class of the game: that class, filled.</summary>
