@@ -37,15 +37,4 @@ public static partial class GamePrefabs
 			slot._gradeBack.AddComponent<UISprite>();
 		});
 	}
-
-	/// <summary>count new empty children: places that the code puts objects under.</summary>
-	static GameObject[] Places(GameObject parent, string name, int count)
-	{
-		return Enumerable.Range(0, count).Select(i =>
-		{
-			GameObject place = new GameObject(name + i);
-			place.transform.parent = parent.transform;
-			return place;
-		}).ToArray();
-	}
 }

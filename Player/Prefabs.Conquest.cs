@@ -72,15 +72,4 @@ public static partial class GamePrefabs
 				field.SetValue(panel, Add(Places(root, field.Name, 1)[0], field.FieldType));
 		}
 	}
-
-	/// <summary>count new empty children: the places where the code puts what it makes.</summary>
-	static GameObject[] Places(GameObject parent, string name, int count)
-	{
-		return Enumerable.Range(0, count).Select(i =>
-		{
-			GameObject place = new GameObject(count > 1 ? name + i : name);
-			place.transform.parent = parent.transform;
-			return place;
-		}).ToArray();
-	}
 }

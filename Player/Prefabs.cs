@@ -100,6 +100,17 @@ public static partial class GamePrefabs
 		return Add<T>(child);
 	}
 
+	/// <summary>count new empty children: the places where the code puts what it makes.</summary>
+	public static GameObject[] Places(GameObject parent, string name, int count)
+	{
+		return Enumerable.Range(0, count).Select(i =>
+		{
+			GameObject place = new GameObject(count > 1 ? name + i : name);
+			place.transform.parent = parent.transform;
+			return place;
+		}).ToArray();
+	}
+
 	/// <summary>An array of count new children, each carrying the class.</summary>
 	public static T[] Children<T>(GameObject parent, string name, int count) where T : Component
 	{
