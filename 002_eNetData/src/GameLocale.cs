@@ -195,7 +195,7 @@ public class GameLocale : ns.ISingleton
     /// With no locale set this reports Taiwanese, which matches DefaultLocale today; CheckLocale
     /// falls back to DefaultLocale instead, so the two diverge if DefaultLocale changes.
     /// </summary>
-    public eGameLocale Locale { get { return (_locale != null) ? _locale.Locale : eGameLocale.Taiwanese; } set { SetLocale(value); } }
+    public eGameLocale Locale { get { return (_locale != null) ? _locale.Locale : eGameLocale.Taiwanese; } set { SetLocale(value); ns.Single<LocalDB>.Instance.Language.Language = Localization.language; } }
 
     public bool IsValidCharacterSet_Name(string name)
     {
