@@ -276,10 +276,10 @@ public class HttpRequest_Dummy : HttpRequest
     }
 
     /// <summary>
-    /// Does nothing on null. The cash, ID and token values are the same on every call; only the
-    /// name varies.
+    /// Does nothing on null. The cash and token values are the same on every call; the ID is the
+    /// account's and the profile carries its name, tutorial step and push option.
     /// </summary>
-    private void SetLoginData(eNetData.Common.RES_LOGIN data, string name = null)
+    private void SetLoginData(eNetData.Common.RES_LOGIN data, string accountID, DummyAccount account)
     {
         if (data == null)
         {
@@ -287,9 +287,77 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         data.Cash = 500000;
-        data.UserID = "DummyUserID";
+        data.UserID = accountID;
         data.AuthToken = "DummyUserToken";
-        data.User = CreateUserData(name);
+        data.User = CreateUserData(account.Name);
+        data.User.Tutorial = account.Tutorial;
+        data.User.EnablePush = account.GetOption(GameOptionUI.eOption.PushMessage) != 0;
+    }
+
+    /// <summary>
+    /// What the server keeps of an account that has joined.
+    /// </summary>
+    private class DummyAccount
+    {
+        public string Name;
+        public int Tutorial;
+        // The game options the client saved, by option type; an option never saved is on.
+        public Dictionary<int, int> Options = new Dictionary<int, int>();
+        public List<string> Coupons = new List<string>();
+
+        public int GetOption(GameOptionUI.eOption option)
+        {
+            int value;
+            return Options.TryGetValue((int)option, out value) ? value : 1;
+        }
+    }
+
+    /// <summary>
+    /// The accounts that have joined, by account id (the id that IsMember, Join and Login carry),
+    /// kept in the persistent data folder, where PlayerPrefs are, so that a later start finds them.
+    /// </summary>
+    private Dictionary<string, DummyAccount> _accounts;
+
+    /// <summary>
+    /// The account that joined or logged in through this instance; the later requests are its.
+    /// </summary>
+    private string _accountID;
+
+    private static string AccountsPath { get { return System.IO.Path.Combine(Application.persistentDataPath, "OfflineServer.json"); } }
+
+    private Dictionary<string, DummyAccount> Accounts
+    {
+        get
+        {
+            if (_accounts == null)
+            {
+                _accounts = System.IO.File.Exists(AccountsPath) ? NSJson.Deserialize<Dictionary<string, DummyAccount>>(System.IO.File.ReadAllText(AccountsPath)) : null;
+                _accounts = _accounts ?? new Dictionary<string, DummyAccount>();
+            }
+            return _accounts;
+        }
+    }
+
+    private void SaveAccounts()
+    {
+        System.IO.Directory.CreateDirectory(Application.persistentDataPath);
+        System.IO.File.WriteAllText(AccountsPath, NSJson.Serialize(Accounts));
+    }
+
+    /// <summary>
+    /// The account of this instance's session, null before a join or login.
+    /// </summary>
+    private DummyAccount SessionAccount
+    {
+        get
+        {
+            DummyAccount account = null;
+            if (_accountID != null)
+            {
+                Accounts.TryGetValue(_accountID, out account);
+            }
+            return account;
+        }
     }
 
     // 아이디만 가지고 회원가입 여부 확인한다.
@@ -303,8 +371,8 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_ISMEMBER dummy = new eNetData.Common.RES_ISMEMBER();
-        // The offline server logs in any id (see dummy_Login), so every id it is asked about is a member.
-        dummy.ResCode = 1;
+        // 1 for an id that has joined, 0 for a new one.
+        dummy.ResCode = (string.IsNullOrEmpty(req.UserID) == false && Accounts.ContainsKey(req.UserID)) ? 1 : 0;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -312,16 +380,35 @@ public class HttpRequest_Dummy : HttpRequest
     // 신규 유저 가입하기
     private eNetData.Common.RES_BASE dummy_Join(eNetData.Common.REQ_DATA data)
     {
-        // An empty name rejects the join outright. The name given becomes the profile name.
+        // An empty name rejects the join outright. The name given becomes the profile name; an id
+        // that has joined already, or a name that another account holds, is refused.
         eNetData.Common.REQ_JOIN req = Unpack<eNetData.Common.REQ_JOIN>(data);
 
-        if (req == null || string.IsNullOrEmpty(req.Name) == true)
+        if (req == null || string.IsNullOrEmpty(req.Name) == true || string.IsNullOrEmpty(req.KeyValue1) == true)
         {
             return null;
         }
 
         eNetData.Common.RES_JOIN dummy = new eNetData.Common.RES_JOIN();
-        SetLoginData(dummy, req.Name);
+        if (Accounts.ContainsKey(req.KeyValue1))
+        {
+            return Pack(dummy, eResType.ERROR_ACCOUNT_ALREADY, eSubResType.SUB_NONE);
+        }
+        foreach (DummyAccount other in Accounts.Values)
+        {
+            if (other.Name == req.Name)
+            {
+                return Pack(dummy, eResType.ERROR_DUPLICATE_NAME, eSubResType.SUB_NONE);
+            }
+        }
+
+        DummyAccount account = new DummyAccount();
+        account.Name = req.Name;
+        Accounts.Add(req.KeyValue1, account);
+        SaveAccounts();
+
+        _accountID = req.KeyValue1;
+        SetLoginData(dummy, _accountID, account);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -335,9 +422,16 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        // Login ignores the request fields and always gets a randomly named profile.
+        // An id that has not joined is told to create its account.
         eNetData.Common.RES_LOGIN dummy = new eNetData.Common.RES_LOGIN();
-        SetLoginData(dummy);
+        DummyAccount account;
+        if (string.IsNullOrEmpty(req.KeyValue1) || Accounts.TryGetValue(req.KeyValue1, out account) == false)
+        {
+            return Pack(dummy, eResType.ERROR_NEW_CREATE, eSubResType.SUB_NONE);
+        }
+
+        _accountID = req.KeyValue1;
+        SetLoginData(dummy, _accountID, account);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -778,6 +872,15 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // The session's account is deleted; its id is a new one again.
+        if (SessionAccount == null)
+        {
+            return null;
+        }
+        Accounts.Remove(_accountID);
+        SaveAccounts();
+        _accountID = null;
+
         // No response body is needed here. Pack returns null for null data, so this placeholder
         // object keeps the request reported as a success.
         UnityEngine.Object dummy = new UnityEngine.Object();
@@ -789,10 +892,15 @@ public class HttpRequest_Dummy : HttpRequest
     {
         eNetData.Common.REQ_GAME_OPTION req = Unpack<eNetData.Common.REQ_GAME_OPTION>(data);
 
-        if (req == null)
+        DummyAccount account = SessionAccount;
+        if (req == null || account == null)
         {
             return null;
         }
+
+        // Kept for the account: the login answer carries the push option.
+        account.Options[req.OptionType] = req.OptionValue;
+        SaveAccounts();
 
         UnityEngine.Object dummy = new UnityEngine.Object();
 
@@ -2793,7 +2901,25 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        DummyAccount account = SessionAccount;
+        if (account == null)
+        {
+            return null;
+        }
+
+        // A code registers once for an account; registering it again is refused.
         eNetData.Common.RES_REGISTER_COUPON dummy = new eNetData.Common.RES_REGISTER_COUPON();
+        if (account.Coupons.Contains(req.CouponCode))
+        {
+            dummy.ResCode = (int)eRESULTCODE.FAIL_ALREADY_COUPON_USED;
+        }
+        else
+        {
+            account.Coupons.Add(req.CouponCode);
+            SaveAccounts();
+            dummy.ResCode = (int)eRESULTCODE.SUCCESS_COMPLETE_REGISTER_COUPON;
+        }
+        dummy.LastCash = ns.Single<GameInfo>.Instance.User.Cash;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -3012,10 +3138,18 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        // The response carries Step 0 and State 0 whatever the request held.
-        eNetData.Common.REQ_TUTORIAL dummy = new eNetData.Common.REQ_TUTORIAL();
-        dummy.Step = 0;
-        dummy.State = 0;
+        DummyAccount account = SessionAccount;
+        if (account == null)
+        {
+            return null;
+        }
+
+        // The step reached is kept for the account; the login answers it.
+        account.Tutorial = req.Step;
+        SaveAccounts();
+
+        eNetData.Common.RES_TUTORIAL dummy = new eNetData.Common.RES_TUTORIAL();
+        dummy.ChangeInfo = new List<eNetData.Common.Item>();
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

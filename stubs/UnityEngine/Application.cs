@@ -17,6 +17,7 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static string dataPath { get { return PlayerHost.DataPath; } }
 		public static string streamingAssetsPath { get { return PlayerHost.DataPath; } }
+		public static string persistentDataPath { get { return PlayerHost.PersistentDataPath; } }
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool isLoadingLevel { get { return PlayerHost.IsLoadingScene; } }
 

@@ -1,6 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using eNetData.Common;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -9,15 +12,66 @@ namespace eNetData.Tests
 	/// <summary>The start as the Player runs it, from the beginning as in a new process.</summary>
 	public static class GameStart
 	{
+		/// <summary>
+		/// A returning player's start: the sign-in account has joined the offline server and finished the tutorial,
+		/// so the start logs in and reaches Territory.
+		/// </summary>
 		public static void Fresh(string testName)
+		{
+			Joined(testName, LastTutorialStep());
+		}
+
+		/// <summary>A start whose account has joined and reached the tutorial step given.</summary>
+		public static void Joined(string testName, int tutorialStep)
+		{
+			NewFolder(testName);
+			// The packets are ciphered, as GameServer sets up before its first request.
+			CNLib.AES128.Init();
+			HttpRequest_Dummy server = new HttpRequest_Dummy();
+			server.Initialize(null);
+			server.Request(eHttpRequestUrl.WcJoin, new REQ_DATA { Data = HttpData.Pack(new REQ_JOIN { Name = "Tester", KeyValue1 = ZalvanorSignIn.UserID }) }, null);
+			server.Request(eHttpRequestUrl.WcTutorial, new REQ_DATA { Data = HttpData.Pack(new REQ_TUTORIAL { Step = tutorialStep }) }, null);
+			Start();
+		}
+
+		/// <summary>A new player's start: an empty data folder.</summary>
+		public static void New(string testName)
+		{
+			NewFolder(testName);
+			Start();
+		}
+
+		/// <summary>The player closes the game and starts it again on the same data folder.</summary>
+		public static void Restart()
+		{
+			Application.Quit();
+			PlayerHost.Step();
+			Start();
+		}
+
+		static void NewFolder(string testName)
+		{
+			PlayerHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "eNetData.Tests." + testName);
+			if (Directory.Exists(PlayerHost.PersistentDataPath))
+				Directory.Delete(PlayerHost.PersistentDataPath, true);
+			PlayerPrefs.DeleteAll();
+		}
+
+		static void Start()
 		{
 			PlayerHost.Reset();
 			ForgetGameSingletons();
 			PlayerHost.DataPath = TableTests.ShippedData();
-			PlayerHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "eNetData.Tests." + testName);
 			GameScenes.Register();
 			PlayerHost.LoadScene(GameScenes.Intro);
 			GameScenes.Play(3600);
+		}
+
+		/// <summary>The shipped tutorial table's last step: the tutorial is over once it is reached.</summary>
+		public static int LastTutorialStep()
+		{
+			string table = Path.Combine(TableTests.ShippedData(), "Bundle", "win", "bd_gamedata", "GameData_Tutorial.json");
+			return JObject.Parse(File.ReadAllText(table))["_dataList"].Max(row => (int)row["step"]);
 		}
 
 		/// <summary>
@@ -53,7 +107,7 @@ namespace eNetData.Tests
 		public void TheStartRunsTheIntroLogsInThroughTheOfflineServerAndReachesTerritory()
 		{
 			Assert.Equal(GameScenes.Territory, PlayerHost.CurrentScene);
-			Assert.Equal("DummyUserID", ns.Single<LocalDB>.Instance.Account.UserID);
+			Assert.Equal(ZalvanorSignIn.UserID, ns.Single<LocalDB>.Instance.Account.UserID);
 			Assert.Equal(500000, ns.Single<GameInfo>.Instance.User.Cash);
 			Assert.Equal(6, ns.Single<GameInfo>.Instance.HeroInven.HeroCount);
 		}
