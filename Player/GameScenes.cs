@@ -34,7 +34,7 @@ public static class GameScenes
 
 	/// <summary>
 	/// Runs frames until the game quits or maxFrames have run, tapping the screen when the intro waits for it as a
-	/// player would. Returns the frames run.
+	/// player would (not through the account creation popup that covers it). Returns the frames run.
 	/// </summary>
 	public static int Play(int maxFrames)
 	{
@@ -42,7 +42,7 @@ public static class GameScenes
 		for (; frames < maxFrames && !PlayerHost.QuitRequested; frames++)
 		{
 			scIntro intro = UnityEngine.Object.FindObjectOfType(typeof(scIntro)) as scIntro;
-			if (intro != null && intro.CurrentStep is GameStartStep && !intro.CurrentStep.IsBusy() && frames % 30 == 0)
+			if (intro != null && intro.CurrentStep is GameStartStep && !intro.CurrentStep.IsBusy() && frames % 30 == 0 && UIManager.Instance.FindPopup(eUI.CreateAccount) == null)
 				intro.OnTouchScreen();
 			PlayerHost.Step();
 		}
@@ -120,6 +120,9 @@ public static class GameScenes
 		tiles.mainTexture = new Texture2D(32, 32) { name = "tile_plain" };
 		info._info_AdventureBattle._mapInfo = new BattleMapInfo { _tiledMapAsset = Resources.Load<TextAsset>("TiledMap/battle_plain"), _materialList = new[] { tiles }, _borderMapInfo = new TiledMapInfo(), _environmentPrefab = "plain" };
 		PlayerHost.RegisterScene("sc_plain", () => { });
+		// The tutorial battle's settings: its own map, where the units stand on the tiles its script points at.
+		info._info_TutorialBattle = ScriptableObject.CreateInstance<scBattle_TutorialBattleInfo>();
+		info._info_TutorialBattle._mapInfo = new BattleMapInfo { _tiledMapAsset = Resources.Load<TextAsset>("TiledMap/battle_tutorial"), _materialList = new[] { tiles }, _borderMapInfo = new TiledMapInfo(), _environmentPrefab = "plain" };
 		battle._singlePlayMgrPrefab = Resources.Load<GameObject>("Prefabs/Battle/SinglePlayManager");
 
 		PlayerHost.RegisterPrefab("Prefabs/Battle/Tile", go => go.AddComponent<Tile>());
@@ -161,6 +164,7 @@ public static class GameScenes
 			typeof(BattleResultPanel), null, typeof(BattleSimulationUI), typeof(HeroDetailInfoPanel) };
 		BattleUI battleUI = gameMgr._facade._BattleUI;
 		battleUI._uiCamTransform.gameObject.AddComponent<Camera>();
+		GamePrefabs.Add<HeroDialogueUI>(battleUI._dialogueUI_Pefab);
 		List<BattleUI_Element> uiList = (List<BattleUI_Element>)typeof(BattleUI).GetField("_uiList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(battleUI);
 		PlayerHost.RegisterPrefab("Prefabs/Battle/UnitInfoUI", go => PlayerHost.AddFilled<UnitInfoUI>(go));
 		PlayerHost.RegisterPrefab("Prefabs/Battle/HeroSlotUI", go => PlayerHost.AddFilled<UIWidget>(PlayerHost.AddFilled<HeroSlotUI>(go)._nextDispObj));

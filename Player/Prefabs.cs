@@ -47,6 +47,7 @@ public static partial class GamePrefabs
 			Add<HeroInventoryItemUI>(bag._itemPrefab)._gradeBack.AddComponent<UISprite>();
 		});
 		RegisterShops();
+		RegisterAccount();
 	}
 
 	/// <summary>The prefab of a path under Prefabs/ whose name gives a class of the game: that class, filled.</summary>
