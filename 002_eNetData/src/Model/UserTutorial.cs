@@ -56,26 +56,17 @@ public abstract class UserTutorialAction
 
 /// <summary>
 /// The registered actions of the running tutorial step: one active action at a time, the next one
-/// made only when the active one is finished or skipped.
+/// made only when the active one is finished or skipped. Game state, as the other ns singletons.
 /// </summary>
-public class UserTutorial
+public class UserTutorial : ns.ISingleton
 {
-	static UserTutorial s_instance = null;
-
 	UserTutorialData _data = new UserTutorialData();
 	List<Func<TutorialAction.Base>> _queue = new List<Func<TutorialAction.Base>>();
 	int _generation = 0;
 
 	public static UserTutorial Instance
 	{
-		get
-		{
-			if (s_instance == null)
-			{
-				s_instance = new UserTutorial();
-			}
-			return s_instance;
-		}
+		get { return ns.Single<UserTutorial>.Instance; }
 	}
 
 	public int CurStep;
@@ -85,7 +76,7 @@ public class UserTutorial
 
 	public static bool hasAction()
 	{
-		return s_instance != null && (s_instance.ActiveAction != null || s_instance._queue.Count > 0);
+		return Instance.ActiveAction != null || Instance._queue.Count > 0;
 	}
 
 	/// <summary>

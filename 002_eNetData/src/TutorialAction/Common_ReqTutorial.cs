@@ -73,7 +73,9 @@ namespace TutorialAction
                         Tutorial.ActiveAction.State = TutorialState.Finished;
                     }
                     // When skipping everything, rewards are not applied and no further action is
-                    // registered, but the step still advances.
+                    // registered, but the step still advances. It advances first, as the next
+                    // step's own request may be answered while its actions are registered.
+                    Tutorial.Step = this._nextStep;
                     if (!this._isSkipALL)
                     {
                         if (res_TUTORIAL != null)
@@ -114,7 +116,6 @@ namespace TutorialAction
                         }
                         Tutorial.Instance.RegisterAction(step);
                     }
-                    Tutorial.Step = this._nextStep;
                     NSDebug.DebugLog("Tutorial.Step : " + Tutorial.Step);
                     if (this.isPopup)
                     {
