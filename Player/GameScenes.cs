@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -34,7 +35,7 @@ public static class GameScenes
 
 	/// <summary>
 	/// Runs frames until the game quits or maxFrames have run, tapping the screen when the intro waits for it as a
-	/// player would. Returns the frames run.
+	/// player would (not through the account creation popup that covers it). Returns the frames run.
 	/// </summary>
 	public static int Play(int maxFrames)
 	{
@@ -42,7 +43,7 @@ public static class GameScenes
 		for (; frames < maxFrames && !PlayerHost.QuitRequested; frames++)
 		{
 			scIntro intro = UnityEngine.Object.FindObjectOfType(typeof(scIntro)) as scIntro;
-			if (intro != null && intro.CurrentStep is GameStartStep && !intro.CurrentStep.IsBusy() && frames % 30 == 0)
+			if (intro != null && intro.CurrentStep is GameStartStep && !intro.CurrentStep.IsBusy() && frames % 30 == 0 && UIManager.Instance.FindPopup(eUI.CreateAccount) == null)
 				intro.OnTouchScreen();
 			PlayerHost.Step();
 		}
@@ -128,6 +129,10 @@ public static class GameScenes
 				settings.SetValue(battle._battleSceneInfo, ScriptableObject.CreateInstance(settings.FieldType));
 		foreach (BattleMapInfo map in DbManager.Instance._data_battleMap._dataList)
 			PlayerHost.RegisterScene("sc_" + map._environmentPrefab, () => { });
+		// The tutorial battle's own map, where the units stand on the tiles its script points at, with the table maps' tile.
+		battle._battleSceneInfo._info_TutorialBattle._mapInfo = new BattleMapInfo { _tiledMapAsset = Resources.Load<TextAsset>("TiledMap/battle_tutorial"),
+			_materialList = DbManager.Instance._data_battleMap._dataList.First(map => map._materialList != null && map._materialList.Length > 0)._materialList,
+			_borderMapInfo = new TiledMapInfo(), _environmentPrefab = "plain" };
 		battle._singlePlayMgrPrefab = Resources.Load<GameObject>("Prefabs/Battle/SinglePlayManager");
 
 		PlayerHost.RegisterPrefab("Prefabs/Battle/Tile", go => go.AddComponent<Tile>());

@@ -52,6 +52,7 @@ public static partial class GamePrefabs
 		RegisterItems();
 		RegisterAdventure();
 		RegisterConquest();
+		RegisterAccount();
 	}
 
 	/// <summary>The prefab of a path under Prefabs/ whose name gives a class of the game: that class, filled.</summary>
