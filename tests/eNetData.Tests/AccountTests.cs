@@ -47,6 +47,7 @@ namespace eNetData.Tests
 				Assert.Equal(1, script.getStep(null));
 				Assert.Null(UIManager.Instance.FindPopup(eUI.TutorialPrologue));
 
+				PlayerCommands.Do("tap UIEventTrigger.OnClick Pause");
 				PlayerCommands.Do("tap PauseMenuPanel.OnBattleExit");
 				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
 				// Conquest, from where the tutorial's first step sends the player on to Territory.

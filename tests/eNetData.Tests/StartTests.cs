@@ -25,12 +25,10 @@ namespace eNetData.Tests
 		public static void Joined(string testName, int tutorialStep)
 		{
 			NewFolder(testName);
-			// The packets are ciphered, as GameServer sets up before its first request.
-			CNLib.AES128.Init();
-			HttpRequest_Dummy server = new HttpRequest_Dummy();
-			server.Initialize(null);
-			server.Request(eHttpRequestUrl.WcJoin, new REQ_DATA { Data = HttpData.Pack(new REQ_JOIN { Name = "Tester", KeyValue1 = ZalvanorSignIn.UserID }) }, null);
-			server.Request(eHttpRequestUrl.WcTutorial, new REQ_DATA { Data = HttpData.Pack(new REQ_TUTORIAL { Step = tutorialStep }) }, null);
+			// The offline server's joined accounts, as it keeps them beside the player's settings.
+			Directory.CreateDirectory(PlayerHost.PersistentDataPath);
+			File.WriteAllText(Path.Combine(PlayerHost.PersistentDataPath, "OfflineServer.json"),
+				new JObject { [ZalvanorSignIn.UserID] = new JObject { ["Name"] = "Tester", ["Tutorial"] = tutorialStep } }.ToString());
 			Start();
 		}
 
