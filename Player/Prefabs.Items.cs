@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The item screens' parts: the inventory's rows and cells, tab buttons and socket lines, the hero
-/// pick's rows, the equipment screens' option and socket lines, and the item summon's rows and
-/// result cards.
+/// pick's rows, the equipment screens' option and socket lines, the item navigation's places, and
+/// the item summon's rows and result cards.
 /// </summary>
 public static partial class GamePrefabs
 {
@@ -57,6 +57,14 @@ public static partial class GamePrefabs
 			ui._scrollView.maxPerLine = 5;
 			Cell<ItemInfuseUI_MaterialItem>(Template<ItemInventoryItemBag>(ui._scrollView.itemPrefab));
 			ui._itemInfo._socketOption = Children<ItemInfuseUI_ItemInfo_SocketItemOption>(ui._itemInfo.gameObject, "_socketOption", 2);
+		});
+
+		// The item navigation's place list: a row per place, its template a prefab of its own.
+		Part<ItemNaviUI>(ui =>
+		{
+			Panel(ui._scrollView, ui.gameObject, "Places");
+			Object.DestroyImmediate(ui._scrollView._itemPrefab);
+			ui._scrollView._itemPrefab = CellPrefab<ItemNaviItemUI>();
 		});
 
 		// The item summon: a row per summon, with its two backgrounds; the row finds its popup and

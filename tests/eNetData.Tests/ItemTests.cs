@@ -95,6 +95,48 @@ namespace eNetData.Tests
 			finally { Finish(); }
 		}
 
+		static string[] NaviPlaces()
+		{
+			return Popup<ItemNaviUI>(eUI.ItemNavi).GetComponentsInChildren<ItemNaviItemUI>().Select(place => place._placeName.text).ToArray();
+		}
+
+		[Fact]
+		public void TheItemNaviListsWhereAMaterialIsFoundAndGoesToTheStageThatDropsIt()
+		{
+			try
+			{
+				GameStart.Fresh("ItemNavi");
+				OpenInventory("Material");
+				PlayerCommands.Do("tap ItemInventoryUI_ItemInfo.OnClick_GetInfo");
+				Assert.Equal(new[] { "Dungeon_1", "Dungeon_3", "Territory_BD_ITEMSUMMON" }, NaviPlaces());
+
+				PlayerCommands.Do("tap ItemNaviItemUI.OnClick 1");
+				Assert.Equal("Dungeon_1", Popup<DungeonUIDetailInfo>(eUI.DungeonDetailInfo).labelDungeonName.text);
+				Assert.Null(Popup<ItemNaviUI>(eUI.ItemNavi));
+			}
+			finally { Finish(); }
+		}
+
+		[Fact]
+		public void AnItemNaviPlaceStillLockedKeepsTheNaviOpenAndABuildingPlaceOpensItsContent()
+		{
+			try
+			{
+				GameStart.Fresh("ItemNaviPlaces");
+				OpenInventory("Material");
+				PlayerCommands.Do("tap ItemInventoryUI_ItemInfo.OnClick_GetInfo");
+				PlayerCommands.Do("tap ItemNaviItemUI.OnClick 2");
+				Assert.Equal("Pop_invisibility_entrance", Popup<MessageBox1>(eUI.MessageBox1)._message.text);
+				Assert.Null(Popup<DungeonUIDetailInfo>(eUI.DungeonDetailInfo));
+				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
+
+				PlayerCommands.Do("tap ItemNaviItemUI.OnClick 3");
+				Assert.NotNull(Popup<ItemSummonUI>(eUI.ItemSummon));
+				Assert.Null(Popup<ItemNaviUI>(eUI.ItemNavi));
+			}
+			finally { Finish(); }
+		}
+
 		[Fact]
 		public void ASocketStoneIsSetInAWornItemsSocketFromTheEquipmentScreen()
 		{

@@ -1,11 +1,12 @@
 /// <summary>
-/// Item navigation popup: the item looked for and where it can be found.
+/// Item navigation popup: the item looked for and the places where it can be found.
 /// </summary>
 public class ItemNaviUI : wUIPopup
 {
 	public UISprite _itemIcon;
 	public UILabel _itemName;
 	public UILabel _itemDesc;
+	public ItemNaviScrollView _scrollView = new ItemNaviScrollView();
 
 	private ItemInfo _itemInfo;
 
@@ -14,6 +15,7 @@ public class ItemNaviUI : wUIPopup
 	public void Open(ItemInfo itemInfo, HeroInfo heroInfo)
 	{
 		_itemInfo = itemInfo;
+		_scrollView.setItem(itemInfo);
 		Open();
 	}
 
@@ -27,6 +29,7 @@ public class ItemNaviUI : wUIPopup
 		UIUtils.SetSprite(_itemIcon, _itemInfo.atlas, _itemInfo.icon_resouce);
 		_itemName.text = StringUtil.GetString(_itemInfo.name);
 		_itemDesc.text = StringUtil.GetString(_itemInfo.description);
+		StartCoroutine(_scrollView.coRefresh(true));
 	}
 
 	public void OnClick_Close()
