@@ -2257,6 +2257,10 @@ public class HttpHandler
             return false;
         }
 
+        // The item worn in that slot goes back to the bag.
+        ItemSlot worn = hero.GetEquipItemAt(item.GetEquipIndex());
+        if (null != worn) ns.Single<GameInfo>.Instance.ItemInven.AddItem(worn.CloneServerData());
+
         hero.Equip(item);
         ns.Single<GameInfo>.Instance.ItemInven.RemoveItem_byItemID(req.ItemID);
 

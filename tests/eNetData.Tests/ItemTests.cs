@@ -95,6 +95,43 @@ namespace eNetData.Tests
 			finally { Finish(); }
 		}
 
+		[Fact]
+		public void EquippingOverAWornItemPutsTheOldItemBackInTheBag()
+		{
+			try
+			{
+				GameStart.Fresh("ItemSwap");
+				HeroSlot hero = Info.HeroInven.GetHeroAt(0);
+				long worn = hero.GetEquipItemAt(0).ItemID;
+				ItemSlot weapon = OpenInventory("Equipment").GetItemAt(0);
+				PlayerCommands.Do("tap ItemInventoryUI_ItemInfo.OnClick_UseItem");
+				PlayerCommands.Do("tap ItemInventoryUI_SelectHero_EquipItem.OnClick_Me 1");
+				PlayerCommands.Do("tap ItemEquipmentConfirmUI.OnClick_Ok");
+
+				Assert.Equal(weapon.ItemID, hero.GetEquipItemAt(0).ItemID);
+				Assert.NotNull(Info.ItemInven.GetItem_byItemID(worn));
+			}
+			finally { Finish(); }
+		}
+
+		[Fact]
+		public void APressOnAWornItemShowsItsTooltipAndAnotherPressReplacesIt()
+		{
+			try
+			{
+				GameStart.Fresh("ItemTooltip");
+				HeroSlot hero = Info.HeroInven.GetHeroAt(0);
+				OpenHeroInfo(hero);
+				PlayerCommands.Do("tap HeroInfoUI.OnPress_EquipItem1");
+				Assert.Equal(hero.GetEquipItemAt(0).GetItemInfo().name, Object.FindObjectOfType<ItemTooltip>()._name.text);
+
+				PlayerCommands.Do("tap HeroInfoUI.OnPress_EquipItem2");
+				ItemTooltip tooltip = Assert.Single(Object.FindObjectsOfType<ItemTooltip>());
+				Assert.Equal(hero.GetEquipItemAt(1).GetItemInfo().name, tooltip._name.text);
+			}
+			finally { Finish(); }
+		}
+
 		static string[] NaviPlaces()
 		{
 			return Popup<ItemNaviUI>(eUI.ItemNavi).GetComponentsInChildren<ItemNaviItemUI>().Select(place => place._placeName.text).ToArray();
