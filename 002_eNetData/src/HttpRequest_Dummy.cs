@@ -128,6 +128,9 @@ public class HttpRequest_Dummy : HttpRequest
             _creators.Add(eHttpRequestUrl.WcInappList, dummy_InappList);
             _creators.Add(eHttpRequestUrl.WcShopPackageGet, dummy_LevelUpPackage_GetReward);
             _creators.Add(eHttpRequestUrl.WcDayOfToday, dummy_DayOfToday);
+            // guild
+            _creators.Add(eHttpRequestUrl.WcSearchGuild, dummy_SearchGuild);
+            _creators.Add(eHttpRequestUrl.WcUpgradeGuildBuff, dummy_UpgradeGuildBuff);
         }
     }
 
@@ -694,6 +697,18 @@ public class HttpRequest_Dummy : HttpRequest
                     growthPackage.DataList.Add(Package1);
 
                     dummy.ResData1 = NSJson.Serialize(growthPackage);
+                }
+                break;
+            case eNetData.Common.eGetGameDataType.GUILD_REQUEST:
+                {
+                    // The requests to join the own guild that it holds, with the requesters.
+                    eNetData.Common.GameDataArray<eNetData.Common.GuildRequest> requests = new eNetData.Common.GameDataArray<eNetData.Common.GuildRequest>();
+                    eNetData.Common.GameDataArray<eNetData.Common.GuildUserInfo> users = new eNetData.Common.GameDataArray<eNetData.Common.GuildUserInfo>();
+                    requests.DataList = Single<GameInfo>.Instance.MyGuild.GuildRequestList;
+                    users.DataList = Single<GameInfo>.Instance.MyGuild.GuildRequestUserList;
+
+                    dummy.ResData1 = NSJson.Serialize(requests);
+                    dummy.ResData2 = NSJson.Serialize(users);
                 }
                 break;
             case eNetData.Common.eGetGameDataType.TIME:
@@ -1443,6 +1458,253 @@ public class HttpRequest_Dummy : HttpRequest
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// The guilds of the offline server other than the player's own, made on first use: five
+    /// guilds keyed "10" to "14" with 4900 down to 4896 points, taking members at once or by
+    /// request in turn, each with as many members as its number, the first of them its master.
+    /// The player's own guild is the one GameInfo.MyGuild holds.
+    /// </summary>
+    private List<eNetData.Common.Guild> _otherGuilds = null;
+
+    /// <summary>
+    /// Keys of the guilds the player makes, from "1" up, per instance.
+    /// </summary>
+    private int _nextGuildKey = 1;
+
+    private List<eNetData.Common.Guild> OtherGuilds
+    {
+        get
+        {
+            if (_otherGuilds == null)
+            {
+                _otherGuilds = new List<eNetData.Common.Guild>();
+
+                for (int ii = 0; ii < 5; ++ii)
+                {
+                    eNetData.Common.Guild guild = NewGuild((10 + ii).ToString(), string.Format("OtherGuild{0}", ii + 1), string.Empty, 1);
+                    guild.Exp = 4900 - ii;
+                    guild.MasterGameID = OtherGuildMemberID(guild, 0);
+                    guild.MemberNum = ii + 1;
+                    guild.JoinType = (int)(ii % 2 == 0 ? eGuildJoinType.INSTANT : eGuildJoinType.REQUEST);
+                    _otherGuilds.Add(guild);
+                }
+            }
+
+            return _otherGuilds;
+        }
+    }
+
+    /// <summary>
+    /// A copy made through JSON, so that an answer never shares an object with GameInfo.
+    /// </summary>
+    private T CopyOf<T>(T src) where T : class
+    {
+        if (src == null)
+        {
+            return null;
+        }
+
+        return NSJson.Deserialize<T>(NSJson.Serialize(src));
+    }
+
+    /// <summary>
+    /// A new guild of level 1 with no points and no buffs; its member cap comes from the guild
+    /// level table.
+    /// </summary>
+    private eNetData.Common.Guild NewGuild(string key, string name, string notice, int emblemIndex)
+    {
+        Guild_LevelInfo levelInfo = DbManager.Instance._data_GuildLevel.GetData(1);
+
+        eNetData.Common.Guild guild = new eNetData.Common.Guild();
+        guild.Key = key;
+        guild.Name = name;
+        guild.Exp = 0;
+        guild.Level = 1;
+        guild.EmblemIndex = emblemIndex;
+        guild.MemberNum = 0;
+        guild.MaxMemberNum = (levelInfo != null) ? levelInfo.guild_member : 0;
+        guild.IsFull = false;
+        guild.Notice = notice;
+        guild.JoinType = (int)eGuildJoinType.REQUEST;
+        guild.BuffList = new List<eNetData.Common.GuildBuff>();
+        guild.UsagePoint = 0;
+        guild.LastResetTime = 0;
+
+        return guild;
+    }
+
+    private eNetData.Common.GuildMember NewGuildMember(string guildKey, string gameID, eGuildGrade grade)
+    {
+        eNetData.Common.GuildMember member = new eNetData.Common.GuildMember();
+        member.GuildKey = guildKey;
+        member.GameID = gameID;
+        member.Grade = (int)grade;
+        member.TotalExp = 0;
+        member.JoinTime = GameServer.Instance.CurrentServerTime();
+        member.RestrictTime = 0;
+        member.PointList = new List<eNetData.Common.GuildMemberPoint>();
+
+        return member;
+    }
+
+    private string OtherGuildMemberID(eNetData.Common.Guild guild, int index)
+    {
+        return string.Format("{0}_{1}", guild.Name, index + 1);
+    }
+
+    /// <summary>
+    /// The player's own guild as GameInfo holds it, copied; null without one.
+    /// </summary>
+    private eNetData.Common.Guild MyGuildCopy()
+    {
+        return CopyOf(Single<GameInfo>.Instance.MyGuild.GuildInfo);
+    }
+
+    /// <summary>
+    /// The player's own member entry in the own guild, copied; null outside a guild.
+    /// </summary>
+    private eNetData.Common.GuildMember MyMemberCopy()
+    {
+        eNetData.Common.GuildMember member = Single<GameInfo>.Instance.MyGuild.GetMember(Single<GameInfo>.Instance.User.GameID);
+
+        if (member == null || string.IsNullOrEmpty(member.GuildKey) == true)
+        {
+            return null;
+        }
+
+        return CopyOf(member);
+    }
+
+    /// <summary>
+    /// The guild of the key, null for a key no guild has.
+    /// </summary>
+    private eNetData.Common.Guild FindGuild(string guildKey)
+    {
+        return AllGuilds().Find(x => x.Key == guildKey);
+    }
+
+    /// <summary>
+    /// Every guild: the own guild first, as GameInfo holds it, then the others.
+    /// </summary>
+    private List<eNetData.Common.Guild> AllGuilds()
+    {
+        eNetData.Common.Guild myGuild = MyGuildCopy();
+        List<eNetData.Common.Guild> guilds = OtherGuilds.FindAll(x => myGuild == null || x.Key != myGuild.Key);
+
+        if (myGuild != null)
+        {
+            guilds.Insert(0, myGuild);
+        }
+
+        return guilds;
+    }
+
+    /// <summary>
+    /// The members of one of the other guilds with their profiles: its master first, then plain
+    /// members, at levels 10 and up.
+    /// </summary>
+    private List<eNetData.Common.GuildMember> OtherGuildMembers(eNetData.Common.Guild guild, List<eNetData.Common.GuildUserInfo> users)
+    {
+        List<eNetData.Common.GuildMember> members = new List<eNetData.Common.GuildMember>();
+
+        for (int ii = 0; ii < guild.MemberNum; ++ii)
+        {
+            string gameID = OtherGuildMemberID(guild, ii);
+            members.Add(NewGuildMember(guild.Key, gameID, ii == 0 ? eGuildGrade.MASTER : eGuildGrade.NORMAL));
+
+            eNetData.Common.GuildUserInfo user = new eNetData.Common.GuildUserInfo();
+            user.GameID = gameID;
+            user.Name = gameID;
+            user.Level = 10 + ii;
+            user.LastLogin = 0;
+            users.Add(user);
+        }
+
+        return members;
+    }
+
+    /// <summary>
+    /// The player's profile as a guild member shows it.
+    /// </summary>
+    private eNetData.Common.GuildUserInfo MyGuildUserInfo()
+    {
+        eNetData.Common.GuildUserInfo user = new eNetData.Common.GuildUserInfo();
+        user.GameID = Single<GameInfo>.Instance.User.GameID;
+        user.Name = Single<GameInfo>.Instance.User.UserName;
+        user.Level = Single<GameInfo>.Instance.User.Level;
+        user.LastLogin = GameServer.Instance.CurrentServerTime();
+
+        return user;
+    }
+
+    /// <summary>
+    /// Counts one activity of the member for the guild: the guild point table gives the points
+    /// and how many times a day they count. The points add to the guild's experience and to the
+    /// member's total; past the day's limit nothing changes.
+    /// </summary>
+    private void AddGuildPoint(eNetData.Common.Guild guild, eNetData.Common.GuildMember member, eGuildPointType pointType)
+    {
+        Guild_PointInfo pointInfo = DbManager.Instance._data_GuildPoint.GetData((int)pointType);
+
+        if (guild == null || member == null || pointInfo == null)
+        {
+            return;
+        }
+
+        long dayStart = GameServer.Instance.CurrentServerTime() / 86400L * 86400L;
+
+        eNetData.Common.GuildMemberPoint point = member.PointList.Find(x => x.Type == (byte)pointType);
+
+        if (point == null)
+        {
+            point = new eNetData.Common.GuildMemberPoint();
+            point.Type = (byte)pointType;
+            member.PointList.Add(point);
+        }
+
+        if (point.LastResetTime < dayStart)
+        {
+            point.Count = 0;
+            point.LastResetTime = dayStart;
+        }
+
+        if (point.Count >= pointInfo.day_limits)
+        {
+            return;
+        }
+
+        point.Count += 1;
+        guild.Exp += pointInfo.point;
+        member.TotalExp += pointInfo.point;
+    }
+
+    /// <summary>
+    /// Every guild ranked by its points, the own guild among them when there is one.
+    /// </summary>
+    private List<eNetData.Common.GuildRank> GuildRankingList()
+    {
+        List<eNetData.Common.Guild> guilds = AllGuilds();
+        guilds.Sort((x, y) => y.Exp.CompareTo(x.Exp));
+
+        List<eNetData.Common.GuildRank> ranking = new List<eNetData.Common.GuildRank>();
+
+        for (int ii = 0; ii < guilds.Count; ++ii)
+        {
+            eNetData.Common.GuildRank rank = new eNetData.Common.GuildRank();
+            rank.Rank = ii + 1;
+            rank.Point = guilds[ii].Exp;
+            rank.GuildKey = guilds[ii].Key;
+            rank.GuildName = guilds[ii].Name;
+            rank.Level = guilds[ii].Level;
+            rank.EmblemIndex = guilds[ii].EmblemIndex;
+            rank.StartTime = 0;
+
+            ranking.Add(rank);
+        }
+
+        return ranking;
+    }
+
     private eNetData.Common.RES_BASE dummy_GuildRanking(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_GET_GUILD_RANKING req = Unpack<eNetData.Common.REQ_GET_GUILD_RANKING>(data);
@@ -1452,32 +1714,14 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        // The own guild ranks 1 with 5000 points under key "1". Five other guilds follow at ranks
-        // 2..6, with points 4900..4896 and keys "10" to "14".
         eNetData.Common.RES_GET_GUILD_RANKING dummy = new eNetData.Common.RES_GET_GUILD_RANKING();
-        dummy.MyGuildRanking = new eNetData.Common.GuildRank();
-        dummy.RankingList = new List<eNetData.Common.GuildRank>();
+        dummy.RankingList = GuildRankingList();
 
-        dummy.MyGuildRanking.Rank = 1;
-        dummy.MyGuildRanking.Point = 5000;
-        dummy.MyGuildRanking.GuildKey = "1";
-        dummy.MyGuildRanking.GuildName = "MyGuild";
-        dummy.MyGuildRanking.Level = 1;
-        dummy.MyGuildRanking.EmblemIndex = 1;
-        dummy.MyGuildRanking.StartTime = 0;
+        eNetData.Common.Guild myGuild = MyGuildCopy();
 
-        for (int ii = 0; ii < 5; ++ii)
+        if (myGuild != null)
         {
-            eNetData.Common.GuildRank newRanking = new eNetData.Common.GuildRank();
-            newRanking.Rank = 2 + ii;
-            newRanking.Point = 4900 - ii;
-            newRanking.GuildKey = (10 + ii).ToString();
-            newRanking.GuildName = string.Format("OtherGuild{0}", ii + 1);
-            newRanking.Level = 1;
-            newRanking.EmblemIndex = 1;
-            newRanking.StartTime = 0;
-
-            dummy.RankingList.Add(newRanking);
+            dummy.MyGuildRanking = dummy.RankingList.Find(x => x.GuildKey == myGuild.Key);
         }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
@@ -1485,9 +1729,17 @@ public class HttpRequest_Dummy : HttpRequest
 
     private eNetData.Common.RES_BASE dummy_GuildRankReward(eNetData.Common.REQ_DATA data)
     {
-        // The request is never unpacked, so any non-null payload succeeds.
+        eNetData.Common.REQ_GET_GUILD_RANK_REWARD req = Unpack<eNetData.Common.REQ_GET_GUILD_RANK_REWARD>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        // 100 sends the reward to the post box; it is sent only while the guild's reward waits to
+        // be taken.
         eNetData.Common.RES_GET_GUILD_RANK_REWARD dummy = new eNetData.Common.RES_GET_GUILD_RANK_REWARD();
-        dummy.ResCode = 0;
+        dummy.ResCode = (Single<GameInfo>.Instance.MyGuild.RewardReceiveStatus == eGuildRewardReceiveStatus.NOT_RECEIVE) ? 100 : 0;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1501,43 +1753,41 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // The own guild and its members as GameInfo holds them; the player's login of the day
+        // counts for the guild. Without a guild, the guilds that take members are recommended
+        // when asked for, along with the player's own join requests.
+        MyGuildData myGuild = Single<GameInfo>.Instance.MyGuild;
+
         eNetData.Common.RES_GET_MY_GUILD_INFO dummy = new eNetData.Common.RES_GET_MY_GUILD_INFO();
-        dummy.Guild = new eNetData.Common.Guild();
-        // Key "1" is also the guild key used by make, modify, leave and the raid list, so all
-        // these responses describe the same guild.
-        dummy.Guild.Key = "1";
-        dummy.Guild.Name = "MyGuild";
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        dummy.Guild.EmblemIndex = 1;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 1;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = "Test Notice";
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
-        dummy.MemberList = new List<eNetData.Common.GuildMember>();
+        dummy.Guild = MyGuildCopy();
+        dummy.MemberList = CopyOf(myGuild.MemberList);
         dummy.MemberUserList = new List<eNetData.Common.GuildUserInfo>();
         dummy.RecommandGuildList = new List<eNetData.Common.Guild>();
-        dummy.RequestList = new List<eNetData.Common.GuildRequest>();
+        dummy.RequestList = CopyOf(myGuild.MyRequestList);
         dummy.IsDelegatedMaster = false;
+        dummy.RewardReceiveStatus = (int)eGuildRewardReceiveStatus.NONE;
 
-        eNetData.Common.GuildMember newMember = new eNetData.Common.GuildMember();
-        newMember.GuildKey = "1";
-        newMember.GameID = "DummyGameID";
-        newMember.MasterHeroIdx = 2001;
-        newMember.Grade = 2;
-        newMember.TotalExp = 0;
-        newMember.JoinTime = 0;
-        newMember.RestrictTime = 0;
-        newMember.PointList = new List<eNetData.Common.GuildMemberPoint>();
+        if (dummy.Guild != null)
+        {
+            foreach (eNetData.Common.GuildMember member in dummy.MemberList)
+            {
+                eNetData.Common.GuildUserInfo user = (member.GameID == Single<GameInfo>.Instance.User.GameID) ? MyGuildUserInfo() : myGuild.GetMemberUserData(member.GameID);
 
-        dummy.MemberList.Add(newMember);
+                if (user != null)
+                {
+                    dummy.MemberUserList.Add(user);
+                }
 
-        dummy.RewardReceiveStatus = 0;
+                if (member.GameID == Single<GameInfo>.Instance.User.GameID)
+                {
+                    AddGuildPoint(dummy.Guild, member, eGuildPointType.DAILY_LOGIN);
+                }
+            }
+        }
+        else if (req.ReqRecommandGuildList == true)
+        {
+            dummy.RecommandGuildList = OtherGuilds.FindAll(x => x.JoinType != (int)eGuildJoinType.BLOCK && x.MemberNum < x.MaxMemberNum);
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1551,37 +1801,48 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        eNetData.Common.RES_GET_GUILD_INFO dummy = new eNetData.Common.RES_GET_GUILD_INFO();
+        // A key no guild has fails, which tells the client the guild is gone.
+        eNetData.Common.Guild guild = FindGuild(req.GuildKey);
 
-        dummy.MemberList = new List<eNetData.Common.GuildMember>();
+        if (guild == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_GET_GUILD_INFO dummy = new eNetData.Common.RES_GET_GUILD_INFO();
+        dummy.Guild = guild;
         dummy.MemberUserList = new List<eNetData.Common.GuildUserInfo>();
 
-        dummy.Guild = new eNetData.Common.Guild();
-        dummy.Guild.Key = req.GuildKey;
-        // The name is built from the key, and becomes "GuildInfo_temp" when the key is null or
-        // empty. Join and join-request handling build it the same way.
-        dummy.Guild.Name = string.Format("GuildInfo_{0}", string.IsNullOrEmpty(req.GuildKey) == false ? req.GuildKey : "temp");
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        dummy.Guild.EmblemIndex = 1;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 0;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = "Test Notice";
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
+        eNetData.Common.GuildMember me = MyMemberCopy();
 
-        dummy.Rank = new eNetData.Common.GuildRank();
-        dummy.Rank.Rank = 100;
-        dummy.Rank.Point = 500;
-        dummy.Rank.GuildKey = "tmpkey";
-        dummy.Rank.GuildName = string.Format("OtherGuild");
-        dummy.Rank.Level = 1;
-        dummy.Rank.EmblemIndex = 1;
-        dummy.Rank.StartTime = 0;
+        if (me != null && me.GuildKey == guild.Key)
+        {
+            dummy.MemberList = CopyOf(Single<GameInfo>.Instance.MyGuild.MemberList);
+            dummy.MemberUserList.Add(MyGuildUserInfo());
+        }
+        else
+        {
+            dummy.MemberList = OtherGuildMembers(guild, dummy.MemberUserList);
+        }
+
+        dummy.Rank = GuildRankingList().Find(x => x.GuildKey == guild.Key);
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_SearchGuild(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_SEARCH_GUILD req = Unpack<eNetData.Common.REQ_SEARCH_GUILD>(data);
+
+        if (req == null || string.IsNullOrEmpty(req.Name) == true)
+        {
+            return null;
+        }
+
+        // The first guild whose name holds the text, the case ignored; with none the answer holds
+        // no guild.
+        eNetData.Common.RES_SEARCH_GUILD dummy = new eNetData.Common.RES_SEARCH_GUILD();
+        dummy.Guild = AllGuilds().Find(x => x.Name.IndexOf(req.Name, StringComparison.OrdinalIgnoreCase) >= 0);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1595,36 +1856,27 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        // Every created guild gets key "1", the same key as the own guild in the other handlers.
-        string guildKey = "1";
+        // A player in a guild, below the level or short of the gold the creation table asks, or
+        // a name another guild bears, is refused.
+        int needLevel = DbManager.Instance._data_GuildCreate.GetValue(eGuildCreateReqType.REQ_LEVEL);
+        int needGold = DbManager.Instance._data_GuildCreate.GetValue(eGuildCreateReqType.REQ_GOLD);
+        UserInfo user = Single<GameInfo>.Instance.User;
+
+        if (MyMemberCopy() != null || user.Level < needLevel || user.Gold < needGold || OtherGuilds.Exists(x => x.Name == req.Name) == true)
+        {
+            return null;
+        }
+
+        string guildKey = _nextGuildKey.ToString();
+        _nextGuildKey += 1;
 
         eNetData.Common.RES_MAKE_GUILD dummy = new eNetData.Common.RES_MAKE_GUILD();
-        dummy.RemainGold = 0;
-        dummy.Guild = new eNetData.Common.Guild();
-        dummy.Guild.Key = guildKey;
-        dummy.Guild.Name = req.Name;
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        // Name, emblem and notice come from the request; everything else is fixed.
-        dummy.Guild.EmblemIndex = req.EmblemIndex;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 0;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = req.Notice;
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
-
-        dummy.Member = new eNetData.Common.GuildMember();
-        dummy.Member.GuildKey = guildKey;
-        dummy.Member.GameID = "1";
-        dummy.Member.Grade = 2;
-        dummy.Member.TotalExp = 0;
-        dummy.Member.JoinTime = 0;
-        dummy.Member.RestrictTime = 0;
-        dummy.Member.PointList = new List<eNetData.Common.GuildMemberPoint>();
+        dummy.RemainGold = user.Gold - needGold;
+        dummy.Guild = NewGuild(guildKey, req.Name, req.Notice, req.EmblemIndex);
+        dummy.Guild.MasterGameID = user.GameID;
+        dummy.Guild.MemberNum = 1;
+        dummy.Member = NewGuildMember(guildKey, user.GameID, eGuildGrade.MASTER);
+        AddGuildPoint(dummy.Guild, dummy.Member, eGuildPointType.DAILY_LOGIN);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1638,23 +1890,31 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // Only the master changes grades, of another member of the own guild. Handing over the
+        // master grade gives the old master the grade the new one had.
+        eNetData.Common.Guild guild = MyGuildCopy();
+        eNetData.Common.GuildMember me = MyMemberCopy();
+        eNetData.Common.GuildMember target = CopyOf(Single<GameInfo>.Instance.MyGuild.GetMember(req.MemberGameID));
+
+        if (guild == null || me == null || target == null || guild.Key != req.GuildKey || me.Grade != (int)eGuildGrade.MASTER || target.GameID == me.GameID
+            || req.Grade < (int)eGuildGrade.NORMAL || req.Grade > (int)eGuildGrade.MASTER)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_CHANGE_MEMBER_GRADE dummy = new eNetData.Common.RES_CHANGE_MEMBER_GRADE();
+        dummy.Guild = guild;
         dummy.MemberList = new List<eNetData.Common.GuildMember>();
-        dummy.Guild = new eNetData.Common.Guild();
-        dummy.Guild.Key = req.GuildKey;
-        dummy.Guild.Name = "MyGuild";
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        dummy.Guild.EmblemIndex = 1;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 0;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = string.Empty;
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
+
+        if (req.Grade == (int)eGuildGrade.MASTER)
+        {
+            me.Grade = target.Grade;
+            guild.MasterGameID = target.GameID;
+            dummy.MemberList.Add(me);
+        }
+
+        target.Grade = req.Grade;
+        dummy.MemberList.Add(target);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1668,28 +1928,40 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // A player in a guild, or one who asked that guild already, is refused, as is a guild that
+        // takes nobody or is full. A guild that takes members at once takes the player in; one
+        // that takes them by request keeps the player's request.
+        eNetData.Common.Guild guild = OtherGuilds.Find(x => x.Key == req.GuildKey);
+
+        if (guild == null || MyMemberCopy() != null || Single<GameInfo>.Instance.MyGuild.IsExistsMyRequest(req.GuildKey) == true
+            || guild.JoinType == (int)eGuildJoinType.BLOCK || guild.MemberNum >= guild.MaxMemberNum)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_JOIN_GUILD dummy = new eNetData.Common.RES_JOIN_GUILD();
-        dummy.Guild = new eNetData.Common.Guild();
-        dummy.Guild.Key = req.GuildKey;
-        dummy.Guild.Name = string.Format("GuildInfo_{0}", string.IsNullOrEmpty(req.GuildKey) == false ? req.GuildKey : "temp");
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        dummy.Guild.EmblemIndex = 1;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 0;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = "Test Notice";
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
-        dummy.Request = new eNetData.Common.GuildRequest();
-        dummy.Request.GuildKey = req.GuildKey;
-        dummy.Request.GuildName = string.Format("GuildInfo_{0}", string.IsNullOrEmpty(req.GuildKey) == false ? req.GuildKey : "temp");
-        dummy.Request.GameID = "1";
-        dummy.MemberList = new List<eNetData.Common.GuildMember>();
+
+        if (guild.JoinType == (int)eGuildJoinType.REQUEST)
+        {
+            dummy.Request = new eNetData.Common.GuildRequest();
+            dummy.Request.GuildKey = guild.Key;
+            dummy.Request.GuildName = guild.Name;
+            dummy.Request.GameID = Single<GameInfo>.Instance.User.GameID;
+
+            return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+        }
+
         dummy.MemberUserList = new List<eNetData.Common.GuildUserInfo>();
+        dummy.MemberList = OtherGuildMembers(guild, dummy.MemberUserList);
+        eNetData.Common.GuildMember me = NewGuildMember(guild.Key, Single<GameInfo>.Instance.User.GameID, eGuildGrade.NORMAL);
+        dummy.MemberList.Add(me);
+        dummy.MemberUserList.Add(MyGuildUserInfo());
+
+        guild.MemberNum += 1;
+        guild.IsFull = guild.MemberNum >= guild.MaxMemberNum;
+        AddGuildPoint(guild, me, eGuildPointType.DAILY_LOGIN);
+        dummy.Guild = CopyOf(guild);
+        dummy.MyGuildRanking = GuildRankingList().Find(x => x.GuildKey == guild.Key);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1703,37 +1975,28 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // A manager of the own guild answers a request the guild holds; an accepted requester
+        // joins as a plain member while the guild has room.
+        MyGuildData myGuild = Single<GameInfo>.Instance.MyGuild;
+        eNetData.Common.Guild guild = MyGuildCopy();
+        eNetData.Common.GuildMember me = MyMemberCopy();
+
+        if (guild == null || me == null || guild.Key != req.GuildKey || me.Grade < (int)eGuildGrade.SUB_MASTER || myGuild.GetGuildRequest(req.UserGameID) == null
+            || (req.IsAccept == true && guild.MemberNum >= guild.MaxMemberNum))
+        {
+            return null;
+        }
+
         eNetData.Common.RES_HANDLE_JOIN_REQUEST dummy = new eNetData.Common.RES_HANDLE_JOIN_REQUEST();
-        dummy.Guild = new eNetData.Common.Guild();
-        dummy.Guild.Key = req.GuildKey;
-        dummy.Guild.Name = string.Format("GuildInfo_{0}", string.IsNullOrEmpty(req.GuildKey) == false ? req.GuildKey : "temp");
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        dummy.Guild.EmblemIndex = 1;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 0;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = "Test Notice";
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
-        dummy.Member = new eNetData.Common.GuildMember();
-        dummy.Member.GuildKey = req.GuildKey;
-        dummy.Member.GameID = req.UserGameID;
-        dummy.Member.Grade = 0;
-        dummy.Member.TotalExp = 0;
-        // The join time comes from the server clock. The new member gets grade 0, while the
-        // creator in MakeGuild gets grade 2.
-        dummy.Member.JoinTime = GameServer.Instance.CurrentServerTime();
-        dummy.Member.RestrictTime = 0;
-        dummy.Member.PointList = new List<eNetData.Common.GuildMemberPoint>();
-        dummy.MemberUserData = new eNetData.Common.GuildUserInfo();
-        dummy.MemberUserData.LastLogin = 0;
-        dummy.MemberUserData.Level = 1;
-        dummy.MemberUserData.GameID = req.UserGameID;
-        dummy.MemberUserData.Name = "JoinUser";
+        dummy.Guild = guild;
+
+        if (req.IsAccept == true)
+        {
+            dummy.Member = NewGuildMember(guild.Key, req.UserGameID, eGuildGrade.NORMAL);
+            dummy.MemberUserData = CopyOf(myGuild.GetGuildRequester(req.UserGameID));
+            guild.MemberNum += 1;
+            guild.IsFull = guild.MemberNum >= guild.MaxMemberNum;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1747,22 +2010,21 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // A manager fires a member of a lower grade of the own guild.
+        eNetData.Common.Guild guild = MyGuildCopy();
+        eNetData.Common.GuildMember me = MyMemberCopy();
+        eNetData.Common.GuildMember target = Single<GameInfo>.Instance.MyGuild.GetMember(req.MemberGameID);
+
+        if (guild == null || me == null || target == null || guild.Key != req.GuildKey || me.Grade < (int)eGuildGrade.SUB_MASTER || target.Grade >= me.Grade)
+        {
+            return null;
+        }
+
+        guild.MemberNum -= 1;
+        guild.IsFull = false;
+
         eNetData.Common.RES_FIRE_GUILD_MEMBER dummy = new eNetData.Common.RES_FIRE_GUILD_MEMBER();
-        dummy.Guild = new eNetData.Common.Guild();
-        dummy.Guild.Key = req.GuildKey;
-        dummy.Guild.Name = "MyGuild";
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        dummy.Guild.EmblemIndex = 1;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 0;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = "Test Notice";
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
+        dummy.Guild = guild;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1771,7 +2033,8 @@ public class HttpRequest_Dummy : HttpRequest
     {
         eNetData.Common.REQ_CANCEL_JOIN_GUILD_REQUEST req = Unpack<eNetData.Common.REQ_CANCEL_JOIN_GUILD_REQUEST>(data);
 
-        if (req == null)
+        // Only a request the player has made can be withdrawn.
+        if (req == null || Single<GameInfo>.Instance.MyGuild.IsExistsMyRequest(req.GuildKey) == false)
         {
             return null;
         }
@@ -1790,22 +2053,21 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // A manager of the own guild sets its notice, emblem and join type.
+        eNetData.Common.Guild guild = MyGuildCopy();
+        eNetData.Common.GuildMember me = MyMemberCopy();
+
+        if (guild == null || me == null || me.Grade < (int)eGuildGrade.SUB_MASTER || Enum.IsDefined(typeof(eGuildJoinType), req.JoinType) == false)
+        {
+            return null;
+        }
+
+        guild.Notice = req.Notice;
+        guild.EmblemIndex = req.EmblemIndex;
+        guild.JoinType = req.JoinType;
+
         eNetData.Common.RES_MODIFY_GUILD_INFO dummy = new eNetData.Common.RES_MODIFY_GUILD_INFO();
-        dummy.Guild = new eNetData.Common.Guild();
-        dummy.Guild.Key = "1";
-        dummy.Guild.Name = "MyGuild";
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        dummy.Guild.EmblemIndex = req.EmblemIndex;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 0;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = req.Notice;
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
+        dummy.Guild = guild;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1819,31 +2081,92 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // Only the master of the own guild, left alone in it, disbands it; the answer is the
+        // player's member entry with no guild.
+        eNetData.Common.Guild guild = MyGuildCopy();
+        eNetData.Common.GuildMember me = MyMemberCopy();
+
+        if (guild == null || me == null || guild.Key != req.GuildKey || me.Grade != (int)eGuildGrade.MASTER || guild.MemberNum > 1)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_REMOVE_GUILD dummy = new eNetData.Common.RES_REMOVE_GUILD();
-        dummy.Member = new eNetData.Common.GuildMember();
-        dummy.Member.GuildKey = req.GuildKey;
-        dummy.Member.GameID = "1";
-        dummy.Member.Grade = 0;
-        dummy.Member.TotalExp = 0;
-        dummy.Member.JoinTime = 0;
-        dummy.Member.RestrictTime = 0;
-        dummy.Member.PointList = new List<eNetData.Common.GuildMemberPoint>();
+        dummy.Member = NewGuildMember(string.Empty, me.GameID, eGuildGrade.NORMAL);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
     private eNetData.Common.RES_BASE dummy_LeaveGuild(eNetData.Common.REQ_DATA data)
     {
-        // The request is never unpacked, so any non-null payload succeeds.
+        eNetData.Common.REQ_LEAVE_GUILD req = Unpack<eNetData.Common.REQ_LEAVE_GUILD>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        // A member other than the master leaves the own guild, which has one member less.
+        eNetData.Common.GuildMember me = MyMemberCopy();
+
+        if (me == null || me.Grade == (int)eGuildGrade.MASTER)
+        {
+            return null;
+        }
+
+        eNetData.Common.Guild guild = OtherGuilds.Find(x => x.Key == me.GuildKey);
+
+        if (guild != null)
+        {
+            guild.MemberNum -= 1;
+            guild.IsFull = false;
+        }
+
         eNetData.Common.RES_LEAVE_GUILD dummy = new eNetData.Common.RES_LEAVE_GUILD();
-        dummy.Member = new eNetData.Common.GuildMember();
-        dummy.Member.GuildKey = "1";
-        dummy.Member.GameID = "1";
-        dummy.Member.Grade = 0;
-        dummy.Member.TotalExp = 0;
-        dummy.Member.JoinTime = 0;
-        dummy.Member.RestrictTime = 0;
-        dummy.Member.PointList = new List<eNetData.Common.GuildMemberPoint>();
+        dummy.Member = NewGuildMember(string.Empty, me.GameID, eGuildGrade.NORMAL);
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_UpgradeGuildBuff(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_UPGRADE_GUILD_BUFF req = Unpack<eNetData.Common.REQ_UPGRADE_GUILD_BUFF>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        // A manager raises one buff of the own guild to its next level: the buff table's row of
+        // that level asks the guild level and the guild points it spends.
+        eNetData.Common.Guild guild = MyGuildCopy();
+        eNetData.Common.GuildMember me = MyMemberCopy();
+
+        if (guild == null || me == null || me.Grade < (int)eGuildGrade.SUB_MASTER)
+        {
+            return null;
+        }
+
+        eNetData.Common.GuildBuff buff = guild.BuffList.Find(x => x.Type == req.BuffType);
+        Guild_BuffInfo buffInfo = DbManager.Instance._data_GuildBuff.GetNextData((eGuildBuffType)req.BuffType, (buff != null) ? buff.Level : 0);
+
+        if (buffInfo == null || buffInfo.level != req.BuffLevel || buffInfo.require_guildLevel > guild.Level || buffInfo.require_guildPoint > guild.Exp - guild.UsagePoint)
+        {
+            return null;
+        }
+
+        if (buff == null)
+        {
+            buff = new eNetData.Common.GuildBuff();
+            buff.Type = req.BuffType;
+            guild.BuffList.Add(buff);
+        }
+
+        buff.Level = buffInfo.level;
+        guild.UsagePoint += buffInfo.require_guildPoint;
+
+        eNetData.Common.RES_UPGRADE_GUILD_BUFF dummy = new eNetData.Common.RES_UPGRADE_GUILD_BUFF();
+        dummy.Guild = guild;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

@@ -49,6 +49,8 @@ public class UIToggle : MonoBehaviour
 		mStarted = true;
 		mIsActive = startsActive;
 		if (activeSprite != null) activeSprite.alpha = mIsActive ? 1f : 0f;
+		// Setting the starting state, as NGUI does, tells the listeners of a toggle that starts on.
+		if (mIsActive) EventDelegate.Execute(onChange);
 	}
 
 	protected virtual void OnClick()

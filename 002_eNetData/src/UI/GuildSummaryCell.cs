@@ -105,6 +105,23 @@ public class GuildSummaryCell : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Fetches the guild's details into the search result, then shows them.
+	/// </summary>
+	public void OnClick_Info()
+	{
+		if (_wait || string.IsNullOrEmpty(_guildKey))
+			return;
+
+		_wait = true;
+		GameServer.Instance.Request.request_GuildInfo(_guildKey, (data, state) =>
+		{
+			_wait = false;
+			if (state == eResType.ERROR_SUCCESS)
+				UIManager.Instance.OpenPopup(eUI.GuildInfo);
+		});
+	}
+
+	/// <summary>
 	/// The guild popup is refreshed so the request list and the buttons show the new state.
 	/// </summary>
 	private void OnAnswer(eResType state)

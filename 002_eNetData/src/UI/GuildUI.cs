@@ -1,3 +1,4 @@
+using eNetData.Common;
 using ns;
 
 /// <summary>
@@ -64,10 +65,32 @@ public class GuildUI : wUIPopup
 	}
 
 	/// <summary>
-	/// Hides the page shown before, then shows and fills the new one.
+	/// Hides the page shown before, then shows and fills the new one. The guild's pages show its
+	/// rank, and the battle page the guild battle's state: what of these is stale is fetched first,
+	/// and the page shows once it has come.
 	/// </summary>
 	private void ShowPage(wUIElement page)
 	{
+		if (page != _noGuildPage && Single<GameInfo>.Instance.GuildRanking.NeedRequestData)
+		{
+			GameServer.Instance.Request.request_GuildRanking((data, state) =>
+			{
+				if (state == eResType.ERROR_SUCCESS)
+					ShowPage(page);
+			});
+			return;
+		}
+
+		if (page == _guildBattlePage && Single<GameInfo>.Instance.GuildBattle.needBattleInfoRequest())
+		{
+			GameServer.Instance.Request.request_GuildBattleInfo((data, state) =>
+			{
+				if (state == eResType.ERROR_SUCCESS)
+					ShowPage(page);
+			});
+			return;
+		}
+
 		if (_currentPage != null && _currentPage != page)
 			_currentPage.SetVisible(false);
 
