@@ -118,6 +118,10 @@ public static class GameScenes
 		info._info_AdventureBattle._testHeroInfoList_enemy = new List<AdvBattle_TestHeroInfo>();
 		Material tiles = new Material(Shader.Find("Unlit/Texture"));
 		tiles.mainTexture = new Texture2D(32, 32) { name = "tile_plain" };
+		// A table map whose tiles the data does not hold takes the plain tiles.
+		foreach (BattleMapInfo map in DbManager.Instance._data_battleMap._dataList)
+			if (map._materialList != null && map._materialList.Length > 0 && map._materialList[0] == null)
+				map._materialList[0] = tiles;
 		info._info_AdventureBattle._mapInfo = new BattleMapInfo { _tiledMapAsset = Resources.Load<TextAsset>("TiledMap/battle_plain"), _materialList = new[] { tiles }, _borderMapInfo = new TiledMapInfo(), _environmentPrefab = "plain" };
 		PlayerHost.RegisterScene("sc_plain", () => { });
 		battle._singlePlayMgrPrefab = Resources.Load<GameObject>("Prefabs/Battle/SinglePlayManager");

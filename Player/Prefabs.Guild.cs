@@ -1,11 +1,16 @@
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
 /// The guild's prefabs: its pages' list rows, the cell of a recommended guild (a prefab of its own, as the page
-/// instantiates it into its grid) and the toggles that hand themselves to a dialog.
+/// instantiates it into its grid), the toggles that hand themselves to a dialog, and the guild battle's strongholds
+/// (one a row of the guild battle table) and deck heroes.
 /// </summary>
 public static partial class GamePrefabs
 {
+	const int GuildBattleStrongHolds = 6;
+	const int DeckHeroes = 5;
+
 	static void RegisterGuild()
 	{
 		Part<GuildUI>(ui =>
@@ -23,11 +28,55 @@ public static partial class GamePrefabs
 				onClick.parameters[0].obj = button;
 				button.onClick.Add(onClick);
 			}
+			ui._guildBattlePage.GuardOnORNullSprite = Children<UISprite>(ui._guildBattlePage.gameObject, "Guard", GuildBattleStrongHolds).ToList();
 		});
 		Part<GuildBuffUI>(ui => Template<GuildBuffCell>(ui._scrollView.itemPrefab));
 		Part<GuildInfoUI>(ui => Template<GuildInfoMemberCell>(ui._scrollView.itemPrefab));
 		Part<GuildChangeJoinTypeUI>(ui => Toggles(ui, ui._instatToggle, ui._requestToggle));
 		Part<GuildChangeGradeUI>(ui => Toggles(ui, ui._masterToggle, ui._subMasterToggle, ui._normalToggle));
+
+		// The guard set: each stronghold a button handing its object to OnClick_HeroItemUI; the guard's heroes.
+		Part<GuildGuardSetUI>(ui =>
+		{
+			ui._GuildBattleHeroItems = Children<GuildBattleHeroItem>(ui.gameObject, "StrongHold", GuildBattleStrongHolds);
+			foreach (GuildBattleHeroItem item in ui._GuildBattleHeroItems)
+			{
+				item._CheckingName = item.name;
+				EventDelegate onClick = new EventDelegate(ui, "OnClick_HeroItemUI");
+				onClick.parameters[0].obj = item.gameObject;
+				item.gameObject.AddComponent<UIButton>().onClick.Add(onClick);
+			}
+			ui._DeckSetHeroesItem = HeroItems(ui.gameObject);
+		});
+		// The fight: the enemy's strongholds and the list of the guards to attack, a row of guard cells.
+		Part<GuildBattleFightUI>(ui =>
+		{
+			ui._GuildBattleHeroItems = Children<GuildBattleHeroItem>(ui.gameObject, "StrongHold", GuildBattleStrongHolds);
+			ui._DeckSetHeroesItem = HeroItems(ui.gameObject);
+			GuildBattleFightDeckItemUI_InvenBag bag = Template<GuildBattleFightDeckItemUI_InvenBag>(ui._scrollView.itemPrefab);
+			bag._itemPrefab = OwnPrefab<GuildBattleFightDeckItemUI_Inven>(bag._itemPrefab);
+		});
+		Part<GuildBattleFightDeckItemUI_Inven>(cell => cell.HeroItems = HeroItems(cell.gameObject).ToList());
+		// The deck of the guard or the attack: the hero list's row holding the hero cell, and the deck's slots.
+		Part<GuildBattleGuardDeckUI>(ui =>
+		{
+			ui._scrollView.maxPerLine = 4;
+			TroopOrganizationUIHeroInven row = Template<TroopOrganizationUIHeroInven>(ui._scrollView.itemPrefab);
+			// The row finds its own scroll item when it starts.
+			Object.DestroyImmediate(row._scrollItem.gameObject);
+			row.heroItemPrefab = OwnPrefab<TroopOrganizationUIHeroInvenItem>(row.heroItemPrefab);
+			ui._heroSlots = Children<HeroSlotImage_Long>(ui.gameObject, "HeroSlot", DeckHeroes);
+			foreach (HeroSlotImage_Long slot in ui._heroSlots)
+				slot._gradeBack.AddComponent<UISprite>();
+		});
+		Part<TroopOrganizationUIHeroInvenItem>(cell => cell.item._gradeBg.AddComponent<UISprite>());
+		// The matching: where the heroes of both sides go.
+		Part<GuildBattleMatchingUI>(ui =>
+		{
+			ui._myHeroes = Children<UIWidget>(ui.gameObject, "MyHero", DeckHeroes).Select(w => w.gameObject).ToArray();
+			ui._targetHeroes = Children<UIWidget>(ui.gameObject, "TargetHero", DeckHeroes).Select(w => w.gameObject).ToArray();
+		});
+		Part<GuildBattleMatchingItemUI>(item => item._gradeStar.AddComponent<UISprite>());
 	}
 
 	/// <summary>
@@ -50,5 +99,14 @@ public static partial class GamePrefabs
 			onToggle.parameters[0].obj = toggle;
 			toggle.onChange.Add(onToggle);
 		}
+	}
+
+	/// <summary>A deck's heroes, each with the sprite its grade stars are laid out from.</summary>
+	static HeroInventoryItemUI[] HeroItems(GameObject parent)
+	{
+		HeroInventoryItemUI[] items = Children<HeroInventoryItemUI>(parent, "Hero", DeckHeroes);
+		foreach (HeroInventoryItemUI item in items)
+			item._gradeBack.AddComponent<UISprite>();
+		return items;
 	}
 }

@@ -131,6 +131,15 @@ public class HttpRequest_Dummy : HttpRequest
             // guild
             _creators.Add(eHttpRequestUrl.WcSearchGuild, dummy_SearchGuild);
             _creators.Add(eHttpRequestUrl.WcUpgradeGuildBuff, dummy_UpgradeGuildBuff);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleInfo, dummy_GuildBattleInfo);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleApply, dummy_GuildBattleApply);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleEnter, dummy_GuildBattleEnter);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleStart, dummy_GuildBattleStart);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleEnd, dummy_GuildBattleEnd);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleSelectUnit, dummy_GuildBattleSelectUnit);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleResetUnit, dummy_GuildBattleResetUnit);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleSetDeck, dummy_GuildBattleSetDeck);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleReward, dummy_GuildBattleReward);
         }
     }
 
@@ -2167,6 +2176,419 @@ public class HttpRequest_Dummy : HttpRequest
 
         eNetData.Common.RES_UPGRADE_GUILD_BUFF dummy = new eNetData.Common.RES_UPGRADE_GUILD_BUFF();
         dummy.Guild = guild;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The guild battle of the player's guild in the round under way: whether it applied, the
+    /// guards of its strongholds (one a row of the guild battle table), the guild it was matched
+    /// with and that guild's guards, and how its members fared. A round is an hour of game time,
+    /// so a new hour begins a new round.
+    /// </summary>
+    private class GuildBattleRound
+    {
+        public int Hour = -1;
+        public bool Applied;
+        public List<eNetData.Common.GuildBattleStrongHoldUnit> Guards = new List<eNetData.Common.GuildBattleStrongHoldUnit>();
+        public eNetData.Common.Guild Enemy;
+        public List<eNetData.Common.GuildBattleStrongHoldUnit> EnemyGuards = new List<eNetData.Common.GuildBattleStrongHoldUnit>();
+        public List<string> Defeated = new List<string>();
+        public List<int> EnemySubtraction = new List<int>();
+        public int EnemyPoint;
+        public int Attacks;
+        public string BattleKey;
+        public int BattleTarget = -1;
+        public int Win;
+        public int Lose;
+        public bool Rewarded;
+    }
+
+    private GuildBattleRound _guildBattle = new GuildBattleRound();
+
+    private int _nextGuildBattleKey = 1;
+
+    /// <summary>
+    /// The offline server plays the guild battle by the hour, as the battle time table's test
+    /// columns give it (minutes within each hour: applying, matching, battle, then the lull), on
+    /// game time, so that a whole round passes within a play.
+    /// </summary>
+    private eGuildBattleStep GuildBattleStep()
+    {
+        int minute = (int)(Time.unscaledTime / 60f) % 60;
+
+        foreach (eGuildBattleStep step in new[] { eGuildBattleStep.Apply, eGuildBattleStep.Matching, eGuildBattleStep.Battle })
+        {
+            int start, end;
+            DbManager.Instance._data_GuildBattleTime.getTimeTest(step, true, out start, out end);
+
+            if (start <= minute && minute < end)
+            {
+                return step;
+            }
+        }
+
+        return eGuildBattleStep.LukeWarm;
+    }
+
+    /// <summary>
+    /// The round of the current hour, a new one with every stronghold unguarded when the hour has
+    /// changed. Once applying is over, an applied guild is matched with the guild ranked next to
+    /// it, whose members guard its strongholds in turn with the first heroes of the hero table.
+    /// </summary>
+    private GuildBattleRound GuildBattleRoundNow()
+    {
+        int hour = (int)(Time.unscaledTime / 3600f);
+        Guild_Battle_InfoInfo[] strongHolds = DbManager.Instance._data_GuildBattleInfo._dataList;
+
+        if (_guildBattle.Hour != hour)
+        {
+            _guildBattle = new GuildBattleRound();
+            _guildBattle.Hour = hour;
+
+            foreach (Guild_Battle_InfoInfo strongHold in strongHolds)
+            {
+                _guildBattle.Guards.Add(new eNetData.Common.GuildBattleStrongHoldUnit());
+            }
+        }
+
+        eNetData.Common.Guild myGuild = MyGuildCopy();
+
+        if (_guildBattle.Applied == true && _guildBattle.Enemy == null && myGuild != null && GuildBattleStep() != eGuildBattleStep.Apply)
+        {
+            List<eNetData.Common.GuildRank> ranking = GuildRankingList();
+            int myRank = ranking.FindIndex(x => x.GuildKey == myGuild.Key);
+            _guildBattle.Enemy = FindGuild(ranking[(myRank > 0) ? myRank - 1 : myRank + 1].GuildKey);
+
+            List<eNetData.Common.GuildUserInfo> users = new List<eNetData.Common.GuildUserInfo>();
+            List<eNetData.Common.GuildMember> members = OtherGuildMembers(_guildBattle.Enemy, users);
+            HeroInfo[] heroes = DbManager.Instance._data_hero._dataList;
+
+            for (int ii = 0; ii < strongHolds.Length; ++ii)
+            {
+                eNetData.Common.GuildUserInfo user = users[ii % users.Count];
+
+                eNetData.Common.GuildBattleStrongHoldUnit guard = new eNetData.Common.GuildBattleStrongHoldUnit();
+                guard.GameID = user.GameID;
+                guard.UserName = user.Name;
+                guard.UserLevel = user.Level;
+
+                for (int jj = 0; jj < 2; ++jj)
+                {
+                    eNetData.Common.GuildBattleStrongHoldUnitHero unitHero = new eNetData.Common.GuildBattleStrongHoldUnitHero();
+                    unitHero.Hero = new eNetData.Common.Hero();
+                    unitHero.Hero.HeroIDX = heroes[(ii + jj) % heroes.Length].index;
+                    unitHero.Hero.Level = 1;
+                    unitHero.Hero.Grade = 1;
+                    unitHero.Deck = new eNetData.Common.DeckHero();
+                    unitHero.Deck.HeroIndex = unitHero.Hero.HeroIDX;
+                    unitHero.Deck.PositionX = jj;
+                    unitHero.Deck.PositionY = 0;
+                    guard.Heros.Add(unitHero);
+                }
+
+                _guildBattle.EnemyGuards.Add(guard);
+                _guildBattle.EnemySubtraction.Add(0);
+            }
+
+            _guildBattle.EnemyPoint = GuildBattleMaxPoint();
+        }
+
+        return _guildBattle;
+    }
+
+    /// <summary>
+    /// A side's battle points at the start: what its strongholds are worth together.
+    /// </summary>
+    private int GuildBattleMaxPoint()
+    {
+        int point = 0;
+
+        foreach (Guild_Battle_InfoInfo strongHold in DbManager.Instance._data_GuildBattleInfo._dataList)
+        {
+            point += StringUtil.ConvertToInt32(strongHold.reawrd_battle_point);
+        }
+
+        return point;
+    }
+
+    private List<int> GuildBattleGuardHeroes(GuildBattleRound round)
+    {
+        return round.Guards.ConvertAll(x => x.Heros.Count > 0 ? x.getMasterHeroIndex() : 0);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleInfo(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_INFO req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_INFO>(data);
+        eNetData.Common.Guild myGuild = MyGuildCopy();
+
+        if (req == null || myGuild == null)
+        {
+            return null;
+        }
+
+        GuildBattleRound round = GuildBattleRoundNow();
+
+        eNetData.Common.RES_GUILD_BATTLE_INFO dummy = new eNetData.Common.RES_GUILD_BATTLE_INFO();
+        dummy.GuildBattleStep = (int)GuildBattleStep();
+        dummy.IsApplyCompleted = round.Applied;
+        dummy.StrongHoldHeroIndexes = GuildBattleGuardHeroes(round);
+        dummy.JoinBattleGameId = round.Guards.ConvertAll(x => x.GameID ?? string.Empty);
+        dummy.OurGuildName = myGuild.Name;
+        dummy.OurMaxBattlePoint = GuildBattleMaxPoint();
+        dummy.OurLastBattlePoint = dummy.OurMaxBattlePoint;
+        dummy.EnemyGuildName = (round.Enemy != null) ? round.Enemy.Name : string.Empty;
+        dummy.EnemyMaxBattlePoint = (round.Enemy != null) ? GuildBattleMaxPoint() : 0;
+        dummy.EnemyLastBattlePoint = round.EnemyPoint;
+        dummy.Win = round.Win;
+        dummy.Lose = round.Lose;
+        dummy.Draw = 0;
+        // The round's reward waits once its members have won a battle.
+        dummy.IsReward = round.Win > 0 && round.Rewarded == false;
+        dummy.IsHourInterval = true;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleApply(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_APPLY req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_APPLY>(data);
+
+        // A manager applies the guild once, while applying is open.
+        if (req == null || Single<GameInfo>.Instance.MyGuild.IsGuildManagerOfUser() == false || GuildBattleStep() != eGuildBattleStep.Apply || GuildBattleRoundNow().Applied == true)
+        {
+            return null;
+        }
+
+        _guildBattle.Applied = true;
+
+        eNetData.Common.RES_GUILD_BATTLE_APPLY dummy = new eNetData.Common.RES_GUILD_BATTLE_APPLY();
+        dummy.IsApplyCompleted = true;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleSelectUnit(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_SELECT_UNIT req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_SELECT_UNIT>(data);
+
+        if (req == null || MyGuildCopy() == null)
+        {
+            return null;
+        }
+
+        GuildBattleRound round = GuildBattleRoundNow();
+
+        if (req.StrongHoldUnitIndex < 0 || req.StrongHoldUnitIndex >= round.Guards.Count)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_GUILD_BATTLE_SELECT_UNIT dummy = new eNetData.Common.RES_GUILD_BATTLE_SELECT_UNIT();
+        dummy.StrongHoldUnitIndex = req.StrongHoldUnitIndex;
+        dummy.StrongHoldUnit = round.Guards[req.StrongHoldUnitIndex];
+        dummy.StrongHoldHeroIndexes = GuildBattleGuardHeroes(round);
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleResetUnit(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_RESET_UNIT req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_RESET_UNIT>(data);
+
+        // A manager sends a guard away while applying is open.
+        if (req == null || Single<GameInfo>.Instance.MyGuild.IsGuildManagerOfUser() == false || GuildBattleStep() != eGuildBattleStep.Apply)
+        {
+            return null;
+        }
+
+        GuildBattleRound round = GuildBattleRoundNow();
+
+        if (req.StrongHoldUnitIndex < 0 || req.StrongHoldUnitIndex >= round.Guards.Count || round.Guards[req.StrongHoldUnitIndex].Heros.Count <= 0)
+        {
+            return null;
+        }
+
+        round.Guards[req.StrongHoldUnitIndex] = new eNetData.Common.GuildBattleStrongHoldUnit();
+
+        eNetData.Common.RES_GUILD_BATTLE_RESET_UNIT dummy = new eNetData.Common.RES_GUILD_BATTLE_RESET_UNIT();
+        dummy.StrongHoldUnitIndex = req.StrongHoldUnitIndex;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleSetDeck(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_SET_DECK req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_SET_DECK>(data);
+
+        if (req == null || MyGuildCopy() == null || GuildBattleStep() != eGuildBattleStep.Apply || req.Decks == null || req.Decks.Count <= 0)
+        {
+            return null;
+        }
+
+        // A member guards one stronghold with heroes of their own: one guarded before moves to the
+        // new one.
+        GuildBattleRound round = GuildBattleRoundNow();
+        string gameID = Single<GameInfo>.Instance.User.GameID;
+
+        if (req.StrongHoldUnitIndex < 0 || req.StrongHoldUnitIndex >= round.Guards.Count)
+        {
+            return null;
+        }
+
+        eNetData.Common.GuildBattleStrongHoldUnit guard = new eNetData.Common.GuildBattleStrongHoldUnit();
+        guard.GameID = gameID;
+        guard.UserName = Single<GameInfo>.Instance.User.UserName;
+        guard.UserLevel = Single<GameInfo>.Instance.User.Level;
+
+        foreach (eNetData.Common.DeckHero deckHero in req.Decks)
+        {
+            HeroSlot hero = Single<GameInfo>.Instance.HeroInven.GetHero(deckHero.HeroIndex);
+
+            if (hero == null || hero.IsEmpty() == true)
+            {
+                return null;
+            }
+
+            eNetData.Common.GuildBattleStrongHoldUnitHero unitHero = new eNetData.Common.GuildBattleStrongHoldUnitHero();
+            unitHero.Deck = deckHero;
+            unitHero.Hero = hero.CloneServerData();
+            guard.Heros.Add(unitHero);
+        }
+
+        eNetData.Common.RES_GUILD_BATTLE_SET_DECK dummy = new eNetData.Common.RES_GUILD_BATTLE_SET_DECK();
+        dummy.OldStrongHoldUnitIndex = round.Guards.FindIndex(x => x.GameID == gameID);
+
+        if (dummy.OldStrongHoldUnitIndex < 0)
+        {
+            dummy.OldStrongHoldUnitIndex = req.StrongHoldUnitIndex;
+        }
+        else
+        {
+            round.Guards[dummy.OldStrongHoldUnitIndex] = new eNetData.Common.GuildBattleStrongHoldUnit();
+        }
+
+        round.Guards[req.StrongHoldUnitIndex] = guard;
+        dummy.SetStrongHoldUnitIndex = req.StrongHoldUnitIndex;
+        dummy.StrongHoldUnit = guard;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleEnter(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_ENTER req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_ENTER>(data);
+
+        // The battle is entered while it is on, by a member of a guild that applied and was
+        // matched.
+        if (req == null || MyGuildCopy() == null || GuildBattleStep() != eGuildBattleStep.Battle || GuildBattleRoundNow().Enemy == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_GUILD_BATTLE_ENTER dummy = new eNetData.Common.RES_GUILD_BATTLE_ENTER();
+        dummy.EnemyGuildLevel = _guildBattle.Enemy.Level;
+        dummy.EnemyGuildName = _guildBattle.Enemy.Name;
+        dummy.EnemyLastBattlePoint = _guildBattle.EnemyPoint;
+        dummy.EnemyMaxBattlePoint = GuildBattleMaxPoint();
+        dummy.EnemyStrongHoldUnits = _guildBattle.EnemyGuards;
+        dummy.EnemySubtractionBattlePoints = _guildBattle.EnemySubtraction;
+        dummy.DefeatedEnemyGameIDs = _guildBattle.Defeated;
+        dummy.LastUnitAttackCount = _guildBattle.Attacks;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleStart(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_START req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_START>(data);
+
+        if (req == null || MyGuildCopy() == null || GuildBattleStep() != eGuildBattleStep.Battle || GuildBattleRoundNow().Enemy == null)
+        {
+            return null;
+        }
+
+        // A stronghold whose guard is not beaten yet is attacked; the battle's key names it in the
+        // battle's end.
+        if (req.StrongHoldUnitIndex < 0 || req.StrongHoldUnitIndex >= _guildBattle.EnemyGuards.Count || _guildBattle.Defeated.Contains(_guildBattle.EnemyGuards[req.StrongHoldUnitIndex].GameID) == true)
+        {
+            return null;
+        }
+
+        eNetData.Common.GuildBattleStrongHoldUnit guard = _guildBattle.EnemyGuards[req.StrongHoldUnitIndex];
+        _guildBattle.BattleKey = string.Format("GuildBattle{0}", _nextGuildBattleKey);
+        _nextGuildBattleKey += 1;
+        _guildBattle.BattleTarget = req.StrongHoldUnitIndex;
+
+        eNetData.Common.RES_GUILD_BATTLE_START dummy = new eNetData.Common.RES_GUILD_BATTLE_START();
+        dummy.BattleKey = _guildBattle.BattleKey;
+        dummy.enemyDeckList = guard.Heros.ConvertAll(x => x.Deck);
+        dummy.enemyHeroList = guard.Heros.ConvertAll(x => x.Hero);
+        dummy.enemyGuildBuffList = _guildBattle.Enemy.BuffList;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleEnd(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_END req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_END>(data);
+
+        if (req == null || string.IsNullOrEmpty(req.BattleKey) == true || req.BattleKey != GuildBattleRoundNow().BattleKey)
+        {
+            return null;
+        }
+
+        // The battle is won when no enemy hero is left standing and the player did not give up:
+        // the stronghold's guard is beaten and its worth comes off the enemy's battle points.
+        int target = _guildBattle.BattleTarget;
+        eNetData.Common.GuildBattleStrongHoldUnit guard = _guildBattle.EnemyGuards[target];
+        bool isWin = req.IsGiveUp == false && req.EnemyDeckList != null && req.EnemyDeckList.TrueForAll(x => x.HP <= 0);
+
+        eNetData.Common.RES_GUILD_BATTLE_END dummy = new eNetData.Common.RES_GUILD_BATTLE_END();
+        dummy.Reward = new List<eNetData.Common.Item>();
+        dummy.ItemData = new List<eNetData.Common.GameItemData>();
+        dummy.IsWin = isWin;
+        dummy.OldEnemyBattlePoint = _guildBattle.EnemyPoint;
+        dummy.OurHeroDeadCount = (req.MyDeckList != null) ? req.MyDeckList.FindAll(x => x.HP <= 0).Count : 0;
+        dummy.OurHeroDeadPoint = 0;
+
+        if (isWin == true)
+        {
+            dummy.WinBattlePoint = StringUtil.ConvertToInt32(DbManager.Instance._data_GuildBattleInfo._dataList[target].reawrd_battle_point);
+            _guildBattle.EnemyPoint = Mathf.Max(0, _guildBattle.EnemyPoint - dummy.WinBattlePoint);
+            _guildBattle.EnemySubtraction[target] += dummy.WinBattlePoint;
+            _guildBattle.Defeated.Add(guard.GameID);
+            _guildBattle.Attacks = 0;
+            _guildBattle.Win += 1;
+            dummy.IsEnemyDefeated = true;
+            dummy.EnemyGameID = guard.GameID;
+        }
+        else
+        {
+            _guildBattle.Attacks += 1;
+            _guildBattle.Lose += 1;
+        }
+
+        dummy.NewEnemyBattlePoint = _guildBattle.EnemyPoint;
+        _guildBattle.BattleKey = null;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleReward(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_REWARD req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_REWARD>(data);
+
+        // The round's reward is taken once, after a battle won and before the lull.
+        if (req == null || MyGuildCopy() == null || GuildBattleRoundNow().Win <= 0 || _guildBattle.Rewarded == true || GuildBattleStep() == eGuildBattleStep.LukeWarm)
+        {
+            return null;
+        }
+
+        _guildBattle.Rewarded = true;
+
+        eNetData.Common.RES_GUILD_BATTLE_REWARD dummy = new eNetData.Common.RES_GUILD_BATTLE_REWARD();
+        dummy.ResCode = 100;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
