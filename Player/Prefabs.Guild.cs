@@ -66,10 +66,7 @@ public static partial class GamePrefabs
 			Object.DestroyImmediate(row._scrollItem.gameObject);
 			row.heroItemPrefab = OwnPrefab<TroopOrganizationUIHeroInvenItem>(row.heroItemPrefab);
 			ui._heroSlots = Children<HeroSlotImage_Long>(ui.gameObject, "HeroSlot", DeckHeroes);
-			foreach (HeroSlotImage_Long slot in ui._heroSlots)
-				slot._gradeBack.AddComponent<UISprite>();
 		});
-		Part<TroopOrganizationUIHeroInvenItem>(cell => cell.item._gradeBg.AddComponent<UISprite>());
 		// The matching: where the heroes of both sides go.
 		Part<GuildBattleMatchingUI>(ui =>
 		{

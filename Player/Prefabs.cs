@@ -46,6 +46,12 @@ public static partial class GamePrefabs
 			HeroInventoryItemBagUI bag = Template<HeroInventoryItemBagUI>(ui._scrollView.itemPrefab);
 			Add<HeroInventoryItemUI>(bag._itemPrefab)._gradeBack.AddComponent<UISprite>();
 		});
+		RegisterShops();
+		RegisterArena();
+		RegisterHeroes();
+		RegisterItems();
+		RegisterAdventure();
+		RegisterConquest();
 		RegisterGuild();
 	}
 
@@ -65,9 +71,15 @@ public static partial class GamePrefabs
 	public static Component Add(GameObject go, Type type)
 	{
 		Component c = PlayerHost.AddFilled(go, type);
-		if (Parts.TryGetValue(type, out Action<Component> parts))
-			parts(c);
+		AddParts(c);
 		return c;
+	}
+
+	/// <summary>The parts of the object's class, on a scene object as on a prefab.</summary>
+	public static void AddParts(Component c)
+	{
+		if (Parts.TryGetValue(c.GetType(), out Action<Component> parts))
+			parts(c);
 	}
 
 	public static T Add<T>(GameObject go) where T : Component { return (T)Add(go, typeof(T)); }
@@ -87,6 +99,17 @@ public static partial class GamePrefabs
 		GameObject child = new GameObject(name);
 		child.transform.parent = parent.transform;
 		return Add<T>(child);
+	}
+
+	/// <summary>count new empty children: the places where the code puts what it makes.</summary>
+	public static GameObject[] Places(GameObject parent, string name, int count)
+	{
+		return Enumerable.Range(0, count).Select(i =>
+		{
+			GameObject place = new GameObject(count > 1 ? name + i : name);
+			place.transform.parent = parent.transform;
+			return place;
+		}).ToArray();
 	}
 
 	/// <summary>An array of count new children, each carrying the class.</summary>

@@ -34,9 +34,49 @@ public class HttpRequest_Dummy : HttpRequest
     private long _nextItemKey = 1;
 
     /// <summary>
+    /// The users of the arena rankings answered so far, by GameID.
+    /// </summary>
+    private Dictionary<string, eNetData.Common.RankData> _rankedUsers = new Dictionary<string, eNetData.Common.RankData>();
+
+    /// <summary>
+    /// The arena modes whose season reward has been given.
+    /// </summary>
+    private HashSet<int> _arenaRewardsGiven = new HashSet<int>();
+
+    /// <summary>
+    /// The arena invites sent so far, by "invited name/mode".
+    /// </summary>
+    private Dictionary<string, List<eNetData.Common.ArenaInvite>> _arenaInvites = new Dictionary<string, List<eNetData.Common.ArenaInvite>>();
+
+    /// <summary>
     /// The lobby/chat TCP server's address as "host:port", set by a test; empty means no TCP server.
     /// </summary>
     public static string TcpServerSetting = string.Empty;
+
+    /// <summary>The user's fields and dungeons (clears, stars, plays today), and the dungeon entries by battle key.</summary>
+    private eNetData.Common.SendDungeonInfo _dungeonData;
+    private Dictionary<string, eNetData.Common.REQ_ENTER_DUNGEON> _dungeonEntries = new Dictionary<string, eNetData.Common.REQ_ENTER_DUNGEON>();
+
+    /// <summary>
+    /// The shop products bought with game money, counted by shop index: the buy list handed back with the in-app list.
+    /// </summary>
+    private Dictionary<string, int> _shopBuyCounts = new Dictionary<string, int>();
+
+    /// <summary>
+    /// Each content shop's selling list, reset time and paid refresh count, by shop type.
+    /// </summary>
+    private Dictionary<int, eNetData.Common.ContentShop> _contentShops = new Dictionary<int, eNetData.Common.ContentShop>();
+
+    /// <summary>
+    /// The explore floors with their heroes, times and early finishes, by explore id.
+    /// </summary>
+    private Dictionary<int, eNetData.Common.RES_EXPLORE_LIST_DATA> _exploreFloors = new Dictionary<int, eNetData.Common.RES_EXPLORE_LIST_DATA>();
+
+    /// <summary>
+    /// The heroes on offer for persuasion, drawn from the persuade table until their reset time; null before the first
+    /// request.
+    /// </summary>
+    private eNetData.Common.PersuadeData _persuade = null;
 
     public HttpRequest_Dummy()
     {
@@ -128,6 +168,34 @@ public class HttpRequest_Dummy : HttpRequest
             _creators.Add(eHttpRequestUrl.WcInappList, dummy_InappList);
             _creators.Add(eHttpRequestUrl.WcShopPackageGet, dummy_LevelUpPackage_GetReward);
             _creators.Add(eHttpRequestUrl.WcDayOfToday, dummy_DayOfToday);
+
+            // shops, explore and trade
+            _creators.Add(eHttpRequestUrl.WcContentShopRefresh, dummy_ContentShopRefresh);
+            _creators.Add(eHttpRequestUrl.WcContentShopItemBuy, dummy_ContentShopBuy);
+            _creators.Add(eHttpRequestUrl.WcExploreList, dummy_ExploreList);
+            _creators.Add(eHttpRequestUrl.WcStartExplore, dummy_StartExplore);
+            _creators.Add(eHttpRequestUrl.WcEndExplore, dummy_EndExplore);
+            _creators.Add(eHttpRequestUrl.WcStartTrade, dummy_StartTrade);
+
+            // heroes: master hero, soul-stone purchase, skill point charge, wake-up reward
+            _creators.Add(eHttpRequestUrl.WcChangeMasterHero, dummy_ChangeMasterHero);
+            _creators.Add(eHttpRequestUrl.WcHeroPieceGotcha, dummy_HeroPieceGotcha);
+            _creators.Add(eHttpRequestUrl.WcSkillPointCharge, dummy_SkillPointCharge);
+            _creators.Add(eHttpRequestUrl.HeroWakeupReward, dummy_HeroWakeupReward);
+
+            // items: use, take off, socket attach, composite and promotion
+            _creators.Add(eHttpRequestUrl.WcItemUse, dummy_ItemUse);
+            _creators.Add(eHttpRequestUrl.WcTakeOffItem, dummy_TakeOffItem);
+            _creators.Add(eHttpRequestUrl.WcAttachSocket, dummy_AttachSocket);
+            _creators.Add(eHttpRequestUrl.WcItemCombine, dummy_ItemCombine);
+            _creators.Add(eHttpRequestUrl.WcUpgradeItem, dummy_ItemUpgrade);
+
+            // conquest
+            _creators.Add(eHttpRequestUrl.WcConquestResetMission, dummy_ConquestResetMission);
+            _creators.Add(eHttpRequestUrl.WcConquestGetReward, dummy_ConquestGetReward);
+            _creators.Add(eHttpRequestUrl.WcConquestLogInfo, dummy_ConquestLogInfo);
+            _creators.Add(eHttpRequestUrl.WcConquestHpRecover, dummy_ConquestHpRecover);
+
             // guild
             _creators.Add(eHttpRequestUrl.WcSearchGuild, dummy_SearchGuild);
             _creators.Add(eHttpRequestUrl.WcUpgradeGuildBuff, dummy_UpgradeGuildBuff);
@@ -199,6 +267,30 @@ public class HttpRequest_Dummy : HttpRequest
     }
 
     /// <summary>
+    /// An item comes with as many empty sockets as its table row allows; an unknown index has none.
+    /// </summary>
+    private int SocketCount(int itemIndex)
+    {
+        ItemInfo itemInfo = DbManager.Instance._data_Item_List.GetData(itemIndex);
+        return (itemInfo != null) ? itemInfo.limit_socket : 0;
+    }
+
+    /// <summary>
+    /// An equipment item the request names: worn by the hero when a hero key is given, otherwise in
+    /// the bag. Null when it is not there.
+    /// </summary>
+    private ItemSlot FindEquipment(long heroID, long itemID)
+    {
+        if (heroID > 0)
+        {
+            HeroSlot hero = Single<GameInfo>.Instance.HeroInven.GetHero_ByKey(heroID);
+            return (hero != null && hero.IsEmpty() == false) ? hero.GetEquipItem_ByID(itemID) : null;
+        }
+
+        return Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(itemID);
+    }
+
+    /// <summary>
     /// Wraps a response object into a RES_BASE with the given result codes. Null data gives a null
     /// RES_BASE, which Request reports as ERROR_FAIL. That is why handlers with no response body
     /// pass a new placeholder object instead of null.
@@ -233,7 +325,7 @@ public class HttpRequest_Dummy : HttpRequest
 
     /// <summary>
     /// Builds the fresh profile used by both join and login, with fixed starting resources: 250000
-    /// gold, 5 social points, 10 skill points, level 5, 10000 stamina and tutorial step 0.
+    /// gold, 5 social points, 10 skill points, level 5, the full stamina of that level and tutorial step 0.
     /// </summary>
     private eNetData.Common.UserData CreateUserData(string name = null)
     {
@@ -246,7 +338,9 @@ public class HttpRequest_Dummy : HttpRequest
         newData.SkillPoint = 10;
         newData.Level = 5;
         newData.Tutorial = 0;
-        newData.Stamina = 10000;
+        newData.Stamina = DbManager.Instance._data_UserLevel.GetData(newData.Level).maxStamina;
+        // A new user starts with the conquest tickets that free recharge fills.
+        newData.ConquestTicket = 10;
         newData.GameID = "DummyGameID";
         newData.AuthTokenG = "DummyGameToken";
 
@@ -393,6 +487,20 @@ public class HttpRequest_Dummy : HttpRequest
                         newHero.Skills = new List<eNetData.Common.Skill>();
                         newHero.ItemSlot = new List<eNetData.Common.Item>();
 
+                        // The hero's table skills that its grade has learned start at level 1.
+                        HeroInfo heroInfo = DbManager.Instance._data_hero.GetHeroInfo(newHero.HeroIDX);
+                        int[] skillIndex = (heroInfo != null) ? new int[] { heroInfo.active_skill1, heroInfo.active_skill2, heroInfo.passive_skill1, heroInfo.passive_skill2 } : new int[0];
+
+                        for (int jj = 0; jj < skillIndex.Length; ++jj)
+                        {
+                            SkillInfo skillInfo = DbManager.Instance._data_skill.GetData(skillIndex[jj]);
+
+                            if (skillInfo != null && skillInfo.Grade_Learn <= newHero.Grade)
+                            {
+                                newHero.Skills.Add(new eNetData.Common.Skill() { SkillIDX = skillInfo.id, Level = 1 });
+                            }
+                        }
+
                         eNetData.Common.Item newWeapon = new eNetData.Common.Item();
                         newWeapon.ID = CreateItemKey();
                         newWeapon.ItemIDX = weaponDummy[weaponIndex];
@@ -400,7 +508,7 @@ public class HttpRequest_Dummy : HttpRequest
                         newWeapon.Count = 1;
                         newWeapon.Grade = 1;
                         newWeapon.EnchantLevel = 1;
-                        newWeapon.SocketNum = 0;
+                        newWeapon.SocketNum = SocketCount(newWeapon.ItemIDX);
                         newWeapon.StatList = new List<eNetData.Common.ItemStatData>();
 
                         eNetData.Common.Item newArmor = new eNetData.Common.Item();
@@ -410,7 +518,7 @@ public class HttpRequest_Dummy : HttpRequest
                         newArmor.Count = 1;
                         newArmor.Grade = 1;
                         newArmor.EnchantLevel = 1;
-                        newArmor.SocketNum = 0;
+                        newArmor.SocketNum = SocketCount(newArmor.ItemIDX);
                         newArmor.StatList = new List<eNetData.Common.ItemStatData>();
 
                         eNetData.Common.Item newRing = new eNetData.Common.Item();
@@ -420,7 +528,7 @@ public class HttpRequest_Dummy : HttpRequest
                         newRing.Count = 1;
                         newRing.Grade = 1;
                         newRing.EnchantLevel = 1;
-                        newRing.SocketNum = 0;
+                        newRing.SocketNum = SocketCount(newRing.ItemIDX);
                         newRing.StatList = new List<eNetData.Common.ItemStatData>();
 
                         eNetData.Common.Item newHelmet = new eNetData.Common.Item();
@@ -430,7 +538,7 @@ public class HttpRequest_Dummy : HttpRequest
                         newHelmet.Count = 1;
                         newHelmet.Grade = 1;
                         newHelmet.EnchantLevel = 1;
-                        newHelmet.SocketNum = 0;
+                        newHelmet.SocketNum = SocketCount(newHelmet.ItemIDX);
                         newHelmet.StatList = new List<eNetData.Common.ItemStatData>();
 
                         // Slots are filled in the order weapon, armor, ring, helmet.
@@ -493,10 +601,12 @@ public class HttpRequest_Dummy : HttpRequest
                     {
                         31101, 31201, 32101, 32201, 33101, 34201,
                         22052, 22071, 22090,
+                        21001, 21002, 15001,
+                        53001, 41101, 41102, 31101,
                     };
 
                     // Indices with no row in the item table are skipped, so the inventory may hold
-                    // fewer than nine items. Size stays 30 either way.
+                    // fewer than twelve items. Size stays 30 either way.
                     for (int ii = 0; ii < dummyItemIndex.Length; ++ii)
                     {
                         ItemInfo itemInfo = DbManager.Instance._data_Item_List.GetData(dummyItemIndex[ii]);
@@ -513,6 +623,8 @@ public class HttpRequest_Dummy : HttpRequest
                         // 1..limit_stack-1 when limit_stack is above 1.
                         item.Count = UnityEngine.Random.Range(1, itemInfo.limit_stack);
                         item.EnchantLevel = 1;
+                        item.Grade = (int)itemInfo.grade;
+                        item.SocketNum = SocketCount(item.ItemIDX);
 
                         inventoryData.ListItem.Add(item);
                     }
@@ -522,12 +634,7 @@ public class HttpRequest_Dummy : HttpRequest
                 break;
             case eNetData.Common.eGetGameDataType.DUNGEON:
                 {
-                    eNetData.Common.SendDungeonInfo dungeonData = new eNetData.Common.SendDungeonInfo();
-                    dungeonData.Field_List = new List<eNetData.Common.FieldState>();
-                    dungeonData.Dungeon_List = new List<eNetData.Common.DungeonState>();
-                    dungeonData.RewardState = new eNetData.Common.DungeonRewardData();
-
-                    dummy.ResData1 = NSJson.Serialize(dungeonData);
+                    dummy.ResData1 = NSJson.Serialize(DungeonData());
                 }
                 break;
             case eNetData.Common.eGetGameDataType.ARENA:
@@ -570,6 +677,11 @@ public class HttpRequest_Dummy : HttpRequest
                 {
                     eNetData.Common.ConquestData conquestData = new eNetData.Common.ConquestData();
                     eNetData.Common.RankData rankData = new eNetData.Common.RankData();
+                    // "1" tells that today's reward was taken.
+                    conquestData.Temp = _conquestDailyTaken ? "1" : "0";
+                    conquestData.Win = _conquestWin;
+                    conquestData.Lose = _conquestLose;
+                    conquestData.Score = _conquestScore;
 
                     dummy.ResData1 = NSJson.Serialize(conquestData);
                     dummy.ResData2 = NSJson.Serialize(rankData);
@@ -577,9 +689,19 @@ public class HttpRequest_Dummy : HttpRequest
                 break;
             case eNetData.Common.eGetGameDataType.CONQUEST_MAP:
                 {
+                    // The user's areas: the safe zones every user starts with, then those won since.
                     List<eNetData.Common.ConquestMapData> mapList = new List<eNetData.Common.ConquestMapData>();
+                    HashSet<int> held = Single<GameInfo>.Instance.Conquest.Territory.getTerritoryAreaIds();
+                    foreach (ConquestMapAreaInfo area in DbManager.Instance._data_ConquestArea._dataList)
+                    {
+                        if (area.safe_zone != 0 || held.Contains(area.index))
+                        {
+                            mapList.Add(new eNetData.Common.ConquestMapData { MapID = area.index });
+                        }
+                    }
 
-                    dummy.ResData1 = NSJson.Serialize(mapList);
+                    dummy.ResData1 = NSJson.Serialize(new eNetData.Common.GameDataArray<eNetData.Common.ConquestMapData> { DataList = mapList });
+                    dummy.ResData2 = NSJson.Serialize(ConquestRematchCost);
                 }
                 break;
             case eNetData.Common.eGetGameDataType.CONQUEST_MAP_PLUNDER:
@@ -591,9 +713,7 @@ public class HttpRequest_Dummy : HttpRequest
                 break;
             case eNetData.Common.eGetGameDataType.CONQUEST_LOG:
                 {
-                    List<eNetData.Common.ConquestBattleLog> battleLogList = new List<eNetData.Common.ConquestBattleLog>();
-
-                    dummy.ResData1 = NSJson.Serialize(battleLogList);
+                    dummy.ResData1 = NSJson.Serialize(new eNetData.Common.GameDataArray<eNetData.Common.ConquestBattleLog> { DataList = _conquestLogs });
                 }
                 break;
             case eNetData.Common.eGetGameDataType.CONQUEST_SEASON:
@@ -607,6 +727,11 @@ public class HttpRequest_Dummy : HttpRequest
                 {
                     eNetData.Common.GameDataArray<eNetData.Common.ContentShop> contentShopData = new eNetData.Common.GameDataArray<eNetData.Common.ContentShop>();
                     contentShopData.DataList = new List<eNetData.Common.ContentShop>();
+                    // The four medal shops as the server holds them.
+                    foreach (eNetData.Common.eContentsType shopType in new[] { eNetData.Common.eContentsType.ConquestShop, eNetData.Common.eContentsType.ArenaShop, eNetData.Common.eContentsType.AllianceShop, eNetData.Common.eContentsType.GuildShop })
+                    {
+                        contentShopData.DataList.Add(GetContentShop((int)shopType));
+                    }
 
                     dummy.ResData1 = NSJson.Serialize(contentShopData);
                 }
@@ -726,9 +851,11 @@ public class HttpRequest_Dummy : HttpRequest
                     timeData.TimeTable = new Dictionary<string, long>();
                     // All four timers are sent as 0.
                     timeData.TimeTable.Add("SERVER_TIME", 0);
-                    timeData.TimeTable.Add("STAMINA_CHARGE", 0);
+                    timeData.TimeTable.Add("STAMINA_CHARGE", 360);
                     timeData.TimeTable.Add("ARENA_CHARGE", 0);
                     timeData.TimeTable.Add("CHARGE_SKILL_POINT", 0);
+                    // A conquest ticket comes back every half hour.
+                    timeData.TimeTable.Add("CONQUEST_TICKET_CHARGE", 1800);
 
                     dummy.ResData1 = NSJson.Serialize(timeData);
                 }
@@ -803,9 +930,17 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // Only an open dungeon with plays left today is entered; the battle key names the entry for its leave.
+        DungeonTableInfo dungeon = DbManager.Instance._data_DungeonTable.GetDungeonInfo(req.DungeonId);
+        eNetData.Common.DungeonState state = FindDungeonState(req.DungeonId);
+        if (dungeon == null || state == null || (dungeon.Day_Clear_Count > 0 && state.ClearCount >= dungeon.Day_Clear_Count))
+        {
+            return null;
+        }
+
         eNetData.Common.RES_ENTER_DUNGEON dummy = new eNetData.Common.RES_ENTER_DUNGEON();
-        // The same battle key is sent for every dungeon entry.
-        dummy.BattleKey = "123456789";
+        dummy.BattleKey = string.Format("{0}-{1}", req.DungeonId, _dungeonEntries.Count + 1);
+        _dungeonEntries[dummy.BattleKey] = req;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -819,7 +954,36 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        eNetData.Common.REQ_ENTER_DUNGEON entry;
+        if (req.BattleKey == null || _dungeonEntries.TryGetValue(req.BattleKey, out entry) == false)
+        {
+            return null;
+        }
+        _dungeonEntries.Remove(req.BattleKey);
+
+        DungeonTableInfo dungeon = DbManager.Instance._data_DungeonTable.GetDungeonInfo(entry.DungeonId);
         eNetData.Common.RES_LEAVE_DUNGEON dummy = new eNetData.Common.RES_LEAVE_DUNGEON();
+        dummy.UseList = req.UseList;
+        dummy.Reward = new List<eNetData.Common.Item>();
+        dummy.ItemData = new List<eNetData.Common.GameItemData>();
+        if (req.Clear)
+        {
+            // A star for the clear and one more for each hero short of falling, three at most; the
+            // sub mission is a clear within its number of turns, which the client sends as ClearPoint.
+            int fallen = 0;
+            if (req.listDeck != null)
+            {
+                fallen = req.listDeck.FindAll(x => x.HP <= 0).Count;
+            }
+            dummy.ClearPoint = Mathf.Clamp(3 - fallen, 1, 3);
+            dummy.SubMissionClear = dungeon.Sub_Mission > 1 && req.ClearPoint <= dungeon.Sub_Value;
+            ClearDungeon(dungeon, dummy, 1);
+            if (dummy.SubMissionClear && FindDungeonState(dungeon.Index).SMissionState == 0)
+            {
+                FindDungeonState(dungeon.Index).SMissionState = 1;
+            }
+            OpenDungeon(dungeon.NextDungeonTable);
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -833,8 +997,38 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // 100 resets today's clears; 1 when the VIP level has no resets left, 2 when the cash is short, 3 when
+        // the dungeon has no clears to reset.
+        eNetData.Common.DungeonState state = FindDungeonState(req.DungeonId);
+        Vip_TableInfo vip = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+        int cost = 0;
+        foreach (BuyCount_CostInfo buyCount in DbManager.Instance._data_BuyCountCost._dataList)
+        {
+            if (state != null && buyCount.buy_count == state.InitCount)
+            {
+                cost = buyCount.dungeonPlay_reset;
+            }
+        }
+
         eNetData.Common.RES_INIT_CLEARCOUNT res = new eNetData.Common.RES_INIT_CLEARCOUNT();
-        res.ResCode = 3;
+        res.ResCode = 100;
+        if (state == null || state.ClearCount <= 0)
+        {
+            res.ResCode = 3;
+        }
+        else if (vip == null || state.InitCount >= vip.dungeon_playcountreset)
+        {
+            res.ResCode = 1;
+        }
+        else if (Single<GameInfo>.Instance.User.Cash < cost)
+        {
+            res.ResCode = 2;
+        }
+        else
+        {
+            state.ClearCount = 0;
+            state.InitCount += 1;
+        }
 
         return Pack(res, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -848,7 +1042,29 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // A dungeon cleared with three stars is cleared again at once for a ticket a clear, within today's plays.
+        DungeonTableInfo dungeon = DbManager.Instance._data_DungeonTable.GetDungeonInfo(req.DungeonId);
+        eNetData.Common.DungeonState state = FindDungeonState(req.DungeonId);
+        int tickets = 0;
+        if (req.UseInfoList != null)
+        {
+            foreach (eNetData.Common.ItemUseData use in req.UseInfoList)
+            {
+                tickets += use.Count;
+            }
+        }
+        if (dungeon == null || state == null || state.Point < 3 || req.ClearCount <= 0 || tickets < req.ClearCount
+            || (dungeon.Day_Clear_Count > 0 && state.ClearCount + req.ClearCount > dungeon.Day_Clear_Count))
+        {
+            return null;
+        }
+
         eNetData.Common.RES_LEAVE_DUNGEON dummy = new eNetData.Common.RES_LEAVE_DUNGEON();
+        dummy.ClearPoint = state.Point;
+        dummy.UseList = req.UseInfoList;
+        dummy.Reward = new List<eNetData.Common.Item>();
+        dummy.ItemData = new List<eNetData.Common.GameItemData>();
+        ClearDungeon(dungeon, dummy, req.ClearCount);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -861,6 +1077,17 @@ public class HttpRequest_Dummy : HttpRequest
         {
             return null;
         }
+
+        // A step above the last one taken whose stars the user's clears reach.
+        eNetData.Common.SendDungeonInfo dungeonData = DungeonData();
+        StarGetRewardInfo step = Array.Find(DbManager.Instance._data_StarGetReward._dataList, x => x.index == req.StepIndex);
+        int stars = 0;
+        dungeonData.Dungeon_List.ForEach(x => stars += x.Point);
+        if (step == null || step.index <= dungeonData.RewardState.StepIndex || stars < step.require_star)
+        {
+            return null;
+        }
+        dungeonData.RewardState.StepIndex = step.index;
 
         UnityEngine.Object dummy = new UnityEngine.Object();
 
@@ -875,6 +1102,14 @@ public class HttpRequest_Dummy : HttpRequest
         {
             return null;
         }
+
+        // Only an achieved sub mission whose reward is not taken yet.
+        eNetData.Common.DungeonState state = FindDungeonState(req.DungeonID);
+        if (state == null || state.SMissionState != 1)
+        {
+            return null;
+        }
+        state.SMissionState = 2;
 
         UnityEngine.Object dummy = new UnityEngine.Object();
 
@@ -896,6 +1131,98 @@ public class HttpRequest_Dummy : HttpRequest
         dummy.Day = (int)(System.DateTime.Today.DayOfWeek);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The user's adventure progress: a new user has the first normal dungeon open and every day-of-week dungeon.
+    /// </summary>
+    private eNetData.Common.SendDungeonInfo DungeonData()
+    {
+        if (_dungeonData == null)
+        {
+            _dungeonData = new eNetData.Common.SendDungeonInfo();
+            _dungeonData.Field_List = new List<eNetData.Common.FieldState>();
+            _dungeonData.Dungeon_List = new List<eNetData.Common.DungeonState>();
+            _dungeonData.RewardState = new eNetData.Common.DungeonRewardData();
+
+            FieldTableInfo first = Array.Find(DbManager.Instance._data_FieldTable._dataList, x => x.FieldType == (int)eFieldType.NORMAL && x.IsOutput == 0);
+            if (first != null && first.DungeonIndex.Count > 0)
+            {
+                OpenDungeon(first.DungeonIndex[0]);
+            }
+            foreach (FieldTableInfo field in DbManager.Instance._data_FieldTable._dataList)
+            {
+                if (field.FieldType == (int)eFieldType.DAYOFWEEK && field.IsOutput == 0)
+                {
+                    field.DungeonIndex.ForEach(OpenDungeon);
+                }
+            }
+        }
+
+        return _dungeonData;
+    }
+
+    private eNetData.Common.DungeonState FindDungeonState(int dungeonId)
+    {
+        return DungeonData().Dungeon_List.Find(x => x.DungeonID == dungeonId);
+    }
+
+    /// <summary>The dungeon's state, and its field's, when they are not there yet.</summary>
+    private void OpenDungeon(int dungeonId)
+    {
+        FieldTableInfo field = Array.Find(DbManager.Instance._data_FieldTable._dataList, x => x.DungeonIndex.Contains(dungeonId));
+        if (field == null || FindDungeonState(dungeonId) != null)
+        {
+            return;
+        }
+
+        if (_dungeonData.Field_List.Exists(x => x.FieldId == field.Index) == false)
+        {
+            eNetData.Common.FieldState fieldState = new eNetData.Common.FieldState();
+            fieldState.FieldId = field.Index;
+            fieldState.FieldType = field.FieldType;
+            _dungeonData.Field_List.Add(fieldState);
+        }
+
+        eNetData.Common.DungeonState state = new eNetData.Common.DungeonState();
+        state.ParentField = field.Index;
+        state.DungeonID = dungeonId;
+        _dungeonData.Dungeon_List.Add(state);
+    }
+
+    /// <summary>
+    /// Counts the clears and the best stars, and answers what they earn: the dungeon's gold and experience, and
+    /// its reward group's items, each also a card of the result's card round.
+    /// </summary>
+    private void ClearDungeon(DungeonTableInfo dungeon, eNetData.Common.RES_LEAVE_DUNGEON res, int clearCount)
+    {
+        eNetData.Common.DungeonState state = FindDungeonState(dungeon.Index);
+        state.Point = Mathf.Max(state.Point, res.ClearPoint);
+        state.ClearCount += clearCount;
+
+        res.Gold = dungeon.Reward_Gold * clearCount;
+        res.HeroExp = dungeon.Reward_Hero_Exp * clearCount;
+        res.UserExp = dungeon.Reward_Account_Exp * clearCount;
+        foreach (Reward_GroupInfo reward in DbManager.Instance._data_RewardGroup._dataList)
+        {
+            if (reward.index != dungeon.Reward_Group)
+            {
+                continue;
+            }
+
+            eNetData.Common.Item item = new eNetData.Common.Item();
+            item.ID = CreateItemKey();
+            item.ItemIDX = reward.reward_index;
+            item.Count = reward.reward_value * clearCount;
+            res.Reward.Add(item);
+
+            eNetData.Common.GameItemData card = new eNetData.Common.GameItemData();
+            card.ItemCode = reward.reward_index.ToString();
+            card.ItemCount = item.Count;
+            // The mark of a card round's reward.
+            card.TempValue = 99999999;
+            res.ItemData.Add(card);
+        }
     }
 
     private eNetData.Common.RES_BASE dummy_ArenaMatchCheck(eNetData.Common.REQ_DATA data)
@@ -953,41 +1280,28 @@ public class HttpRequest_Dummy : HttpRequest
 
         eNetData.Common.RES_RANK_DATA res = new eNetData.Common.RES_RANK_DATA();
 
-        // Only RankType 1 with SubType 0 or 1 fills the list. Any other combination returns an
-        // empty ranking as a success.
-        if (req.RankType == 1)
+        // The two arena rankings (RankType 1 ranked, 5 fair) with SubType 0 (top) or 1 (friends) fill the list. Any
+        // other combination returns an empty ranking as a success.
+        if ((req.RankType == (int)eArenaMode.ARENA_RANK || req.RankType == (int)eArenaMode.ARENA_FAIR_RANK) && (req.SubType == 0 || req.SubType == 1))
         {
-            // 아레나 랭킹
-            if (req.SubType == 0)
+            // 아레나 랭킹 / 친구 아레나 랭킹
+            string title = (req.SubType == 0) ? "상위군주 " : "친구군주 ";
+
+            // One entry per rank from MinRank to MaxRank inclusive. For example, 1 and 10 give
+            // ten entries ranked 1..10, and a MaxRank below MinRank gives none. The name
+            // suffix counts from 0, not from the rank.
+            for (int ii = 0; ii < req.MaxRank - req.MinRank + 1; ++ii)
             {
-                // One entry per rank from MinRank to MaxRank inclusive. For example, 1 and 10 give
-                // ten entries ranked 1..10, and a MaxRank below MinRank gives none. The name
-                // suffix counts from 0, not from the rank.
-                for (int ii = 0; ii < req.MaxRank - req.MinRank + 1; ++ii)
-                {
-                    eNetData.Common.RankData tmpData = new eNetData.Common.RankData();
-                    tmpData.Rank = req.MinRank + ii;
-                    tmpData.Name = "상위군주 " + ii.ToString();
-                    tmpData.Rate = 98;
-                    tmpData.Score = 990;
+                eNetData.Common.RankData tmpData = new eNetData.Common.RankData();
+                tmpData.Rank = req.MinRank + ii;
+                tmpData.Name = title + ii.ToString();
+                tmpData.Rate = 98;
+                tmpData.Score = 990;
+                // Each ranked user has its own GameID and is kept, so that a detail request finds it.
+                tmpData.GameID = string.Format("Rank{0}_{1}_{2}", req.RankType, req.SubType, tmpData.Rank);
+                _rankedUsers[tmpData.GameID] = tmpData;
 
-                    res.RankList.Add(tmpData);
-                }
-            }
-            else if (req.SubType == 1)
-            {
-                // 친구 아레나 랭킹
-
-                for (int ii = 0; ii < req.MaxRank - req.MinRank + 1; ++ii)
-                {
-                    eNetData.Common.RankData tmpData = new eNetData.Common.RankData();
-                    tmpData.Rank = req.MinRank + ii;
-                    tmpData.Name = "친구군주 " + ii.ToString();
-                    tmpData.Rate = 98;
-                    tmpData.Score = 990;
-
-                    res.RankList.Add(tmpData);
-                }
+                res.RankList.Add(tmpData);
             }
         }        
 
@@ -1019,19 +1333,21 @@ public class HttpRequest_Dummy : HttpRequest
         dummyRank.Rank = 109800;
         res.RankInfo = dummyRank;
 
-        // Five fixed heroes in a set order, all at grade 5, level 10 and enchant 1.
-        for (int ii = 0; ii < 5; ++ii)
+        // A user of a ranking answered before: the name and rank shown there.
+        eNetData.Common.RankData ranked = null;
+        if (req.GameID != null && _rankedUsers.TryGetValue(req.GameID, out ranked))
+        {
+            res.Name = ranked.Name;
+            res.RankInfo = ranked;
+            res.ResCode = 100;
+        }
+
+        // The first five heroes of the hero table, all at grade 5, level 10 and enchant 1.
+        HeroInfo[] heroes = DbManager.Instance._data_hero._dataList;
+        for (int ii = 0; ii < 5 && ii < heroes.Length; ++ii)
         {
             eNetData.Common.HeroSimple dummyHero = new eNetData.Common.HeroSimple();
-
-            switch (ii)
-            {
-                case 0: dummyHero.HeroIdx = 5001; break;
-                case 1: dummyHero.HeroIdx = 4002; break;
-                case 2: dummyHero.HeroIdx = 5002; break;
-                case 3: dummyHero.HeroIdx = 1003; break;
-                case 4: dummyHero.HeroIdx = 1002; break;
-            }
+            dummyHero.HeroIdx = heroes[ii].index;
 
             dummyHero.HeroGrade = 5;
             dummyHero.HeroLevel = 10;
@@ -1053,7 +1369,15 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_ARENA_REWARD dummy = new eNetData.Common.RES_ARENA_REWARD();
-        dummy.ResCode = 0;
+
+        // A mode's season reward (1 ranked, 2 fair) is given once: the weekly reward of the grade that the user's
+        // score and rank reach in the rank reward table. The answer is that grade, 0 when there is nothing to give.
+        MyAreneRankData myRank = (req.ModeType == 2) ? Single<GameInfo>.Instance.Arena._myArenaFairRankInfo : Single<GameInfo>.Instance.Arena._myArenaRankInfo;
+        ArenaRankRewardInfo grade = DbManager.Instance._data_arenaRankReward.FindGradeInfo(myRank.Score, myRank.Rank);
+        if (grade != null && grade.week_rewardtype > 0 && _arenaRewardsGiven.Add(req.ModeType))
+        {
+            dummy.ResCode = grade.arenarank_grade;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1069,6 +1393,34 @@ public class HttpRequest_Dummy : HttpRequest
 
         eNetData.Common.RES_ARENA_INVITE dummy = new eNetData.Common.RES_ARENA_INVITE();
 
+        // 1: the target is the sender; 100: a friend or a ranked user of that name gets the invite, kept for its
+        // invite list; 0: no such user.
+        bool known = Single<GameInfo>.Instance.Friend.FindFriend_byName(req.InviteGameName) != null;
+        foreach (eNetData.Common.RankData ranked in _rankedUsers.Values)
+        {
+            known = known || ranked.Name == req.InviteGameName;
+        }
+
+        if (req.InviteGameName == req.GameName)
+        {
+            dummy.ResCode = 1;
+        }
+        else if (known)
+        {
+            eNetData.Common.ArenaInvite invite = new eNetData.Common.ArenaInvite();
+            invite.GameName = req.GameName;
+            invite.PIN = req.PIN;
+            invite.Channel = req.Channel;
+            invite.InviteTs = GameServer.Instance.CurrentServerTime();
+            string key = string.Format("{0}/{1}", req.InviteGameName, req.ModeType);
+            if (!_arenaInvites.ContainsKey(key))
+            {
+                _arenaInvites[key] = new List<eNetData.Common.ArenaInvite>();
+            }
+            _arenaInvites[key].Add(invite);
+            dummy.ResCode = 100;
+        }
+
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
@@ -1083,6 +1435,11 @@ public class HttpRequest_Dummy : HttpRequest
 
         eNetData.Common.RES_ARENA_INVITE_LIST dummy = new eNetData.Common.RES_ARENA_INVITE_LIST();
 
+        // The invites sent to this user for the mode.
+        List<eNetData.Common.ArenaInvite> invites = null;
+        _arenaInvites.TryGetValue(string.Format("{0}/{1}", req.GameName, req.ModeType), out invites);
+        dummy.ArenaInviteList = new List<eNetData.Common.ArenaInvite>(invites ?? new List<eNetData.Common.ArenaInvite>());
+
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
@@ -1096,6 +1453,7 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_INAPPLIST dummy = new eNetData.Common.RES_INAPPLIST();
+        dummy.BuyList = NSJson.Serialize(_shopBuyCounts);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1178,6 +1536,86 @@ public class HttpRequest_Dummy : HttpRequest
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// The conquest state the offline server keeps for its user: the matches offered (by match ID) with their area
+    /// and type, the battles started from them (battle ID to match ID), the war log, the season's score and whether today's reward was
+    /// taken. The gold cost of a rematch by the round it is in.
+    /// </summary>
+    private Dictionary<string, eNetData.Common.RES_CONQUEST_MATCH> _conquestMatches = new Dictionary<string, eNetData.Common.RES_CONQUEST_MATCH>();
+    private Dictionary<string, int[]> _conquestMatchAreas = new Dictionary<string, int[]>();
+    private Dictionary<string, string> _conquestBattles = new Dictionary<string, string>();
+    private List<eNetData.Common.ConquestBattleLog> _conquestLogs = new List<eNetData.Common.ConquestBattleLog>();
+    private int _conquestScore = 0;
+    private int _conquestWin = 0;
+    private int _conquestLose = 0;
+    private bool _conquestDailyTaken = false;
+    private long _nextConquestKey = 1;
+    private static readonly Dictionary<string, int> ConquestRematchCost = new Dictionary<string, int> { { "1", 100 }, { "2", 200 }, { "3", 300 } };
+
+    /// <summary>
+    /// An opponent for the area: an NPC group that the NPC match rows allow for the user's area count (the first
+    /// row whose area count is reached, by its chance), its heroes at their grid places and level. ResCode 13 when
+    /// the area is unknown or no group fits, 0 when the user lacks a ticket for a plain match.
+    /// </summary>
+    private eNetData.Common.RES_CONQUEST_MATCH CreateConquestMatch(int mapID, int matchType, bool needsTicket)
+    {
+        eNetData.Common.RES_CONQUEST_MATCH match = new eNetData.Common.RES_CONQUEST_MATCH();
+        ConquestMapAreaInfo area = DbManager.Instance._data_ConquestArea.GetData(mapID);
+        if (area == null || Single<GameInfo>.Instance.User.Level < area.limit_level)
+        {
+            match.ResCode = (int)eConquestMatchErrorCode.NOT_FOUND_POSSIBLE_MATCH;
+            return match;
+        }
+        if (needsTicket && Single<GameInfo>.Instance.User.ConquestTicket < 1)
+        {
+            match.ResCode = (int)eConquestMatchErrorCode.IS_NOT_CONQUEST_TIME;
+            return match;
+        }
+
+        int areaCount = Single<GameInfo>.Instance.Conquest.Territory.AreaCount;
+        List<Conquest_NPC_ListInfo> groups = new List<Conquest_NPC_ListInfo>();
+        foreach (Conquest_NPC_MatchInfo rule in DbManager.Instance._data_Conquest_Npc_Match._dataList)
+        {
+            if (areaCount >= rule.area_count && UnityEngine.Random.Range(0, 100) < rule.chance)
+            {
+                groups = new List<Conquest_NPC_ListInfo>(Array.FindAll(DbManager.Instance._data_Conquest_Npc_List._dataList,
+                    npc => npc.group_index >= rule.match_group_min && npc.group_index <= rule.match_group_max));
+                break;
+            }
+        }
+        if (groups.Count == 0)
+        {
+            match.ResCode = (int)eConquestMatchErrorCode.NOT_FOUND_POSSIBLE_MATCH;
+            return match;
+        }
+
+        Conquest_NPC_ListInfo npc = groups[UnityEngine.Random.Range(0, groups.Count)];
+        match.ConquestNpcGroupIndex = npc.group_index;
+        match.Name = npc.name;
+        match.Grade = 1;
+        match.MapCount = 1;
+        match.BlockList = new List<int>();
+        match.DeckList = new List<eNetData.Common.DeckHero>();
+        match.HeroList = new List<eNetData.Common.Hero>();
+        for (int ii = 0; ii < npc.hero_id.Count; ++ii)
+        {
+            Vector2_Int grid = ii < npc.hero_grid.Count ? npc.hero_grid[ii] : new Vector2_Int();
+            match.DeckList.Add(new eNetData.Common.DeckHero { HeroIndex = npc.hero_id[ii], PositionX = grid.x, PositionY = grid.y });
+            match.HeroList.Add(new eNetData.Common.Hero { ID = CreateHeroKey(), HeroIDX = npc.hero_id[ii], Level = npc.level, Grade = 1, MaxSlotCount = 30,
+                CustomAI_Types = new List<int>(), Skills = new List<eNetData.Common.Skill>(), ItemSlot = new List<eNetData.Common.Item>() });
+        }
+        match.MatchConquestTicket = needsTicket ? 1 : 0;
+        match.MatchID = string.Format("ConquestMatch{0}", _nextConquestKey++);
+        match.MatchLogID = string.Format("ConquestLog{0}", _nextConquestKey++);
+        match.MatchTimeTS = GameServer.Instance.CurrentServerTime();
+        match.RematchAllow = true;
+        match.ResCode = (int)eConquestMatchErrorCode.SUCCESS;
+
+        _conquestMatches[match.MatchID] = match;
+        _conquestMatchAreas[match.MatchID] = new int[] { mapID, matchType };
+        return match;
+    }
+
     private eNetData.Common.RES_BASE dummy_ConquestMatch(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_MATCH req = Unpack<eNetData.Common.REQ_CONQUEST_MATCH>(data);
@@ -1187,7 +1625,8 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        eNetData.Common.RES_CONQUEST_MATCH dummy = new eNetData.Common.RES_CONQUEST_MATCH();
+        // A revenge or a new try on the last attacked area names its target and costs no ticket.
+        eNetData.Common.RES_CONQUEST_MATCH dummy = CreateConquestMatch(req.MapID, req.MatchType, string.IsNullOrEmpty(req.RevengeID));
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1201,7 +1640,17 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // Another opponent for the same area, at a ticket.
         eNetData.Common.RES_CONQUEST_MATCH dummy = new eNetData.Common.RES_CONQUEST_MATCH();
+        int[] matched;
+        if (req.MatchID != null && _conquestMatchAreas.TryGetValue(req.MatchID, out matched))
+        {
+            dummy = CreateConquestMatch(matched[0], matched[1], true);
+        }
+        else
+        {
+            dummy.ResCode = (int)eConquestMatchErrorCode.UNKNOWN_MATCH_KEY;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1210,30 +1659,74 @@ public class HttpRequest_Dummy : HttpRequest
     {
         eNetData.Common.REQ_CONQUEST_BATTLE req = Unpack<eNetData.Common.REQ_CONQUEST_BATTLE>(data);
 
-        if (req == null)
+        // A battle starts only from a match offered and with a deck.
+        if (req == null || req.MatchID == null || !_conquestMatchAreas.ContainsKey(req.MatchID) || req.DeckList == null || req.DeckList.Count == 0)
         {
             return null;
         }
 
         eNetData.Common.RES_CONQUEST_BATTLE dummy = new eNetData.Common.RES_CONQUEST_BATTLE();
+        dummy.BattleID = string.Format("ConquestBattle{0}", _nextConquestKey++);
+        dummy.MatchType = _conquestMatchAreas[req.MatchID][1];
+        _conquestBattles[dummy.BattleID] = req.MatchID;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// The battle is won when it was not given up and none of the opponent's heroes has HP left; the score moves by
+    /// the count of the Win or Lose reward row, and the battle goes into the war log.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestBattleLeave(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_BATTLE_LEAVE req = Unpack<eNetData.Common.REQ_CONQUEST_BATTLE_LEAVE>(data);
 
-        if (req == null)
+        string matchID;
+        if (req == null || req.BattleID == null || !_conquestBattles.TryGetValue(req.BattleID, out matchID))
         {
             return null;
         }
+        _conquestBattles.Remove(req.BattleID);
+        eNetData.Common.RES_CONQUEST_MATCH match = _conquestMatches[matchID];
+        int[] matched = _conquestMatchAreas[matchID];
+
+        bool win = !req.GiveUp && req.TDeckInfo != null && req.TDeckInfo.TrueForAll(hero => hero.HP <= 0);
+        eConquestRewardType resultType = win ? eConquestRewardType.Win : eConquestRewardType.Lose;
+        ConquestRewardInfo row = Array.Find(DbManager.Instance._data_ConquestReward._dataList, r => r.type == resultType);
+        int addScore = row != null ? row.count : 0;
+        _conquestScore = Math.Max(0, _conquestScore + addScore);
+        if (win) { _conquestWin++; } else { _conquestLose++; }
+
+        eNetData.Common.ConquestBattleLog log = new eNetData.Common.ConquestBattleLog();
+        log.LogID = match.MatchLogID;
+        log.MatchID = matchID;
+        log.MapID = matched[0];
+        log.MapCount = match.MapCount;
+        log.BattleType = matched[1];
+        log.TName = match.Name;
+        log.TGrade = match.Grade;
+        log.TLevel = match.HeroList.Count > 0 ? match.HeroList[0].Level : 0;
+        log.TimeTS = GameServer.Instance.CurrentServerTime();
+        log.Win = win;
+        log.IsRealBattle = true;
+        _conquestLogs.Add(log);
 
         eNetData.Common.RES_CONQUEST_BATTLE_LEAVE dummy = new eNetData.Common.RES_CONQUEST_BATTLE_LEAVE();
+        dummy.MapID = matched[0];
+        dummy.AddScore = addScore;
+        dummy.LastScore = _conquestScore;
+        dummy.Win = _conquestWin;
+        dummy.Lose = _conquestLose;
+        dummy.Log = log;
+        dummy.ItemList = new List<eNetData.Common.Item>();
+        dummy.ReardList = new List<eNetData.Common.GameItemData>();
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// 100 when the user's area count has a daily reward row and it was not taken today, else 0.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestDailyReward(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_DAILY_ITEM req = Unpack<eNetData.Common.REQ_CONQUEST_DAILY_ITEM>(data);
@@ -1243,11 +1736,20 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        int areaCount = Single<GameInfo>.Instance.Conquest.Territory.AreaCount;
+        bool hasReward = Array.Exists(DbManager.Instance._data_ConquestReward._dataList,
+            r => r.type == eConquestRewardType.TerritoryCount && r.min <= areaCount && areaCount <= r.max);
+
         eNetData.Common.RES_CONQUEST_DAILY_ITEM dummy = new eNetData.Common.RES_CONQUEST_DAILY_ITEM();
+        dummy.ResCode = (hasReward && !_conquestDailyTaken) ? 100 : 0;
+        _conquestDailyTaken = _conquestDailyTaken || hasReward;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// No season has ended for the offline server's user: 0, nothing to take.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestSeasonReward(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_SEASON_REWARD req = Unpack<eNetData.Common.REQ_CONQUEST_SEASON_REWARD>(data);
@@ -1258,24 +1760,35 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_CONQUEST_SEASON_REWARD dummy = new eNetData.Common.RES_CONQUEST_SEASON_REWARD();
+        dummy.ResCode = 0;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// The area's plunder mission starts again; the reset count goes up by one and the user's cash stays as it is.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestResetMission(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_RESET_MISSION req = Unpack<eNetData.Common.REQ_CONQUEST_RESET_MISSION>(data);
 
-        if (req == null)
+        if (req == null || DbManager.Instance._data_ConquestArea.GetData(req.MapID) == null)
         {
             return null;
         }
 
         eNetData.Common.RES_CONQUEST_RESET_MISSION dummy = new eNetData.Common.RES_CONQUEST_RESET_MISSION();
+        dummy.MapID = req.MapID;
+        dummy.ResetCount = Single<GameInfo>.Instance.Conquest.Plunder.getResetCount(req.MapID) + 1;
+        dummy.RemainCash = (int)Single<GameInfo>.Instance.User.Cash;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// The first-conquest rewards of every area count the user has reached since the last taken: how many there
+    /// were and the area count now counted as taken.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestGetReward(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_GET_REWARD req = Unpack<eNetData.Common.REQ_CONQUEST_GET_REWARD>(data);
@@ -1285,7 +1798,42 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        int taken = Single<GameInfo>.Instance.Conquest.RecvFirstRewardAreaCount;
+        int areaCount = Single<GameInfo>.Instance.Conquest.Territory.AreaCount;
         eNetData.Common.RES_CONQUEST_GET_REWARD dummy = new eNetData.Common.RES_CONQUEST_GET_REWARD();
+        dummy.RecvRewardItemCount = Array.FindAll(DbManager.Instance._data_ConquestGetReward._dataList,
+            r => r.require_totalarea > taken && r.require_totalarea <= areaCount).Length;
+        dummy.RecvFirstRewardAreaCount = Math.Max(taken, areaCount);
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ConquestLogInfo(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CONQUEST_LOG_INFO req = Unpack<eNetData.Common.REQ_CONQUEST_LOG_INFO>(data);
+
+        eNetData.Common.ConquestBattleLog log = req != null ? _conquestLogs.Find(l => l.LogID == req.LogID) : null;
+        if (log == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_CONQUEST_LOG_INFO dummy = new eNetData.Common.RES_CONQUEST_LOG_INFO();
+        dummy.Log = log;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ConquestHpRecover(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CONQUEST_HP_RECOVER req = Unpack<eNetData.Common.REQ_CONQUEST_HP_RECOVER>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_CONQUEST_HP_RECOVER dummy = new eNetData.Common.RES_CONQUEST_HP_RECOVER();
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1300,6 +1848,11 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_EXPLORE_LIST dummy = new eNetData.Common.RES_EXPLORE_LIST();
+        dummy.Floors = new List<eNetData.Common.RES_EXPLORE_LIST_DATA>();
+        foreach (Explore_BaseInfo info in DbManager.Instance._data_ExploreBaseTable._dataList)
+        {
+            dummy.Floors.Add(GetExploreFloor(info.index));
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1313,7 +1866,34 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        Explore_BaseInfo info = DbManager.Instance._data_ExploreBaseTable.getData(req.ExploreID);
+        // A floor is explored by owned heroes that explore nowhere else, for one of the client's hour tabs.
+        if (info == null || req.HeroIDX == null || req.HeroIDX.Count == 0 || req.ExploreTime <= 0
+            || !req.HeroIDX.TrueForAll(id => Single<GameInfo>.Instance.HeroInven.HasHero(id) && !Single<GameInfo>.Instance.Explore.isExploringHero(id)))
+        {
+            return null;
+        }
+
+        if (Single<GameInfo>.Instance.User.Level < info.level_require)
+        {
+            return Pack(new eNetData.Common.RES_START_EXPLORE(), eResType.ERROR_FAIL, eSubResType.ERROR_EXPLORE_NOT_ENOUGH_ACCOUNT_LEVEL);
+        }
+
+        eNetData.Common.RES_EXPLORE_LIST_DATA floor = GetExploreFloor(req.ExploreID);
+        if (floor.HeroIDX.Count > 0)
+        {
+            return Pack(new eNetData.Common.RES_START_EXPLORE(), eResType.ERROR_FAIL, eSubResType.ERROR_EXPLORE_NOT_FINISH);
+        }
+
+        floor.HeroIDX = new List<int>(req.HeroIDX);
+        floor.StartTime = GameServer.Instance.CurrentServerTime();
+        floor.EndTime = floor.StartTime + req.ExploreTime * 3600L;
+
         eNetData.Common.RES_START_EXPLORE dummy = new eNetData.Common.RES_START_EXPLORE();
+        dummy.ExploreID = floor.ExploreID;
+        dummy.HeroIDX = floor.HeroIDX;
+        dummy.StartTime = floor.StartTime;
+        dummy.EndTime = floor.EndTime;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1327,7 +1907,43 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        Explore_BaseInfo info = DbManager.Instance._data_ExploreBaseTable.getData(req.ExploreID);
+        eNetData.Common.RES_EXPLORE_LIST_DATA floor = null;
+        if (info == null || !_exploreFloors.TryGetValue(req.ExploreID, out floor) || floor.HeroIDX.Count == 0)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_END_EXPLORE dummy = new eNetData.Common.RES_END_EXPLORE();
+        dummy.ExploreID = req.ExploreID;
+        dummy.Immediately = req.Immediately;
+
+        long remainTime = floor.EndTime - GameServer.Instance.CurrentServerTime();
+        if (req.Immediately && 0 < remainTime)
+        {
+            // Finishing early costs cost_rate / 10 cash a started minute left, at most cash_count times a floor.
+            if (floor.CashCount >= info.cash_count)
+            {
+                return Pack(dummy, eResType.ERROR_FAIL, eSubResType.ERROR_NOT_ANYMORE_IMMEDIATELY_END_EXPLORE);
+            }
+
+            dummy.UsedCash = ((int)(remainTime - 1) / 60 + 1) * info.cost_rate / 10;
+            if (!Single<GameInfo>.Instance.User.HasCash(dummy.UsedCash))
+            {
+                return Pack(dummy, eResType.ERROR_BUY_FAIL, eSubResType.SUB_NONE);
+            }
+
+            ++floor.CashCount;
+        }
+        else if (0 < remainTime)
+        {
+            return Pack(dummy, eResType.ERROR_FAIL, eSubResType.ERROR_EXPLORE_NOT_FINISH);
+        }
+
+        floor.HeroIDX.Clear();
+        floor.StartTime = 0;
+        floor.EndTime = 0;
+        dummy.CashCount = floor.CashCount;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -3124,9 +3740,32 @@ public class HttpRequest_Dummy : HttpRequest
     {
         eNetData.Common.REQ_CONQUEST_SAVE_DECK req = Unpack<eNetData.Common.REQ_CONQUEST_SAVE_DECK>(data);
 
-        if (req == null)
+        if (req == null || req.DeckList == null)
         {
             return null;
+        }
+
+        // A hero deck (Type 1) holds one to five of the user's heroes, each once, each on its own place of the
+        // five by three position map.
+        if (req.Type == 1)
+        {
+            HashSet<int> heroes = new HashSet<int>();
+            HashSet<int> places = new HashSet<int>();
+
+            if (req.DeckList.Count <= 0 || req.DeckList.Count > 5)
+            {
+                return null;
+            }
+
+            foreach (eNetData.Common.DeckHero deckHero in req.DeckList)
+            {
+                if (Single<GameInfo>.Instance.HeroInven.HasHero(deckHero.HeroIndex) == false || heroes.Add(deckHero.HeroIndex) == false ||
+                    deckHero.PositionX < 0 || deckHero.PositionX >= 5 || deckHero.PositionY < 0 || deckHero.PositionY >= 3 ||
+                    places.Add(deckHero.PositionY * 5 + deckHero.PositionX) == false)
+                {
+                    return null;
+                }
+            }
         }
 
         eNetData.Common.RES_BASE dummy = new eNetData.Common.RES_BASE();
@@ -3134,6 +3773,9 @@ public class HttpRequest_Dummy : HttpRequest
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// Draws the offers when there are none or their day is over.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_GetPersuadeData(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_GET_PERSUADE_DATA req = Unpack<eNetData.Common.REQ_GET_PERSUADE_DATA>(data);
@@ -3143,11 +3785,64 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        if (_persuade == null || _persuade.NextResetTime <= GameServer.Instance.CurrentServerTime())
+        {
+            _persuade = new eNetData.Common.PersuadeData();
+            _persuade.ResetCount = 0;
+            DrawPersuadeOffers();
+        }
+
         eNetData.Common.RES_GET_PERSUADE_DATA dummy = new eNetData.Common.RES_GET_PERSUADE_DATA();
+        dummy.Data = _persuade;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// Three offers from the persuade table, each row at most once, drawn by its probability weight, for one day.
+    /// </summary>
+    private void DrawPersuadeOffers()
+    {
+        List<HeropersuadeGroupInfo> rows = new List<HeropersuadeGroupInfo>(DbManager.Instance._data_HeroPersuadeGroup._dataList);
+
+        _persuade.GameID = Single<GameInfo>.Instance.User.GameID;
+        _persuade.NextResetTime = GameServer.Instance.CurrentServerTime() + 24 * 60 * 60;
+        _persuade.PersuadeList = new List<eNetData.Common.Persuade>();
+
+        for (int no = 1; no <= 3 && rows.Count > 0; ++no)
+        {
+            int total = 0;
+            rows.ForEach(row => total += row.probability);
+
+            int pick = UnityEngine.Random.Range(0, total);
+            HeropersuadeGroupInfo info = rows[rows.Count - 1];
+
+            for (int ii = 0; ii < rows.Count; ++ii)
+            {
+                if (pick < rows[ii].probability)
+                {
+                    info = rows[ii];
+                    break;
+                }
+                pick -= rows[ii].probability;
+            }
+            rows.Remove(info);
+
+            eNetData.Common.Persuade persuade = new eNetData.Common.Persuade();
+            persuade.No = no;
+            persuade.PersuadeGroup = info.group;
+            persuade.PersuadeGroupIndex = info.index;
+            persuade.Count = 0;
+            persuade.IsPersuaded = false;
+
+            _persuade.PersuadeList.Add(persuade);
+        }
+    }
+
+    /// <summary>
+    /// New offers for cash: ResCode 0 without the refresh count's price, 1 past the VIP level's refreshes a day, 10
+    /// when there are no offers to replace.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ResetPersuadeData(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_RESET_PERSUADE_DATA req = Unpack<eNetData.Common.REQ_RESET_PERSUADE_DATA>(data);
@@ -3158,24 +3853,126 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_RESET_PERSUADE_DATA dummy = new eNetData.Common.RES_RESET_PERSUADE_DATA();
-        dummy.ResCode = 100;
+        Vip_TableInfo vipInfo = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+
+        if (_persuade == null || _persuade.NextResetTime <= GameServer.Instance.CurrentServerTime())
+        {
+            dummy.ResCode = 10;
+        }
+        else if (vipInfo == null || _persuade.ResetCount >= vipInfo.HeroPersuade_Reset)
+        {
+            dummy.ResCode = 1;
+        }
+        else if (Single<GameInfo>.Instance.User.HasCash(DbManager.Instance._data_BuyCountCost.GetHeroPersuadeRefreshCost(_persuade.ResetCount)) == false)
+        {
+            dummy.ResCode = 0;
+        }
+        else
+        {
+            DrawPersuadeOffers();
+            _persuade.ResetCount += 1;
+
+            dummy.ResCode = 100;
+            dummy.Data = _persuade;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// A persuasion of an offer not yet won: for cash it always succeeds; for gold, at the attempt count's price, it
+    /// succeeds by that attempt's probability and a failure raises the count. A success brings the offer's soul
+    /// stones; a failure answers without item lists.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_TryPersuade(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_TRY_PERSUADE req = Unpack<eNetData.Common.REQ_TRY_PERSUADE>(data);
 
-        if (req == null)
+        if (req == null || _persuade == null)
         {
             return null;
+        }
+
+        eNetData.Common.Persuade persuade = _persuade.PersuadeList.Find(offer => offer.No == req.No);
+        HeropersuadeGroupInfo info = (persuade != null) ? DbManager.Instance._data_HeroPersuadeGroup.GetData(persuade.PersuadeGroupIndex) : null;
+
+        if (info == null || persuade.IsPersuaded)
+        {
+            return null;
+        }
+
+        int[] goldCost = { info.persuade1_gold, info.persuade2_gold, info.persuade3_gold };
+        int[] goldProbability = { info.persuade1_probability, info.persuade2_probability, info.persuade3_probability };
+        int attempt = Mathf.Min(persuade.Count, goldCost.Length - 1);
+        bool success;
+
+        if (req.IsInstantly)
+        {
+            if (Single<GameInfo>.Instance.User.HasCash(info.persuade_cashCost) == false)
+            {
+                return null;
+            }
+            success = true;
+        }
+        else
+        {
+            if (Single<GameInfo>.Instance.User.HasGold(goldCost[attempt]) == false)
+            {
+                return null;
+            }
+            success = UnityEngine.Random.Range(0, 100) < goldProbability[attempt];
         }
 
         eNetData.Common.RES_TRY_PERSUADE dummy = new eNetData.Common.RES_TRY_PERSUADE();
         dummy.ResCode = 100;
 
+        if (success)
+        {
+            persuade.IsPersuaded = true;
+
+            ItemInfo stoneInfo = DbManager.Instance._data_Item_List.GetData(info.item_index);
+
+            eNetData.Common.GameItemData itemData = new eNetData.Common.GameItemData();
+            itemData.ItemType = info.item_type;
+            itemData.ItemCount = info.item_value;
+            itemData.ItemCode = info.item_index.ToString();
+
+            dummy.ItemDataList = new List<eNetData.Common.GameItemData>();
+            dummy.ItemDataList.Add(itemData);
+            dummy.ResItemList = new List<eNetData.Common.Item>();
+
+            if (stoneInfo != null)
+            {
+                dummy.ResItemList.Add(AddedToStack(stoneInfo, info.item_value));
+            }
+        }
+        else if (req.IsInstantly == false)
+        {
+            persuade.Count += 1;
+        }
+
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The item that count more of a kind make: the stack already held grown, or a new item.
+    /// </summary>
+    private eNetData.Common.Item AddedToStack(ItemInfo itemInfo, int count)
+    {
+        ItemSlot stack = Single<GameInfo>.Instance.ItemInven.GetItem_byItemIndex(itemInfo.index);
+        bool held = stack != null && stack.IsEmpty() == false;
+
+        eNetData.Common.Item item = new eNetData.Common.Item();
+        item.ID = held ? stack.ItemID : CreateItemKey();
+        item.ItemIDX = itemInfo.index;
+        item.ItemType = (int)itemInfo.type;
+        item.Count = (held ? stack.Amount : 0) + count;
+        item.Grade = 1;
+        item.EnchantLevel = 1;
+        item.SocketNum = 0;
+        item.StatList = new List<eNetData.Common.ItemStatData>();
+
+        return item;
     }
 
     private eNetData.Common.RES_BASE dummy_EquipItem(eNetData.Common.REQ_DATA data)
@@ -3245,7 +4042,35 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        ItemSlot target = FindEquipment(req.HeroID, req.TargetItemID);
+
+        if (target == null || target.IsEmpty() == true || req.MaterialItemIDList == null || req.MaterialItemIDList.Count <= 0)
+        {
+            return null;
+        }
+
+        // Each material comes from the bag and costs its own infuse price.
+        int cost = 0;
+
+        for (int ii = 0; ii < req.MaterialItemIDList.Count; ++ii)
+        {
+            ItemSlot material = Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(req.MaterialItemIDList[ii]);
+
+            if (material == null || material.IsEmpty() == true || material.ItemID == target.ItemID)
+            {
+                return null;
+            }
+
+            cost += material.GetCostForMaterial();
+        }
+
+        if (Single<GameInfo>.Instance.User.HasGold(cost) == false)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_ENCHANT_EQUIPMENT dummy = new eNetData.Common.RES_ENCHANT_EQUIPMENT();
+        dummy.RemainGold = Single<GameInfo>.Instance.User.Gold - cost;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -3259,7 +4084,289 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        ItemSummonInfo info = null;
+
+        foreach (ItemSummonInfo row in DbManager.Instance._data_ItemSummon._dataList)
+        {
+            if (row.summon_index == req.SummonIndex)
+            {
+                info = row;
+            }
+        }
+
+        if (info == null)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_SUMMON_ITEM dummy = new eNetData.Common.RES_SUMMON_ITEM();
+
+        if (req.IsFree == true)
+        {
+            // A free summon is refused once the day's free count is used.
+            eNetData.Common.FreeSummonInfo used = Single<GameInfo>.Instance.ItemSummon.GetUserFreeSummonInfo_BySummonIndex(info.summon_index);
+
+            if (info.freesummon_count <= 0 || (used != null && used.SummonCount >= info.freesummon_count))
+            {
+                return null;
+            }
+        }
+        else
+        {
+            // The same price the client takes off after the answer: ResCode 0 is short of gold,
+            // 1 short of cash.
+            int price = (req.IsOneTime == true)
+                ? (req.isDiscount == true ? info.requireitem_value1 / 2 : (req.isRetry == true ? info.retry_Cost_Value1 : info.requireitem_value1))
+                : (req.isRetry == true ? info.retry_Cost_Value10 : info.requireitem_value10);
+
+            if (Single<GameInfo>.Instance.ItemSummon.CheckCost((eDetailItemType)info.requireitem_type, price) == false)
+            {
+                dummy.ResCode = ((eDetailItemType)info.requireitem_type == eDetailItemType.Cash) ? 1 : 0;
+
+                return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+            }
+        }
+
+        List<ItemSummon_RewardGroupInfo> group = new List<ItemSummon_RewardGroupInfo>();
+        int totalChance = 0;
+
+        foreach (ItemSummon_RewardGroupInfo row in DbManager.Instance._data_ItemSummon_RewardGroup._dataList)
+        {
+            if (row.index == info.rewarditem_groupid && row.chance > 0)
+            {
+                group.Add(row);
+                totalChance += row.chance;
+            }
+        }
+
+        if (group.Count <= 0)
+        {
+            return null;
+        }
+
+        dummy.AddedItemList = new List<eNetData.Common.Item>();
+        dummy.ItemDataList = new List<eNetData.Common.GameItemData>();
+
+        // Each draw picks one row of the reward group, weighted by its chance.
+        for (int ii = 0; ii < (req.IsOneTime == true ? 1 : 10); ++ii)
+        {
+            int pick = UnityEngine.Random.Range(0, totalChance);
+            ItemSummon_RewardGroupInfo reward = group[group.Count - 1];
+
+            foreach (ItemSummon_RewardGroupInfo row in group)
+            {
+                if (pick < row.chance)
+                {
+                    reward = row;
+                    break;
+                }
+
+                pick -= row.chance;
+            }
+
+            ItemInfo itemInfo = DbManager.Instance._data_Item_List.GetData(reward.reward_index);
+
+            if (itemInfo == null)
+            {
+                return null;
+            }
+
+            eNetData.Common.Item item = new eNetData.Common.Item();
+            item.ID = CreateItemKey();
+            item.ItemIDX = itemInfo.index;
+            item.ItemType = (int)itemInfo.type;
+            item.Count = reward.reward_value;
+            item.Grade = (int)itemInfo.grade;
+            item.EnchantLevel = 1;
+            item.SocketNum = SocketCount(itemInfo.index);
+            item.StatList = new List<eNetData.Common.ItemStatData>();
+            dummy.AddedItemList.Add(item);
+
+            eNetData.Common.GameItemData itemData = new eNetData.Common.GameItemData();
+            itemData.ItemCode = itemInfo.index.ToString();
+            itemData.ItemType = (int)itemInfo.type;
+            itemData.ItemCount = reward.reward_value;
+            dummy.ItemDataList.Add(itemData);
+        }
+
+        dummy.ResCode = 100;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ItemUse(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_ITEM_USE req = Unpack<eNetData.Common.REQ_ITEM_USE>(data);
+
+        if (req == null || req.UseInfo == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_ITEM_USE dummy = new eNetData.Common.RES_ITEM_USE();
+        dummy.ResCode = UseItemResultCode.UseItemCode_OK;
+
+        // Each use gives what its row's use function names, use_function_value per item used; an
+        // item the server can't use answers code 1.
+        for (int ii = 0; ii < req.UseInfo.Count; ++ii)
+        {
+            eNetData.Common.ItemUseData useData = req.UseInfo[ii];
+            ItemSlot item = Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(useData.ItemID);
+
+            if (item == null || item.IsEmpty() == true || item.Amount < useData.Count)
+            {
+                return null;
+            }
+
+            ItemInfo itemInfo = item.GetItemInfo();
+            int value = itemInfo.use_function_value * useData.Count;
+
+            switch (itemInfo.use_function_type)
+            {
+                case eItemUseType.IncreaseGold:
+                    dummy.AddGold += value;
+                    break;
+                case eItemUseType.IncreaseStamina:
+                    dummy.AddStamina += value;
+                    break;
+                case eItemUseType.IncreaseCash:
+                    dummy.AddCash += value;
+                    break;
+                case eItemUseType.IncreaseUserExp:
+                case eItemUseType.IncreaseHeroExp:
+                    dummy.AddExp += value;
+                    break;
+                case eItemUseType.ChargeSkillPoint:
+                    dummy.AddSkillPoint += value;
+                    break;
+                default:
+                    dummy.ResCode = 1;
+                    break;
+            }
+        }
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_TakeOffItem(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_TAKE_OFF_ITEM req = Unpack<eNetData.Common.REQ_TAKE_OFF_ITEM>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        HeroSlot hero = Single<GameInfo>.Instance.HeroInven.GetHero_ByKey(req.HeroID);
+        ItemSlot item = FindEquipment(req.HeroID, req.ItemID);
+
+        // The bag needs room, and the user the take-off price.
+        if (hero == null || item == null || Single<GameInfo>.Instance.ItemInven.HasEmptySlot(1) == false ||
+            Single<GameInfo>.Instance.User.HasGold(Single<GameInfo>.Instance.IGrade.GetRemoveEquipCost(item)) == false)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_TAKE_OFF_ITEM dummy = new eNetData.Common.RES_TAKE_OFF_ITEM();
+        dummy.AddedItem = item.CloneServerData();
+        dummy.Hero = hero.CloneServerData();
+        dummy.Hero.ItemSlot.RemoveAll(worn => worn.ID == req.ItemID);
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_AttachSocket(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_ATTACH_SOCKET req = Unpack<eNetData.Common.REQ_ATTACH_SOCKET>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        ItemSlot equipment = FindEquipment(req.HeroID, req.EquipmentItemID);
+        ItemSlot socket = Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(req.SocketItemID);
+
+        if (equipment == null || equipment.GetSocketAt(req.SlotNum) == null ||
+            socket == null || socket.IsEmpty() == true || socket.GetItemInfo().sortType != eItemCategory.Socket)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_ATTACH_SOCKET dummy = new eNetData.Common.RES_ATTACH_SOCKET();
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ItemCombine(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_ITEM_COMBINE req = Unpack<eNetData.Common.REQ_ITEM_COMBINE>(data);
+
+        if (req == null || req.TargetList == null || req.TargetList.Count < 2)
+        {
+            return null;
+        }
+
+        // The target first, then the material from the bag, which must be the item its composite
+        // row asks for.
+        ItemSlot target = FindEquipment(req.HeroID, req.TargetList[0]);
+        ItemSlot material = Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(req.TargetList[1]);
+
+        if (target == null || material == null || material.IsEmpty() == true || material.ItemID == target.ItemID)
+        {
+            return null;
+        }
+
+        Single<GameInfo>.Instance.IMix.Initialize();
+        ItemMixData mix = Single<GameInfo>.Instance.IMix.GetData(target.ItemIndex, (int)eItemEnchantType.ITEM_COMPOSITE);
+
+        if (mix == null || mix.GetInfo().mix_item_index != material.ItemIndex ||
+            Single<GameInfo>.Instance.User.HasGold(target.GetCostComposite()) == false)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_ITEM_COMBINE dummy = new eNetData.Common.RES_ITEM_COMBINE();
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ItemUpgrade(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_UPGRADE_ITEM req = Unpack<eNetData.Common.REQ_UPGRADE_ITEM>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        ItemSlot target = FindEquipment(req.HeroID, req.ItemID);
+
+        if (target == null)
+        {
+            return null;
+        }
+
+        Single<GameInfo>.Instance.IMix.Initialize();
+        ItemMixData mix = Single<GameInfo>.Instance.IMix.GetData(target.ItemIndex, (int)eItemEnchantType.ITEM_PROMOTION);
+        int cost = target.GetCostPromotion();
+
+        if (mix == null || Single<GameInfo>.Instance.User.HasGold(cost) == false)
+        {
+            return null;
+        }
+
+        // The promotion row's materials, taken from the bag's stacks in order.
+        List<eNetData.Common.ItemUseData> useList = Single<GameInfo>.Instance.ItemInven.GetItemUseDataList_ByReqItemAmount(mix.GetInfo().mix_item_index, mix.GetInfo().mix_item_value);
+
+        if (mix.GetInfo().mix_item_value > 0 && useList.Count <= 0)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_UPGRADE_ITEM dummy = new eNetData.Common.RES_UPGRADE_ITEM();
+        dummy.RemainGold = Single<GameInfo>.Instance.User.Gold - cost;
+        dummy.UseList = useList;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -3503,7 +4610,20 @@ public class HttpRequest_Dummy : HttpRequest
         item.StatList = new List<eNetData.Common.ItemStatData>();
 
         eNetData.Common.RES_SHOPITEMBUY dummy = new eNetData.Common.RES_SHOPITEMBUY();
-        dummy.ResCode = 100;
+
+        // Real-money products are bought through billing; a game-money price must be covered by what the user holds.
+        int price = shopItem.Info.buy_itemvalue;
+        if (shopItem.Info.PayType_Money()
+            || (shopItem.Info.buy_item_type == eDetailItemType.Cash && !Single<GameInfo>.Instance.User.HasCash(price))
+            || (shopItem.Info.buy_item_type == eDetailItemType.Gold && Single<GameInfo>.Instance.User.Gold < price))
+        {
+            return Pack(dummy, eResType.ERROR_BUY_FAIL, eSubResType.SUB_NONE);
+        }
+
+        int buyCount = 0;
+        _shopBuyCounts.TryGetValue(req.ShopCode, out buyCount);
+        _shopBuyCounts[req.ShopCode] = buyCount + 1;
+        dummy.ResCode = (int)eRESULTCODE.SUCCESS_SHOP_ITEM_BUY;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -3525,13 +4645,156 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        int lastSkillPt = Single<GameInfo>.Instance.Skill.SkillPoint;
-        int lastGold = Single<GameInfo>.Instance.User.Gold;
+        // The skill must be the hero's, below the level table's top and the hero's enchant cap, and the next level's
+        // gold and one skill point must be held.
+        SkillSlot skill = hero.GetSkill(req.SkillIndex);
+        SKill_LevelInfo levelInfo = (skill != null) ? DbManager.Instance._data_SkillLevel.GetData(skill.Level + 1) : null;
+
+        if (levelInfo == null || skill.Level >= DbManager.Instance._data_Hero_EnchantBase.GetLimitSkillLevel(hero.EnchantLevel) ||
+            Single<GameInfo>.Instance.Skill.HasSkillPoint() == false || Single<GameInfo>.Instance.User.HasGold(levelInfo.requireGold) == false)
+        {
+            return null;
+        }
+
+        int lastSkillPt = Single<GameInfo>.Instance.Skill.SkillPoint - 1;
+        int lastGold = Single<GameInfo>.Instance.User.Gold - levelInfo.requireGold;
 
         eNetData.Common.RES_SKILL_LEVEL_UP dummy = new eNetData.Common.RES_SKILL_LEVEL_UP();
-        // Both values are the current ones, so the client sees no change in skill points or gold.
+        // What is left after paying one skill point and the next level's gold.
         dummy.LastSkillPt = lastSkillPt;
         dummy.LastGold = lastGold;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The new master must be an owned hero: the key and the table index name the same one.
+    /// </summary>
+    private eNetData.Common.RES_BASE dummy_ChangeMasterHero(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CHANGE_MASTER_HERO req = Unpack<eNetData.Common.REQ_CHANGE_MASTER_HERO>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        HeroSlot hero = Single<GameInfo>.Instance.HeroInven.GetHero_ByKey(req.NextID);
+
+        if (hero == null || hero.IsEmpty() || hero.HeroID != req.MasterHeroIDX)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_BASE dummy = new eNetData.Common.RES_BASE();
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// Sells a hero's soul stones for cash: the purchase count's price from the buy cost table, up to the VIP level's
+    /// purchases a day. One purchase brings the stones the hero's next grade needs, added to the stack already held.
+    /// </summary>
+    private eNetData.Common.RES_BASE dummy_HeroPieceGotcha(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_HERO_PIECE_GOTCHA req = Unpack<eNetData.Common.REQ_HERO_PIECE_GOTCHA>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        HeroSlot hero = Single<GameInfo>.Instance.HeroInven.all_GetHero(req.HeroIndex);
+
+        if (hero == null || hero.IsEmpty() || hero.SlotHeroInfo == null)
+        {
+            return null;
+        }
+
+        ItemInfo pieceInfo = DbManager.Instance._data_Item_List.GetData(hero.SlotHeroInfo.hero_piece_item);
+        int nextGrade = DbManager.Instance._data_Hero_Grade.GetNextGrade(hero.SlotHeroInfo.grade_index, hero.Grade);
+        int addedCount = DbManager.Instance._data_Hero_Grade.GetRequiredSoulStone(hero.SlotHeroInfo.grade_index, nextGrade);
+
+        int purchaseCount = Single<GameInfo>.Instance.HeroInven.SoulStonePurchaseInfo.GetPurchaseCountByHeroIndex(req.HeroIndex);
+        int cashCost = DbManager.Instance._data_BuyCountCost.GetChargeSoulStoneCost(purchaseCount);
+        Vip_TableInfo vipInfo = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+
+        if (pieceInfo == null || addedCount <= 0 || vipInfo == null || purchaseCount >= vipInfo.HeroBuy ||
+            Single<GameInfo>.Instance.User.HasCash(cashCost) == false)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_HERO_PEICE_GOTCHA dummy = new eNetData.Common.RES_HERO_PEICE_GOTCHA();
+        dummy.Gotcha = new eNetData.Common.HeroPieceGotcha();
+        dummy.Gotcha.HeroIndex = req.HeroIndex;
+        dummy.Gotcha.Count = purchaseCount + 1;
+        dummy.Gotcha.NextResetTime = GameServer.Instance.CurrentServerTime() + 24 * 60 * 60;
+        dummy.AddedItemList = new List<eNetData.Common.Item>();
+        dummy.AddedItemList.Add(AddedToStack(pieceInfo, addedCount));
+        dummy.AddedCount = addedCount;
+        dummy.RemainCash = Single<GameInfo>.Instance.User.Cash - cashCost;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// Refills the skill points to the user level's limit for cash, only once none are left, at the buy count's price
+    /// and up to the VIP level's charges.
+    /// </summary>
+    private eNetData.Common.RES_BASE dummy_SkillPointCharge(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_SKILL_POINT_CHARGE req = Unpack<eNetData.Common.REQ_SKILL_POINT_CHARGE>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        int buyCount = Single<GameInfo>.Instance.Skill.SkillPointBuyCount;
+        int cashCost = DbManager.Instance._data_BuyCountCost.GetChargeSkillPointCost(buyCount);
+        Vip_TableInfo vipInfo = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+
+        if (Single<GameInfo>.Instance.Skill.HasSkillPoint() || vipInfo == null || buyCount >= vipInfo.skillPoint ||
+            Single<GameInfo>.Instance.User.HasCash(cashCost) == false)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_SKILL_POINT_CHARGE dummy = new eNetData.Common.RES_SKILL_POINT_CHARGE();
+        dummy.SkillPoint = Single<GameInfo>.Instance.Skill.MaxSkillPoint;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// A wake-up reward is the owned hero's next history step after the one claimed, once its enchant level has
+    /// reached that step.
+    /// </summary>
+    private eNetData.Common.RES_BASE dummy_HeroWakeupReward(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_HERO_WAKEUP_REWARD req = Unpack<eNetData.Common.REQ_HERO_WAKEUP_REWARD>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        HeroSlot hero = Single<GameInfo>.Instance.HeroInven.GetHero(req.HeroID);
+
+        if (hero == null || hero.IsEmpty())
+        {
+            return null;
+        }
+
+        HistoryRewardInfo reward = DbManager.Instance._data_HistoryReward.getNextData(hero.HeroID, hero.EnchantRewardStep);
+
+        if (reward == null || reward.HistoryReward_Enchant != req.WakeUpStepIndex || hero.EnchantLevel < reward.HistoryReward_Enchant)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_BASE dummy = new eNetData.Common.RES_BASE();
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -3589,6 +4852,50 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_START_TRADE dummy = new eNetData.Common.RES_START_TRADE();
+        dummy.SourceItemDatas = new List<eNetData.Common.ItemUseData>();
+
+        // Exactly 10 soul stones, each taken from what the user holds, and the table's gold.
+        int stoneCount = 0;
+        foreach (eNetData.Common.REQ_START_TRADE_DATA trade in req.Datas ?? new List<eNetData.Common.REQ_START_TRADE_DATA>())
+        {
+            ItemInfo stone = DbManager.Instance._data_Item_List.GetData(trade.ItemId);
+            List<eNetData.Common.ItemUseData> use = Single<GameInfo>.Instance.ItemInven.GetItemUseDataList_ByReqItemAmount(trade.ItemId, trade.TradeCount);
+            if (stone == null || stone.type != eDetailItemType.SoulStone || trade.TradeCount <= 0 || use.Count == 0)
+            {
+                return Pack(dummy, eResType.ERROR_FAIL, eSubResType.TradeUILackPiece);
+            }
+
+            dummy.SourceItemDatas.AddRange(use);
+            stoneCount += trade.TradeCount;
+        }
+
+        TradeInfo tradeInfo = DbManager.Instance._data_TradeTable.getData();
+        if (stoneCount != 10)
+        {
+            return Pack(dummy, eResType.ERROR_FAIL, eSubResType.TradeUILackPiece);
+        }
+        if (Single<GameInfo>.Instance.User.Gold < tradeInfo.gold_cost)
+        {
+            return Pack(dummy, eResType.ERROR_FAIL, eSubResType.TradeUILackGold);
+        }
+
+        // The reward is one of the soul stones, as many as the table's range (raised by the boost's) gives.
+        List<ItemInfo> stones = new List<ItemInfo>(DbManager.Instance._data_Item_List._dataList).FindAll(x => x.type == eDetailItemType.SoulStone);
+        ItemInfo rewardInfo = stones[UnityEngine.Random.Range(0, stones.Count)];
+        dummy.RewardItemCount = req.IsBoost
+            ? UnityEngine.Random.Range(tradeInfo.reward_count_min + tradeInfo.boost_min, tradeInfo.reward_count_max + tradeInfo.boost_max + 1)
+            : UnityEngine.Random.Range(tradeInfo.reward_count_min, tradeInfo.reward_count_max + 1);
+
+        // The reward joins the user's stack of that stone (whose count the used stones then lower) or starts one.
+        ItemSlot owned = Single<GameInfo>.Instance.ItemInven.GetItem_byItemIndex(rewardInfo.index);
+        dummy.RewardItem = new eNetData.Common.Item();
+        dummy.RewardItem.ID = (owned != null) ? owned.ItemID : CreateItemKey();
+        dummy.RewardItem.ItemIDX = rewardInfo.index;
+        dummy.RewardItem.Count = ((owned != null) ? (int)owned.Amount : 0) + dummy.RewardItemCount;
+        dummy.RewardItem.Grade = 1;
+        dummy.RewardItem.EnchantLevel = 1;
+        dummy.RewardItem.StatList = new List<eNetData.Common.ItemStatData>();
+        dummy.LastGold = Single<GameInfo>.Instance.User.Gold - tradeInfo.gold_cost;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -3606,6 +4913,137 @@ public class HttpRequest_Dummy : HttpRequest
         eNetData.Common.REQ_TUTORIAL dummy = new eNetData.Common.REQ_TUTORIAL();
         dummy.Step = 0;
         dummy.State = 0;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The floor's state, a new idle one on first use.
+    /// </summary>
+    private eNetData.Common.RES_EXPLORE_LIST_DATA GetExploreFloor(int exploreID)
+    {
+        eNetData.Common.RES_EXPLORE_LIST_DATA floor = null;
+        if (!_exploreFloors.TryGetValue(exploreID, out floor))
+        {
+            floor = new eNetData.Common.RES_EXPLORE_LIST_DATA();
+            floor.ExploreID = exploreID;
+            floor.HeroIDX = new List<int>();
+            _exploreFloors.Add(exploreID, floor);
+        }
+
+        return floor;
+    }
+
+    /// <summary>
+    /// The content shop of a type, its selling list made from the table on first use.
+    /// </summary>
+    private eNetData.Common.ContentShop GetContentShop(int shopType)
+    {
+        eNetData.Common.ContentShop shop = null;
+        if (!_contentShops.TryGetValue(shopType, out shop))
+        {
+            shop = new eNetData.Common.ContentShop();
+            shop.ShopType = shopType;
+            FillContentShop(shop);
+            _contentShops.Add(shopType, shop);
+        }
+
+        return shop;
+    }
+
+    /// <summary>
+    /// Puts every table row of the shop's type on sale, priced by the row, and sets the next reset a day on.
+    /// </summary>
+    private void FillContentShop(eNetData.Common.ContentShop shop)
+    {
+        shop.ResetTimeTs = GameServer.Instance.CurrentServerTime() + 86400;
+        shop.SellingList = new List<eNetData.Common.GameItemData>();
+        foreach (SHOP_ContentsInfo info in DbManager.Instance._data_SHOP_Contents._dataList)
+        {
+            if (info.contents_type != shop.ShopType)
+            {
+                continue;
+            }
+
+            eNetData.Common.GameItemData item = new eNetData.Common.GameItemData();
+            item.ItemType = info.item_type;
+            item.ItemCode = info.item_index.ToString();
+            item.ItemCount = info.item_value;
+            item.TempValue = info.buy_itemvalue;
+            shop.SellingList.Add(item);
+        }
+    }
+
+    private eNetData.Common.RES_BASE dummy_ContentShopRefresh(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CONTENTSHOP_REFRESH req = Unpack<eNetData.Common.REQ_CONTENTSHOP_REFRESH>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.ContentShop shop = GetContentShop(req.Type);
+        eNetData.Common.RES_CONTENTSHOP_REFRESH dummy = new eNetData.Common.RES_CONTENTSHOP_REFRESH();
+
+        // A paid refresh costs the cash of the refreshes already paid, as many times a day as the VIP level allows.
+        if (!req.Free)
+        {
+            Vip_TableInfo vipInfo = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+            int cost = Single<GameInfo>.Instance.ContentShopDat.GetRefreshCost(shop.RefreshCount);
+            if (vipInfo == null || shop.RefreshCount >= vipInfo.shop_reset || !Single<GameInfo>.Instance.User.HasCash(cost))
+            {
+                return Pack(dummy, eResType.ERROR_BUY_FAIL, eSubResType.SUB_NONE);
+            }
+
+            ++shop.RefreshCount;
+        }
+
+        FillContentShop(shop);
+        dummy.NewData = shop;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ContentShopBuy(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CONTENTSHOP_BUY req = Unpack<eNetData.Common.REQ_CONTENTSHOP_BUY>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.ContentShop shop = GetContentShop(req.Type);
+        eNetData.Common.RES_CONTENTSHOP_BUY dummy = new eNetData.Common.RES_CONTENTSHOP_BUY();
+
+        // A slot that is gone, sold or holds another item: ResCode 0 hands the client the list as it stands.
+        eNetData.Common.GameItemData item = (0 <= req.Index && req.Index < shop.SellingList.Count) ? shop.SellingList[req.Index] : null;
+        if (item == null || item.TempValue == 0 || item.ItemCode != req.ItemCode.ToString())
+        {
+            dummy.ResCode = 0;
+            dummy.NewData = shop;
+            return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+        }
+
+        // The price is paid in the shop's medal, from the user's medal stacks.
+        eDetailItemType medalType = eDetailItemType.None;
+        switch ((eNetData.Common.eContentsType)req.Type)
+        {
+            case eNetData.Common.eContentsType.ConquestShop: medalType = eDetailItemType.ConquestMedal; break;
+            case eNetData.Common.eContentsType.ArenaShop: medalType = eDetailItemType.ArenaMedal; break;
+            case eNetData.Common.eContentsType.AllianceShop: medalType = eDetailItemType.AllianceMedal; break;
+            case eNetData.Common.eContentsType.GuildShop: medalType = eDetailItemType.GuildMedal; break;
+        }
+        ItemSlot medal = Single<GameInfo>.Instance.ItemInven.GetItem_byItemType(medalType);
+        dummy.UseList = (medal != null) ? Single<GameInfo>.Instance.ItemInven.GetItemUseDataList_ByReqItemAmount(medal.ItemIndex, item.TempValue) : null;
+        if (dummy.UseList == null || dummy.UseList.Count == 0)
+        {
+            return Pack(dummy, eResType.ERROR_BUY_FAIL, eSubResType.SUB_NONE);
+        }
+
+        item.TempValue = 0;
+        dummy.ResCode = (int)eRESULTCODE.SUCCESS_SHOP_ITEM_BUY;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

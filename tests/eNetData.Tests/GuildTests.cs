@@ -322,7 +322,8 @@ namespace eNetData.Tests
 
 		// Once the battle is on, the player enters, picks the first guard, sets an attack deck of four heroes and
 		// starts: the battle plays (the auto button each turn) to its end, the server takes the result and the won
-		// stronghold's points come off the enemy; back in the territory the page's reward is taken.
+		// stronghold's points come off the enemy; the result's exit leads back to the territory, where the page's
+		// reward is taken.
 		[Fact]
 		public void AGuildBattleIsMatchedPlayedAndRewarded()
 		{
@@ -341,6 +342,9 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap GuildBattleMatchingUI.OnClick_HeroManagement");
 				for (int i = 1; i <= 4; i++)
 					PlayerCommands.Do("tap TroopOrganizationUIHeroInvenItem.OnClick " + i);
+				// The position map puts each hero on a place of its own.
+				PlayerCommands.Do("tap GuildBattleGuardDeckUI.OpenGuardHeroPosUI");
+				PlayerCommands.Do("tap HeroPosInfoUI.CloseUI");
 				PlayerCommands.Do("tap GuildBattleGuardDeckUI.OnClick_SaveArmy");
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				PlayerCommands.Do("tap GuildBattleFightUI.OnClick_EntBattle");
@@ -366,9 +370,8 @@ namespace eNetData.Tests
 				Assert.Equal(900, end.NewEnemyBattlePoint);
 				Assert.True(Game.GuildBattle.GuildBattleEnterData.isDefeated("OtherGuild5_1"));
 
-				// The way back that the result panel's exit takes.
-				ns.Single<SceneManager>.Instance.ChangeScene(eScene.Territory, null);
-				PlayerCommands.Settle();
+				PlayerCommands.Do("tap BattleResultPanel.OnBattleExit");
+				Assert.Equal(GameScenes.Territory, PlayerHost.CurrentScene);
 				PlayerCommands.Do("tap Structure.OpenUI BD_GUILD");
 				PlayerCommands.Do("tap GuildUI.OnClick_GuildBattlePage");
 				Assert.Equal("win_lose_draw(1, 0, 0)", Open<GuildBattlePage>()._GuildBattleScoreLabel.text);

@@ -49,6 +49,29 @@ public class BattleResultPanel : BattleUI_Element
 	/// </summary>
 	public void OnBattleExit_ReChallenge()
 	{
-		PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo);
+		PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo, eBattleExitType.RECHALLENGE);
+	}
+
+	/// <summary>
+	/// Leaves the adventure battle for the territory with its result; the next stage's detail or the
+	/// stage page opens there. A guild battle goes back to its fight dialog.
+	/// </summary>
+	public void OnBattleExit()
+	{
+		scBattle battle = ns.Single<SceneManager>.Instance.CurrScene as scBattle;
+		if (battle != null && battle._battleSceneInfo._battleMode == BattleMode.GUILD_BATTLE)
+			PauseMenuPanel.Process_GuildBattle_Cancel(_resultInfo);
+		else
+			PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo);
+	}
+
+	public void OnBattleExit_NextDungeon()
+	{
+		PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo, eBattleExitType.NEXTDUNGEON);
+	}
+
+	public void OnBattleExit_StagePage()
+	{
+		PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo, eBattleExitType.STAGEPAGE);
 	}
 }
