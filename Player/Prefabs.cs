@@ -53,6 +53,7 @@ public static partial class GamePrefabs
 		RegisterAdventure();
 		RegisterConquest();
 		RegisterAccount();
+		RegisterGuild();
 	}
 
 	/// <summary>The prefab of a path under Prefabs/ whose name gives a class of the game: that class, filled.</summary>

@@ -195,6 +195,19 @@ public class HttpRequest_Dummy : HttpRequest
             _creators.Add(eHttpRequestUrl.WcConquestGetReward, dummy_ConquestGetReward);
             _creators.Add(eHttpRequestUrl.WcConquestLogInfo, dummy_ConquestLogInfo);
             _creators.Add(eHttpRequestUrl.WcConquestHpRecover, dummy_ConquestHpRecover);
+
+            // guild
+            _creators.Add(eHttpRequestUrl.WcSearchGuild, dummy_SearchGuild);
+            _creators.Add(eHttpRequestUrl.WcUpgradeGuildBuff, dummy_UpgradeGuildBuff);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleInfo, dummy_GuildBattleInfo);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleApply, dummy_GuildBattleApply);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleEnter, dummy_GuildBattleEnter);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleStart, dummy_GuildBattleStart);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleEnd, dummy_GuildBattleEnd);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleSelectUnit, dummy_GuildBattleSelectUnit);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleResetUnit, dummy_GuildBattleResetUnit);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleSetDeck, dummy_GuildBattleSetDeck);
+            _creators.Add(eHttpRequestUrl.WcGuildBattleReward, dummy_GuildBattleReward);
         }
     }
 
@@ -912,6 +925,18 @@ public class HttpRequest_Dummy : HttpRequest
                     growthPackage.DataList.Add(Package1);
 
                     dummy.ResData1 = NSJson.Serialize(growthPackage);
+                }
+                break;
+            case eNetData.Common.eGetGameDataType.GUILD_REQUEST:
+                {
+                    // The requests to join the own guild that it holds, with the requesters.
+                    eNetData.Common.GameDataArray<eNetData.Common.GuildRequest> requests = new eNetData.Common.GameDataArray<eNetData.Common.GuildRequest>();
+                    eNetData.Common.GameDataArray<eNetData.Common.GuildUserInfo> users = new eNetData.Common.GameDataArray<eNetData.Common.GuildUserInfo>();
+                    requests.DataList = Single<GameInfo>.Instance.MyGuild.GuildRequestList;
+                    users.DataList = Single<GameInfo>.Instance.MyGuild.GuildRequestUserList;
+
+                    dummy.ResData1 = NSJson.Serialize(requests);
+                    dummy.ResData2 = NSJson.Serialize(users);
                 }
                 break;
             case eNetData.Common.eGetGameDataType.TIME:
@@ -2166,6 +2191,253 @@ public class HttpRequest_Dummy : HttpRequest
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// The guilds of the offline server other than the player's own, made on first use: five
+    /// guilds keyed "10" to "14" with 4900 down to 4896 points, taking members at once or by
+    /// request in turn, each with as many members as its number, the first of them its master.
+    /// The player's own guild is the one GameInfo.MyGuild holds.
+    /// </summary>
+    private List<eNetData.Common.Guild> _otherGuilds = null;
+
+    /// <summary>
+    /// Keys of the guilds the player makes, from "1" up, per instance.
+    /// </summary>
+    private int _nextGuildKey = 1;
+
+    private List<eNetData.Common.Guild> OtherGuilds
+    {
+        get
+        {
+            if (_otherGuilds == null)
+            {
+                _otherGuilds = new List<eNetData.Common.Guild>();
+
+                for (int ii = 0; ii < 5; ++ii)
+                {
+                    eNetData.Common.Guild guild = NewGuild((10 + ii).ToString(), string.Format("OtherGuild{0}", ii + 1), string.Empty, 1);
+                    guild.Exp = 4900 - ii;
+                    guild.MasterGameID = OtherGuildMemberID(guild, 0);
+                    guild.MemberNum = ii + 1;
+                    guild.JoinType = (int)(ii % 2 == 0 ? eGuildJoinType.INSTANT : eGuildJoinType.REQUEST);
+                    _otherGuilds.Add(guild);
+                }
+            }
+
+            return _otherGuilds;
+        }
+    }
+
+    /// <summary>
+    /// A copy made through JSON, so that an answer never shares an object with GameInfo.
+    /// </summary>
+    private T CopyOf<T>(T src) where T : class
+    {
+        if (src == null)
+        {
+            return null;
+        }
+
+        return NSJson.Deserialize<T>(NSJson.Serialize(src));
+    }
+
+    /// <summary>
+    /// A new guild of level 1 with no points and no buffs; its member cap comes from the guild
+    /// level table.
+    /// </summary>
+    private eNetData.Common.Guild NewGuild(string key, string name, string notice, int emblemIndex)
+    {
+        Guild_LevelInfo levelInfo = DbManager.Instance._data_GuildLevel.GetData(1);
+
+        eNetData.Common.Guild guild = new eNetData.Common.Guild();
+        guild.Key = key;
+        guild.Name = name;
+        guild.Exp = 0;
+        guild.Level = 1;
+        guild.EmblemIndex = emblemIndex;
+        guild.MemberNum = 0;
+        guild.MaxMemberNum = (levelInfo != null) ? levelInfo.guild_member : 0;
+        guild.IsFull = false;
+        guild.Notice = notice;
+        guild.JoinType = (int)eGuildJoinType.REQUEST;
+        guild.BuffList = new List<eNetData.Common.GuildBuff>();
+        guild.UsagePoint = 0;
+        guild.LastResetTime = 0;
+
+        return guild;
+    }
+
+    private eNetData.Common.GuildMember NewGuildMember(string guildKey, string gameID, eGuildGrade grade)
+    {
+        eNetData.Common.GuildMember member = new eNetData.Common.GuildMember();
+        member.GuildKey = guildKey;
+        member.GameID = gameID;
+        member.Grade = (int)grade;
+        member.TotalExp = 0;
+        member.JoinTime = GameServer.Instance.CurrentServerTime();
+        member.RestrictTime = 0;
+        member.PointList = new List<eNetData.Common.GuildMemberPoint>();
+
+        return member;
+    }
+
+    private string OtherGuildMemberID(eNetData.Common.Guild guild, int index)
+    {
+        return string.Format("{0}_{1}", guild.Name, index + 1);
+    }
+
+    /// <summary>
+    /// The player's own guild as GameInfo holds it, copied; null without one.
+    /// </summary>
+    private eNetData.Common.Guild MyGuildCopy()
+    {
+        return CopyOf(Single<GameInfo>.Instance.MyGuild.GuildInfo);
+    }
+
+    /// <summary>
+    /// The player's own member entry in the own guild, copied; null outside a guild.
+    /// </summary>
+    private eNetData.Common.GuildMember MyMemberCopy()
+    {
+        eNetData.Common.GuildMember member = Single<GameInfo>.Instance.MyGuild.GetMember(Single<GameInfo>.Instance.User.GameID);
+
+        if (member == null || string.IsNullOrEmpty(member.GuildKey) == true)
+        {
+            return null;
+        }
+
+        return CopyOf(member);
+    }
+
+    /// <summary>
+    /// The guild of the key, null for a key no guild has.
+    /// </summary>
+    private eNetData.Common.Guild FindGuild(string guildKey)
+    {
+        return AllGuilds().Find(x => x.Key == guildKey);
+    }
+
+    /// <summary>
+    /// Every guild: the own guild first, as GameInfo holds it, then the others.
+    /// </summary>
+    private List<eNetData.Common.Guild> AllGuilds()
+    {
+        eNetData.Common.Guild myGuild = MyGuildCopy();
+        List<eNetData.Common.Guild> guilds = OtherGuilds.FindAll(x => myGuild == null || x.Key != myGuild.Key);
+
+        if (myGuild != null)
+        {
+            guilds.Insert(0, myGuild);
+        }
+
+        return guilds;
+    }
+
+    /// <summary>
+    /// The members of one of the other guilds with their profiles: its master first, then plain
+    /// members, at levels 10 and up.
+    /// </summary>
+    private List<eNetData.Common.GuildMember> OtherGuildMembers(eNetData.Common.Guild guild, List<eNetData.Common.GuildUserInfo> users)
+    {
+        List<eNetData.Common.GuildMember> members = new List<eNetData.Common.GuildMember>();
+
+        for (int ii = 0; ii < guild.MemberNum; ++ii)
+        {
+            string gameID = OtherGuildMemberID(guild, ii);
+            members.Add(NewGuildMember(guild.Key, gameID, ii == 0 ? eGuildGrade.MASTER : eGuildGrade.NORMAL));
+
+            eNetData.Common.GuildUserInfo user = new eNetData.Common.GuildUserInfo();
+            user.GameID = gameID;
+            user.Name = gameID;
+            user.Level = 10 + ii;
+            user.LastLogin = 0;
+            users.Add(user);
+        }
+
+        return members;
+    }
+
+    /// <summary>
+    /// The player's profile as a guild member shows it.
+    /// </summary>
+    private eNetData.Common.GuildUserInfo MyGuildUserInfo()
+    {
+        eNetData.Common.GuildUserInfo user = new eNetData.Common.GuildUserInfo();
+        user.GameID = Single<GameInfo>.Instance.User.GameID;
+        user.Name = Single<GameInfo>.Instance.User.UserName;
+        user.Level = Single<GameInfo>.Instance.User.Level;
+        user.LastLogin = GameServer.Instance.CurrentServerTime();
+
+        return user;
+    }
+
+    /// <summary>
+    /// Counts one activity of the member for the guild: the guild point table gives the points
+    /// and how many times a day they count. The points add to the guild's experience and to the
+    /// member's total; past the day's limit nothing changes.
+    /// </summary>
+    private void AddGuildPoint(eNetData.Common.Guild guild, eNetData.Common.GuildMember member, eGuildPointType pointType)
+    {
+        Guild_PointInfo pointInfo = DbManager.Instance._data_GuildPoint.GetData((int)pointType);
+
+        if (guild == null || member == null || pointInfo == null)
+        {
+            return;
+        }
+
+        long dayStart = GameServer.Instance.CurrentServerTime() / 86400L * 86400L;
+
+        eNetData.Common.GuildMemberPoint point = member.PointList.Find(x => x.Type == (byte)pointType);
+
+        if (point == null)
+        {
+            point = new eNetData.Common.GuildMemberPoint();
+            point.Type = (byte)pointType;
+            member.PointList.Add(point);
+        }
+
+        if (point.LastResetTime < dayStart)
+        {
+            point.Count = 0;
+            point.LastResetTime = dayStart;
+        }
+
+        if (point.Count >= pointInfo.day_limits)
+        {
+            return;
+        }
+
+        point.Count += 1;
+        guild.Exp += pointInfo.point;
+        member.TotalExp += pointInfo.point;
+    }
+
+    /// <summary>
+    /// Every guild ranked by its points, the own guild among them when there is one.
+    /// </summary>
+    private List<eNetData.Common.GuildRank> GuildRankingList()
+    {
+        List<eNetData.Common.Guild> guilds = AllGuilds();
+        guilds.Sort((x, y) => y.Exp.CompareTo(x.Exp));
+
+        List<eNetData.Common.GuildRank> ranking = new List<eNetData.Common.GuildRank>();
+
+        for (int ii = 0; ii < guilds.Count; ++ii)
+        {
+            eNetData.Common.GuildRank rank = new eNetData.Common.GuildRank();
+            rank.Rank = ii + 1;
+            rank.Point = guilds[ii].Exp;
+            rank.GuildKey = guilds[ii].Key;
+            rank.GuildName = guilds[ii].Name;
+            rank.Level = guilds[ii].Level;
+            rank.EmblemIndex = guilds[ii].EmblemIndex;
+            rank.StartTime = 0;
+
+            ranking.Add(rank);
+        }
+
+        return ranking;
+    }
+
     private eNetData.Common.RES_BASE dummy_GuildRanking(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_GET_GUILD_RANKING req = Unpack<eNetData.Common.REQ_GET_GUILD_RANKING>(data);
@@ -2175,32 +2447,14 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        // The own guild ranks 1 with 5000 points under key "1". Five other guilds follow at ranks
-        // 2..6, with points 4900..4896 and keys "10" to "14".
         eNetData.Common.RES_GET_GUILD_RANKING dummy = new eNetData.Common.RES_GET_GUILD_RANKING();
-        dummy.MyGuildRanking = new eNetData.Common.GuildRank();
-        dummy.RankingList = new List<eNetData.Common.GuildRank>();
+        dummy.RankingList = GuildRankingList();
 
-        dummy.MyGuildRanking.Rank = 1;
-        dummy.MyGuildRanking.Point = 5000;
-        dummy.MyGuildRanking.GuildKey = "1";
-        dummy.MyGuildRanking.GuildName = "MyGuild";
-        dummy.MyGuildRanking.Level = 1;
-        dummy.MyGuildRanking.EmblemIndex = 1;
-        dummy.MyGuildRanking.StartTime = 0;
+        eNetData.Common.Guild myGuild = MyGuildCopy();
 
-        for (int ii = 0; ii < 5; ++ii)
+        if (myGuild != null)
         {
-            eNetData.Common.GuildRank newRanking = new eNetData.Common.GuildRank();
-            newRanking.Rank = 2 + ii;
-            newRanking.Point = 4900 - ii;
-            newRanking.GuildKey = (10 + ii).ToString();
-            newRanking.GuildName = string.Format("OtherGuild{0}", ii + 1);
-            newRanking.Level = 1;
-            newRanking.EmblemIndex = 1;
-            newRanking.StartTime = 0;
-
-            dummy.RankingList.Add(newRanking);
+            dummy.MyGuildRanking = dummy.RankingList.Find(x => x.GuildKey == myGuild.Key);
         }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
@@ -2208,9 +2462,17 @@ public class HttpRequest_Dummy : HttpRequest
 
     private eNetData.Common.RES_BASE dummy_GuildRankReward(eNetData.Common.REQ_DATA data)
     {
-        // The request is never unpacked, so any non-null payload succeeds.
+        eNetData.Common.REQ_GET_GUILD_RANK_REWARD req = Unpack<eNetData.Common.REQ_GET_GUILD_RANK_REWARD>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        // 100 sends the reward to the post box; it is sent only while the guild's reward waits to
+        // be taken.
         eNetData.Common.RES_GET_GUILD_RANK_REWARD dummy = new eNetData.Common.RES_GET_GUILD_RANK_REWARD();
-        dummy.ResCode = 0;
+        dummy.ResCode = (Single<GameInfo>.Instance.MyGuild.RewardReceiveStatus == eGuildRewardReceiveStatus.NOT_RECEIVE) ? 100 : 0;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2224,43 +2486,41 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // The own guild and its members as GameInfo holds them; the player's login of the day
+        // counts for the guild. Without a guild, the guilds that take members are recommended
+        // when asked for, along with the player's own join requests.
+        MyGuildData myGuild = Single<GameInfo>.Instance.MyGuild;
+
         eNetData.Common.RES_GET_MY_GUILD_INFO dummy = new eNetData.Common.RES_GET_MY_GUILD_INFO();
-        dummy.Guild = new eNetData.Common.Guild();
-        // Key "1" is also the guild key used by make, modify, leave and the raid list, so all
-        // these responses describe the same guild.
-        dummy.Guild.Key = "1";
-        dummy.Guild.Name = "MyGuild";
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        dummy.Guild.EmblemIndex = 1;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 1;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = "Test Notice";
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
-        dummy.MemberList = new List<eNetData.Common.GuildMember>();
+        dummy.Guild = MyGuildCopy();
+        dummy.MemberList = CopyOf(myGuild.MemberList);
         dummy.MemberUserList = new List<eNetData.Common.GuildUserInfo>();
         dummy.RecommandGuildList = new List<eNetData.Common.Guild>();
-        dummy.RequestList = new List<eNetData.Common.GuildRequest>();
+        dummy.RequestList = CopyOf(myGuild.MyRequestList);
         dummy.IsDelegatedMaster = false;
+        dummy.RewardReceiveStatus = (int)eGuildRewardReceiveStatus.NONE;
 
-        eNetData.Common.GuildMember newMember = new eNetData.Common.GuildMember();
-        newMember.GuildKey = "1";
-        newMember.GameID = "DummyGameID";
-        newMember.MasterHeroIdx = 2001;
-        newMember.Grade = 2;
-        newMember.TotalExp = 0;
-        newMember.JoinTime = 0;
-        newMember.RestrictTime = 0;
-        newMember.PointList = new List<eNetData.Common.GuildMemberPoint>();
+        if (dummy.Guild != null)
+        {
+            foreach (eNetData.Common.GuildMember member in dummy.MemberList)
+            {
+                eNetData.Common.GuildUserInfo user = (member.GameID == Single<GameInfo>.Instance.User.GameID) ? MyGuildUserInfo() : myGuild.GetMemberUserData(member.GameID);
 
-        dummy.MemberList.Add(newMember);
+                if (user != null)
+                {
+                    dummy.MemberUserList.Add(user);
+                }
 
-        dummy.RewardReceiveStatus = 0;
+                if (member.GameID == Single<GameInfo>.Instance.User.GameID)
+                {
+                    AddGuildPoint(dummy.Guild, member, eGuildPointType.DAILY_LOGIN);
+                }
+            }
+        }
+        else if (req.ReqRecommandGuildList == true)
+        {
+            dummy.RecommandGuildList = OtherGuilds.FindAll(x => x.JoinType != (int)eGuildJoinType.BLOCK && x.MemberNum < x.MaxMemberNum);
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2274,37 +2534,48 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        eNetData.Common.RES_GET_GUILD_INFO dummy = new eNetData.Common.RES_GET_GUILD_INFO();
+        // A key no guild has fails, which tells the client the guild is gone.
+        eNetData.Common.Guild guild = FindGuild(req.GuildKey);
 
-        dummy.MemberList = new List<eNetData.Common.GuildMember>();
+        if (guild == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_GET_GUILD_INFO dummy = new eNetData.Common.RES_GET_GUILD_INFO();
+        dummy.Guild = guild;
         dummy.MemberUserList = new List<eNetData.Common.GuildUserInfo>();
 
-        dummy.Guild = new eNetData.Common.Guild();
-        dummy.Guild.Key = req.GuildKey;
-        // The name is built from the key, and becomes "GuildInfo_temp" when the key is null or
-        // empty. Join and join-request handling build it the same way.
-        dummy.Guild.Name = string.Format("GuildInfo_{0}", string.IsNullOrEmpty(req.GuildKey) == false ? req.GuildKey : "temp");
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        dummy.Guild.EmblemIndex = 1;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 0;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = "Test Notice";
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
+        eNetData.Common.GuildMember me = MyMemberCopy();
 
-        dummy.Rank = new eNetData.Common.GuildRank();
-        dummy.Rank.Rank = 100;
-        dummy.Rank.Point = 500;
-        dummy.Rank.GuildKey = "tmpkey";
-        dummy.Rank.GuildName = string.Format("OtherGuild");
-        dummy.Rank.Level = 1;
-        dummy.Rank.EmblemIndex = 1;
-        dummy.Rank.StartTime = 0;
+        if (me != null && me.GuildKey == guild.Key)
+        {
+            dummy.MemberList = CopyOf(Single<GameInfo>.Instance.MyGuild.MemberList);
+            dummy.MemberUserList.Add(MyGuildUserInfo());
+        }
+        else
+        {
+            dummy.MemberList = OtherGuildMembers(guild, dummy.MemberUserList);
+        }
+
+        dummy.Rank = GuildRankingList().Find(x => x.GuildKey == guild.Key);
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_SearchGuild(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_SEARCH_GUILD req = Unpack<eNetData.Common.REQ_SEARCH_GUILD>(data);
+
+        if (req == null || string.IsNullOrEmpty(req.Name) == true)
+        {
+            return null;
+        }
+
+        // The first guild whose name holds the text, the case ignored; with none the answer holds
+        // no guild.
+        eNetData.Common.RES_SEARCH_GUILD dummy = new eNetData.Common.RES_SEARCH_GUILD();
+        dummy.Guild = AllGuilds().Find(x => x.Name.IndexOf(req.Name, StringComparison.OrdinalIgnoreCase) >= 0);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2318,36 +2589,27 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        // Every created guild gets key "1", the same key as the own guild in the other handlers.
-        string guildKey = "1";
+        // A player in a guild, below the level or short of the gold the creation table asks, or
+        // a name another guild bears, is refused.
+        int needLevel = DbManager.Instance._data_GuildCreate.GetValue(eGuildCreateReqType.REQ_LEVEL);
+        int needGold = DbManager.Instance._data_GuildCreate.GetValue(eGuildCreateReqType.REQ_GOLD);
+        UserInfo user = Single<GameInfo>.Instance.User;
+
+        if (MyMemberCopy() != null || user.Level < needLevel || user.Gold < needGold || OtherGuilds.Exists(x => x.Name == req.Name) == true)
+        {
+            return null;
+        }
+
+        string guildKey = _nextGuildKey.ToString();
+        _nextGuildKey += 1;
 
         eNetData.Common.RES_MAKE_GUILD dummy = new eNetData.Common.RES_MAKE_GUILD();
-        dummy.RemainGold = 0;
-        dummy.Guild = new eNetData.Common.Guild();
-        dummy.Guild.Key = guildKey;
-        dummy.Guild.Name = req.Name;
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        // Name, emblem and notice come from the request; everything else is fixed.
-        dummy.Guild.EmblemIndex = req.EmblemIndex;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 0;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = req.Notice;
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
-
-        dummy.Member = new eNetData.Common.GuildMember();
-        dummy.Member.GuildKey = guildKey;
-        dummy.Member.GameID = "1";
-        dummy.Member.Grade = 2;
-        dummy.Member.TotalExp = 0;
-        dummy.Member.JoinTime = 0;
-        dummy.Member.RestrictTime = 0;
-        dummy.Member.PointList = new List<eNetData.Common.GuildMemberPoint>();
+        dummy.RemainGold = user.Gold - needGold;
+        dummy.Guild = NewGuild(guildKey, req.Name, req.Notice, req.EmblemIndex);
+        dummy.Guild.MasterGameID = user.GameID;
+        dummy.Guild.MemberNum = 1;
+        dummy.Member = NewGuildMember(guildKey, user.GameID, eGuildGrade.MASTER);
+        AddGuildPoint(dummy.Guild, dummy.Member, eGuildPointType.DAILY_LOGIN);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2361,23 +2623,31 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // Only the master changes grades, of another member of the own guild. Handing over the
+        // master grade gives the old master the grade the new one had.
+        eNetData.Common.Guild guild = MyGuildCopy();
+        eNetData.Common.GuildMember me = MyMemberCopy();
+        eNetData.Common.GuildMember target = CopyOf(Single<GameInfo>.Instance.MyGuild.GetMember(req.MemberGameID));
+
+        if (guild == null || me == null || target == null || guild.Key != req.GuildKey || me.Grade != (int)eGuildGrade.MASTER || target.GameID == me.GameID
+            || req.Grade < (int)eGuildGrade.NORMAL || req.Grade > (int)eGuildGrade.MASTER)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_CHANGE_MEMBER_GRADE dummy = new eNetData.Common.RES_CHANGE_MEMBER_GRADE();
+        dummy.Guild = guild;
         dummy.MemberList = new List<eNetData.Common.GuildMember>();
-        dummy.Guild = new eNetData.Common.Guild();
-        dummy.Guild.Key = req.GuildKey;
-        dummy.Guild.Name = "MyGuild";
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        dummy.Guild.EmblemIndex = 1;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 0;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = string.Empty;
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
+
+        if (req.Grade == (int)eGuildGrade.MASTER)
+        {
+            me.Grade = target.Grade;
+            guild.MasterGameID = target.GameID;
+            dummy.MemberList.Add(me);
+        }
+
+        target.Grade = req.Grade;
+        dummy.MemberList.Add(target);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2391,28 +2661,40 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // A player in a guild, or one who asked that guild already, is refused, as is a guild that
+        // takes nobody or is full. A guild that takes members at once takes the player in; one
+        // that takes them by request keeps the player's request.
+        eNetData.Common.Guild guild = OtherGuilds.Find(x => x.Key == req.GuildKey);
+
+        if (guild == null || MyMemberCopy() != null || Single<GameInfo>.Instance.MyGuild.IsExistsMyRequest(req.GuildKey) == true
+            || guild.JoinType == (int)eGuildJoinType.BLOCK || guild.MemberNum >= guild.MaxMemberNum)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_JOIN_GUILD dummy = new eNetData.Common.RES_JOIN_GUILD();
-        dummy.Guild = new eNetData.Common.Guild();
-        dummy.Guild.Key = req.GuildKey;
-        dummy.Guild.Name = string.Format("GuildInfo_{0}", string.IsNullOrEmpty(req.GuildKey) == false ? req.GuildKey : "temp");
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        dummy.Guild.EmblemIndex = 1;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 0;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = "Test Notice";
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
-        dummy.Request = new eNetData.Common.GuildRequest();
-        dummy.Request.GuildKey = req.GuildKey;
-        dummy.Request.GuildName = string.Format("GuildInfo_{0}", string.IsNullOrEmpty(req.GuildKey) == false ? req.GuildKey : "temp");
-        dummy.Request.GameID = "1";
-        dummy.MemberList = new List<eNetData.Common.GuildMember>();
+
+        if (guild.JoinType == (int)eGuildJoinType.REQUEST)
+        {
+            dummy.Request = new eNetData.Common.GuildRequest();
+            dummy.Request.GuildKey = guild.Key;
+            dummy.Request.GuildName = guild.Name;
+            dummy.Request.GameID = Single<GameInfo>.Instance.User.GameID;
+
+            return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+        }
+
         dummy.MemberUserList = new List<eNetData.Common.GuildUserInfo>();
+        dummy.MemberList = OtherGuildMembers(guild, dummy.MemberUserList);
+        eNetData.Common.GuildMember me = NewGuildMember(guild.Key, Single<GameInfo>.Instance.User.GameID, eGuildGrade.NORMAL);
+        dummy.MemberList.Add(me);
+        dummy.MemberUserList.Add(MyGuildUserInfo());
+
+        guild.MemberNum += 1;
+        guild.IsFull = guild.MemberNum >= guild.MaxMemberNum;
+        AddGuildPoint(guild, me, eGuildPointType.DAILY_LOGIN);
+        dummy.Guild = CopyOf(guild);
+        dummy.MyGuildRanking = GuildRankingList().Find(x => x.GuildKey == guild.Key);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2426,37 +2708,28 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // A manager of the own guild answers a request the guild holds; an accepted requester
+        // joins as a plain member while the guild has room.
+        MyGuildData myGuild = Single<GameInfo>.Instance.MyGuild;
+        eNetData.Common.Guild guild = MyGuildCopy();
+        eNetData.Common.GuildMember me = MyMemberCopy();
+
+        if (guild == null || me == null || guild.Key != req.GuildKey || me.Grade < (int)eGuildGrade.SUB_MASTER || myGuild.GetGuildRequest(req.UserGameID) == null
+            || (req.IsAccept == true && guild.MemberNum >= guild.MaxMemberNum))
+        {
+            return null;
+        }
+
         eNetData.Common.RES_HANDLE_JOIN_REQUEST dummy = new eNetData.Common.RES_HANDLE_JOIN_REQUEST();
-        dummy.Guild = new eNetData.Common.Guild();
-        dummy.Guild.Key = req.GuildKey;
-        dummy.Guild.Name = string.Format("GuildInfo_{0}", string.IsNullOrEmpty(req.GuildKey) == false ? req.GuildKey : "temp");
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        dummy.Guild.EmblemIndex = 1;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 0;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = "Test Notice";
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
-        dummy.Member = new eNetData.Common.GuildMember();
-        dummy.Member.GuildKey = req.GuildKey;
-        dummy.Member.GameID = req.UserGameID;
-        dummy.Member.Grade = 0;
-        dummy.Member.TotalExp = 0;
-        // The join time comes from the server clock. The new member gets grade 0, while the
-        // creator in MakeGuild gets grade 2.
-        dummy.Member.JoinTime = GameServer.Instance.CurrentServerTime();
-        dummy.Member.RestrictTime = 0;
-        dummy.Member.PointList = new List<eNetData.Common.GuildMemberPoint>();
-        dummy.MemberUserData = new eNetData.Common.GuildUserInfo();
-        dummy.MemberUserData.LastLogin = 0;
-        dummy.MemberUserData.Level = 1;
-        dummy.MemberUserData.GameID = req.UserGameID;
-        dummy.MemberUserData.Name = "JoinUser";
+        dummy.Guild = guild;
+
+        if (req.IsAccept == true)
+        {
+            dummy.Member = NewGuildMember(guild.Key, req.UserGameID, eGuildGrade.NORMAL);
+            dummy.MemberUserData = CopyOf(myGuild.GetGuildRequester(req.UserGameID));
+            guild.MemberNum += 1;
+            guild.IsFull = guild.MemberNum >= guild.MaxMemberNum;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2470,22 +2743,21 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // A manager fires a member of a lower grade of the own guild.
+        eNetData.Common.Guild guild = MyGuildCopy();
+        eNetData.Common.GuildMember me = MyMemberCopy();
+        eNetData.Common.GuildMember target = Single<GameInfo>.Instance.MyGuild.GetMember(req.MemberGameID);
+
+        if (guild == null || me == null || target == null || guild.Key != req.GuildKey || me.Grade < (int)eGuildGrade.SUB_MASTER || target.Grade >= me.Grade)
+        {
+            return null;
+        }
+
+        guild.MemberNum -= 1;
+        guild.IsFull = false;
+
         eNetData.Common.RES_FIRE_GUILD_MEMBER dummy = new eNetData.Common.RES_FIRE_GUILD_MEMBER();
-        dummy.Guild = new eNetData.Common.Guild();
-        dummy.Guild.Key = req.GuildKey;
-        dummy.Guild.Name = "MyGuild";
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        dummy.Guild.EmblemIndex = 1;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 0;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = "Test Notice";
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
+        dummy.Guild = guild;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2494,7 +2766,8 @@ public class HttpRequest_Dummy : HttpRequest
     {
         eNetData.Common.REQ_CANCEL_JOIN_GUILD_REQUEST req = Unpack<eNetData.Common.REQ_CANCEL_JOIN_GUILD_REQUEST>(data);
 
-        if (req == null)
+        // Only a request the player has made can be withdrawn.
+        if (req == null || Single<GameInfo>.Instance.MyGuild.IsExistsMyRequest(req.GuildKey) == false)
         {
             return null;
         }
@@ -2513,22 +2786,21 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // A manager of the own guild sets its notice, emblem and join type.
+        eNetData.Common.Guild guild = MyGuildCopy();
+        eNetData.Common.GuildMember me = MyMemberCopy();
+
+        if (guild == null || me == null || me.Grade < (int)eGuildGrade.SUB_MASTER || Enum.IsDefined(typeof(eGuildJoinType), req.JoinType) == false)
+        {
+            return null;
+        }
+
+        guild.Notice = req.Notice;
+        guild.EmblemIndex = req.EmblemIndex;
+        guild.JoinType = req.JoinType;
+
         eNetData.Common.RES_MODIFY_GUILD_INFO dummy = new eNetData.Common.RES_MODIFY_GUILD_INFO();
-        dummy.Guild = new eNetData.Common.Guild();
-        dummy.Guild.Key = "1";
-        dummy.Guild.Name = "MyGuild";
-        dummy.Guild.Exp = 5000;
-        dummy.Guild.Level = 1;
-        dummy.Guild.EmblemIndex = req.EmblemIndex;
-        dummy.Guild.MasterGameID = "1";
-        dummy.Guild.MemberNum = 0;
-        dummy.Guild.MaxMemberNum = 5;
-        dummy.Guild.IsFull = false;
-        dummy.Guild.Notice = req.Notice;
-        dummy.Guild.JoinType = 1;
-        dummy.Guild.BuffList = new List<eNetData.Common.GuildBuff>();
-        dummy.Guild.UsagePoint = 0;
-        dummy.Guild.LastResetTime = 0;
+        dummy.Guild = guild;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2542,31 +2814,505 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // Only the master of the own guild, left alone in it, disbands it; the answer is the
+        // player's member entry with no guild.
+        eNetData.Common.Guild guild = MyGuildCopy();
+        eNetData.Common.GuildMember me = MyMemberCopy();
+
+        if (guild == null || me == null || guild.Key != req.GuildKey || me.Grade != (int)eGuildGrade.MASTER || guild.MemberNum > 1)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_REMOVE_GUILD dummy = new eNetData.Common.RES_REMOVE_GUILD();
-        dummy.Member = new eNetData.Common.GuildMember();
-        dummy.Member.GuildKey = req.GuildKey;
-        dummy.Member.GameID = "1";
-        dummy.Member.Grade = 0;
-        dummy.Member.TotalExp = 0;
-        dummy.Member.JoinTime = 0;
-        dummy.Member.RestrictTime = 0;
-        dummy.Member.PointList = new List<eNetData.Common.GuildMemberPoint>();
+        dummy.Member = NewGuildMember(string.Empty, me.GameID, eGuildGrade.NORMAL);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
     private eNetData.Common.RES_BASE dummy_LeaveGuild(eNetData.Common.REQ_DATA data)
     {
-        // The request is never unpacked, so any non-null payload succeeds.
+        eNetData.Common.REQ_LEAVE_GUILD req = Unpack<eNetData.Common.REQ_LEAVE_GUILD>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        // A member other than the master leaves the own guild, which has one member less.
+        eNetData.Common.GuildMember me = MyMemberCopy();
+
+        if (me == null || me.Grade == (int)eGuildGrade.MASTER)
+        {
+            return null;
+        }
+
+        eNetData.Common.Guild guild = OtherGuilds.Find(x => x.Key == me.GuildKey);
+
+        if (guild != null)
+        {
+            guild.MemberNum -= 1;
+            guild.IsFull = false;
+        }
+
         eNetData.Common.RES_LEAVE_GUILD dummy = new eNetData.Common.RES_LEAVE_GUILD();
-        dummy.Member = new eNetData.Common.GuildMember();
-        dummy.Member.GuildKey = "1";
-        dummy.Member.GameID = "1";
-        dummy.Member.Grade = 0;
-        dummy.Member.TotalExp = 0;
-        dummy.Member.JoinTime = 0;
-        dummy.Member.RestrictTime = 0;
-        dummy.Member.PointList = new List<eNetData.Common.GuildMemberPoint>();
+        dummy.Member = NewGuildMember(string.Empty, me.GameID, eGuildGrade.NORMAL);
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_UpgradeGuildBuff(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_UPGRADE_GUILD_BUFF req = Unpack<eNetData.Common.REQ_UPGRADE_GUILD_BUFF>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        // A manager raises one buff of the own guild to its next level: the buff table's row of
+        // that level asks the guild level and the guild points it spends.
+        eNetData.Common.Guild guild = MyGuildCopy();
+        eNetData.Common.GuildMember me = MyMemberCopy();
+
+        if (guild == null || me == null || me.Grade < (int)eGuildGrade.SUB_MASTER)
+        {
+            return null;
+        }
+
+        eNetData.Common.GuildBuff buff = guild.BuffList.Find(x => x.Type == req.BuffType);
+        Guild_BuffInfo buffInfo = DbManager.Instance._data_GuildBuff.GetNextData((eGuildBuffType)req.BuffType, (buff != null) ? buff.Level : 0);
+
+        if (buffInfo == null || buffInfo.level != req.BuffLevel || buffInfo.require_guildLevel > guild.Level || buffInfo.require_guildPoint > guild.Exp - guild.UsagePoint)
+        {
+            return null;
+        }
+
+        if (buff == null)
+        {
+            buff = new eNetData.Common.GuildBuff();
+            buff.Type = req.BuffType;
+            guild.BuffList.Add(buff);
+        }
+
+        buff.Level = buffInfo.level;
+        guild.UsagePoint += buffInfo.require_guildPoint;
+
+        eNetData.Common.RES_UPGRADE_GUILD_BUFF dummy = new eNetData.Common.RES_UPGRADE_GUILD_BUFF();
+        dummy.Guild = guild;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The guild battle of the player's guild in the round under way: whether it applied, the
+    /// guards of its strongholds (one a row of the guild battle table), the guild it was matched
+    /// with and that guild's guards, and how its members fared. A round is an hour of game time,
+    /// so a new hour begins a new round.
+    /// </summary>
+    private class GuildBattleRound
+    {
+        public int Hour = -1;
+        public bool Applied;
+        public List<eNetData.Common.GuildBattleStrongHoldUnit> Guards = new List<eNetData.Common.GuildBattleStrongHoldUnit>();
+        public eNetData.Common.Guild Enemy;
+        public List<eNetData.Common.GuildBattleStrongHoldUnit> EnemyGuards = new List<eNetData.Common.GuildBattleStrongHoldUnit>();
+        public List<string> Defeated = new List<string>();
+        public List<int> EnemySubtraction = new List<int>();
+        public int EnemyPoint;
+        public int Attacks;
+        public string BattleKey;
+        public int BattleTarget = -1;
+        public int Win;
+        public int Lose;
+        public bool Rewarded;
+    }
+
+    private GuildBattleRound _guildBattle = new GuildBattleRound();
+
+    private int _nextGuildBattleKey = 1;
+
+    /// <summary>
+    /// The offline server plays the guild battle by the hour, as the battle time table's test
+    /// columns give it (minutes within each hour: applying, matching, battle, then the lull), on
+    /// game time, so that a whole round passes within a play.
+    /// </summary>
+    private eGuildBattleStep GuildBattleStep()
+    {
+        int minute = (int)(Time.unscaledTime / 60f) % 60;
+
+        foreach (eGuildBattleStep step in new[] { eGuildBattleStep.Apply, eGuildBattleStep.Matching, eGuildBattleStep.Battle })
+        {
+            int start, end;
+            DbManager.Instance._data_GuildBattleTime.getTimeTest(step, true, out start, out end);
+
+            if (start <= minute && minute < end)
+            {
+                return step;
+            }
+        }
+
+        return eGuildBattleStep.LukeWarm;
+    }
+
+    /// <summary>
+    /// The round of the current hour, a new one with every stronghold unguarded when the hour has
+    /// changed. Once applying is over, an applied guild is matched with the guild ranked next to
+    /// it, whose members guard its strongholds in turn with the first heroes of the hero table.
+    /// </summary>
+    private GuildBattleRound GuildBattleRoundNow()
+    {
+        int hour = (int)(Time.unscaledTime / 3600f);
+        Guild_Battle_InfoInfo[] strongHolds = DbManager.Instance._data_GuildBattleInfo._dataList;
+
+        if (_guildBattle.Hour != hour)
+        {
+            _guildBattle = new GuildBattleRound();
+            _guildBattle.Hour = hour;
+
+            foreach (Guild_Battle_InfoInfo strongHold in strongHolds)
+            {
+                _guildBattle.Guards.Add(new eNetData.Common.GuildBattleStrongHoldUnit());
+            }
+        }
+
+        eNetData.Common.Guild myGuild = MyGuildCopy();
+
+        if (_guildBattle.Applied == true && _guildBattle.Enemy == null && myGuild != null && GuildBattleStep() != eGuildBattleStep.Apply)
+        {
+            List<eNetData.Common.GuildRank> ranking = GuildRankingList();
+            int myRank = ranking.FindIndex(x => x.GuildKey == myGuild.Key);
+            _guildBattle.Enemy = FindGuild(ranking[(myRank > 0) ? myRank - 1 : myRank + 1].GuildKey);
+
+            List<eNetData.Common.GuildUserInfo> users = new List<eNetData.Common.GuildUserInfo>();
+            List<eNetData.Common.GuildMember> members = OtherGuildMembers(_guildBattle.Enemy, users);
+            HeroInfo[] heroes = DbManager.Instance._data_hero._dataList;
+
+            for (int ii = 0; ii < strongHolds.Length; ++ii)
+            {
+                eNetData.Common.GuildUserInfo user = users[ii % users.Count];
+
+                eNetData.Common.GuildBattleStrongHoldUnit guard = new eNetData.Common.GuildBattleStrongHoldUnit();
+                guard.GameID = user.GameID;
+                guard.UserName = user.Name;
+                guard.UserLevel = user.Level;
+
+                for (int jj = 0; jj < 2; ++jj)
+                {
+                    eNetData.Common.GuildBattleStrongHoldUnitHero unitHero = new eNetData.Common.GuildBattleStrongHoldUnitHero();
+                    unitHero.Hero = new eNetData.Common.Hero();
+                    unitHero.Hero.HeroIDX = heroes[(ii + jj) % heroes.Length].index;
+                    unitHero.Hero.Level = 1;
+                    unitHero.Hero.Grade = 1;
+                    unitHero.Deck = new eNetData.Common.DeckHero();
+                    unitHero.Deck.HeroIndex = unitHero.Hero.HeroIDX;
+                    unitHero.Deck.PositionX = jj;
+                    unitHero.Deck.PositionY = 0;
+                    guard.Heros.Add(unitHero);
+                }
+
+                _guildBattle.EnemyGuards.Add(guard);
+                _guildBattle.EnemySubtraction.Add(0);
+            }
+
+            _guildBattle.EnemyPoint = GuildBattleMaxPoint();
+        }
+
+        return _guildBattle;
+    }
+
+    /// <summary>
+    /// A side's battle points at the start: what its strongholds are worth together.
+    /// </summary>
+    private int GuildBattleMaxPoint()
+    {
+        int point = 0;
+
+        foreach (Guild_Battle_InfoInfo strongHold in DbManager.Instance._data_GuildBattleInfo._dataList)
+        {
+            point += StringUtil.ConvertToInt32(strongHold.reawrd_battle_point);
+        }
+
+        return point;
+    }
+
+    private List<int> GuildBattleGuardHeroes(GuildBattleRound round)
+    {
+        return round.Guards.ConvertAll(x => x.Heros.Count > 0 ? x.getMasterHeroIndex() : 0);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleInfo(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_INFO req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_INFO>(data);
+        eNetData.Common.Guild myGuild = MyGuildCopy();
+
+        if (req == null || myGuild == null)
+        {
+            return null;
+        }
+
+        GuildBattleRound round = GuildBattleRoundNow();
+
+        eNetData.Common.RES_GUILD_BATTLE_INFO dummy = new eNetData.Common.RES_GUILD_BATTLE_INFO();
+        dummy.GuildBattleStep = (int)GuildBattleStep();
+        dummy.IsApplyCompleted = round.Applied;
+        dummy.StrongHoldHeroIndexes = GuildBattleGuardHeroes(round);
+        dummy.JoinBattleGameId = round.Guards.ConvertAll(x => x.GameID ?? string.Empty);
+        dummy.OurGuildName = myGuild.Name;
+        dummy.OurMaxBattlePoint = GuildBattleMaxPoint();
+        dummy.OurLastBattlePoint = dummy.OurMaxBattlePoint;
+        dummy.EnemyGuildName = (round.Enemy != null) ? round.Enemy.Name : string.Empty;
+        dummy.EnemyMaxBattlePoint = (round.Enemy != null) ? GuildBattleMaxPoint() : 0;
+        dummy.EnemyLastBattlePoint = round.EnemyPoint;
+        dummy.Win = round.Win;
+        dummy.Lose = round.Lose;
+        dummy.Draw = 0;
+        // The round's reward waits once its members have won a battle.
+        dummy.IsReward = round.Win > 0 && round.Rewarded == false;
+        dummy.IsHourInterval = true;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleApply(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_APPLY req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_APPLY>(data);
+
+        // A manager applies the guild once, while applying is open.
+        if (req == null || Single<GameInfo>.Instance.MyGuild.IsGuildManagerOfUser() == false || GuildBattleStep() != eGuildBattleStep.Apply || GuildBattleRoundNow().Applied == true)
+        {
+            return null;
+        }
+
+        _guildBattle.Applied = true;
+
+        eNetData.Common.RES_GUILD_BATTLE_APPLY dummy = new eNetData.Common.RES_GUILD_BATTLE_APPLY();
+        dummy.IsApplyCompleted = true;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleSelectUnit(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_SELECT_UNIT req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_SELECT_UNIT>(data);
+
+        if (req == null || MyGuildCopy() == null)
+        {
+            return null;
+        }
+
+        GuildBattleRound round = GuildBattleRoundNow();
+
+        if (req.StrongHoldUnitIndex < 0 || req.StrongHoldUnitIndex >= round.Guards.Count)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_GUILD_BATTLE_SELECT_UNIT dummy = new eNetData.Common.RES_GUILD_BATTLE_SELECT_UNIT();
+        dummy.StrongHoldUnitIndex = req.StrongHoldUnitIndex;
+        dummy.StrongHoldUnit = round.Guards[req.StrongHoldUnitIndex];
+        dummy.StrongHoldHeroIndexes = GuildBattleGuardHeroes(round);
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleResetUnit(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_RESET_UNIT req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_RESET_UNIT>(data);
+
+        // A manager sends a guard away while applying is open.
+        if (req == null || Single<GameInfo>.Instance.MyGuild.IsGuildManagerOfUser() == false || GuildBattleStep() != eGuildBattleStep.Apply)
+        {
+            return null;
+        }
+
+        GuildBattleRound round = GuildBattleRoundNow();
+
+        if (req.StrongHoldUnitIndex < 0 || req.StrongHoldUnitIndex >= round.Guards.Count || round.Guards[req.StrongHoldUnitIndex].Heros.Count <= 0)
+        {
+            return null;
+        }
+
+        round.Guards[req.StrongHoldUnitIndex] = new eNetData.Common.GuildBattleStrongHoldUnit();
+
+        eNetData.Common.RES_GUILD_BATTLE_RESET_UNIT dummy = new eNetData.Common.RES_GUILD_BATTLE_RESET_UNIT();
+        dummy.StrongHoldUnitIndex = req.StrongHoldUnitIndex;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleSetDeck(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_SET_DECK req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_SET_DECK>(data);
+
+        if (req == null || MyGuildCopy() == null || GuildBattleStep() != eGuildBattleStep.Apply || req.Decks == null || req.Decks.Count <= 0)
+        {
+            return null;
+        }
+
+        // A member guards one stronghold with heroes of their own: one guarded before moves to the
+        // new one.
+        GuildBattleRound round = GuildBattleRoundNow();
+        string gameID = Single<GameInfo>.Instance.User.GameID;
+
+        if (req.StrongHoldUnitIndex < 0 || req.StrongHoldUnitIndex >= round.Guards.Count)
+        {
+            return null;
+        }
+
+        eNetData.Common.GuildBattleStrongHoldUnit guard = new eNetData.Common.GuildBattleStrongHoldUnit();
+        guard.GameID = gameID;
+        guard.UserName = Single<GameInfo>.Instance.User.UserName;
+        guard.UserLevel = Single<GameInfo>.Instance.User.Level;
+
+        foreach (eNetData.Common.DeckHero deckHero in req.Decks)
+        {
+            HeroSlot hero = Single<GameInfo>.Instance.HeroInven.GetHero(deckHero.HeroIndex);
+
+            if (hero == null || hero.IsEmpty() == true)
+            {
+                return null;
+            }
+
+            eNetData.Common.GuildBattleStrongHoldUnitHero unitHero = new eNetData.Common.GuildBattleStrongHoldUnitHero();
+            unitHero.Deck = deckHero;
+            unitHero.Hero = hero.CloneServerData();
+            guard.Heros.Add(unitHero);
+        }
+
+        eNetData.Common.RES_GUILD_BATTLE_SET_DECK dummy = new eNetData.Common.RES_GUILD_BATTLE_SET_DECK();
+        dummy.OldStrongHoldUnitIndex = round.Guards.FindIndex(x => x.GameID == gameID);
+
+        if (dummy.OldStrongHoldUnitIndex < 0)
+        {
+            dummy.OldStrongHoldUnitIndex = req.StrongHoldUnitIndex;
+        }
+        else
+        {
+            round.Guards[dummy.OldStrongHoldUnitIndex] = new eNetData.Common.GuildBattleStrongHoldUnit();
+        }
+
+        round.Guards[req.StrongHoldUnitIndex] = guard;
+        dummy.SetStrongHoldUnitIndex = req.StrongHoldUnitIndex;
+        dummy.StrongHoldUnit = guard;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleEnter(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_ENTER req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_ENTER>(data);
+
+        // The battle is entered while it is on, by a member of a guild that applied and was
+        // matched.
+        if (req == null || MyGuildCopy() == null || GuildBattleStep() != eGuildBattleStep.Battle || GuildBattleRoundNow().Enemy == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_GUILD_BATTLE_ENTER dummy = new eNetData.Common.RES_GUILD_BATTLE_ENTER();
+        dummy.EnemyGuildLevel = _guildBattle.Enemy.Level;
+        dummy.EnemyGuildName = _guildBattle.Enemy.Name;
+        dummy.EnemyLastBattlePoint = _guildBattle.EnemyPoint;
+        dummy.EnemyMaxBattlePoint = GuildBattleMaxPoint();
+        dummy.EnemyStrongHoldUnits = _guildBattle.EnemyGuards;
+        dummy.EnemySubtractionBattlePoints = _guildBattle.EnemySubtraction;
+        dummy.DefeatedEnemyGameIDs = _guildBattle.Defeated;
+        dummy.LastUnitAttackCount = _guildBattle.Attacks;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleStart(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_START req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_START>(data);
+
+        if (req == null || MyGuildCopy() == null || GuildBattleStep() != eGuildBattleStep.Battle || GuildBattleRoundNow().Enemy == null)
+        {
+            return null;
+        }
+
+        // A stronghold whose guard is not beaten yet is attacked; the battle's key names it in the
+        // battle's end.
+        if (req.StrongHoldUnitIndex < 0 || req.StrongHoldUnitIndex >= _guildBattle.EnemyGuards.Count || _guildBattle.Defeated.Contains(_guildBattle.EnemyGuards[req.StrongHoldUnitIndex].GameID) == true)
+        {
+            return null;
+        }
+
+        eNetData.Common.GuildBattleStrongHoldUnit guard = _guildBattle.EnemyGuards[req.StrongHoldUnitIndex];
+        _guildBattle.BattleKey = string.Format("GuildBattle{0}", _nextGuildBattleKey);
+        _nextGuildBattleKey += 1;
+        _guildBattle.BattleTarget = req.StrongHoldUnitIndex;
+
+        eNetData.Common.RES_GUILD_BATTLE_START dummy = new eNetData.Common.RES_GUILD_BATTLE_START();
+        dummy.BattleKey = _guildBattle.BattleKey;
+        dummy.enemyDeckList = guard.Heros.ConvertAll(x => x.Deck);
+        dummy.enemyHeroList = guard.Heros.ConvertAll(x => x.Hero);
+        dummy.enemyGuildBuffList = _guildBattle.Enemy.BuffList;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleEnd(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_END req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_END>(data);
+
+        if (req == null || string.IsNullOrEmpty(req.BattleKey) == true || req.BattleKey != GuildBattleRoundNow().BattleKey)
+        {
+            return null;
+        }
+
+        // The battle is won when no enemy hero is left standing and the player did not give up:
+        // the stronghold's guard is beaten and its worth comes off the enemy's battle points.
+        int target = _guildBattle.BattleTarget;
+        eNetData.Common.GuildBattleStrongHoldUnit guard = _guildBattle.EnemyGuards[target];
+        bool isWin = req.IsGiveUp == false && req.EnemyDeckList != null && req.EnemyDeckList.TrueForAll(x => x.HP <= 0);
+
+        eNetData.Common.RES_GUILD_BATTLE_END dummy = new eNetData.Common.RES_GUILD_BATTLE_END();
+        dummy.Reward = new List<eNetData.Common.Item>();
+        dummy.ItemData = new List<eNetData.Common.GameItemData>();
+        dummy.IsWin = isWin;
+        dummy.OldEnemyBattlePoint = _guildBattle.EnemyPoint;
+        dummy.OurHeroDeadCount = (req.MyDeckList != null) ? req.MyDeckList.FindAll(x => x.HP <= 0).Count : 0;
+        dummy.OurHeroDeadPoint = 0;
+
+        if (isWin == true)
+        {
+            dummy.WinBattlePoint = StringUtil.ConvertToInt32(DbManager.Instance._data_GuildBattleInfo._dataList[target].reawrd_battle_point);
+            _guildBattle.EnemyPoint = Mathf.Max(0, _guildBattle.EnemyPoint - dummy.WinBattlePoint);
+            _guildBattle.EnemySubtraction[target] += dummy.WinBattlePoint;
+            _guildBattle.Defeated.Add(guard.GameID);
+            _guildBattle.Attacks = 0;
+            _guildBattle.Win += 1;
+            dummy.IsEnemyDefeated = true;
+            dummy.EnemyGameID = guard.GameID;
+        }
+        else
+        {
+            _guildBattle.Attacks += 1;
+            _guildBattle.Lose += 1;
+        }
+
+        dummy.NewEnemyBattlePoint = _guildBattle.EnemyPoint;
+        _guildBattle.BattleKey = null;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_GuildBattleReward(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_GUILD_BATTLE_REWARD req = Unpack<eNetData.Common.REQ_GUILD_BATTLE_REWARD>(data);
+
+        // The round's reward is taken once, after a battle won and before the lull.
+        if (req == null || MyGuildCopy() == null || GuildBattleRoundNow().Win <= 0 || _guildBattle.Rewarded == true || GuildBattleStep() == eGuildBattleStep.LukeWarm)
+        {
+            return null;
+        }
+
+        _guildBattle.Rewarded = true;
+
+        eNetData.Common.RES_GUILD_BATTLE_REWARD dummy = new eNetData.Common.RES_GUILD_BATTLE_REWARD();
+        dummy.ResCode = 100;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

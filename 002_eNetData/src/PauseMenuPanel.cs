@@ -332,7 +332,7 @@ public class PauseMenuPanel : BattlePopUpPanel
 		}
 	}
 
-	private void Process_GuildBattle_Cancel(BattleResultInfo resultInfo = null)
+	internal static void Process_GuildBattle_Cancel(BattleResultInfo resultInfo = null)
 	{
 		SD_GuildBattleResult sd = new SD_GuildBattleResult();
 		sd.resultInfo = new BattleResultInfo(resultInfo);

@@ -54,11 +54,15 @@ public class BattleResultPanel : BattleUI_Element
 
 	/// <summary>
 	/// Leaves the adventure battle for the territory with its result; the next stage's detail or the
-	/// stage page opens there.
+	/// stage page opens there. A guild battle goes back to its fight dialog.
 	/// </summary>
 	public void OnBattleExit()
 	{
-		PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo);
+		scBattle battle = ns.Single<SceneManager>.Instance.CurrScene as scBattle;
+		if (battle != null && battle._battleSceneInfo._battleMode == BattleMode.GUILD_BATTLE)
+			PauseMenuPanel.Process_GuildBattle_Cancel(_resultInfo);
+		else
+			PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo);
 	}
 
 	public void OnBattleExit_NextDungeon()
