@@ -119,7 +119,7 @@ public static class PlayerCommands
 	{
 		for (int frame = 0, quiet = 0; quiet < 30 && frame < 30 * 120 && !PlayerHost.QuitRequested; frame++)
 		{
-			PlayerHost.Step();
+			GameScenes.Step();
 			bool busy = Application.isLoadingLevel || ns.Single<SceneManager>.Instance.IsBusy
 				|| (UIManager.Instance != null && UIManager.Instance.NetworkAccess_IsOpened());
 			quiet = busy ? 0 : quiet + 1;

@@ -44,9 +44,20 @@ public static class GameScenes
 			scIntro intro = UnityEngine.Object.FindObjectOfType(typeof(scIntro)) as scIntro;
 			if (intro != null && intro.CurrentStep is GameStartStep && !intro.CurrentStep.IsBusy() && frames % 30 == 0)
 				intro.OnTouchScreen();
-			PlayerHost.Step();
+			Step();
 		}
 		return frames;
+	}
+
+	/// <summary>
+	/// Runs one frame. On the real network path a frame while a request is out takes a millisecond at least: the
+	/// frames wait for the server as a player's do instead of running out before it answers.
+	/// </summary>
+	public static void Step()
+	{
+		PlayerHost.Step();
+		if (!UseDummyServer && UIManager.Instance != null && UIManager.Instance.NetworkAccess_IsOpened())
+			System.Threading.Thread.Sleep(1);
 	}
 
 	static void BuildGameGlobal(GameObject go)

@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// Starts the game as Unity would: registers the scenes, loads the Intro scene and runs frames until the game quits
 /// or the frame count given on the command line (default 3600) has run; then plays the commands read from standard
-/// input (PlayerCommands) until its end.
+/// input (PlayerCommands) until its end. The environment variable GAME_SERVER (e.g. http://127.0.0.1:8801) takes the
+/// real network path to the game server stand-in at that address instead of the offline server.
 /// </summary>
 public static class Program
 {
@@ -14,6 +15,8 @@ public static class Program
 		int frames = (args.Length > 0) ? int.Parse(args[0]) : 3600;
 
 		PlayerHost.DataPath = Path.Combine(AppContext.BaseDirectory, "Data");
+		ClientData.GameServerUrlSetting = Environment.GetEnvironmentVariable("GAME_SERVER") ?? string.Empty;
+		GameScenes.UseDummyServer = ClientData.GameServerUrlSetting.Length == 0;
 		GameScenes.Register();
 		PlayerHost.LoadScene(GameScenes.Intro);
 

@@ -16,6 +16,11 @@ public class ClientData : ISingleton
 	/// </summary>
 	public static string CdnUrlSetting = string.Empty;
 
+	/// <summary>
+	/// The game server address set by the start; empty keeps the address of the server type.
+	/// </summary>
+	public static string GameServerUrlSetting = string.Empty;
+
 	string _cdnUrl = string.Empty;
 	
 	System.Version _clientVersion = new System.Version( "1.0.0" );
@@ -157,6 +162,10 @@ public class ClientData : ISingleton
 	//----------------------------------------------------------------------------------------------------------------
 	string GetGameServerURL(eGameServerType gameServerType)
 	{
+		// The game server setting, when given, takes the place of every server type's address.
+		if( !string.IsNullOrEmpty( GameServerUrlSetting ) )
+			return GameServerUrlSetting;
+
 		switch( gameServerType )
 		{
 			case eGameServerType.SERVICE:
