@@ -78,6 +78,13 @@ public class HttpRequest_Dummy : HttpRequest
     /// </summary>
     private eNetData.Common.PersuadeData _persuade = null;
 
+    /// <summary>
+    /// The request that the last Request's creator read and the answer it wrote, for a server that keeps its own
+    /// state (the game server stand-in) to apply as the client does.
+    /// </summary>
+    public eNetData.Common.REQ_BASE LastRequest { get; private set; }
+    public object LastAnswer { get; private set; }
+
     public HttpRequest_Dummy()
     {
 
@@ -212,6 +219,8 @@ public class HttpRequest_Dummy : HttpRequest
     public override void Request(eHttpRequestUrl url, eNetData.Common.REQ_DATA data, HttpResponseCallback cb)
     {
         eNetData.Common.RES_BASE res = null;
+        LastRequest = null;
+        LastAnswer = null;
 
         if (data != null)
         {
@@ -288,6 +297,7 @@ public class HttpRequest_Dummy : HttpRequest
 
         if (data != null)
         {
+            LastAnswer = data;
             res = new eNetData.Common.RES_BASE();
             res.ResData = HttpData.Pack(data);
             res.ResType = res1;
@@ -304,7 +314,9 @@ public class HttpRequest_Dummy : HttpRequest
     {
         if (data != null)
         {
-            return HttpData.Unpack<T>(data.Data);
+            T req = HttpData.Unpack<T>(data.Data);
+            LastRequest = req as eNetData.Common.REQ_BASE;
+            return req;
         }
 
         return null;
