@@ -7,7 +7,8 @@ using UnityEngine;
 /// or the frame count given on the command line (default 3600) has run; then plays the commands read from standard
 /// input (PlayerCommands) until its end, where the player closes the game. The environment variable PLAYER_DATA gives
 /// the player's data folder (PlayerPrefs and the offline server's accounts), so that two Players can keep two; without
-/// it the folder is PlayerData in the temporary folder.
+/// it the folder is PlayerData in the temporary folder. GAME_SERVER (e.g. http://127.0.0.1:8801) takes the real network
+/// path to the game server stand-in at that address instead of the offline server.
 /// </summary>
 public static class Program
 {
@@ -19,6 +20,8 @@ public static class Program
 		string dataFolder = Environment.GetEnvironmentVariable("PLAYER_DATA");
 		if (!string.IsNullOrEmpty(dataFolder))
 			PlayerHost.PersistentDataPath = Path.GetFullPath(dataFolder);
+		ClientData.GameServerUrlSetting = Environment.GetEnvironmentVariable("GAME_SERVER") ?? string.Empty;
+		GameScenes.UseDummyServer = ClientData.GameServerUrlSetting.Length == 0;
 		GameScenes.Register();
 		PlayerHost.LoadScene(GameScenes.Intro);
 
