@@ -46,6 +46,7 @@ public static partial class GamePrefabs
 			HeroInventoryItemBagUI bag = Template<HeroInventoryItemBagUI>(ui._scrollView.itemPrefab);
 			Add<HeroInventoryItemUI>(bag._itemPrefab)._gradeBack.AddComponent<UISprite>();
 		});
+		RegisterSocial();
 	}
 
 	/// <summary>The prefab of a path under Prefabs/ whose name gives a class of the game: that class, filled.</summary>

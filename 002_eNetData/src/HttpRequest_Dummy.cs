@@ -34,6 +34,18 @@ public class HttpRequest_Dummy : HttpRequest
     private long _nextItemKey = 1;
 
     /// <summary>
+    /// The server's other users: ten friends (levels 10..19, CGrade 1..10, game IDs "10000" to
+    /// "10009", GameFriend_1 to GameFriend_10), five who invited the player (levels 5..9, CGrade 20
+    /// falling to 16, "20000" to "20004", RequestUser_1 to RequestUser_5) and five others whom
+    /// search and the recommend list find (levels 20..24, CGrade 5, "30000" to "30004", GameUser_1
+    /// to GameUser_5). MasterIDX cycles through six heroes. Built on first use.
+    /// </summary>
+    private List<eNetData.Common.FriendInvite> _users;
+
+    /// <summary>The names the player has invited, so that a second invite is refused.</summary>
+    private List<string> _invitedNames = new List<string>();
+
+    /// <summary>
     /// The lobby/chat TCP server's address as "host:port", set by a test; empty means no TCP server.
     /// </summary>
     public static string TcpServerSetting = string.Empty;
@@ -184,6 +196,35 @@ public class HttpRequest_Dummy : HttpRequest
         long result = _nextItemKey;
         _nextItemKey += 1;
         return result;
+    }
+
+    private List<eNetData.Common.FriendInvite> Users()
+    {
+        if (_users == null)
+        {
+            int[] dummyMasterIndex = { 1001, 3001, 3002, 5002, 1003, 1002 };
+            _users = new List<eNetData.Common.FriendInvite>();
+            for (int ii = 0; ii < 20; ++ii)
+            {
+                eNetData.Common.FriendInvite user = new eNetData.Common.FriendInvite();
+                int group = (ii < 10) ? 0 : (ii < 15) ? 1 : 2;
+                int nn = (group == 0) ? ii : (group == 1) ? ii - 10 : ii - 15;
+                user.FriendGameID = ((group + 1) * 10000 + nn).ToString();
+                user.FriendName = string.Format((group == 0) ? "GameFriend_{0}" : (group == 1) ? "RequestUser_{0}" : "GameUser_{0}", nn + 1);
+                user.Level = (group == 0) ? 10 + nn : (group == 1) ? 5 + nn : 20 + nn;
+                user.MasterIDX = dummyMasterIndex[nn % dummyMasterIndex.Length];
+                user.CGrade = (group == 0) ? 1 + nn : (group == 1) ? 20 - nn : 5;
+                user.InviteTs = 0;
+                _users.Add(user);
+            }
+        }
+        return _users;
+    }
+
+    /// <summary>The server's user with that game ID (byID) or name, or null.</summary>
+    private eNetData.Common.FriendInvite FindUser(string key, bool byID)
+    {
+        return Users().Find(user => (byID ? user.FriendGameID : user.FriendName) == key);
     }
 
     /// <summary>
@@ -626,46 +667,29 @@ public class HttpRequest_Dummy : HttpRequest
                 break;
             case eNetData.Common.eGetGameDataType.FRIEND:
                 {
-                    int[] dummyMasterIndex = { 1001, 3001, 3002, 5002, 1003, 1002 };
-
                     eNetData.Common.GameDataArray<eNetData.Common.FriendData> friendData = new eNetData.Common.GameDataArray<eNetData.Common.FriendData>();
                     eNetData.Common.GameDataArray<eNetData.Common.FriendInvite> inviteData = new eNetData.Common.GameDataArray<eNetData.Common.FriendInvite>();
 
                     friendData.DataList = new List<eNetData.Common.FriendData>();
-                    inviteData.DataList = new List<eNetData.Common.FriendInvite>();
+                    // The first ten of the server's users are the player's friends, the next five
+                    // have invited the player.
+                    inviteData.DataList = Users().GetRange(10, 5);
 
-                    // Ten friends: levels 10..19, CGrade 1..10, game IDs "10000" to "10009", and
-                    // names GameFriend_1 to GameFriend_10. MasterIDX cycles through the six
-                    // indices, so the seventh friend starts again at 1001.
                     for (int ii = 0; ii < 10; ++ii)
                     {
+                        eNetData.Common.FriendInvite user = Users()[ii];
                         eNetData.Common.FriendData buffData = new eNetData.Common.FriendData();
-                        buffData.Level = 10 + ii;
+                        buffData.Level = user.Level;
                         buffData.FriendType = 12;
-                        buffData.MasterIDX = dummyMasterIndex[ii % dummyMasterIndex.Length];
-                        buffData.CGrade = 1 + ii;
+                        buffData.MasterIDX = user.MasterIDX;
+                        buffData.CGrade = user.CGrade;
                         buffData.PresentTime = 0;
                         buffData.LastLoginTime = 0;
                         buffData.LastSummonTime = 0;
-                        buffData.FriendGameID = (10000 + ii).ToString();
-                        buffData.FriendName = string.Format("GameFriend_{0}", ii + 1);
+                        buffData.FriendGameID = user.FriendGameID;
+                        buffData.FriendName = user.FriendName;
 
                         friendData.DataList.Add(buffData);
-                    }
-
-                    // Five pending invites: game IDs "20000" to "20004", levels 5..9, and CGrade
-                    // falling from 20 to 16.
-                    for (int ii = 0; ii < 5; ++ii)
-                    {
-                        eNetData.Common.FriendInvite inviteUser = new eNetData.Common.FriendInvite();
-                        inviteUser.FriendGameID = (20000 + ii).ToString();
-                        inviteUser.FriendName = string.Format("RequestUser_{0}", ii + 1);
-                        inviteUser.Level = 5 + ii;
-                        inviteUser.MasterIDX = dummyMasterIndex[ii % dummyMasterIndex.Length];
-                        inviteUser.CGrade = 20 - ii;
-                        inviteUser.InviteTs = 0;
-
-                        inviteData.DataList.Add(inviteUser);
                     }
 
                     dummy.ResData1 = NSJson.Serialize(friendData);
@@ -984,6 +1008,15 @@ public class HttpRequest_Dummy : HttpRequest
         res.Level = 15;
         res.MasterIdx = 5001;
         res.Title = 1;
+        // The server's user with that game ID answers 100 with their name, level and hero.
+        eNetData.Common.FriendInvite user = FindUser(req.GameID, true);
+        if (user != null)
+        {
+            res.ResCode = 100;
+            res.Name = user.FriendName;
+            res.Level = user.Level;
+            res.MasterIdx = user.MasterIDX;
+        }
 
         eNetData.Common.RankData dummyRank = new eNetData.Common.RankData();
         dummyRank.Name = "DummyLord";
@@ -1318,6 +1351,17 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_FRIEND_SEARCH dummy = new eNetData.Common.RES_FRIEND_SEARCH();
+        // 100 with the user found by name or ID, 0 when the server has no such user.
+        eNetData.Common.FriendInvite user = FindUser(req.Name, req.Type == (int)eFriendSearchType.ID);
+        if (user != null)
+        {
+            dummy.ResCode = 100;
+            dummy.GameID = user.FriendGameID;
+            dummy.Name = user.FriendName;
+            dummy.Level = user.Level;
+            dummy.MasterIdx = user.MasterIDX;
+            dummy.CGrade = user.CGrade;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1332,7 +1376,25 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_FRIEND_INVITE dummy = new eNetData.Common.RES_FRIEND_INVITE();
-        dummy.ResCode = -1;
+        // 0: no such user, 1: the player's friend list is full, 3: already invited, 100: sent.
+        eNetData.Common.FriendInvite user = FindUser(req.Name, req.Type == (int)eFriendSearchType.ID);
+        if (user == null)
+        {
+            dummy.ResCode = 0;
+        }
+        else if (Single<GameInfo>.Instance.Friend.IsFullFriend() == true)
+        {
+            dummy.ResCode = 1;
+        }
+        else if (_invitedNames.Contains(user.FriendName) == true)
+        {
+            dummy.ResCode = 3;
+        }
+        else
+        {
+            _invitedNames.Add(user.FriendName);
+            dummy.ResCode = 100;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1439,6 +1501,9 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_FRIEND_RECOMMAND_LIST dummy = new eNetData.Common.RES_FRIEND_RECOMMAND_LIST();
+        // The users who are neither the player's friends nor among the invites sent or received.
+        dummy.List = Users().FindAll(user => Single<GameInfo>.Instance.Friend.FindFriend(user.FriendGameID) == null
+            && Single<GameInfo>.Instance.Friend.FindInvite(user.FriendGameID) == null && _invitedNames.Contains(user.FriendName) == false);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>The social dialogs' parts: friends, chat, post, missions and achievements, attendance and events.</summary>
+public static partial class GamePrefabs
+{
+	static void RegisterSocial()
+	{
+		// The friend popup: its three pages in eFriendPage order, each list with its row template, and a tab each.
+		Part<FriendUI>(ui =>
+		{
+			ui._pageList = new wUIElement[] {
+				Child<FriendUI_FriendList>(ui.gameObject, "FriendList"),
+				Child<FriendUI_FriendInvite>(ui.gameObject, "FriendInvite"),
+				Child<FriendUI_FriendSearch>(ui.gameObject, "FriendSearch") };
+			ui._tabButtons = Children<UIButton>(ui.gameObject, "Tab", ui._pageList.Length);
+		});
+		Part<FriendUI_FriendList>(page => Template<FriendUI_FriendList_Item>(page._scrollView.itemPrefab));
+		Part<FriendUI_FriendInvite>(page => Template<FriendUI_FriendInvite_Item>(page._scrollView.itemPrefab));
+		Part<FriendUI_FriendSearch>(page => Template<FriendUI_FriendSearch_Item>(page._scrollView.itemPrefab));
+	}
+}
