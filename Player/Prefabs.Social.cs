@@ -17,5 +17,7 @@ public static partial class GamePrefabs
 		Part<FriendUI_FriendList>(page => Template<FriendUI_FriendList_Item>(page._scrollView.itemPrefab));
 		Part<FriendUI_FriendInvite>(page => Template<FriendUI_FriendInvite_Item>(page._scrollView.itemPrefab));
 		Part<FriendUI_FriendSearch>(page => Template<FriendUI_FriendSearch_Item>(page._scrollView.itemPrefab));
+		// The chat window's text: a tap on it asks for the details of the first sender named in it.
+		Part<ChatUI>(ui => ui._chatText.textLabel.gameObject.AddComponent<ChatUI_OnClick_UserName>());
 	}
 }

@@ -140,6 +140,8 @@ public class HttpRequest_Dummy : HttpRequest
             _creators.Add(eHttpRequestUrl.WcInappList, dummy_InappList);
             _creators.Add(eHttpRequestUrl.WcShopPackageGet, dummy_LevelUpPackage_GetReward);
             _creators.Add(eHttpRequestUrl.WcDayOfToday, dummy_DayOfToday);
+            // social: chat notices, missions, special attendance
+            _creators.Add(eHttpRequestUrl.WcGameNoticeList, dummy_GameNotice);
         }
     }
 
@@ -1183,6 +1185,8 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_GAME_NOTICE dummy = new eNetData.Common.RES_GAME_NOTICE();
+        // The offline server posts no notice.
+        dummy.List = new List<eNetData.Common.GameNotice>();
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

@@ -19,7 +19,7 @@ namespace LobbyServer
 	{
 		const int HeaderSize = 16;
 		const int Chat = 9950, EnterLobby = 9951, ChangeLobby = 9952;
-		const int NormalChat = 0, LobbyChat = 8;
+		const int NormalChat = 0, SystemChat = 7;
 		const int FirstLobby = 1, ChangeDone = 0;
 
 		readonly TcpListener _listener;
@@ -103,9 +103,10 @@ namespace LobbyServer
 					break;
 				case Chat:
 					{
-						// What a player types goes out to the lobby as lobby chat, the sender included.
+						// What a player types goes out to the lobby as it was sent, under the type whose text the
+						// client shows after the sender's name (lobby chat's text carries the name already).
 						if ((int)msg["MsgType"] == NormalChat)
-							msg["MsgType"] = LobbyChat;
+							msg["MsgType"] = SystemChat;
 						List<Stream> lobby = new List<Stream>();
 						lock (_lobbyOf)
 							foreach (KeyValuePair<Stream, int> client in _lobbyOf)

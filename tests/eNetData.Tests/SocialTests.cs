@@ -95,5 +95,82 @@ namespace eNetData.Tests
 				Reset();
 			}
 		}
+
+		static string ChatText()
+		{
+			return UIManager.Instance.FindDialog<ChatUI>(eUI.Chat)._chatText.textLabel.text;
+		}
+
+		// With the lobby server started: one of the server's users says a line, the player taps the name, sees the user's
+		// details and invites them; the player's own "hello" comes back once, under the name once.
+		[Fact]
+		public void ChatShowsALobbyLineWhoseNameOpensTheUsersDetailsAndSendsAMessageBackOnce()
+		{
+			using (LobbyServer.Server server = new LobbyServer.Server(0))
+			{
+				HttpRequest_Dummy.TcpServerSetting = "127.0.0.1:" + server.Port;
+				TcpClient other = new TcpClient();
+				try
+				{
+					GameStart.Fresh("SocialChat");
+					Assert.True(TcpTests.StepUntil(() => GameServer.Instance.TcpNetWork.CurrentLobby() == 1));
+					PlayerCommands.Do("tap MenuBarHandler.OnClick_OpenChat");
+					Assert.True(UIManager.Instance.IsOpened(eUI.Chat));
+
+					other.SetKey("30000");
+					other.StartNetWork("127.0.0.1", server.Port);
+					Assert.True(TcpTests.StepUntil(() => other.IsConnect()));
+					other.EnterLobby();
+					System.Threading.Thread.Sleep(200);
+					other.SendChatMSG(eNetData.eCHAT_TYPE.NORMAL, "GameUser_1", "hi there");
+					Assert.True(TcpTests.StepUntil(() => ChatText().Contains("hi there")));
+					PlayerCommands.Do("tap ChatUI_OnClick_UserName.OnClick");
+					ChatUI_UserInfo user = Object.FindObjectOfType<ChatUI_UserInfo>();
+					Assert.Equal("GameUser_1", user.userName.text);
+					PlayerCommands.Do("tap ChatUI_UserInfo.OnClick_ReqFriendInvite");
+					Assert.Equal("Friend_Invite_Success", Message());
+
+					PlayerCommands.Do("type ChatUI._chatInput hello");
+					PlayerCommands.Do("tap ChatUI.OnInputChatMessage");
+					Assert.True(TcpTests.StepUntil(() => ChatText().Contains("hello")));
+					string name = Info.User.UserName;
+					Assert.Single(ChatText().Split('\n'), line => line.Contains("hello"));
+					Assert.Contains("]" + name + "[/url] :[-] [FFFFFF]hello", ChatText());
+					Assert.Single(System.Text.RegularExpressions.Regex.Matches(ChatText(), name));
+				}
+				finally
+				{
+					HttpRequest_Dummy.TcpServerSetting = string.Empty;
+					other.Close();
+					if (GameServer.Instance != null)
+						GameServer.Instance.TcpNetWork.Close();
+					Reset();
+				}
+			}
+		}
+
+		// The channel box refuses a number outside 1..100 and, within ten seconds of opening, any change; the notice
+		// list is answered, which starts its cooldown.
+		[Fact]
+		public void ChatRefusesAnInvalidChannelAndAChangeTooSoon()
+		{
+			try
+			{
+				GameStart.Fresh("SocialChatRules");
+				PlayerCommands.Do("tap MenuBarHandler.OnClick_OpenChat");
+				PlayerCommands.Do("type ChatUI._channelInput 500");
+				PlayerCommands.Do("tap ChatUI.OnClick_InputChannel");
+				Assert.EndsWith("[FF0000]Chat_InvalidChannelNumber[-]", ChatText());
+				PlayerCommands.Do("type ChatUI._channelInput 7");
+				PlayerCommands.Do("tap ChatUI.OnClick_InputChannel");
+				Assert.Contains("[FF0000]Chat_ChangeChannelLater(", ChatText());
+				Assert.False(Info.Chat.IsValidGameNoticeTime());
+				Assert.Equal(0, GameServer.Instance.TcpNetWork.CurrentLobby());
+			}
+			finally
+			{
+				Reset();
+			}
+		}
 	}
 }

@@ -39,7 +39,7 @@ namespace eNetData.Tests
 		}
 
 		/// <summary>Steps frames while the packets travel, for 5 seconds at most.</summary>
-		static bool StepUntil(Func<bool> done)
+		internal static bool StepUntil(Func<bool> done)
 		{
 			Stopwatch clock = Stopwatch.StartNew();
 			while (!done() && clock.Elapsed < TimeSpan.FromSeconds(5))
