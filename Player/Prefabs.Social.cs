@@ -19,5 +19,13 @@ public static partial class GamePrefabs
 		Part<FriendUI_FriendSearch>(page => Template<FriendUI_FriendSearch_Item>(page._scrollView.itemPrefab));
 		// The chat window's text: a tap on it asks for the details of the first sender named in it.
 		Part<ChatUI>(ui => ui._chatText.textLabel.gameObject.AddComponent<ChatUI_OnClick_UserName>());
+		// The post: the list's row template and the detail's five attachment slots.
+		Part<PostUI>(ui => Template<PostItemUI>(ui._scrollView.itemPrefab));
+		Part<DetailPostUI>(ui =>
+		{
+			ui._itemCounts = Children<UILabel>(ui.gameObject, "ItemCount", 5);
+			ui._itemSlots = Children<UISprite>(ui.gameObject, "ItemSlot", 5);
+			ui._itemIcons = Children<UISprite>(ui.gameObject, "ItemIcon", 5);
+		});
 	}
 }

@@ -172,5 +172,40 @@ namespace eNetData.Tests
 				Reset();
 			}
 		}
+
+		// The post: open the gold post and claim it (gold +100), claim an item post (the item comes into the inventory),
+		// then claim the rest at once (cash +200, the stamina post, the other items); the list ends empty.
+		[Fact]
+		public void PostClaimsAGoldPostAnItemPostAndThenAllTheRest()
+		{
+			try
+			{
+				GameStart.Fresh("SocialPost");
+				long gold = Info.User.Gold, cash = Info.User.Cash;
+				PlayerCommands.Do("tap MenuBarHandler.OnClick_Post");
+				Assert.Equal(8, Info.Post.PostCount());
+
+				PlayerCommands.Do("tap PostItemUI.OnClick_OpenPost 1");
+				Assert.Equal("Post_Sender(UserName1)", Object.FindObjectOfType<PostUI>()._postUI._sender.text);
+				PlayerCommands.Do("tap DetailPostUI.OnClick_GetPost");
+				Assert.Equal(gold + 100, Info.User.Gold);
+				Assert.Equal(7, Info.Post.PostCount());
+
+				PlayerCommands.Do("tap PostItemUI.OnClick_OpenPost 3");
+				PlayerCommands.Do("tap DetailPostUI.OnClick_GetPost");
+				Assert.Equal(90, Info.ItemInven.GetItemAmount_ByItemIndex(21001));
+				Assert.True(UIManager.Instance.IsOpened(eUI.AcquiredItemNotification));
+
+				PlayerCommands.Do("tap PostUI.OnClick_GetAllItems");
+				Assert.Equal(0, Info.Post.PostCount());
+				Assert.Equal(cash + 200, Info.User.Cash);
+				Assert.Equal(94, Info.ItemInven.GetItemAmount_ByItemIndex(21005));
+				Assert.False(Object.FindObjectOfType<PostUI>().IsBusy());
+			}
+			finally
+			{
+				Reset();
+			}
+		}
 	}
 }
