@@ -27,5 +27,14 @@ public static partial class GamePrefabs
 			ui._itemSlots = Children<UISprite>(ui.gameObject, "ItemSlot", 5);
 			ui._itemIcons = Children<UISprite>(ui.gameObject, "ItemIcon", 5);
 		});
+		// Missions: the achievement cell and the event row templates; the achievement window's grid, list and row.
+		Part<MissionAchieveUI>(ui => Template<MACellController>(ui._cellPrefab));
+		Part<MissionEventUI>(ui => Template<MissionEventItemUI>(ui._scrollView.itemPrefab));
+		Part<AchievementUI>(ui =>
+		{
+			ui._itemGrid.AddComponent<UIGrid>();
+			ui._scrollView.AddComponent<UIScrollView>();
+			Template<AchievementItemUI>(ui._itemPrefab);
+		});
 	}
 }

@@ -42,6 +42,9 @@ public class HttpRequest_Dummy : HttpRequest
     /// </summary>
     private List<eNetData.Common.FriendInvite> _users;
 
+    /// <summary>The missions' records by "type:index".</summary>
+    private Dictionary<string, eNetData.Common.MissionData> _missions = new Dictionary<string, eNetData.Common.MissionData>();
+
     /// <summary>The names the player has invited, so that a second invite is refused.</summary>
     private List<string> _invitedNames = new List<string>();
 
@@ -142,6 +145,7 @@ public class HttpRequest_Dummy : HttpRequest
             _creators.Add(eHttpRequestUrl.WcDayOfToday, dummy_DayOfToday);
             // social: chat notices, missions, special attendance
             _creators.Add(eHttpRequestUrl.WcGameNoticeList, dummy_GameNotice);
+            _creators.Add(eHttpRequestUrl.WcMissionReward, dummy_MissionReward);
         }
     }
 
@@ -221,6 +225,26 @@ public class HttpRequest_Dummy : HttpRequest
             }
         }
         return _users;
+    }
+
+    /// <summary>
+    /// The server's record of a mission of that type and index, made on first use and kept with its
+    /// reward taken; its progress is set to value, complete at goalValue.
+    /// </summary>
+    private eNetData.Common.MissionData MissionRecord(eMissionType type, int index, int value, int goalValue)
+    {
+        string key = string.Format("{0}:{1}", (int)type, index);
+        eNetData.Common.MissionData mission = null;
+        if (_missions.TryGetValue(key, out mission) == false)
+        {
+            mission = new eNetData.Common.MissionData();
+            mission.Index = index;
+            _missions.Add(key, mission);
+        }
+        mission.Value = value;
+        mission.IsCompleted = mission.IsReward || value >= goalValue;
+        mission.IsComletedPopup = mission.IsCompleted;
+        return mission;
     }
 
     /// <summary>The server's user with that game ID (byID) or name, or null.</summary>
@@ -2598,6 +2622,49 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_MISSION_LOAD dummy = new eNetData.Common.RES_MISSION_LOAD();
+        // Every mission of the tables with the progress the server knows of the player: the lord
+        // level for level-up goals, the finished missions of its list for a group mission, nothing
+        // yet for the others. Daily missions reset a day after the load.
+        int level = Single<GameInfo>.Instance.User.Level;
+        dummy.missionTime = new eNetData.Common.cUserMissionTime();
+        dummy.missionTime.DailyNextResetTime = GameServer.Instance.CurrentServerTime() + 24L * 3600;
+        dummy.missionTime.Daily = new List<eNetData.Common.MissionData>();
+        dummy.missionTime.Weekly = new List<eNetData.Common.MissionData>();
+        dummy.missionTime.Monthly = new List<eNetData.Common.MissionData>();
+        foreach (MissionTimeInfo info in DbManager.Instance._data_MissionTime._dataList)
+        {
+            List<eNetData.Common.MissionData> list = (info.time == eTimeType.E_TIME_TYPE_DAILY) ? dummy.missionTime.Daily
+                : (info.time == eTimeType.E_TIME_TYPE_WEEKLY) ? dummy.missionTime.Weekly : dummy.missionTime.Monthly;
+            if (info.goal != eGoalType.SUBMISSIONCOMPLETE)
+                list.Add(MissionRecord(eMissionType.TIME, info.index, (info.goal == eGoalType.LEVELUP) ? level : 0, info.goal_value));
+        }
+        foreach (MissionTimeInfo info in DbManager.Instance._data_MissionTime._dataList)
+        {
+            List<eNetData.Common.MissionData> list = (info.time == eTimeType.E_TIME_TYPE_DAILY) ? dummy.missionTime.Daily
+                : (info.time == eTimeType.E_TIME_TYPE_WEEKLY) ? dummy.missionTime.Weekly : dummy.missionTime.Monthly;
+            if (info.goal == eGoalType.SUBMISSIONCOMPLETE)
+                list.Add(MissionRecord(eMissionType.TIME, info.index, list.FindAll(mission => mission.IsCompleted).Count, info.goal_value));
+        }
+        dummy.missionAchieve = new eNetData.Common.cUserMissionAchieve();
+        dummy.missionAchieve.mission = new List<eNetData.Common.MissionData>();
+        // An achievement chain is sent at its current level, its first level whose reward is not
+        // taken; the client counts the levels below it as done.
+        List<int> chains = new List<int>();
+        foreach (MissionAchieveInfo info in DbManager.Instance._data_MissionAchieve._dataList)
+        {
+            eNetData.Common.MissionData mission = MissionRecord(eMissionType.ACHIEVEMENT, info.index, (info.goal == eGoalType.LEVELUP) ? level : 0, info.goal_value);
+            if (mission.IsReward == false && chains.Contains(info.achieve_id) == false)
+            {
+                chains.Add(info.achieve_id);
+                dummy.missionAchieve.mission.Add(mission);
+            }
+        }
+        dummy.missionEvent = new eNetData.Common.cUserMissionEvent();
+        dummy.missionEvent.mission = new List<eNetData.Common.MissionData>();
+        foreach (MissionEventInfo info in DbManager.Instance._data_MissionEvent._dataList)
+        {
+            dummy.missionEvent.mission.Add(MissionRecord(eMissionType.EVENT, info.index, 0, info.goal_value));
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2612,7 +2679,25 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_MISSION_REWARD dummy = new eNetData.Common.RES_MISSION_REWARD();
-        dummy.ResCode = eNetData.Common.eMissionResCode.E_MISSION_RES_SUCCESS;
+        eNetData.Common.MissionData mission = null;
+        _missions.TryGetValue(string.Format("{0}:{1}", req.MissionType, req.MissionIndex), out mission);
+        if (mission == null)
+        {
+            dummy.ResCode = eNetData.Common.eMissionResCode.E_MISSION_RES_NOTEXIST;
+        }
+        else if (mission.IsCompleted == false)
+        {
+            dummy.ResCode = eNetData.Common.eMissionResCode.E_MISSION_RES_NOTCOMPLETE;
+        }
+        else if (mission.IsReward == true)
+        {
+            dummy.ResCode = eNetData.Common.eMissionResCode.E_MISSION_RES_ALREADY;
+        }
+        else
+        {
+            mission.IsReward = true;
+            dummy.ResCode = eNetData.Common.eMissionResCode.E_MISSION_RES_SUCCESS;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

@@ -62,9 +62,35 @@ public class MACellController : MonoBehaviour
         MissionTimeItem = item;
     }
 
+    /// <summary>
+    /// Claims the reward of the cell's achievement once it is complete, as the mission window claims
+    /// a time mission's: the achievement reward request, then the achievement marked rewarded and the
+    /// popup redrawn.
+    /// </summary>
     public void OnClick_OK()
     {
+        MissionAchieveData data = MissionTimeItem;
+        if (data == null || data.IsNull() || data.IsGetReward || !data.IsCompleted)
+            return;
 
+        if (ns.Single<GameInfo>.Instance.MissionAchi.IsGetRewardCooltime())
+        {
+            UIManager.Instance.LineMessage(StringUtil.GetString("Busy"), 0f);
+            return;
+        }
+
+        ns.Single<GameInfo>.Instance.MissionAchi.SetLastGetRewardTime();
+        GameServer.Instance.Request.request_MissionReward((int)eNetData.Common.eMissionType.ACHIEVEMENT, data.ID, (res, state) =>
+        {
+            eNetData.Common.RES_MISSION_REWARD reward = res as eNetData.Common.RES_MISSION_REWARD;
+            if (state == eNetData.Common.eResType.ERROR_SUCCESS && reward != null && reward.ResCode == eNetData.Common.eMissionResCode.E_MISSION_RES_SUCCESS)
+            {
+                ns.Single<GameInfo>.Instance.MissionAchi.SetReward(data.ID);
+                ns.Single<GameInfo>.Instance.Post.SetNewPost();
+                if (_instance != null)
+                    _instance.GetComponent<MissionAchieveUI>().RefreshUI();
+            }
+        });
     }
 
 }

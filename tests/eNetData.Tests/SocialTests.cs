@@ -207,5 +207,61 @@ namespace eNetData.Tests
 				Reset();
 			}
 		}
+
+		/// <summary>The mission window's cell of that mission.</summary>
+		static MissionItemUI Cell(int mission)
+		{
+			return Object.FindObjectsOfType<MissionItemUI>().Single(cell => cell.MissionTimeItem.ID == mission);
+		}
+
+		/// <summary>The tap on a mission cell's reward button: the n-th live UIButton, as the Player counts them.</summary>
+		static string TapReceive(MissionItemUI cell)
+		{
+			UIButton[] buttons = Object.FindObjectsOfType<Component>().OfType<UIButton>().ToArray();
+			return "tap UIButton.OnClick " + (System.Array.IndexOf(buttons, cell._receiveResultBtn) + 1);
+		}
+
+		// Missions: the daily list from the tables with the server's progress (the lord level finishes the level-5
+		// mission); its reward is claimed; an unfinished one asks to go to its place; the server refuses a second claim.
+		// The achievement of the same goal is claimed from its window.
+		[Fact]
+		public void MissionsClaimAFinishedMissionAndAnAchievementAndRefuseAnUnfinishedOne()
+		{
+			try
+			{
+				GameStart.Fresh("SocialMissions");
+				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_QuestBtn");
+				PlayerCommands.Do(TapReceive(Cell(3)));
+				Assert.Equal("Mission_GotoTargetAreaAsk", Object.FindObjectsOfType<MessageBox2>().Single(b => b.IsVisible)._message.text);
+				PlayerCommands.Do("tap MessageBox2.OnClick_Cancel");
+
+				PlayerCommands.Do(TapReceive(Cell(2)));
+				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
+				Assert.True(Info.Missiont.FindData(2).IsGetReward);
+				Assert.Equal("Complete", Cell(2)._missionReceiveResultLabel.text);
+				Assert.False(Cell(2)._receiveResultBtn.isEnabled);
+				eNetData.Common.RES_MISSION_REWARD again = null;
+				GameServer.Instance.Request.request_MissionReward(0, 2, (data, state) => again = data as eNetData.Common.RES_MISSION_REWARD);
+				Assert.Equal(eNetData.Common.eMissionResCode.E_MISSION_RES_ALREADY, again.ResCode);
+				GameServer.Instance.Request.request_MissionReward(0, 3, (data, state) => again = data as eNetData.Common.RES_MISSION_REWARD);
+				Assert.Equal(eNetData.Common.eMissionResCode.E_MISSION_RES_NOTCOMPLETE, again.ResCode);
+				PlayerCommands.Do("tap MissionUI.OnClick_Close");
+
+				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_AchieveBtn");
+				MACellController achievement = Object.FindObjectOfType<MACellController>();
+				Assert.Equal("5/5", achievement._progressLabel.text);
+				System.Threading.Thread.Sleep(700);
+				PlayerCommands.Do("tap MACellController.OnClick_OK");
+				Assert.True(achievement.MissionTimeItem.IsGetReward);
+				Assert.Equal("Complete", achievement._receiveResultLabel.text);
+
+				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_EventBtn");
+				Assert.Equal(new[] { "0/10", "0/5" }, Object.FindObjectsOfType<MissionEventItemUI>().Select(row => row._progressLabel.text).OrderByDescending(t => t.Length));
+			}
+			finally
+			{
+				Reset();
+			}
+		}
 	}
 }
