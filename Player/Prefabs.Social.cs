@@ -36,5 +36,8 @@ public static partial class GamePrefabs
 			ui._scrollView.AddComponent<UIScrollView>();
 			Template<AchievementItemUI>(ui._itemPrefab);
 		});
+		// Events: the play-time event's three steps, the attendance calendar's seven days.
+		Part<PlayTimeEventUI>(ui => ui._rewardItems = Children<PlayTimeEventUI_RewardItem>(ui.gameObject, "RewardItem", 3));
+		Part<AttendanceUI>(ui => ui._days = Children<AttendanceUI_Item>(ui.gameObject, "Day", 7));
 	}
 }

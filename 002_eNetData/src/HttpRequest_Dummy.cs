@@ -42,6 +42,17 @@ public class HttpRequest_Dummy : HttpRequest
     /// </summary>
     private List<eNetData.Common.FriendInvite> _users;
 
+    /// <summary>
+    /// The events' state: the last play-time step rewarded (its step, 0 for none) and when the next
+    /// is ready, when the special attendance reward can next be taken, the attendance day reached
+    /// and when it was counted (server time, seconds).
+    /// </summary>
+    private int _playTimeRewardIndex = 0;
+    private long _playTimeNextRewardTs = 0;
+    private long _specialAttendanceNextTs = 0;
+    private int _attendanceDay = 0;
+    private long _attendanceTs = 0;
+
     /// <summary>The missions' records by "type:index".</summary>
     private Dictionary<string, eNetData.Common.MissionData> _missions = new Dictionary<string, eNetData.Common.MissionData>();
 
@@ -143,9 +154,10 @@ public class HttpRequest_Dummy : HttpRequest
             _creators.Add(eHttpRequestUrl.WcInappList, dummy_InappList);
             _creators.Add(eHttpRequestUrl.WcShopPackageGet, dummy_LevelUpPackage_GetReward);
             _creators.Add(eHttpRequestUrl.WcDayOfToday, dummy_DayOfToday);
-            // social: chat notices, missions, special attendance
+            // social: chat notices, mission rewards, special attendance
             _creators.Add(eHttpRequestUrl.WcGameNoticeList, dummy_GameNotice);
             _creators.Add(eHttpRequestUrl.WcMissionReward, dummy_MissionReward);
+            _creators.Add(eHttpRequestUrl.ReqSpecialAttandanceEvent, dummy_SpecialAttendance);
         }
     }
 
@@ -746,12 +758,73 @@ public class HttpRequest_Dummy : HttpRequest
                     dummy.ResData1 = NSJson.Serialize(growthPackage);
                 }
                 break;
+            case eNetData.Common.eGetGameDataType.PLAYTIME_EVENT:
+                {
+                    // The server's one play-time event runs from an hour ago for a day; its steps
+                    // are the login reward rows, with the player's progress through them.
+                    long now = GameServer.Instance.CurrentServerTime();
+                    eNetData.Common.GameEventPlayTime playTime = new eNetData.Common.GameEventPlayTime();
+                    playTime.Start = now - 3600;
+                    playTime.End = now + 24L * 3600;
+                    playTime.EventID = 1;
+                    playTime.RewardList = new List<eNetData.Common.GameEventPlayTimeData>();
+                    foreach (LoginRewardsInfo info in DbManager.Instance._data_LoginReward._dataList)
+                    {
+                        eNetData.Common.GameEventPlayTimeData step = new eNetData.Common.GameEventPlayTimeData();
+                        step.Index = info.step;
+                        step.RewardIndex = info.step;
+                        step.TimeSecond = StringUtil.ConvertToInt32(info.time);
+                        playTime.RewardList.Add(step);
+                    }
+                    eNetData.Common.GameDataArray<eNetData.Common.GameEventPlayTime> playTimeEvents = new eNetData.Common.GameDataArray<eNetData.Common.GameEventPlayTime>();
+                    playTimeEvents.DataList = new List<eNetData.Common.GameEventPlayTime>();
+                    playTimeEvents.DataList.Add(playTime);
+
+                    // The first step's time runs from the first load.
+                    if (_playTimeRewardIndex == 0 && _playTimeNextRewardTs == 0 && playTime.RewardList.Count > 0)
+                    {
+                        _playTimeNextRewardTs = now + playTime.RewardList[0].TimeSecond;
+                    }
+                    eNetData.Common.PlayTimeData playTimeData = new eNetData.Common.PlayTimeData();
+                    playTimeData.EventID = playTime.EventID;
+                    playTimeData.RewardIndex = _playTimeRewardIndex;
+                    playTimeData.NextRewardTs = _playTimeNextRewardTs;
+                    playTimeData.ResetTs = playTime.End;
+
+                    dummy.ResData1 = NSJson.Serialize(playTimeEvents);
+                    dummy.ResData2 = NSJson.Serialize(playTimeData);
+                }
+                break;
+            case eNetData.Common.eGetGameDataType.SPECIAL_ATTANDANCE:
+                {
+                    // The server's one special attendance event runs from an hour ago for a week;
+                    // its reward is taken once a day.
+                    long now = GameServer.Instance.CurrentServerTime();
+                    eNetData.Common.GameEventSpecialAttandanceDB special = new eNetData.Common.GameEventSpecialAttandanceDB();
+                    special.Start = now - 3600;
+                    special.End = now + 7L * 24 * 3600;
+                    special.ID = 1;
+                    special.List = new List<eNetData.Common.GameItemData>();
+                    eNetData.Common.GameDataArray<eNetData.Common.GameEventSpecialAttandanceDB> specialEvents = new eNetData.Common.GameDataArray<eNetData.Common.GameEventSpecialAttandanceDB>();
+                    specialEvents.DataList = new List<eNetData.Common.GameEventSpecialAttandanceDB>();
+                    specialEvents.DataList.Add(special);
+
+                    eNetData.Common.SpecialAttandanceDB specialState = new eNetData.Common.SpecialAttandanceDB();
+                    specialState.EventID = special.ID;
+                    specialState.NextTs = _specialAttendanceNextTs;
+                    specialState.NextID = 0;
+
+                    dummy.ResData1 = NSJson.Serialize(specialEvents);
+                    dummy.ResData2 = NSJson.Serialize(specialState);
+                }
+                break;
             case eNetData.Common.eGetGameDataType.TIME:
                 {
                     eNetData.Common.TimeData timeData = new eNetData.Common.TimeData();
                     timeData.TimeTable = new Dictionary<string, long>();
-                    // All four timers are sent as 0.
-                    timeData.TimeTable.Add("SERVER_TIME", 0);
+                    // The server time goes on from the clock the earlier answers used; the three
+                    // charge timers are sent as 0.
+                    timeData.TimeTable.Add("SERVER_TIME", GameServer.Instance.CurrentServerTime());
                     timeData.TimeTable.Add("STAMINA_CHARGE", 0);
                     timeData.TimeTable.Add("ARENA_CHARGE", 0);
                     timeData.TimeTable.Add("CHARGE_SKILL_POINT", 0);
@@ -774,6 +847,38 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_ATTANDANCE_EVENT dummy = new eNetData.Common.RES_ATTANDANCE_EVENT();
+        // A day is counted when a day has passed since the last one counted; the days run round
+        // the attendance rows. The event, asked for, lists each row's day and reward.
+        long now = GameServer.Instance.CurrentServerTime();
+        AttendanceEventInfo[] days = DbManager.Instance._data_Attendance._dataList;
+        if (days.Length > 0 && (_attendanceDay == 0 || now >= _attendanceTs + 24L * 3600))
+        {
+            _attendanceDay = (_attendanceDay % days.Length) + 1;
+            _attendanceTs = now;
+        }
+        dummy.AttandanceDay = _attendanceDay;
+        if (req.EventInfo == true)
+        {
+            dummy.EventData = new eNetData.Common.AttandanceEventData();
+            dummy.EventData.Start = now - 24L * 3600;
+            dummy.EventData.End = now + 30L * 24 * 3600;
+            dummy.EventData.EventID = 1;
+            dummy.EventData.MaxDay = days.Length;
+            dummy.EventData.RefreshDay = days.Length;
+            dummy.EventData.ItemList = new List<eNetData.Common.AttandanceItem>();
+            foreach (AttendanceEventInfo info in days)
+            {
+                eNetData.Common.AttandanceItem day = new eNetData.Common.AttandanceItem();
+                day.Day = info.day;
+                eNetData.Common.GameItemData reward = new eNetData.Common.GameItemData();
+                reward.ItemType = info.reward_type;
+                reward.ItemCount = info.reward_value;
+                reward.ItemCode = "0";
+                day.ItemList = new List<eNetData.Common.GameItemData>();
+                day.ItemList.Add(reward);
+                dummy.EventData.ItemList.Add(day);
+            }
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -787,6 +892,56 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
         eNetData.Common.RES_EVENT_REWARD dummy = new eNetData.Common.RES_EVENT_REWARD();
+        // The step after the last rewarded one is rewarded once its time has come, and the next
+        // step's time starts; otherwise the answer tells the client to read the event again.
+        long now = GameServer.Instance.CurrentServerTime();
+        LoginRewardsInfo[] steps = DbManager.Instance._data_LoginReward._dataList;
+        int current = Array.FindIndex(steps, step => step.step > _playTimeRewardIndex);
+        dummy.NextResetTs = now + 24L * 3600;
+        if (current < 0 || now < _playTimeNextRewardTs)
+        {
+            dummy.ResCode = ePlayTimeEvent_PostCode.PostError;
+        }
+        else
+        {
+            LoginRewardsInfo step = steps[current];
+            _playTimeRewardIndex = step.step;
+            _playTimeNextRewardTs = (current + 1 < steps.Length) ? now + StringUtil.ConvertToInt32(steps[current + 1].time) : 0;
+            dummy.ResCode = ePlayTimeEvent_PostCode.Ok;
+            dummy.RewardIndex = step.step;
+            dummy.NextRewardIndex = (current + 1 < steps.Length) ? steps[current + 1].step : 0;
+            dummy.NextRewardTs = _playTimeNextRewardTs;
+            eNetData.Common.GameItemData reward = new eNetData.Common.GameItemData();
+            reward.ItemType = step.reward_type1;
+            reward.ItemCount = step.reward_value1;
+            dummy.Reward = new List<eNetData.Common.GameItemData>();
+            dummy.Reward.Add(reward);
+        }
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_SpecialAttendance(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_SPECIAL_ATTANDANCE req = Unpack<eNetData.Common.REQ_SPECIAL_ATTANDANCE>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        // 100: the day's reward taken, the next one a day later; 1: already taken today.
+        eNetData.Common.RES_SPECIAL_ATTANDANCE dummy = new eNetData.Common.RES_SPECIAL_ATTANDANCE();
+        long now = GameServer.Instance.CurrentServerTime();
+        if (_specialAttendanceNextTs != 0 && now < _specialAttendanceNextTs)
+        {
+            dummy.ResCode = 1;
+        }
+        else
+        {
+            _specialAttendanceNextTs = now + 24L * 3600;
+            dummy.ResCode = 100;
+        }
+
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 

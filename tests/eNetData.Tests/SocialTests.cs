@@ -263,5 +263,46 @@ namespace eNetData.Tests
 				Reset();
 			}
 		}
+
+		// On entering Territory: attendance shows day one and today's reward; the special attendance reward is taken
+		// once a day; the play-time event's first step is rewarded at once, the next one only when its time comes.
+		[Fact]
+		public void EventsShowTodaysAttendanceTakeTheSpecialAttendanceAndThePlayTimeReward()
+		{
+			try
+			{
+				GameStart.Fresh("SocialEvents");
+				AttendanceUI attendance = Object.FindObjectOfType<AttendanceUI>();
+				Assert.True(attendance.IsVisible);
+				Assert.Equal("Attendance_Day(1)", attendance._attendanceDay.text);
+				Assert.Equal("1,000", attendance._days[0]._rewardValue.text);
+				Assert.True(attendance._days[0]._attendanceMark.gameObject.activeSelf);
+				Assert.False(attendance._days[1]._attendanceMark.gameObject.activeSelf);
+
+				PlayerCommands.Do("tap AttendanceUI.OnClick_Dialog");
+				Assert.Equal(0, Info.User.Event.AttendanceDay);
+				// Its banner comes first (from the address the client config gives).
+				Assert.True(TcpTests.StepUntil(() => Object.FindObjectOfType<SpecialAttendanceUI>()._rewardImage.mainTexture != null));
+				PlayerCommands.Do("tap SpecialAttendanceUI.OnClick_Attendance");
+				Assert.True(Info.User.Event.SpecialAttendance.IsGetReward);
+				eNetData.Common.RES_SPECIAL_ATTANDANCE again = null;
+				GameServer.Instance.Request.request_GetSpecialAttendanceReward((data, state) => again = data as eNetData.Common.RES_SPECIAL_ATTANDANCE);
+				Assert.Equal(1, again.ResCode);
+
+				PlayerCommands.Do("tap PlayTimeEventButtonUI.OnClick_OpenEventUI");
+				Assert.True(Info.User.PlayTimeEvent.IsCurrentStep(0));
+				PlayerCommands.Do("tap PlayTimeEventUI_RewardItem.OnClick_Me 1");
+				Assert.Equal("Post_GetReward", Message());
+				Assert.True(Info.User.PlayTimeEvent.IsCurrentStep(1));
+				Assert.InRange(GameServer.Instance.GetRemainedTime(Info.User.PlayTimeEvent.RewardTime), 590, 600);
+				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
+				PlayerCommands.Do("tap PlayTimeEventUI_RewardItem.OnClick_Me 2");
+				Assert.Equal("PlayTimeEvent_NoReward", Message());
+			}
+			finally
+			{
+				Reset();
+			}
+		}
 	}
 }

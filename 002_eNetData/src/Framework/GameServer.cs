@@ -292,6 +292,14 @@ public class GameServer : MonoBehaviour
 			yield break;
 		}
 
+		// The attendance event, whose day the Territory shows on entry; without an answer none shows.
+		wait = true;
+		_request.request_AttendanceEvent(true, notify);
+		while (wait)
+		{
+			yield return null;
+		}
+
 		Step(cbStep, eCertStep.GetTimeData);
 		wait = true;
 		_request.request_GetGameData(eGetGameDataType.TIME, notify);
