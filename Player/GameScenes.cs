@@ -73,7 +73,7 @@ public static class GameScenes
 
 	/// <summary>
 	/// The territory's buildings, one per building row, named after its type, under the structure manager's first
-	/// layer: each a button with its art and its name sign. The scene's own dialogs start closed.
+	/// layer: each a button with its art and its name sign; the package buttons. The scene's own dialogs start closed.
 	/// </summary>
 	static void BuildTerritory(scTerritory territory)
 	{
@@ -86,6 +86,8 @@ public static class GameScenes
 			GamePrefabs.Add<Structure>(building)._strType = (StruntureType)info.Index;
 		}
 		TerritoryUIManager ui = UnityEngine.Object.FindObjectOfType<TerritoryUIManager>();
+		// The package buttons (the level-up package and the shop package) on the territory's interface.
+		GamePrefabs.Child<PackageButtonUI>(ui.gameObject, "PackageButton");
 		foreach (Component dialog in new Component[] { ui.arenaUI, ui.arenaRewardUI, ui.arenaMatchingUI, ui.contentsLockUI })
 			dialog.gameObject.SetActive(false);
 	}

@@ -39,5 +39,11 @@ public static partial class GamePrefabs
 		// Events: the play-time event's three steps, the attendance calendar's seven days.
 		Part<PlayTimeEventUI>(ui => ui._rewardItems = Children<PlayTimeEventUI_RewardItem>(ui.gameObject, "RewardItem", 3));
 		Part<AttendanceUI>(ui => ui._days = Children<AttendanceUI_Item>(ui.gameObject, "Day", 7));
+		// The level-up package: its package and reward list rows.
+		Part<LevelUpPackageUI>(ui =>
+		{
+			Template<LevelUpPackageUI_PackageItem>(ui._packageScrollView.itemPrefab);
+			Template<LevelUpPackageUI_RewardItem>(ui._rewardScrollView.itemPrefab);
+		});
 	}
 }

@@ -53,6 +53,9 @@ public class HttpRequest_Dummy : HttpRequest
     private int _attendanceDay = 0;
     private long _attendanceTs = 0;
 
+    /// <summary>The reward steps taken of the level-up package 1 that the player holds.</summary>
+    private List<int> _packageRewardSteps = new List<int> { 1 };
+
     /// <summary>The missions' records by "type:index".</summary>
     private Dictionary<string, eNetData.Common.MissionData> _missions = new Dictionary<string, eNetData.Common.MissionData>();
 
@@ -751,8 +754,7 @@ public class HttpRequest_Dummy : HttpRequest
                     Package1.PGroup = 1;
                     Package1.RGroup = 1;
                     Package1.BuyCount = 1;
-                    Package1.CStep = new List<int>();
-                    Package1.CStep.Add(1);
+                    Package1.CStep = _packageRewardSteps;
                     growthPackage.DataList.Add(Package1);
 
                     dummy.ResData1 = NSJson.Serialize(growthPackage);
@@ -1300,7 +1302,23 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_SHOP_PACKAGE_REWARD_GET dummy = new eNetData.Common.RES_SHOP_PACKAGE_REWARD_GET();
-        dummy.ResCode = 100;
+        // Package 1 is the one bought: a reward of its group not yet taken is given (100) once the
+        // player has its level, else 0 (not yet its time); any other step gives 1.
+        LevelUpPackageInfo package = Array.Find(DbManager.Instance._data_levelUpPackage._dataList, info => info.index.ToString() == req.PIndex);
+        LevelUpPackage_RewardInfo reward = Array.Find(DbManager.Instance._data_levelUpPackageReward._dataList, info => info.index == req.RIndex);
+        if (req.PIndex != "1" || package == null || reward == null || reward.group != package.levelPackReward_group || _packageRewardSteps.Contains(reward.index))
+        {
+            dummy.ResCode = 1;
+        }
+        else if (Single<GameInfo>.Instance.User.Level < reward.level)
+        {
+            dummy.ResCode = 0;
+        }
+        else
+        {
+            _packageRewardSteps.Add(reward.index);
+            dummy.ResCode = 100;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

@@ -304,5 +304,33 @@ namespace eNetData.Tests
 				Reset();
 			}
 		}
+
+		// The level-up package the player holds, from the package button: the reward of the player's level is taken,
+		// the next level's is not yet due, and a reward taken is not given twice.
+		[Fact]
+		public void TheLevelUpPackageGivesTheRewardOfThePlayersLevelOnly()
+		{
+			try
+			{
+				GameStart.Fresh("SocialPackage");
+				PlayerCommands.Do("tap PackageButtonUI.OnClick_LevelUpPackage");
+				LevelUpPackageItem package = Info.LevelUpPackage.GetPackageByID(1);
+				Assert.True(package.GetRewardByID(1).IsComplete);
+				PlayerCommands.Do("tap LevelUpPackageUI_RewardItem.OnClick_GetReward 2");
+				Assert.Equal("Post_GetReward", Message());
+				Assert.True(package.GetRewardByID(2).IsComplete);
+				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
+				PlayerCommands.Do("tap LevelUpPackageUI_RewardItem.OnClick_GetReward 3");
+				Assert.Equal("LevelUpPackage_IsNotRewardTime", Message());
+				Assert.False(package.GetRewardByID(3).IsComplete);
+				eNetData.Common.RES_SHOP_PACKAGE_REWARD_GET again = null;
+				GameServer.Instance.Request.request_LevelUpPackage_GetReward(1, 2, (data, state) => again = data as eNetData.Common.RES_SHOP_PACKAGE_REWARD_GET);
+				Assert.Equal(1, again.ResCode);
+			}
+			finally
+			{
+				Reset();
+			}
+		}
 	}
 }
