@@ -46,6 +46,9 @@ public static partial class GamePrefabs
 			HeroInventoryItemBagUI bag = Template<HeroInventoryItemBagUI>(ui._scrollView.itemPrefab);
 			Add<HeroInventoryItemUI>(bag._itemPrefab)._gradeBack.AddComponent<UISprite>();
 		});
+		RegisterShops();
+		RegisterArena();
+		RegisterHeroes();
 		RegisterSocial();
 	}
 
@@ -65,9 +68,15 @@ public static partial class GamePrefabs
 	public static Component Add(GameObject go, Type type)
 	{
 		Component c = PlayerHost.AddFilled(go, type);
-		if (Parts.TryGetValue(type, out Action<Component> parts))
-			parts(c);
+		AddParts(c);
 		return c;
+	}
+
+	/// <summary>The parts of the object's class, on a scene object as on a prefab.</summary>
+	public static void AddParts(Component c)
+	{
+		if (Parts.TryGetValue(c.GetType(), out Action<Component> parts))
+			parts(c);
 	}
 
 	public static T Add<T>(GameObject go) where T : Component { return (T)Add(go, typeof(T)); }
