@@ -74,7 +74,6 @@ public static partial class GamePrefabs
 			ui._heroSlots = Children<HeroSlotImage_Long>(ui.gameObject, "HeroSlot", 5);
 		});
 		Part<TroopOrganizationUIHeroInvenItem>(cell => cell.item._gradeBg.AddComponent<UISprite>());
-		Part<HeroSlotImage_Long>(slot => slot._gradeBack.AddComponent<UISprite>());
 		// The position map: its heroes are the dialog's, its slot template, the hero icon the heroes are made from.
 		Part<HeroPosInfoUI>(ui =>
 		{
