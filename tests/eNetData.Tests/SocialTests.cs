@@ -182,6 +182,7 @@ namespace eNetData.Tests
 			{
 				GameStart.Fresh("SocialPost");
 				long gold = Info.User.Gold, cash = Info.User.Cash;
+				int stones1 = Info.ItemInven.GetItemAmount_ByItemIndex(21001), stones5 = Info.ItemInven.GetItemAmount_ByItemIndex(21005);
 				PlayerCommands.Do("tap MenuBarHandler.OnClick_Post");
 				Assert.Equal(8, Info.Post.PostCount());
 
@@ -193,13 +194,13 @@ namespace eNetData.Tests
 
 				PlayerCommands.Do("tap PostItemUI.OnClick_OpenPost 3");
 				PlayerCommands.Do("tap DetailPostUI.OnClick_GetPost");
-				Assert.Equal(90, Info.ItemInven.GetItemAmount_ByItemIndex(21001));
+				Assert.Equal(stones1 + 90, Info.ItemInven.GetItemAmount_ByItemIndex(21001));
 				Assert.True(UIManager.Instance.IsOpened(eUI.AcquiredItemNotification));
 
 				PlayerCommands.Do("tap PostUI.OnClick_GetAllItems");
 				Assert.Equal(0, Info.Post.PostCount());
 				Assert.Equal(cash + 200, Info.User.Cash);
-				Assert.Equal(94, Info.ItemInven.GetItemAmount_ByItemIndex(21005));
+				Assert.Equal(stones5 + 94, Info.ItemInven.GetItemAmount_ByItemIndex(21005));
 				Assert.False(Object.FindObjectOfType<PostUI>().IsBusy());
 			}
 			finally
