@@ -3155,19 +3155,18 @@ public class HttpRequest_Dummy : HttpRequest
         dummy.missionTime.Daily = new List<eNetData.Common.MissionData>();
         dummy.missionTime.Weekly = new List<eNetData.Common.MissionData>();
         dummy.missionTime.Monthly = new List<eNetData.Common.MissionData>();
-        foreach (MissionTimeInfo info in DbManager.Instance._data_MissionTime._dataList)
+        // The group missions come after the others of their list, whose finished ones they count.
+        foreach (bool group in new[] { false, true })
         {
-            List<eNetData.Common.MissionData> list = (info.time == eTimeType.E_TIME_TYPE_DAILY) ? dummy.missionTime.Daily
-                : (info.time == eTimeType.E_TIME_TYPE_WEEKLY) ? dummy.missionTime.Weekly : dummy.missionTime.Monthly;
-            if (info.goal != eGoalType.SUBMISSIONCOMPLETE)
-                list.Add(MissionRecord(eMissionType.TIME, info.index, (info.goal == eGoalType.LEVELUP) ? level : 0, info.goal_value));
-        }
-        foreach (MissionTimeInfo info in DbManager.Instance._data_MissionTime._dataList)
-        {
-            List<eNetData.Common.MissionData> list = (info.time == eTimeType.E_TIME_TYPE_DAILY) ? dummy.missionTime.Daily
-                : (info.time == eTimeType.E_TIME_TYPE_WEEKLY) ? dummy.missionTime.Weekly : dummy.missionTime.Monthly;
-            if (info.goal == eGoalType.SUBMISSIONCOMPLETE)
-                list.Add(MissionRecord(eMissionType.TIME, info.index, list.FindAll(mission => mission.IsCompleted).Count, info.goal_value));
+            foreach (MissionTimeInfo info in DbManager.Instance._data_MissionTime._dataList)
+            {
+                if ((info.goal == eGoalType.SUBMISSIONCOMPLETE) != group)
+                    continue;
+                List<eNetData.Common.MissionData> list = (info.time == eTimeType.E_TIME_TYPE_DAILY) ? dummy.missionTime.Daily
+                    : (info.time == eTimeType.E_TIME_TYPE_WEEKLY) ? dummy.missionTime.Weekly : dummy.missionTime.Monthly;
+                int value = group ? list.FindAll(mission => mission.IsCompleted).Count : (info.goal == eGoalType.LEVELUP) ? level : 0;
+                list.Add(MissionRecord(eMissionType.TIME, info.index, value, info.goal_value));
+            }
         }
         dummy.missionAchieve = new eNetData.Common.cUserMissionAchieve();
         dummy.missionAchieve.mission = new List<eNetData.Common.MissionData>();
