@@ -49,6 +49,9 @@ public static partial class GamePrefabs
 		RegisterShops();
 		RegisterArena();
 		RegisterHeroes();
+		RegisterItems();
+		RegisterAdventure();
+		RegisterConquest();
 		RegisterSocial();
 	}
 
@@ -96,6 +99,17 @@ public static partial class GamePrefabs
 		GameObject child = new GameObject(name);
 		child.transform.parent = parent.transform;
 		return Add<T>(child);
+	}
+
+	/// <summary>count new empty children: the places where the code puts what it makes.</summary>
+	public static GameObject[] Places(GameObject parent, string name, int count)
+	{
+		return Enumerable.Range(0, count).Select(i =>
+		{
+			GameObject place = new GameObject(count > 1 ? name + i : name);
+			place.transform.parent = parent.transform;
+			return place;
+		}).ToArray();
 	}
 
 	/// <summary>An array of count new children, each carrying the class.</summary>

@@ -82,6 +82,10 @@ public class HttpRequest_Dummy : HttpRequest
     /// </summary>
     public static string TcpServerSetting = string.Empty;
 
+    /// <summary>The user's fields and dungeons (clears, stars, plays today), and the dungeon entries by battle key.</summary>
+    private eNetData.Common.SendDungeonInfo _dungeonData;
+    private Dictionary<string, eNetData.Common.REQ_ENTER_DUNGEON> _dungeonEntries = new Dictionary<string, eNetData.Common.REQ_ENTER_DUNGEON>();
+
     /// <summary>
     /// The shop products bought with game money, counted by shop index: the buy list handed back with the in-app list.
     /// </summary>
@@ -208,6 +212,19 @@ public class HttpRequest_Dummy : HttpRequest
             _creators.Add(eHttpRequestUrl.WcSkillPointCharge, dummy_SkillPointCharge);
             _creators.Add(eHttpRequestUrl.HeroWakeupReward, dummy_HeroWakeupReward);
 
+            // items: use, take off, socket attach, composite and promotion
+            _creators.Add(eHttpRequestUrl.WcItemUse, dummy_ItemUse);
+            _creators.Add(eHttpRequestUrl.WcTakeOffItem, dummy_TakeOffItem);
+            _creators.Add(eHttpRequestUrl.WcAttachSocket, dummy_AttachSocket);
+            _creators.Add(eHttpRequestUrl.WcItemCombine, dummy_ItemCombine);
+            _creators.Add(eHttpRequestUrl.WcUpgradeItem, dummy_ItemUpgrade);
+
+            // conquest
+            _creators.Add(eHttpRequestUrl.WcConquestResetMission, dummy_ConquestResetMission);
+            _creators.Add(eHttpRequestUrl.WcConquestGetReward, dummy_ConquestGetReward);
+            _creators.Add(eHttpRequestUrl.WcConquestLogInfo, dummy_ConquestLogInfo);
+            _creators.Add(eHttpRequestUrl.WcConquestHpRecover, dummy_ConquestHpRecover);
+
             // social: chat notices, mission rewards, special attendance
             _creators.Add(eHttpRequestUrl.WcGameNoticeList, dummy_GameNotice);
             _creators.Add(eHttpRequestUrl.WcMissionReward, dummy_MissionReward);
@@ -320,6 +337,30 @@ public class HttpRequest_Dummy : HttpRequest
     }
 
     /// <summary>
+    /// An item comes with as many empty sockets as its table row allows; an unknown index has none.
+    /// </summary>
+    private int SocketCount(int itemIndex)
+    {
+        ItemInfo itemInfo = DbManager.Instance._data_Item_List.GetData(itemIndex);
+        return (itemInfo != null) ? itemInfo.limit_socket : 0;
+    }
+
+    /// <summary>
+    /// An equipment item the request names: worn by the hero when a hero key is given, otherwise in
+    /// the bag. Null when it is not there.
+    /// </summary>
+    private ItemSlot FindEquipment(long heroID, long itemID)
+    {
+        if (heroID > 0)
+        {
+            HeroSlot hero = Single<GameInfo>.Instance.HeroInven.GetHero_ByKey(heroID);
+            return (hero != null && hero.IsEmpty() == false) ? hero.GetEquipItem_ByID(itemID) : null;
+        }
+
+        return Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(itemID);
+    }
+
+    /// <summary>
     /// Wraps a response object into a RES_BASE with the given result codes. Null data gives a null
     /// RES_BASE, which Request reports as ERROR_FAIL. That is why handlers with no response body
     /// pass a new placeholder object instead of null.
@@ -354,7 +395,7 @@ public class HttpRequest_Dummy : HttpRequest
 
     /// <summary>
     /// Builds the fresh profile used by both join and login, with fixed starting resources: 250000
-    /// gold, 5 social points, 10 skill points, level 5, 10000 stamina and tutorial step 0.
+    /// gold, 5 social points, 10 skill points, level 5, the full stamina of that level and tutorial step 0.
     /// </summary>
     private eNetData.Common.UserData CreateUserData(string name = null)
     {
@@ -367,7 +408,9 @@ public class HttpRequest_Dummy : HttpRequest
         newData.SkillPoint = 10;
         newData.Level = 5;
         newData.Tutorial = 0;
-        newData.Stamina = 10000;
+        newData.Stamina = DbManager.Instance._data_UserLevel.GetData(newData.Level).maxStamina;
+        // A new user starts with the conquest tickets that free recharge fills.
+        newData.ConquestTicket = 10;
         newData.GameID = "DummyGameID";
         newData.AuthTokenG = "DummyGameToken";
 
@@ -535,7 +578,7 @@ public class HttpRequest_Dummy : HttpRequest
                         newWeapon.Count = 1;
                         newWeapon.Grade = 1;
                         newWeapon.EnchantLevel = 1;
-                        newWeapon.SocketNum = 0;
+                        newWeapon.SocketNum = SocketCount(newWeapon.ItemIDX);
                         newWeapon.StatList = new List<eNetData.Common.ItemStatData>();
 
                         eNetData.Common.Item newArmor = new eNetData.Common.Item();
@@ -545,7 +588,7 @@ public class HttpRequest_Dummy : HttpRequest
                         newArmor.Count = 1;
                         newArmor.Grade = 1;
                         newArmor.EnchantLevel = 1;
-                        newArmor.SocketNum = 0;
+                        newArmor.SocketNum = SocketCount(newArmor.ItemIDX);
                         newArmor.StatList = new List<eNetData.Common.ItemStatData>();
 
                         eNetData.Common.Item newRing = new eNetData.Common.Item();
@@ -555,7 +598,7 @@ public class HttpRequest_Dummy : HttpRequest
                         newRing.Count = 1;
                         newRing.Grade = 1;
                         newRing.EnchantLevel = 1;
-                        newRing.SocketNum = 0;
+                        newRing.SocketNum = SocketCount(newRing.ItemIDX);
                         newRing.StatList = new List<eNetData.Common.ItemStatData>();
 
                         eNetData.Common.Item newHelmet = new eNetData.Common.Item();
@@ -565,7 +608,7 @@ public class HttpRequest_Dummy : HttpRequest
                         newHelmet.Count = 1;
                         newHelmet.Grade = 1;
                         newHelmet.EnchantLevel = 1;
-                        newHelmet.SocketNum = 0;
+                        newHelmet.SocketNum = SocketCount(newHelmet.ItemIDX);
                         newHelmet.StatList = new List<eNetData.Common.ItemStatData>();
 
                         // Slots are filled in the order weapon, armor, ring, helmet.
@@ -629,6 +672,7 @@ public class HttpRequest_Dummy : HttpRequest
                         31101, 31201, 32101, 32201, 33101, 34201,
                         22052, 22071, 22090,
                         21001, 21002, 15001,
+                        53001, 41101, 41102, 31101,
                     };
 
                     // Indices with no row in the item table are skipped, so the inventory may hold
@@ -649,6 +693,8 @@ public class HttpRequest_Dummy : HttpRequest
                         // 1..limit_stack-1 when limit_stack is above 1.
                         item.Count = UnityEngine.Random.Range(1, itemInfo.limit_stack);
                         item.EnchantLevel = 1;
+                        item.Grade = (int)itemInfo.grade;
+                        item.SocketNum = SocketCount(item.ItemIDX);
 
                         inventoryData.ListItem.Add(item);
                     }
@@ -658,12 +704,7 @@ public class HttpRequest_Dummy : HttpRequest
                 break;
             case eNetData.Common.eGetGameDataType.DUNGEON:
                 {
-                    eNetData.Common.SendDungeonInfo dungeonData = new eNetData.Common.SendDungeonInfo();
-                    dungeonData.Field_List = new List<eNetData.Common.FieldState>();
-                    dungeonData.Dungeon_List = new List<eNetData.Common.DungeonState>();
-                    dungeonData.RewardState = new eNetData.Common.DungeonRewardData();
-
-                    dummy.ResData1 = NSJson.Serialize(dungeonData);
+                    dummy.ResData1 = NSJson.Serialize(DungeonData());
                 }
                 break;
             case eNetData.Common.eGetGameDataType.ARENA:
@@ -706,6 +747,11 @@ public class HttpRequest_Dummy : HttpRequest
                 {
                     eNetData.Common.ConquestData conquestData = new eNetData.Common.ConquestData();
                     eNetData.Common.RankData rankData = new eNetData.Common.RankData();
+                    // "1" tells that today's reward was taken.
+                    conquestData.Temp = _conquestDailyTaken ? "1" : "0";
+                    conquestData.Win = _conquestWin;
+                    conquestData.Lose = _conquestLose;
+                    conquestData.Score = _conquestScore;
 
                     dummy.ResData1 = NSJson.Serialize(conquestData);
                     dummy.ResData2 = NSJson.Serialize(rankData);
@@ -713,9 +759,19 @@ public class HttpRequest_Dummy : HttpRequest
                 break;
             case eNetData.Common.eGetGameDataType.CONQUEST_MAP:
                 {
+                    // The user's areas: the safe zones every user starts with, then those won since.
                     List<eNetData.Common.ConquestMapData> mapList = new List<eNetData.Common.ConquestMapData>();
+                    HashSet<int> held = Single<GameInfo>.Instance.Conquest.Territory.getTerritoryAreaIds();
+                    foreach (ConquestMapAreaInfo area in DbManager.Instance._data_ConquestArea._dataList)
+                    {
+                        if (area.safe_zone != 0 || held.Contains(area.index))
+                        {
+                            mapList.Add(new eNetData.Common.ConquestMapData { MapID = area.index });
+                        }
+                    }
 
-                    dummy.ResData1 = NSJson.Serialize(mapList);
+                    dummy.ResData1 = NSJson.Serialize(new eNetData.Common.GameDataArray<eNetData.Common.ConquestMapData> { DataList = mapList });
+                    dummy.ResData2 = NSJson.Serialize(ConquestRematchCost);
                 }
                 break;
             case eNetData.Common.eGetGameDataType.CONQUEST_MAP_PLUNDER:
@@ -727,9 +783,7 @@ public class HttpRequest_Dummy : HttpRequest
                 break;
             case eNetData.Common.eGetGameDataType.CONQUEST_LOG:
                 {
-                    List<eNetData.Common.ConquestBattleLog> battleLogList = new List<eNetData.Common.ConquestBattleLog>();
-
-                    dummy.ResData1 = NSJson.Serialize(battleLogList);
+                    dummy.ResData1 = NSJson.Serialize(new eNetData.Common.GameDataArray<eNetData.Common.ConquestBattleLog> { DataList = _conquestLogs });
                 }
                 break;
             case eNetData.Common.eGetGameDataType.CONQUEST_SEASON:
@@ -895,12 +949,13 @@ public class HttpRequest_Dummy : HttpRequest
                 {
                     eNetData.Common.TimeData timeData = new eNetData.Common.TimeData();
                     timeData.TimeTable = new Dictionary<string, long>();
-                    // The server time goes on from the clock the earlier answers used; the three
-                    // charge timers are sent as 0.
+                    // The server time goes on from the clock the earlier answers used.
                     timeData.TimeTable.Add("SERVER_TIME", GameServer.Instance.CurrentServerTime());
-                    timeData.TimeTable.Add("STAMINA_CHARGE", 0);
+                    timeData.TimeTable.Add("STAMINA_CHARGE", 360);
                     timeData.TimeTable.Add("ARENA_CHARGE", 0);
                     timeData.TimeTable.Add("CHARGE_SKILL_POINT", 0);
+                    // A conquest ticket comes back every half hour.
+                    timeData.TimeTable.Add("CONQUEST_TICKET_CHARGE", 1800);
 
                     dummy.ResData1 = NSJson.Serialize(timeData);
                 }
@@ -1057,9 +1112,17 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // Only an open dungeon with plays left today is entered; the battle key names the entry for its leave.
+        DungeonTableInfo dungeon = DbManager.Instance._data_DungeonTable.GetDungeonInfo(req.DungeonId);
+        eNetData.Common.DungeonState state = FindDungeonState(req.DungeonId);
+        if (dungeon == null || state == null || (dungeon.Day_Clear_Count > 0 && state.ClearCount >= dungeon.Day_Clear_Count))
+        {
+            return null;
+        }
+
         eNetData.Common.RES_ENTER_DUNGEON dummy = new eNetData.Common.RES_ENTER_DUNGEON();
-        // The same battle key is sent for every dungeon entry.
-        dummy.BattleKey = "123456789";
+        dummy.BattleKey = string.Format("{0}-{1}", req.DungeonId, _dungeonEntries.Count + 1);
+        _dungeonEntries[dummy.BattleKey] = req;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1073,7 +1136,36 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        eNetData.Common.REQ_ENTER_DUNGEON entry;
+        if (req.BattleKey == null || _dungeonEntries.TryGetValue(req.BattleKey, out entry) == false)
+        {
+            return null;
+        }
+        _dungeonEntries.Remove(req.BattleKey);
+
+        DungeonTableInfo dungeon = DbManager.Instance._data_DungeonTable.GetDungeonInfo(entry.DungeonId);
         eNetData.Common.RES_LEAVE_DUNGEON dummy = new eNetData.Common.RES_LEAVE_DUNGEON();
+        dummy.UseList = req.UseList;
+        dummy.Reward = new List<eNetData.Common.Item>();
+        dummy.ItemData = new List<eNetData.Common.GameItemData>();
+        if (req.Clear)
+        {
+            // A star for the clear and one more for each hero short of falling, three at most; the
+            // sub mission is a clear within its number of turns, which the client sends as ClearPoint.
+            int fallen = 0;
+            if (req.listDeck != null)
+            {
+                fallen = req.listDeck.FindAll(x => x.HP <= 0).Count;
+            }
+            dummy.ClearPoint = Mathf.Clamp(3 - fallen, 1, 3);
+            dummy.SubMissionClear = dungeon.Sub_Mission > 1 && req.ClearPoint <= dungeon.Sub_Value;
+            ClearDungeon(dungeon, dummy, 1);
+            if (dummy.SubMissionClear && FindDungeonState(dungeon.Index).SMissionState == 0)
+            {
+                FindDungeonState(dungeon.Index).SMissionState = 1;
+            }
+            OpenDungeon(dungeon.NextDungeonTable);
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1087,8 +1179,38 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // 100 resets today's clears; 1 when the VIP level has no resets left, 2 when the cash is short, 3 when
+        // the dungeon has no clears to reset.
+        eNetData.Common.DungeonState state = FindDungeonState(req.DungeonId);
+        Vip_TableInfo vip = DbManager.Instance._data_Vip_Table.GetData(Single<GameInfo>.Instance.User.Vip.VipLevel);
+        int cost = 0;
+        foreach (BuyCount_CostInfo buyCount in DbManager.Instance._data_BuyCountCost._dataList)
+        {
+            if (state != null && buyCount.buy_count == state.InitCount)
+            {
+                cost = buyCount.dungeonPlay_reset;
+            }
+        }
+
         eNetData.Common.RES_INIT_CLEARCOUNT res = new eNetData.Common.RES_INIT_CLEARCOUNT();
-        res.ResCode = 3;
+        res.ResCode = 100;
+        if (state == null || state.ClearCount <= 0)
+        {
+            res.ResCode = 3;
+        }
+        else if (vip == null || state.InitCount >= vip.dungeon_playcountreset)
+        {
+            res.ResCode = 1;
+        }
+        else if (Single<GameInfo>.Instance.User.Cash < cost)
+        {
+            res.ResCode = 2;
+        }
+        else
+        {
+            state.ClearCount = 0;
+            state.InitCount += 1;
+        }
 
         return Pack(res, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1102,7 +1224,29 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // A dungeon cleared with three stars is cleared again at once for a ticket a clear, within today's plays.
+        DungeonTableInfo dungeon = DbManager.Instance._data_DungeonTable.GetDungeonInfo(req.DungeonId);
+        eNetData.Common.DungeonState state = FindDungeonState(req.DungeonId);
+        int tickets = 0;
+        if (req.UseInfoList != null)
+        {
+            foreach (eNetData.Common.ItemUseData use in req.UseInfoList)
+            {
+                tickets += use.Count;
+            }
+        }
+        if (dungeon == null || state == null || state.Point < 3 || req.ClearCount <= 0 || tickets < req.ClearCount
+            || (dungeon.Day_Clear_Count > 0 && state.ClearCount + req.ClearCount > dungeon.Day_Clear_Count))
+        {
+            return null;
+        }
+
         eNetData.Common.RES_LEAVE_DUNGEON dummy = new eNetData.Common.RES_LEAVE_DUNGEON();
+        dummy.ClearPoint = state.Point;
+        dummy.UseList = req.UseInfoList;
+        dummy.Reward = new List<eNetData.Common.Item>();
+        dummy.ItemData = new List<eNetData.Common.GameItemData>();
+        ClearDungeon(dungeon, dummy, req.ClearCount);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1115,6 +1259,17 @@ public class HttpRequest_Dummy : HttpRequest
         {
             return null;
         }
+
+        // A step above the last one taken whose stars the user's clears reach.
+        eNetData.Common.SendDungeonInfo dungeonData = DungeonData();
+        StarGetRewardInfo step = Array.Find(DbManager.Instance._data_StarGetReward._dataList, x => x.index == req.StepIndex);
+        int stars = 0;
+        dungeonData.Dungeon_List.ForEach(x => stars += x.Point);
+        if (step == null || step.index <= dungeonData.RewardState.StepIndex || stars < step.require_star)
+        {
+            return null;
+        }
+        dungeonData.RewardState.StepIndex = step.index;
 
         UnityEngine.Object dummy = new UnityEngine.Object();
 
@@ -1129,6 +1284,14 @@ public class HttpRequest_Dummy : HttpRequest
         {
             return null;
         }
+
+        // Only an achieved sub mission whose reward is not taken yet.
+        eNetData.Common.DungeonState state = FindDungeonState(req.DungeonID);
+        if (state == null || state.SMissionState != 1)
+        {
+            return null;
+        }
+        state.SMissionState = 2;
 
         UnityEngine.Object dummy = new UnityEngine.Object();
 
@@ -1150,6 +1313,98 @@ public class HttpRequest_Dummy : HttpRequest
         dummy.Day = (int)(System.DateTime.Today.DayOfWeek);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The user's adventure progress: a new user has the first normal dungeon open and every day-of-week dungeon.
+    /// </summary>
+    private eNetData.Common.SendDungeonInfo DungeonData()
+    {
+        if (_dungeonData == null)
+        {
+            _dungeonData = new eNetData.Common.SendDungeonInfo();
+            _dungeonData.Field_List = new List<eNetData.Common.FieldState>();
+            _dungeonData.Dungeon_List = new List<eNetData.Common.DungeonState>();
+            _dungeonData.RewardState = new eNetData.Common.DungeonRewardData();
+
+            FieldTableInfo first = Array.Find(DbManager.Instance._data_FieldTable._dataList, x => x.FieldType == (int)eFieldType.NORMAL && x.IsOutput == 0);
+            if (first != null && first.DungeonIndex.Count > 0)
+            {
+                OpenDungeon(first.DungeonIndex[0]);
+            }
+            foreach (FieldTableInfo field in DbManager.Instance._data_FieldTable._dataList)
+            {
+                if (field.FieldType == (int)eFieldType.DAYOFWEEK && field.IsOutput == 0)
+                {
+                    field.DungeonIndex.ForEach(OpenDungeon);
+                }
+            }
+        }
+
+        return _dungeonData;
+    }
+
+    private eNetData.Common.DungeonState FindDungeonState(int dungeonId)
+    {
+        return DungeonData().Dungeon_List.Find(x => x.DungeonID == dungeonId);
+    }
+
+    /// <summary>The dungeon's state, and its field's, when they are not there yet.</summary>
+    private void OpenDungeon(int dungeonId)
+    {
+        FieldTableInfo field = Array.Find(DbManager.Instance._data_FieldTable._dataList, x => x.DungeonIndex.Contains(dungeonId));
+        if (field == null || FindDungeonState(dungeonId) != null)
+        {
+            return;
+        }
+
+        if (_dungeonData.Field_List.Exists(x => x.FieldId == field.Index) == false)
+        {
+            eNetData.Common.FieldState fieldState = new eNetData.Common.FieldState();
+            fieldState.FieldId = field.Index;
+            fieldState.FieldType = field.FieldType;
+            _dungeonData.Field_List.Add(fieldState);
+        }
+
+        eNetData.Common.DungeonState state = new eNetData.Common.DungeonState();
+        state.ParentField = field.Index;
+        state.DungeonID = dungeonId;
+        _dungeonData.Dungeon_List.Add(state);
+    }
+
+    /// <summary>
+    /// Counts the clears and the best stars, and answers what they earn: the dungeon's gold and experience, and
+    /// its reward group's items, each also a card of the result's card round.
+    /// </summary>
+    private void ClearDungeon(DungeonTableInfo dungeon, eNetData.Common.RES_LEAVE_DUNGEON res, int clearCount)
+    {
+        eNetData.Common.DungeonState state = FindDungeonState(dungeon.Index);
+        state.Point = Mathf.Max(state.Point, res.ClearPoint);
+        state.ClearCount += clearCount;
+
+        res.Gold = dungeon.Reward_Gold * clearCount;
+        res.HeroExp = dungeon.Reward_Hero_Exp * clearCount;
+        res.UserExp = dungeon.Reward_Account_Exp * clearCount;
+        foreach (Reward_GroupInfo reward in DbManager.Instance._data_RewardGroup._dataList)
+        {
+            if (reward.index != dungeon.Reward_Group)
+            {
+                continue;
+            }
+
+            eNetData.Common.Item item = new eNetData.Common.Item();
+            item.ID = CreateItemKey();
+            item.ItemIDX = reward.reward_index;
+            item.Count = reward.reward_value * clearCount;
+            res.Reward.Add(item);
+
+            eNetData.Common.GameItemData card = new eNetData.Common.GameItemData();
+            card.ItemCode = reward.reward_index.ToString();
+            card.ItemCount = item.Count;
+            // The mark of a card round's reward.
+            card.TempValue = 99999999;
+            res.ItemData.Add(card);
+        }
     }
 
     private eNetData.Common.RES_BASE dummy_ArenaMatchCheck(eNetData.Common.REQ_DATA data)
@@ -1490,6 +1745,86 @@ public class HttpRequest_Dummy : HttpRequest
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// The conquest state the offline server keeps for its user: the matches offered (by match ID) with their area
+    /// and type, the battles started from them (battle ID to match ID), the war log, the season's score and whether today's reward was
+    /// taken. The gold cost of a rematch by the round it is in.
+    /// </summary>
+    private Dictionary<string, eNetData.Common.RES_CONQUEST_MATCH> _conquestMatches = new Dictionary<string, eNetData.Common.RES_CONQUEST_MATCH>();
+    private Dictionary<string, int[]> _conquestMatchAreas = new Dictionary<string, int[]>();
+    private Dictionary<string, string> _conquestBattles = new Dictionary<string, string>();
+    private List<eNetData.Common.ConquestBattleLog> _conquestLogs = new List<eNetData.Common.ConquestBattleLog>();
+    private int _conquestScore = 0;
+    private int _conquestWin = 0;
+    private int _conquestLose = 0;
+    private bool _conquestDailyTaken = false;
+    private long _nextConquestKey = 1;
+    private static readonly Dictionary<string, int> ConquestRematchCost = new Dictionary<string, int> { { "1", 100 }, { "2", 200 }, { "3", 300 } };
+
+    /// <summary>
+    /// An opponent for the area: an NPC group that the NPC match rows allow for the user's area count (the first
+    /// row whose area count is reached, by its chance), its heroes at their grid places and level. ResCode 13 when
+    /// the area is unknown or no group fits, 0 when the user lacks a ticket for a plain match.
+    /// </summary>
+    private eNetData.Common.RES_CONQUEST_MATCH CreateConquestMatch(int mapID, int matchType, bool needsTicket)
+    {
+        eNetData.Common.RES_CONQUEST_MATCH match = new eNetData.Common.RES_CONQUEST_MATCH();
+        ConquestMapAreaInfo area = DbManager.Instance._data_ConquestArea.GetData(mapID);
+        if (area == null || Single<GameInfo>.Instance.User.Level < area.limit_level)
+        {
+            match.ResCode = (int)eConquestMatchErrorCode.NOT_FOUND_POSSIBLE_MATCH;
+            return match;
+        }
+        if (needsTicket && Single<GameInfo>.Instance.User.ConquestTicket < 1)
+        {
+            match.ResCode = (int)eConquestMatchErrorCode.IS_NOT_CONQUEST_TIME;
+            return match;
+        }
+
+        int areaCount = Single<GameInfo>.Instance.Conquest.Territory.AreaCount;
+        List<Conquest_NPC_ListInfo> groups = new List<Conquest_NPC_ListInfo>();
+        foreach (Conquest_NPC_MatchInfo rule in DbManager.Instance._data_Conquest_Npc_Match._dataList)
+        {
+            if (areaCount >= rule.area_count && UnityEngine.Random.Range(0, 100) < rule.chance)
+            {
+                groups = new List<Conquest_NPC_ListInfo>(Array.FindAll(DbManager.Instance._data_Conquest_Npc_List._dataList,
+                    npc => npc.group_index >= rule.match_group_min && npc.group_index <= rule.match_group_max));
+                break;
+            }
+        }
+        if (groups.Count == 0)
+        {
+            match.ResCode = (int)eConquestMatchErrorCode.NOT_FOUND_POSSIBLE_MATCH;
+            return match;
+        }
+
+        Conquest_NPC_ListInfo npc = groups[UnityEngine.Random.Range(0, groups.Count)];
+        match.ConquestNpcGroupIndex = npc.group_index;
+        match.Name = npc.name;
+        match.Grade = 1;
+        match.MapCount = 1;
+        match.BlockList = new List<int>();
+        match.DeckList = new List<eNetData.Common.DeckHero>();
+        match.HeroList = new List<eNetData.Common.Hero>();
+        for (int ii = 0; ii < npc.hero_id.Count; ++ii)
+        {
+            Vector2_Int grid = ii < npc.hero_grid.Count ? npc.hero_grid[ii] : new Vector2_Int();
+            match.DeckList.Add(new eNetData.Common.DeckHero { HeroIndex = npc.hero_id[ii], PositionX = grid.x, PositionY = grid.y });
+            match.HeroList.Add(new eNetData.Common.Hero { ID = CreateHeroKey(), HeroIDX = npc.hero_id[ii], Level = npc.level, Grade = 1, MaxSlotCount = 30,
+                CustomAI_Types = new List<int>(), Skills = new List<eNetData.Common.Skill>(), ItemSlot = new List<eNetData.Common.Item>() });
+        }
+        match.MatchConquestTicket = needsTicket ? 1 : 0;
+        match.MatchID = string.Format("ConquestMatch{0}", _nextConquestKey++);
+        match.MatchLogID = string.Format("ConquestLog{0}", _nextConquestKey++);
+        match.MatchTimeTS = GameServer.Instance.CurrentServerTime();
+        match.RematchAllow = true;
+        match.ResCode = (int)eConquestMatchErrorCode.SUCCESS;
+
+        _conquestMatches[match.MatchID] = match;
+        _conquestMatchAreas[match.MatchID] = new int[] { mapID, matchType };
+        return match;
+    }
+
     private eNetData.Common.RES_BASE dummy_ConquestMatch(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_MATCH req = Unpack<eNetData.Common.REQ_CONQUEST_MATCH>(data);
@@ -1499,7 +1834,8 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        eNetData.Common.RES_CONQUEST_MATCH dummy = new eNetData.Common.RES_CONQUEST_MATCH();
+        // A revenge or a new try on the last attacked area names its target and costs no ticket.
+        eNetData.Common.RES_CONQUEST_MATCH dummy = CreateConquestMatch(req.MapID, req.MatchType, string.IsNullOrEmpty(req.RevengeID));
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1513,7 +1849,17 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        // Another opponent for the same area, at a ticket.
         eNetData.Common.RES_CONQUEST_MATCH dummy = new eNetData.Common.RES_CONQUEST_MATCH();
+        int[] matched;
+        if (req.MatchID != null && _conquestMatchAreas.TryGetValue(req.MatchID, out matched))
+        {
+            dummy = CreateConquestMatch(matched[0], matched[1], true);
+        }
+        else
+        {
+            dummy.ResCode = (int)eConquestMatchErrorCode.UNKNOWN_MATCH_KEY;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1522,30 +1868,74 @@ public class HttpRequest_Dummy : HttpRequest
     {
         eNetData.Common.REQ_CONQUEST_BATTLE req = Unpack<eNetData.Common.REQ_CONQUEST_BATTLE>(data);
 
-        if (req == null)
+        // A battle starts only from a match offered and with a deck.
+        if (req == null || req.MatchID == null || !_conquestMatchAreas.ContainsKey(req.MatchID) || req.DeckList == null || req.DeckList.Count == 0)
         {
             return null;
         }
 
         eNetData.Common.RES_CONQUEST_BATTLE dummy = new eNetData.Common.RES_CONQUEST_BATTLE();
+        dummy.BattleID = string.Format("ConquestBattle{0}", _nextConquestKey++);
+        dummy.MatchType = _conquestMatchAreas[req.MatchID][1];
+        _conquestBattles[dummy.BattleID] = req.MatchID;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// The battle is won when it was not given up and none of the opponent's heroes has HP left; the score moves by
+    /// the count of the Win or Lose reward row, and the battle goes into the war log.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestBattleLeave(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_BATTLE_LEAVE req = Unpack<eNetData.Common.REQ_CONQUEST_BATTLE_LEAVE>(data);
 
-        if (req == null)
+        string matchID;
+        if (req == null || req.BattleID == null || !_conquestBattles.TryGetValue(req.BattleID, out matchID))
         {
             return null;
         }
+        _conquestBattles.Remove(req.BattleID);
+        eNetData.Common.RES_CONQUEST_MATCH match = _conquestMatches[matchID];
+        int[] matched = _conquestMatchAreas[matchID];
+
+        bool win = !req.GiveUp && req.TDeckInfo != null && req.TDeckInfo.TrueForAll(hero => hero.HP <= 0);
+        eConquestRewardType resultType = win ? eConquestRewardType.Win : eConquestRewardType.Lose;
+        ConquestRewardInfo row = Array.Find(DbManager.Instance._data_ConquestReward._dataList, r => r.type == resultType);
+        int addScore = row != null ? row.count : 0;
+        _conquestScore = Math.Max(0, _conquestScore + addScore);
+        if (win) { _conquestWin++; } else { _conquestLose++; }
+
+        eNetData.Common.ConquestBattleLog log = new eNetData.Common.ConquestBattleLog();
+        log.LogID = match.MatchLogID;
+        log.MatchID = matchID;
+        log.MapID = matched[0];
+        log.MapCount = match.MapCount;
+        log.BattleType = matched[1];
+        log.TName = match.Name;
+        log.TGrade = match.Grade;
+        log.TLevel = match.HeroList.Count > 0 ? match.HeroList[0].Level : 0;
+        log.TimeTS = GameServer.Instance.CurrentServerTime();
+        log.Win = win;
+        log.IsRealBattle = true;
+        _conquestLogs.Add(log);
 
         eNetData.Common.RES_CONQUEST_BATTLE_LEAVE dummy = new eNetData.Common.RES_CONQUEST_BATTLE_LEAVE();
+        dummy.MapID = matched[0];
+        dummy.AddScore = addScore;
+        dummy.LastScore = _conquestScore;
+        dummy.Win = _conquestWin;
+        dummy.Lose = _conquestLose;
+        dummy.Log = log;
+        dummy.ItemList = new List<eNetData.Common.Item>();
+        dummy.ReardList = new List<eNetData.Common.GameItemData>();
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// 100 when the user's area count has a daily reward row and it was not taken today, else 0.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestDailyReward(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_DAILY_ITEM req = Unpack<eNetData.Common.REQ_CONQUEST_DAILY_ITEM>(data);
@@ -1555,11 +1945,20 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        int areaCount = Single<GameInfo>.Instance.Conquest.Territory.AreaCount;
+        bool hasReward = Array.Exists(DbManager.Instance._data_ConquestReward._dataList,
+            r => r.type == eConquestRewardType.TerritoryCount && r.min <= areaCount && areaCount <= r.max);
+
         eNetData.Common.RES_CONQUEST_DAILY_ITEM dummy = new eNetData.Common.RES_CONQUEST_DAILY_ITEM();
+        dummy.ResCode = (hasReward && !_conquestDailyTaken) ? 100 : 0;
+        _conquestDailyTaken = _conquestDailyTaken || hasReward;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// No season has ended for the offline server's user: 0, nothing to take.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestSeasonReward(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_SEASON_REWARD req = Unpack<eNetData.Common.REQ_CONQUEST_SEASON_REWARD>(data);
@@ -1570,24 +1969,35 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_CONQUEST_SEASON_REWARD dummy = new eNetData.Common.RES_CONQUEST_SEASON_REWARD();
+        dummy.ResCode = 0;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// The area's plunder mission starts again; the reset count goes up by one and the user's cash stays as it is.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestResetMission(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_RESET_MISSION req = Unpack<eNetData.Common.REQ_CONQUEST_RESET_MISSION>(data);
 
-        if (req == null)
+        if (req == null || DbManager.Instance._data_ConquestArea.GetData(req.MapID) == null)
         {
             return null;
         }
 
         eNetData.Common.RES_CONQUEST_RESET_MISSION dummy = new eNetData.Common.RES_CONQUEST_RESET_MISSION();
+        dummy.MapID = req.MapID;
+        dummy.ResetCount = Single<GameInfo>.Instance.Conquest.Plunder.getResetCount(req.MapID) + 1;
+        dummy.RemainCash = (int)Single<GameInfo>.Instance.User.Cash;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>
+    /// The first-conquest rewards of every area count the user has reached since the last taken: how many there
+    /// were and the area count now counted as taken.
+    /// </summary>
     private eNetData.Common.RES_BASE dummy_ConquestGetReward(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_CONQUEST_GET_REWARD req = Unpack<eNetData.Common.REQ_CONQUEST_GET_REWARD>(data);
@@ -1597,7 +2007,42 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        int taken = Single<GameInfo>.Instance.Conquest.RecvFirstRewardAreaCount;
+        int areaCount = Single<GameInfo>.Instance.Conquest.Territory.AreaCount;
         eNetData.Common.RES_CONQUEST_GET_REWARD dummy = new eNetData.Common.RES_CONQUEST_GET_REWARD();
+        dummy.RecvRewardItemCount = Array.FindAll(DbManager.Instance._data_ConquestGetReward._dataList,
+            r => r.require_totalarea > taken && r.require_totalarea <= areaCount).Length;
+        dummy.RecvFirstRewardAreaCount = Math.Max(taken, areaCount);
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ConquestLogInfo(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CONQUEST_LOG_INFO req = Unpack<eNetData.Common.REQ_CONQUEST_LOG_INFO>(data);
+
+        eNetData.Common.ConquestBattleLog log = req != null ? _conquestLogs.Find(l => l.LogID == req.LogID) : null;
+        if (log == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_CONQUEST_LOG_INFO dummy = new eNetData.Common.RES_CONQUEST_LOG_INFO();
+        dummy.Log = log;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ConquestHpRecover(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_CONQUEST_HP_RECOVER req = Unpack<eNetData.Common.REQ_CONQUEST_HP_RECOVER>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_CONQUEST_HP_RECOVER dummy = new eNetData.Common.RES_CONQUEST_HP_RECOVER();
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -3117,7 +3562,35 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        ItemSlot target = FindEquipment(req.HeroID, req.TargetItemID);
+
+        if (target == null || target.IsEmpty() == true || req.MaterialItemIDList == null || req.MaterialItemIDList.Count <= 0)
+        {
+            return null;
+        }
+
+        // Each material comes from the bag and costs its own infuse price.
+        int cost = 0;
+
+        for (int ii = 0; ii < req.MaterialItemIDList.Count; ++ii)
+        {
+            ItemSlot material = Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(req.MaterialItemIDList[ii]);
+
+            if (material == null || material.IsEmpty() == true || material.ItemID == target.ItemID)
+            {
+                return null;
+            }
+
+            cost += material.GetCostForMaterial();
+        }
+
+        if (Single<GameInfo>.Instance.User.HasGold(cost) == false)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_ENCHANT_EQUIPMENT dummy = new eNetData.Common.RES_ENCHANT_EQUIPMENT();
+        dummy.RemainGold = Single<GameInfo>.Instance.User.Gold - cost;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -3131,7 +3604,289 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
+        ItemSummonInfo info = null;
+
+        foreach (ItemSummonInfo row in DbManager.Instance._data_ItemSummon._dataList)
+        {
+            if (row.summon_index == req.SummonIndex)
+            {
+                info = row;
+            }
+        }
+
+        if (info == null)
+        {
+            return null;
+        }
+
         eNetData.Common.RES_SUMMON_ITEM dummy = new eNetData.Common.RES_SUMMON_ITEM();
+
+        if (req.IsFree == true)
+        {
+            // A free summon is refused once the day's free count is used.
+            eNetData.Common.FreeSummonInfo used = Single<GameInfo>.Instance.ItemSummon.GetUserFreeSummonInfo_BySummonIndex(info.summon_index);
+
+            if (info.freesummon_count <= 0 || (used != null && used.SummonCount >= info.freesummon_count))
+            {
+                return null;
+            }
+        }
+        else
+        {
+            // The same price the client takes off after the answer: ResCode 0 is short of gold,
+            // 1 short of cash.
+            int price = (req.IsOneTime == true)
+                ? (req.isDiscount == true ? info.requireitem_value1 / 2 : (req.isRetry == true ? info.retry_Cost_Value1 : info.requireitem_value1))
+                : (req.isRetry == true ? info.retry_Cost_Value10 : info.requireitem_value10);
+
+            if (Single<GameInfo>.Instance.ItemSummon.CheckCost((eDetailItemType)info.requireitem_type, price) == false)
+            {
+                dummy.ResCode = ((eDetailItemType)info.requireitem_type == eDetailItemType.Cash) ? 1 : 0;
+
+                return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+            }
+        }
+
+        List<ItemSummon_RewardGroupInfo> group = new List<ItemSummon_RewardGroupInfo>();
+        int totalChance = 0;
+
+        foreach (ItemSummon_RewardGroupInfo row in DbManager.Instance._data_ItemSummon_RewardGroup._dataList)
+        {
+            if (row.index == info.rewarditem_groupid && row.chance > 0)
+            {
+                group.Add(row);
+                totalChance += row.chance;
+            }
+        }
+
+        if (group.Count <= 0)
+        {
+            return null;
+        }
+
+        dummy.AddedItemList = new List<eNetData.Common.Item>();
+        dummy.ItemDataList = new List<eNetData.Common.GameItemData>();
+
+        // Each draw picks one row of the reward group, weighted by its chance.
+        for (int ii = 0; ii < (req.IsOneTime == true ? 1 : 10); ++ii)
+        {
+            int pick = UnityEngine.Random.Range(0, totalChance);
+            ItemSummon_RewardGroupInfo reward = group[group.Count - 1];
+
+            foreach (ItemSummon_RewardGroupInfo row in group)
+            {
+                if (pick < row.chance)
+                {
+                    reward = row;
+                    break;
+                }
+
+                pick -= row.chance;
+            }
+
+            ItemInfo itemInfo = DbManager.Instance._data_Item_List.GetData(reward.reward_index);
+
+            if (itemInfo == null)
+            {
+                return null;
+            }
+
+            eNetData.Common.Item item = new eNetData.Common.Item();
+            item.ID = CreateItemKey();
+            item.ItemIDX = itemInfo.index;
+            item.ItemType = (int)itemInfo.type;
+            item.Count = reward.reward_value;
+            item.Grade = (int)itemInfo.grade;
+            item.EnchantLevel = 1;
+            item.SocketNum = SocketCount(itemInfo.index);
+            item.StatList = new List<eNetData.Common.ItemStatData>();
+            dummy.AddedItemList.Add(item);
+
+            eNetData.Common.GameItemData itemData = new eNetData.Common.GameItemData();
+            itemData.ItemCode = itemInfo.index.ToString();
+            itemData.ItemType = (int)itemInfo.type;
+            itemData.ItemCount = reward.reward_value;
+            dummy.ItemDataList.Add(itemData);
+        }
+
+        dummy.ResCode = 100;
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ItemUse(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_ITEM_USE req = Unpack<eNetData.Common.REQ_ITEM_USE>(data);
+
+        if (req == null || req.UseInfo == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_ITEM_USE dummy = new eNetData.Common.RES_ITEM_USE();
+        dummy.ResCode = UseItemResultCode.UseItemCode_OK;
+
+        // Each use gives what its row's use function names, use_function_value per item used; an
+        // item the server can't use answers code 1.
+        for (int ii = 0; ii < req.UseInfo.Count; ++ii)
+        {
+            eNetData.Common.ItemUseData useData = req.UseInfo[ii];
+            ItemSlot item = Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(useData.ItemID);
+
+            if (item == null || item.IsEmpty() == true || item.Amount < useData.Count)
+            {
+                return null;
+            }
+
+            ItemInfo itemInfo = item.GetItemInfo();
+            int value = itemInfo.use_function_value * useData.Count;
+
+            switch (itemInfo.use_function_type)
+            {
+                case eItemUseType.IncreaseGold:
+                    dummy.AddGold += value;
+                    break;
+                case eItemUseType.IncreaseStamina:
+                    dummy.AddStamina += value;
+                    break;
+                case eItemUseType.IncreaseCash:
+                    dummy.AddCash += value;
+                    break;
+                case eItemUseType.IncreaseUserExp:
+                case eItemUseType.IncreaseHeroExp:
+                    dummy.AddExp += value;
+                    break;
+                case eItemUseType.ChargeSkillPoint:
+                    dummy.AddSkillPoint += value;
+                    break;
+                default:
+                    dummy.ResCode = 1;
+                    break;
+            }
+        }
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_TakeOffItem(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_TAKE_OFF_ITEM req = Unpack<eNetData.Common.REQ_TAKE_OFF_ITEM>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        HeroSlot hero = Single<GameInfo>.Instance.HeroInven.GetHero_ByKey(req.HeroID);
+        ItemSlot item = FindEquipment(req.HeroID, req.ItemID);
+
+        // The bag needs room, and the user the take-off price.
+        if (hero == null || item == null || Single<GameInfo>.Instance.ItemInven.HasEmptySlot(1) == false ||
+            Single<GameInfo>.Instance.User.HasGold(Single<GameInfo>.Instance.IGrade.GetRemoveEquipCost(item)) == false)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_TAKE_OFF_ITEM dummy = new eNetData.Common.RES_TAKE_OFF_ITEM();
+        dummy.AddedItem = item.CloneServerData();
+        dummy.Hero = hero.CloneServerData();
+        dummy.Hero.ItemSlot.RemoveAll(worn => worn.ID == req.ItemID);
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_AttachSocket(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_ATTACH_SOCKET req = Unpack<eNetData.Common.REQ_ATTACH_SOCKET>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        ItemSlot equipment = FindEquipment(req.HeroID, req.EquipmentItemID);
+        ItemSlot socket = Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(req.SocketItemID);
+
+        if (equipment == null || equipment.GetSocketAt(req.SlotNum) == null ||
+            socket == null || socket.IsEmpty() == true || socket.GetItemInfo().sortType != eItemCategory.Socket)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_ATTACH_SOCKET dummy = new eNetData.Common.RES_ATTACH_SOCKET();
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ItemCombine(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_ITEM_COMBINE req = Unpack<eNetData.Common.REQ_ITEM_COMBINE>(data);
+
+        if (req == null || req.TargetList == null || req.TargetList.Count < 2)
+        {
+            return null;
+        }
+
+        // The target first, then the material from the bag, which must be the item its composite
+        // row asks for.
+        ItemSlot target = FindEquipment(req.HeroID, req.TargetList[0]);
+        ItemSlot material = Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(req.TargetList[1]);
+
+        if (target == null || material == null || material.IsEmpty() == true || material.ItemID == target.ItemID)
+        {
+            return null;
+        }
+
+        Single<GameInfo>.Instance.IMix.Initialize();
+        ItemMixData mix = Single<GameInfo>.Instance.IMix.GetData(target.ItemIndex, (int)eItemEnchantType.ITEM_COMPOSITE);
+
+        if (mix == null || mix.GetInfo().mix_item_index != material.ItemIndex ||
+            Single<GameInfo>.Instance.User.HasGold(target.GetCostComposite()) == false)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_ITEM_COMBINE dummy = new eNetData.Common.RES_ITEM_COMBINE();
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_ItemUpgrade(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_UPGRADE_ITEM req = Unpack<eNetData.Common.REQ_UPGRADE_ITEM>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        ItemSlot target = FindEquipment(req.HeroID, req.ItemID);
+
+        if (target == null)
+        {
+            return null;
+        }
+
+        Single<GameInfo>.Instance.IMix.Initialize();
+        ItemMixData mix = Single<GameInfo>.Instance.IMix.GetData(target.ItemIndex, (int)eItemEnchantType.ITEM_PROMOTION);
+        int cost = target.GetCostPromotion();
+
+        if (mix == null || Single<GameInfo>.Instance.User.HasGold(cost) == false)
+        {
+            return null;
+        }
+
+        // The promotion row's materials, taken from the bag's stacks in order.
+        List<eNetData.Common.ItemUseData> useList = Single<GameInfo>.Instance.ItemInven.GetItemUseDataList_ByReqItemAmount(mix.GetInfo().mix_item_index, mix.GetInfo().mix_item_value);
+
+        if (mix.GetInfo().mix_item_value > 0 && useList.Count <= 0)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_UPGRADE_ITEM dummy = new eNetData.Common.RES_UPGRADE_ITEM();
+        dummy.RemainGold = Single<GameInfo>.Instance.User.Gold - cost;
+        dummy.UseList = useList;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }

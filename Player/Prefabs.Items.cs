@@ -1,0 +1,112 @@
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The item screens' parts: the inventory's rows and cells, tab buttons and socket lines, the hero
+/// pick's rows, the equipment screens' option and socket lines, and the item summon's rows and
+/// result cards.
+/// </summary>
+public static partial class GamePrefabs
+{
+	static void RegisterItems()
+	{
+		Part<ItemInventoryUI>(ui =>
+		{
+			ui._scrollView.maxPerLine = 5;
+			Cell<ItemInventoryItemUI>(Template<ItemInventoryItemBag>(ui._scrollView.itemPrefab));
+			ui._tabButtons = Children<UIButton>(ui.gameObject, "_tab", 5);
+			ui._itemInfo._socketOption = Children<ItemInventoryUI_ItemInfo_SocketItemOption>(ui._itemInfo.gameObject, "_socketOption", 2);
+			ui._selectHero._scrollView.maxPerLine = 1;
+			ItemInventoryUI_SelectHero_EquipItemBag heroRow = Template<ItemInventoryUI_SelectHero_EquipItemBag>(ui._selectHero._scrollView.itemPrefab);
+			Object.DestroyImmediate(heroRow._itemPrefab);
+			heroRow._itemPrefab = CellPrefab<ItemInventoryUI_SelectHero_EquipItem>();
+		});
+		Part<ItemInventoryUI_SelectHero_EquipItem>(cell =>
+		{
+			cell._slotImage = Children<UISprite>(cell.gameObject, "_slotImage", 4);
+			cell._itemImage = Children<UISprite>(cell.gameObject, "_itemImage", 4);
+			cell._Grade_Back.AddComponent<UISprite>();
+		});
+		Part<ItemInventoryUI_ItemInfo_SocketItemOption>(line => line._options = Children<UILabel>(line.gameObject, "_option", 2));
+		Part<ItemEquipmentConfirmUI>(ui =>
+		{
+			ui._oldItem_Options = Children<UILabel>(ui.gameObject, "_oldItem_Option", 2);
+			ui._newItem_Options = Children<UILabel>(ui.gameObject, "_newItem_Option", 2);
+		});
+		Part<ItemEquipmentTakeOffUI>(ui => ui._item_Options = Children<UILabel>(ui.gameObject, "_item_Option", 2));
+		Part<ItemEquipmentUI>(ui =>
+		{
+			ItemEquipmentUI_ItemInfo_OldItem old = ui._oldItemInfo;
+			old._socketButton = Children<UIButton>(old.gameObject, "_socketButton", 2);
+			old._socketButtonText = Children<UILabel>(old.gameObject, "_socketButtonText", 2);
+			old._socketSelect = Objects(old.gameObject, "_socketSelect", 2);
+			old._socketOption = Children<ItemEquipmentUI_ItemInfo_Option>(old.gameObject, "_socketOption", 2);
+			ui._newItemInfo._socketOption = Children<ItemEquipmentUI_ItemInfo_Option>(ui._newItemInfo.gameObject, "_socketOption", 2);
+			ui._itemList._scrollView.maxPerLine = 1;
+			Template<ItemEquipmentUI_ItemListItem>(ui._itemList._scrollView.itemPrefab);
+		});
+		// The hero info's grade star, which a refresh after an equip reads, while no part of the hero
+		// screens gives it (theirs replaces this one).
+		if (!Parts.ContainsKey(typeof(HeroInfoUI)))
+			Part<HeroInfoUI>(ui => ui._heroGradeStar.AddComponent<UISprite>());
+		Part<ItemEquipmentUI_ItemInfo_Option>(line => line._options = Children<UILabel>(line.gameObject, "_option", 2));
+
+		// The infuse screen's material list: rows of material cells.
+		Part<ItemInfuseUI>(ui =>
+		{
+			ui._scrollView.maxPerLine = 5;
+			Cell<ItemInfuseUI_MaterialItem>(Template<ItemInventoryItemBag>(ui._scrollView.itemPrefab));
+			ui._itemInfo._socketOption = Children<ItemInfuseUI_ItemInfo_SocketItemOption>(ui._itemInfo.gameObject, "_socketOption", 2);
+		});
+
+		// The item summon: a row per summon, with its two backgrounds; the row finds its popup and
+		// scroll item itself, so those stay empty, as does the popup's last-used row. The result
+		// holds one card for a single summon and ten for ten.
+		Part<ItemSummonUI>(ui =>
+		{
+			ui._scrollView.maxPerLine = 1;
+			Template<ItemSummonUI_Item>(ui._scrollView.itemPrefab);
+			Object.DestroyImmediate(ui._item.gameObject);
+			ui._item = null;
+			ui._result.reqItem_Value1 = Children<ItemSummonUI_ResultItem>(ui._result.gameObject, "reqItem_Value1_", 1);
+			ui._result.reqItem_Value10 = Children<ItemSummonUI_ResultItem>(ui._result.gameObject, "reqItem_Value10_", 10);
+		});
+		Part<ItemSummonUI_Item>(row =>
+		{
+			Object.DestroyImmediate(row._parents.gameObject);
+			Object.DestroyImmediate(row._scrollItem.gameObject);
+			row._parents = null;
+			row._scrollItem = null;
+			row._objBackGround = Objects(row.gameObject, "_objBackGround", 2);
+		});
+		// A card's faces by grade (0 and 3 are shown); each back carries its grade icon.
+		Part<ItemSummonUI_ResultItem>(card =>
+		{
+			card._frontCard = Objects(card.gameObject, "_frontCard", 4);
+			card._backCard = Objects(card.gameObject, "_backCard", 4);
+			foreach (GameObject back in card._backCard)
+				Child<UISprite>(back, "img_CardGradeIcon");
+		});
+	}
+
+	/// <summary>
+	/// A row's cell template is a prefab of its own, as in the project: it is not a live object
+	/// under each row, so a tap finds only the cells the row made.
+	/// </summary>
+	static GameObject CellPrefab<T>() where T : Component
+	{
+		return (GameObject)Resources.Load("Prefabs/NGUI_Prefabs/" + typeof(T).Name);
+	}
+
+	static void Cell<T>(ItemInventoryItemBag row) where T : Component
+	{
+		Object.DestroyImmediate(row._itemPrefab);
+		row._itemPrefab = CellPrefab<T>();
+	}
+
+	/// <summary>An array of count new empty children.</summary>
+	static GameObject[] Objects(GameObject parent, string name, int count)
+	{
+		return Children<Transform>(parent, name, count).Select(t => t.gameObject).ToArray();
+	}
+}
