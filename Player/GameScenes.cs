@@ -85,7 +85,7 @@ public static class GameScenes
 
 	/// <summary>
 	/// The territory's buildings, one per building row, named after its type, under the structure manager's first
-	/// layer: each a button with its art and its name sign. The scene's own dialogs start closed.
+	/// layer: each a button with its art and its name sign; the package buttons. The scene's own dialogs start closed.
 	/// </summary>
 	static void BuildTerritory(scTerritory territory)
 	{
@@ -98,6 +98,8 @@ public static class GameScenes
 			GamePrefabs.Add<Structure>(building)._strType = (StruntureType)info.Index;
 		}
 		TerritoryUIManager ui = UnityEngine.Object.FindObjectOfType<TerritoryUIManager>();
+		// The package buttons (the level-up package and the shop package) on the territory's interface.
+		GamePrefabs.Child<PackageButtonUI>(ui.gameObject, "PackageButton");
 		foreach (Component dialog in new Component[] { ui.arenaUI, ui.arenaRewardUI, ui.arenaMatchingUI, ui.contentsLockUI })
 			GamePrefabs.AddParts(dialog);
 		// The matching dialog closes itself in its Start; had it never started, its first opening would close it.

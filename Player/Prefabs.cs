@@ -54,6 +54,7 @@ public static partial class GamePrefabs
 		RegisterConquest();
 		RegisterAccount();
 		RegisterGuild();
+		RegisterSocial();
 	}
 
 	/// <summary>The prefab of a path under Prefabs/ whose name gives a class of the game: that class, filled.</summary>

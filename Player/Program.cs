@@ -8,7 +8,9 @@ using UnityEngine;
 /// input (PlayerCommands) until its end, where the player closes the game. The environment variable PLAYER_DATA gives
 /// the player's data folder (PlayerPrefs and the offline server's accounts), so that two Players can keep two; without
 /// it the folder is PlayerData in the temporary folder. GAME_SERVER (e.g. http://127.0.0.1:8801) takes the real network
-/// path to the game server stand-in at that address instead of the offline server.
+/// path to the game server stand-in at that address instead of the offline server. LOBBY_SERVER ("host:port", e.g.
+/// 127.0.0.1:7000) gives the lobby/chat server that the offline server hands out at login; without it the game runs
+/// with no TCP link.
 /// </summary>
 public static class Program
 {
@@ -22,6 +24,7 @@ public static class Program
 			PlayerHost.PersistentDataPath = Path.GetFullPath(dataFolder);
 		ClientData.GameServerUrlSetting = Environment.GetEnvironmentVariable("GAME_SERVER") ?? string.Empty;
 		GameScenes.UseDummyServer = ClientData.GameServerUrlSetting.Length == 0;
+		HttpRequest_Dummy.TcpServerSetting = Environment.GetEnvironmentVariable("LOBBY_SERVER") ?? string.Empty;
 		GameScenes.Register();
 		PlayerHost.LoadScene(GameScenes.Intro);
 

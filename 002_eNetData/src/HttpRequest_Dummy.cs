@@ -49,6 +49,35 @@ public class HttpRequest_Dummy : HttpRequest
     private Dictionary<string, List<eNetData.Common.ArenaInvite>> _arenaInvites = new Dictionary<string, List<eNetData.Common.ArenaInvite>>();
 
     /// <summary>
+    /// The server's other users: ten friends (levels 10..19, CGrade 1..10, game IDs "10000" to
+    /// "10009", GameFriend_1 to GameFriend_10), five who invited the player (levels 5..9, CGrade 20
+    /// falling to 16, "20000" to "20004", RequestUser_1 to RequestUser_5) and five others whom
+    /// search and the recommend list find (levels 20..24, CGrade 5, "30000" to "30004", GameUser_1
+    /// to GameUser_5). MasterIDX cycles through six heroes. Built on first use.
+    /// </summary>
+    private List<eNetData.Common.FriendInvite> _users;
+
+    /// <summary>
+    /// The events' state: the last play-time step rewarded (its step, 0 for none) and when the next
+    /// is ready, when the special attendance reward can next be taken, the attendance day reached
+    /// and when it was counted (server time, seconds).
+    /// </summary>
+    private int _playTimeRewardIndex = 0;
+    private long _playTimeNextRewardTs = 0;
+    private long _specialAttendanceNextTs = 0;
+    private int _attendanceDay = 0;
+    private long _attendanceTs = 0;
+
+    /// <summary>The reward steps taken of the level-up package 1 that the player holds.</summary>
+    private List<int> _packageRewardSteps = new List<int> { 1 };
+
+    /// <summary>The missions' records by "type:index".</summary>
+    private Dictionary<string, eNetData.Common.MissionData> _missions = new Dictionary<string, eNetData.Common.MissionData>();
+
+    /// <summary>The names the player has invited, so that a second invite is refused.</summary>
+    private List<string> _invitedNames = new List<string>();
+
+    /// <summary>
     /// The lobby/chat TCP server's address as "host:port", set by a test; empty means no TCP server.
     /// </summary>
     public static string TcpServerSetting = string.Empty;
@@ -215,6 +244,11 @@ public class HttpRequest_Dummy : HttpRequest
             _creators.Add(eHttpRequestUrl.WcGuildBattleResetUnit, dummy_GuildBattleResetUnit);
             _creators.Add(eHttpRequestUrl.WcGuildBattleSetDeck, dummy_GuildBattleSetDeck);
             _creators.Add(eHttpRequestUrl.WcGuildBattleReward, dummy_GuildBattleReward);
+
+            // social: chat notices, mission rewards, special attendance
+            _creators.Add(eHttpRequestUrl.WcGameNoticeList, dummy_GameNotice);
+            _creators.Add(eHttpRequestUrl.WcMissionReward, dummy_MissionReward);
+            _creators.Add(eHttpRequestUrl.ReqSpecialAttandanceEvent, dummy_SpecialAttendance);
         }
     }
 
@@ -273,6 +307,55 @@ public class HttpRequest_Dummy : HttpRequest
         long result = _nextItemKey;
         _nextItemKey += 1;
         return result;
+    }
+
+    private List<eNetData.Common.FriendInvite> Users()
+    {
+        if (_users == null)
+        {
+            int[] dummyMasterIndex = { 1001, 3001, 3002, 5002, 1003, 1002 };
+            _users = new List<eNetData.Common.FriendInvite>();
+            for (int ii = 0; ii < 20; ++ii)
+            {
+                eNetData.Common.FriendInvite user = new eNetData.Common.FriendInvite();
+                int group = (ii < 10) ? 0 : (ii < 15) ? 1 : 2;
+                int nn = (group == 0) ? ii : (group == 1) ? ii - 10 : ii - 15;
+                user.FriendGameID = ((group + 1) * 10000 + nn).ToString();
+                user.FriendName = string.Format((group == 0) ? "GameFriend_{0}" : (group == 1) ? "RequestUser_{0}" : "GameUser_{0}", nn + 1);
+                user.Level = (group == 0) ? 10 + nn : (group == 1) ? 5 + nn : 20 + nn;
+                user.MasterIDX = dummyMasterIndex[nn % dummyMasterIndex.Length];
+                user.CGrade = (group == 0) ? 1 + nn : (group == 1) ? 20 - nn : 5;
+                user.InviteTs = 0;
+                _users.Add(user);
+            }
+        }
+        return _users;
+    }
+
+    /// <summary>
+    /// The server's record of a mission of that type and index, made on first use and kept with its
+    /// reward taken; its progress is set to value, complete at goalValue.
+    /// </summary>
+    private eNetData.Common.MissionData MissionRecord(eMissionType type, int index, int value, int goalValue)
+    {
+        string key = string.Format("{0}:{1}", (int)type, index);
+        eNetData.Common.MissionData mission = null;
+        if (_missions.TryGetValue(key, out mission) == false)
+        {
+            mission = new eNetData.Common.MissionData();
+            mission.Index = index;
+            _missions.Add(key, mission);
+        }
+        mission.Value = value;
+        mission.IsCompleted = mission.IsReward || value >= goalValue;
+        mission.IsComletedPopup = mission.IsCompleted;
+        return mission;
+    }
+
+    /// <summary>The server's user with that game ID (byID) or name, or null.</summary>
+    private eNetData.Common.FriendInvite FindUser(string key, bool byID)
+    {
+        return Users().Find(user => (byID ? user.FriendGameID : user.FriendName) == key);
     }
 
     /// <summary>
@@ -869,46 +952,29 @@ public class HttpRequest_Dummy : HttpRequest
                 break;
             case eNetData.Common.eGetGameDataType.FRIEND:
                 {
-                    int[] dummyMasterIndex = { 1001, 3001, 3002, 5002, 1003, 1002 };
-
                     eNetData.Common.GameDataArray<eNetData.Common.FriendData> friendData = new eNetData.Common.GameDataArray<eNetData.Common.FriendData>();
                     eNetData.Common.GameDataArray<eNetData.Common.FriendInvite> inviteData = new eNetData.Common.GameDataArray<eNetData.Common.FriendInvite>();
 
                     friendData.DataList = new List<eNetData.Common.FriendData>();
-                    inviteData.DataList = new List<eNetData.Common.FriendInvite>();
+                    // The first ten of the server's users are the player's friends, the next five
+                    // have invited the player.
+                    inviteData.DataList = Users().GetRange(10, 5);
 
-                    // Ten friends: levels 10..19, CGrade 1..10, game IDs "10000" to "10009", and
-                    // names GameFriend_1 to GameFriend_10. MasterIDX cycles through the six
-                    // indices, so the seventh friend starts again at 1001.
                     for (int ii = 0; ii < 10; ++ii)
                     {
+                        eNetData.Common.FriendInvite user = Users()[ii];
                         eNetData.Common.FriendData buffData = new eNetData.Common.FriendData();
-                        buffData.Level = 10 + ii;
+                        buffData.Level = user.Level;
                         buffData.FriendType = 12;
-                        buffData.MasterIDX = dummyMasterIndex[ii % dummyMasterIndex.Length];
-                        buffData.CGrade = 1 + ii;
+                        buffData.MasterIDX = user.MasterIDX;
+                        buffData.CGrade = user.CGrade;
                         buffData.PresentTime = 0;
                         buffData.LastLoginTime = 0;
                         buffData.LastSummonTime = 0;
-                        buffData.FriendGameID = (10000 + ii).ToString();
-                        buffData.FriendName = string.Format("GameFriend_{0}", ii + 1);
+                        buffData.FriendGameID = user.FriendGameID;
+                        buffData.FriendName = user.FriendName;
 
                         friendData.DataList.Add(buffData);
-                    }
-
-                    // Five pending invites: game IDs "20000" to "20004", levels 5..9, and CGrade
-                    // falling from 20 to 16.
-                    for (int ii = 0; ii < 5; ++ii)
-                    {
-                        eNetData.Common.FriendInvite inviteUser = new eNetData.Common.FriendInvite();
-                        inviteUser.FriendGameID = (20000 + ii).ToString();
-                        inviteUser.FriendName = string.Format("RequestUser_{0}", ii + 1);
-                        inviteUser.Level = 5 + ii;
-                        inviteUser.MasterIDX = dummyMasterIndex[ii % dummyMasterIndex.Length];
-                        inviteUser.CGrade = 20 - ii;
-                        inviteUser.InviteTs = 0;
-
-                        inviteData.DataList.Add(inviteUser);
                     }
 
                     dummy.ResData1 = NSJson.Serialize(friendData);
@@ -932,8 +998,7 @@ public class HttpRequest_Dummy : HttpRequest
                     Package1.PGroup = 1;
                     Package1.RGroup = 1;
                     Package1.BuyCount = 1;
-                    Package1.CStep = new List<int>();
-                    Package1.CStep.Add(1);
+                    Package1.CStep = _packageRewardSteps;
                     growthPackage.DataList.Add(Package1);
 
                     dummy.ResData1 = NSJson.Serialize(growthPackage);
@@ -951,12 +1016,72 @@ public class HttpRequest_Dummy : HttpRequest
                     dummy.ResData2 = NSJson.Serialize(users);
                 }
                 break;
+            case eNetData.Common.eGetGameDataType.PLAYTIME_EVENT:
+                {
+                    // The server's one play-time event runs from an hour ago for a day; its steps
+                    // are the login reward rows, with the player's progress through them.
+                    long now = GameServer.Instance.CurrentServerTime();
+                    eNetData.Common.GameEventPlayTime playTime = new eNetData.Common.GameEventPlayTime();
+                    playTime.Start = now - 3600;
+                    playTime.End = now + 24L * 3600;
+                    playTime.EventID = 1;
+                    playTime.RewardList = new List<eNetData.Common.GameEventPlayTimeData>();
+                    foreach (LoginRewardsInfo info in DbManager.Instance._data_LoginReward._dataList)
+                    {
+                        eNetData.Common.GameEventPlayTimeData step = new eNetData.Common.GameEventPlayTimeData();
+                        step.Index = info.step;
+                        step.RewardIndex = info.step;
+                        step.TimeSecond = StringUtil.ConvertToInt32(info.time);
+                        playTime.RewardList.Add(step);
+                    }
+                    eNetData.Common.GameDataArray<eNetData.Common.GameEventPlayTime> playTimeEvents = new eNetData.Common.GameDataArray<eNetData.Common.GameEventPlayTime>();
+                    playTimeEvents.DataList = new List<eNetData.Common.GameEventPlayTime>();
+                    playTimeEvents.DataList.Add(playTime);
+
+                    // The first step's time runs from the first load.
+                    if (_playTimeRewardIndex == 0 && _playTimeNextRewardTs == 0 && playTime.RewardList.Count > 0)
+                    {
+                        _playTimeNextRewardTs = now + playTime.RewardList[0].TimeSecond;
+                    }
+                    eNetData.Common.PlayTimeData playTimeData = new eNetData.Common.PlayTimeData();
+                    playTimeData.EventID = playTime.EventID;
+                    playTimeData.RewardIndex = _playTimeRewardIndex;
+                    playTimeData.NextRewardTs = _playTimeNextRewardTs;
+                    playTimeData.ResetTs = playTime.End;
+
+                    dummy.ResData1 = NSJson.Serialize(playTimeEvents);
+                    dummy.ResData2 = NSJson.Serialize(playTimeData);
+                }
+                break;
+            case eNetData.Common.eGetGameDataType.SPECIAL_ATTANDANCE:
+                {
+                    // The server's one special attendance event runs from an hour ago for a week;
+                    // its reward is taken once a day.
+                    long now = GameServer.Instance.CurrentServerTime();
+                    eNetData.Common.GameEventSpecialAttandanceDB special = new eNetData.Common.GameEventSpecialAttandanceDB();
+                    special.Start = now - 3600;
+                    special.End = now + 7L * 24 * 3600;
+                    special.ID = 1;
+                    special.List = new List<eNetData.Common.GameItemData>();
+                    eNetData.Common.GameDataArray<eNetData.Common.GameEventSpecialAttandanceDB> specialEvents = new eNetData.Common.GameDataArray<eNetData.Common.GameEventSpecialAttandanceDB>();
+                    specialEvents.DataList = new List<eNetData.Common.GameEventSpecialAttandanceDB>();
+                    specialEvents.DataList.Add(special);
+
+                    eNetData.Common.SpecialAttandanceDB specialState = new eNetData.Common.SpecialAttandanceDB();
+                    specialState.EventID = special.ID;
+                    specialState.NextTs = _specialAttendanceNextTs;
+                    specialState.NextID = 0;
+
+                    dummy.ResData1 = NSJson.Serialize(specialEvents);
+                    dummy.ResData2 = NSJson.Serialize(specialState);
+                }
+                break;
             case eNetData.Common.eGetGameDataType.TIME:
                 {
                     eNetData.Common.TimeData timeData = new eNetData.Common.TimeData();
                     timeData.TimeTable = new Dictionary<string, long>();
-                    // All four timers are sent as 0.
-                    timeData.TimeTable.Add("SERVER_TIME", 0);
+                    // The server time goes on from the clock the earlier answers used.
+                    timeData.TimeTable.Add("SERVER_TIME", GameServer.Instance.CurrentServerTime());
                     timeData.TimeTable.Add("STAMINA_CHARGE", 360);
                     timeData.TimeTable.Add("ARENA_CHARGE", 0);
                     timeData.TimeTable.Add("CHARGE_SKILL_POINT", 0);
@@ -981,6 +1106,38 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_ATTANDANCE_EVENT dummy = new eNetData.Common.RES_ATTANDANCE_EVENT();
+        // A day is counted when a day has passed since the last one counted; the days run round
+        // the attendance rows. The event, asked for, lists each row's day and reward.
+        long now = GameServer.Instance.CurrentServerTime();
+        AttendanceEventInfo[] days = DbManager.Instance._data_Attendance._dataList;
+        if (days.Length > 0 && (_attendanceDay == 0 || now >= _attendanceTs + 24L * 3600))
+        {
+            _attendanceDay = (_attendanceDay % days.Length) + 1;
+            _attendanceTs = now;
+        }
+        dummy.AttandanceDay = _attendanceDay;
+        if (req.EventInfo == true)
+        {
+            dummy.EventData = new eNetData.Common.AttandanceEventData();
+            dummy.EventData.Start = now - 24L * 3600;
+            dummy.EventData.End = now + 30L * 24 * 3600;
+            dummy.EventData.EventID = 1;
+            dummy.EventData.MaxDay = days.Length;
+            dummy.EventData.RefreshDay = days.Length;
+            dummy.EventData.ItemList = new List<eNetData.Common.AttandanceItem>();
+            foreach (AttendanceEventInfo info in days)
+            {
+                eNetData.Common.AttandanceItem day = new eNetData.Common.AttandanceItem();
+                day.Day = info.day;
+                eNetData.Common.GameItemData reward = new eNetData.Common.GameItemData();
+                reward.ItemType = info.reward_type;
+                reward.ItemCount = info.reward_value;
+                reward.ItemCode = "0";
+                day.ItemList = new List<eNetData.Common.GameItemData>();
+                day.ItemList.Add(reward);
+                dummy.EventData.ItemList.Add(day);
+            }
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -994,6 +1151,56 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
         eNetData.Common.RES_EVENT_REWARD dummy = new eNetData.Common.RES_EVENT_REWARD();
+        // The step after the last rewarded one is rewarded once its time has come, and the next
+        // step's time starts; otherwise the answer tells the client to read the event again.
+        long now = GameServer.Instance.CurrentServerTime();
+        LoginRewardsInfo[] steps = DbManager.Instance._data_LoginReward._dataList;
+        int current = Array.FindIndex(steps, step => step.step > _playTimeRewardIndex);
+        dummy.NextResetTs = now + 24L * 3600;
+        if (current < 0 || now < _playTimeNextRewardTs)
+        {
+            dummy.ResCode = ePlayTimeEvent_PostCode.PostError;
+        }
+        else
+        {
+            LoginRewardsInfo step = steps[current];
+            _playTimeRewardIndex = step.step;
+            _playTimeNextRewardTs = (current + 1 < steps.Length) ? now + StringUtil.ConvertToInt32(steps[current + 1].time) : 0;
+            dummy.ResCode = ePlayTimeEvent_PostCode.Ok;
+            dummy.RewardIndex = step.step;
+            dummy.NextRewardIndex = (current + 1 < steps.Length) ? steps[current + 1].step : 0;
+            dummy.NextRewardTs = _playTimeNextRewardTs;
+            eNetData.Common.GameItemData reward = new eNetData.Common.GameItemData();
+            reward.ItemType = step.reward_type1;
+            reward.ItemCount = step.reward_value1;
+            dummy.Reward = new List<eNetData.Common.GameItemData>();
+            dummy.Reward.Add(reward);
+        }
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    private eNetData.Common.RES_BASE dummy_SpecialAttendance(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_SPECIAL_ATTANDANCE req = Unpack<eNetData.Common.REQ_SPECIAL_ATTANDANCE>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        // 100: the day's reward taken, the next one a day later; 1: already taken today.
+        eNetData.Common.RES_SPECIAL_ATTANDANCE dummy = new eNetData.Common.RES_SPECIAL_ATTANDANCE();
+        long now = GameServer.Instance.CurrentServerTime();
+        if (_specialAttendanceNextTs != 0 && now < _specialAttendanceNextTs)
+        {
+            dummy.ResCode = 1;
+        }
+        else
+        {
+            _specialAttendanceNextTs = now + 24L * 3600;
+            dummy.ResCode = 100;
+        }
+
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
@@ -1442,6 +1649,15 @@ public class HttpRequest_Dummy : HttpRequest
         res.Level = 15;
         res.MasterIdx = 5001;
         res.Title = 1;
+        // The server's user with that game ID answers 100 with their name, level and hero.
+        eNetData.Common.FriendInvite user = FindUser(req.GameID, true);
+        if (user != null)
+        {
+            res.ResCode = 100;
+            res.Name = user.FriendName;
+            res.Level = user.Level;
+            res.MasterIdx = user.MasterIDX;
+        }
 
         eNetData.Common.RankData dummyRank = new eNetData.Common.RankData();
         dummyRank.Name = "DummyLord";
@@ -1588,7 +1804,23 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_SHOP_PACKAGE_REWARD_GET dummy = new eNetData.Common.RES_SHOP_PACKAGE_REWARD_GET();
-        dummy.ResCode = 100;
+        // Package 1 is the one bought: a reward of its group not yet taken is given (100) once the
+        // player has its level, else 0 (not yet its time); any other step gives 1.
+        LevelUpPackageInfo package = Array.Find(DbManager.Instance._data_levelUpPackage._dataList, info => info.index.ToString() == req.PIndex);
+        LevelUpPackage_RewardInfo reward = Array.Find(DbManager.Instance._data_levelUpPackageReward._dataList, info => info.index == req.RIndex);
+        if (req.PIndex != "1" || package == null || reward == null || reward.group != package.levelPackReward_group || _packageRewardSteps.Contains(reward.index))
+        {
+            dummy.ResCode = 1;
+        }
+        else if (Single<GameInfo>.Instance.User.Level < reward.level)
+        {
+            dummy.ResCode = 0;
+        }
+        else
+        {
+            _packageRewardSteps.Add(reward.index);
+            dummy.ResCode = 100;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1652,6 +1884,8 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_GAME_NOTICE dummy = new eNetData.Common.RES_GAME_NOTICE();
+        // The offline server posts no notice.
+        dummy.List = new List<eNetData.Common.GameNotice>();
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2078,6 +2312,17 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_FRIEND_SEARCH dummy = new eNetData.Common.RES_FRIEND_SEARCH();
+        // 100 with the user found by name or ID, 0 when the server has no such user.
+        eNetData.Common.FriendInvite user = FindUser(req.Name, req.Type == (int)eFriendSearchType.ID);
+        if (user != null)
+        {
+            dummy.ResCode = 100;
+            dummy.GameID = user.FriendGameID;
+            dummy.Name = user.FriendName;
+            dummy.Level = user.Level;
+            dummy.MasterIdx = user.MasterIDX;
+            dummy.CGrade = user.CGrade;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2092,7 +2337,25 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_FRIEND_INVITE dummy = new eNetData.Common.RES_FRIEND_INVITE();
-        dummy.ResCode = -1;
+        // 0: no such user, 1: the player's friend list is full, 3: already invited, 100: sent.
+        eNetData.Common.FriendInvite user = FindUser(req.Name, req.Type == (int)eFriendSearchType.ID);
+        if (user == null)
+        {
+            dummy.ResCode = 0;
+        }
+        else if (Single<GameInfo>.Instance.Friend.IsFullFriend() == true)
+        {
+            dummy.ResCode = 1;
+        }
+        else if (_invitedNames.Contains(user.FriendName) == true)
+        {
+            dummy.ResCode = 3;
+        }
+        else
+        {
+            _invitedNames.Add(user.FriendName);
+            dummy.ResCode = 100;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -2199,6 +2462,9 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_FRIEND_RECOMMAND_LIST dummy = new eNetData.Common.RES_FRIEND_RECOMMAND_LIST();
+        // The users who are neither the player's friends nor among the invites sent or received.
+        dummy.List = Users().FindAll(user => Single<GameInfo>.Instance.Friend.FindFriend(user.FriendGameID) == null
+            && Single<GameInfo>.Instance.Friend.FindInvite(user.FriendGameID) == null && _invitedNames.Contains(user.FriendName) == false);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -4501,6 +4767,48 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_MISSION_LOAD dummy = new eNetData.Common.RES_MISSION_LOAD();
+        // Every mission of the tables with the progress the server knows of the player: the lord
+        // level for level-up goals, the finished missions of its list for a group mission, nothing
+        // yet for the others. Daily missions reset a day after the load.
+        int level = Single<GameInfo>.Instance.User.Level;
+        dummy.missionTime = new eNetData.Common.cUserMissionTime();
+        dummy.missionTime.DailyNextResetTime = GameServer.Instance.CurrentServerTime() + 24L * 3600;
+        dummy.missionTime.Daily = new List<eNetData.Common.MissionData>();
+        dummy.missionTime.Weekly = new List<eNetData.Common.MissionData>();
+        dummy.missionTime.Monthly = new List<eNetData.Common.MissionData>();
+        // The group missions come after the others of their list, whose finished ones they count.
+        foreach (bool group in new[] { false, true })
+        {
+            foreach (MissionTimeInfo info in DbManager.Instance._data_MissionTime._dataList)
+            {
+                if ((info.goal == eGoalType.SUBMISSIONCOMPLETE) != group)
+                    continue;
+                List<eNetData.Common.MissionData> list = (info.time == eTimeType.E_TIME_TYPE_DAILY) ? dummy.missionTime.Daily
+                    : (info.time == eTimeType.E_TIME_TYPE_WEEKLY) ? dummy.missionTime.Weekly : dummy.missionTime.Monthly;
+                int value = group ? list.FindAll(mission => mission.IsCompleted).Count : (info.goal == eGoalType.LEVELUP) ? level : 0;
+                list.Add(MissionRecord(eMissionType.TIME, info.index, value, info.goal_value));
+            }
+        }
+        dummy.missionAchieve = new eNetData.Common.cUserMissionAchieve();
+        dummy.missionAchieve.mission = new List<eNetData.Common.MissionData>();
+        // An achievement chain is sent at its current level, its first level whose reward is not
+        // taken; the client counts the levels below it as done.
+        List<int> chains = new List<int>();
+        foreach (MissionAchieveInfo info in DbManager.Instance._data_MissionAchieve._dataList)
+        {
+            eNetData.Common.MissionData mission = MissionRecord(eMissionType.ACHIEVEMENT, info.index, (info.goal == eGoalType.LEVELUP) ? level : 0, info.goal_value);
+            if (mission.IsReward == false && chains.Contains(info.achieve_id) == false)
+            {
+                chains.Add(info.achieve_id);
+                dummy.missionAchieve.mission.Add(mission);
+            }
+        }
+        dummy.missionEvent = new eNetData.Common.cUserMissionEvent();
+        dummy.missionEvent.mission = new List<eNetData.Common.MissionData>();
+        foreach (MissionEventInfo info in DbManager.Instance._data_MissionEvent._dataList)
+        {
+            dummy.missionEvent.mission.Add(MissionRecord(eMissionType.EVENT, info.index, 0, info.goal_value));
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -4515,7 +4823,25 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_MISSION_REWARD dummy = new eNetData.Common.RES_MISSION_REWARD();
-        dummy.ResCode = eNetData.Common.eMissionResCode.E_MISSION_RES_SUCCESS;
+        eNetData.Common.MissionData mission = null;
+        _missions.TryGetValue(string.Format("{0}:{1}", req.MissionType, req.MissionIndex), out mission);
+        if (mission == null)
+        {
+            dummy.ResCode = eNetData.Common.eMissionResCode.E_MISSION_RES_NOTEXIST;
+        }
+        else if (mission.IsCompleted == false)
+        {
+            dummy.ResCode = eNetData.Common.eMissionResCode.E_MISSION_RES_NOTCOMPLETE;
+        }
+        else if (mission.IsReward == true)
+        {
+            dummy.ResCode = eNetData.Common.eMissionResCode.E_MISSION_RES_ALREADY;
+        }
+        else
+        {
+            mission.IsReward = true;
+            dummy.ResCode = eNetData.Common.eMissionResCode.E_MISSION_RES_SUCCESS;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
