@@ -39,14 +39,15 @@ public static partial class GamePrefabs
 		});
 		Part<ConquestMatchingItemUI>(item => item._gradeStar.AddComponent<UISprite>());
 		Part<ConquestAttackDeckItemUI_Deck>(item => item._gradeStar.AddComponent<UISprite>());
-		// The attack deck: its six places and the hero list's row holding the hero cell.
+		// The attack deck: its six places and the hero list's row, whose cell is a prefab of its own (a copy of the row
+		// carries no live cell of its own).
 		Part<ConquestAttackDeckUI>(ui =>
 		{
 			ui._heroPos = Places(ui.gameObject, "HeroPos", 6);
 			ui._scrollView.maxPerLine = 4;
-			ConquestAttackDeckItemUI_InvenBag bag = Template<ConquestAttackDeckItemUI_InvenBag>(ui._scrollView.itemPrefab);
-			Add<ConquestAttackDeckItemUI_Inven>(bag._itemPrefab)._gradeStar.AddComponent<UISprite>();
+			Template<ConquestAttackDeckItemUI_InvenBag>(ui._scrollView.itemPrefab)._itemPrefab = Resources.Load<GameObject>("Prefabs/NGUI_Prefabs/ConquestAttackDeckItemUI_Inven");
 		});
+		Part<ConquestAttackDeckItemUI_Inven>(item => item._gradeStar.AddComponent<UISprite>());
 	}
 
 	/// <summary>A panel that slides between its open and closed places, each with its button.</summary>

@@ -71,7 +71,7 @@ public class PauseMenuPanel : BattlePopUpPanel
 		{
 			strMessageBody = StringUtil.GetString("Warning_Giveupgame_Arena");
 		}
-		else if(battleScene._battleSceneInfo._battleMode == BattleMode.CONQUEST_STAGE_BATTLE)
+		else if(battleScene._battleSceneInfo._battleMode == BattleMode.CONQUEST)
 		{
 			strMessageBody = StringUtil.GetString("Warning_Giveupgame_Conquest");
 		}
@@ -208,7 +208,7 @@ public class PauseMenuPanel : BattlePopUpPanel
 					}
 				} );	
 			}
-			else if(battleScene._battleSceneInfo._battleMode == BattleMode.CONQUEST_STAGE_BATTLE)
+			else if(battleScene._battleSceneInfo._battleMode == BattleMode.CONQUEST)
 			{
 				// Conquest and real-time PvP end through the battle state machine rather than a
 				// direct scene change, then close the panel to resume time.
@@ -302,6 +302,22 @@ public class PauseMenuPanel : BattlePopUpPanel
 		sd._deckHeroList.AddRange(BattleRecord.Inst._deckHeroList);
 			
 		ns.Single<SceneManager>.Instance.ChangeScene(eScene.Territory, sd);
+	}
+
+	/// <summary>
+	/// Back to the conquest map with the battle's area and result, which scConquest shows.
+	/// </summary>
+	internal static void Process_ConquestBattle_Cancel(BattleResultInfo resultInfo)
+	{
+		scBattle battleScene = ns.Single<SceneManager>.Instance.CurrScene as scBattle;
+
+		SD_AreaBattleResult sd = new SD_AreaBattleResult();
+		sd.battleType = battleScene._battleSceneInfo._conquestBattleType;
+		sd.areaData = battleScene._battleSceneInfo._conquestArea;
+		sd.resultInfo = new BattleResultInfo(resultInfo);
+		sd.userHeroDeckList = new System.Collections.Generic.List<eNetData.Common.DeckHero>(BattleRecord.Inst._deckHeroList);
+
+		ns.Single<SceneManager>.Instance.ChangeScene(eScene.Conquest, sd);
 	}
 
 	private void Process_RealtimePvP_Cancel(BattleResultInfo resultInfo = null)

@@ -126,6 +126,77 @@ namespace eNetData.Tests
 			}
 		}
 
+		/// <summary>Five heroes in the attack deck, saved; the area in reach matched and its battle started.</summary>
+		static void StartBattle()
+		{
+			PlayerCommands.Do("tap ConquestSceneButtonUI.OnClick_AttackDeck");
+			for (int slot = 1; slot <= 5; slot++)
+				PlayerCommands.Do("tap ConquestAttackDeckItemUI_Inven.OnClick_Slot " + slot);
+			PlayerCommands.Do("tap ConquestAttackDeckUI.OnClick_Save");
+			PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
+			TapArea();
+			PlayerCommands.Do("tap ConquestAreaInfoUI.OnClick_Matching");
+			PlayerCommands.Do("tap ConquestMatchingUI.OnClick_BattleStart");
+			Assert.Equal(GameScenes.Battle, PlayerHost.CurrentScene);
+		}
+
+		// The battle played to its end on auto: the server's result on the panel, whose exit goes back to the conquest
+		// map, where the won area is the user's and the score, the win and the war log show it.
+		[Fact]
+		public void ABattlePlayedToItsEndGoesBackToTheMapWithItsResult()
+		{
+			try
+			{
+				EnterConquest("ConquestBattleEnd");
+				StartBattle();
+				BattleResultPanel result = BattleRunTests.PlayToEnd();
+				Assert.True(result._resultInfo._isWin);
+				Assert.Equal(207, result._resultInfo._conquestResult.MapID);
+
+				PlayerCommands.Do("tap BattleResultPanel.OnBattleExit");
+				Assert.Equal(GameScenes.Conquest, PlayerHost.CurrentScene);
+				Assert.True(Info.Conquest.Territory.CheckTerritory(207));
+				Assert.Equal(10, Info.Conquest.Rank.MyRankInfo.Score);
+				Assert.Equal(1, Info.Conquest.Rank.MyRankInfo.Win);
+				Assert.Equal("ConquestUI_Area(2, 3)", Object.FindObjectOfType<ConquestReviewUIInfo>()._occupyAreaValue.text);
+			}
+			finally
+			{
+				PlayerHost.Reset();
+				GameStart.ForgetGameSingletons();
+			}
+		}
+
+		// Given up from the pause menu, the battle still ends through the server as lost: the result panel's exit goes
+		// back to the map with the loss counted and the area not taken.
+		[Fact]
+		public void ABattleGivenUpGoesBackToTheMapAsLost()
+		{
+			try
+			{
+				EnterConquest("ConquestGiveUp");
+				StartBattle();
+				PlayerCommands.Do("frames 300");
+				PlayerCommands.Do("tap UIEventTrigger.OnClick Pause");
+				PlayerCommands.Do("tap PauseMenuPanel.OnBattleExit");
+				Assert.Equal("Warning_Giveupgame_Conquest", Object.FindObjectOfType<MessageBox2>()._message.text);
+				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
+				PlayerCommands.Do("frames 300");
+				BattleResultPanel result = BattleUI.Instance.GetUI(BattleUI_ID.BATTLE_RESULT_PANEL) as BattleResultPanel;
+				Assert.True(result._resultInfo._giveUp);
+
+				PlayerCommands.Do("tap BattleResultPanel.OnBattleExit");
+				Assert.Equal(GameScenes.Conquest, PlayerHost.CurrentScene);
+				Assert.False(Info.Conquest.Territory.CheckTerritory(207));
+				Assert.Equal(1, Info.Conquest.Rank.MyRankInfo.Lose);
+			}
+			finally
+			{
+				PlayerHost.Reset();
+				GameStart.ForgetGameSingletons();
+			}
+		}
+
 		// The server ends a conquest battle as won when the opponent has no hero standing and it was not given up;
 		// the score moves by the Win or Lose row, and the battle is in the war log, also asked for by its ID.
 		[Fact]

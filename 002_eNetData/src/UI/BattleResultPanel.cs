@@ -54,11 +54,15 @@ public class BattleResultPanel : BattleUI_Element
 
 	/// <summary>
 	/// Leaves the adventure battle for the territory with its result; the next stage's detail or the
-	/// stage page opens there.
+	/// stage page opens there. A conquest battle goes back to the conquest map with its result.
 	/// </summary>
 	public void OnBattleExit()
 	{
-		PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo);
+		scBattle battleScene = ns.Single<SceneManager>.Instance.CurrScene as scBattle;
+		if (battleScene._battleSceneInfo._battleMode == BattleMode.CONQUEST)
+			PauseMenuPanel.Process_ConquestBattle_Cancel(_resultInfo);
+		else
+			PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo);
 	}
 
 	public void OnBattleExit_NextDungeon()
