@@ -48,6 +48,16 @@ public static partial class GamePrefabs
 			Template<ConquestAttackDeckItemUI_InvenBag>(ui._scrollView.itemPrefab)._itemPrefab = Resources.Load<GameObject>("Prefabs/NGUI_Prefabs/ConquestAttackDeckItemUI_Inven");
 		});
 		Part<ConquestAttackDeckItemUI_Inven>(item => item._gradeStar.AddComponent<UISprite>());
+		// The defense and ban decks: each page's five places and its hero list's row, whose cell is a prefab of its own.
+		Part<ConquestDefenseDeckUI>(ui =>
+		{
+			ui._defenseDeckPage._heroPos = Places(ui._defenseDeckPage.gameObject, "HeroPos", 5);
+			Template<ConquestDefenseDeckUI_DefDeck_InvenItemBag>(ui._defenseDeckPage._scrollView.itemPrefab)._itemPrefab = Resources.Load<GameObject>("Prefabs/NGUI_Prefabs/ConquestDefenseDeckUI_DefDeck_InvenItem");
+			ui._banDeckPage._heroPos = Places(ui._banDeckPage.gameObject, "HeroPos", 5);
+			Template<ConquestDefenseDeckUI_BanDeck_InvenItemBag>(ui._banDeckPage._scrollView.itemPrefab)._itemPrefab = Resources.Load<GameObject>("Prefabs/NGUI_Prefabs/ConquestDefenseDeckUI_BanDeck_InvenItem");
+		});
+		Part<ConquestDefenseDeckUI_DefDeck_InvenItem>(item => item._gradeStar.AddComponent<UISprite>());
+		Part<ConquestDefenseDeckUI_DefDeck_DeckItem>(item => item._gradeStar.AddComponent<UISprite>());
 	}
 
 	/// <summary>A panel that slides between its open and closed places, each with its button.</summary>

@@ -669,6 +669,9 @@ public class HttpRequest_Dummy : HttpRequest
                     conquestData.Win = _conquestWin;
                     conquestData.Lose = _conquestLose;
                     conquestData.Score = _conquestScore;
+                    // The class is the class table's highest one that the user's score reaches (0: none).
+                    ClassDataInfo userClass = DbManager.Instance._data_ClassData.GetClassDataInfo(_conquestScore);
+                    conquestData.Grade = userClass != null ? userClass.classType : 0;
 
                     dummy.ResData1 = NSJson.Serialize(conquestData);
                     dummy.ResData2 = NSJson.Serialize(rankData);

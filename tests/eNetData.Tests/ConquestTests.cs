@@ -197,6 +197,39 @@ namespace eNetData.Tests
 			}
 		}
 
+		// A hero picked from the defense deck's list is saved through the server; on the ban page the user's class
+		// (the lowest, from the score) opens one ban slot: a first hero is saved, a second refused.
+		[Fact]
+		public void TheDefenseDeckAndTheBanDeckAreSaved()
+		{
+			try
+			{
+				EnterConquest("ConquestDefense");
+				PlayerCommands.Do("tap ConquestSceneButtonUI.OnClick_DefenseDeck");
+				PlayerCommands.Do("tap ConquestDefenseDeckUI_DefDeck_InvenItem.OnClick_Me 1");
+				PlayerCommands.Do("tap ConquestDefenseDeckUI_DefDeck.OnClick_Save");
+				Assert.Equal("Conquest_DefenseDeck_SaveSuccess", MessageBoxText());
+				int hero = Info.HeroInven.GetHeroAt(0).HeroID;
+				Assert.True(Info.HeroDeck.GetDeck(eHeroDeckType.ConquestDefense, 0).HasHero(hero));
+				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
+
+				PlayerCommands.Do("tap ConquestDefenseDeckUI.OnClick_BanDeckPage");
+				Assert.Equal(1, Info.Conquest.UserClass);
+				PlayerCommands.Do("tap ConquestDefenseDeckUI_BanDeck_InvenItem.OnClick_Me 1");
+				PlayerCommands.Do("tap ConquestDefenseDeckUI_BanDeck_InvenItem.OnClick_Me 2");
+				Assert.Equal("Conquest_BanDeck_ClassMaxRegister", MessageBoxText());
+				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
+				PlayerCommands.Do("tap ConquestDefenseDeckUI_BanDeck.OnClick_Save");
+				Assert.Equal("Conquest_BanDeck_SaveSuccess", MessageBoxText());
+				Assert.Equal(1, Info.Conquest.BanDeck.GetHeroCount());
+			}
+			finally
+			{
+				PlayerHost.Reset();
+				GameStart.ForgetGameSingletons();
+			}
+		}
+
 		// The server ends a conquest battle as won when the opponent has no hero standing and it was not given up;
 		// the score moves by the Win or Lose row, and the battle is in the war log, also asked for by its ID.
 		[Fact]
