@@ -1109,11 +1109,14 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_ATTANDANCE_EVENT dummy = new eNetData.Common.RES_ATTANDANCE_EVENT();
-        // A day is counted when a day has passed since the last one counted; the days run round
-        // the attendance rows. The event, asked for, lists each row's day and reward.
+        // A day is counted when a day has passed since the last one counted, once the account has
+        // finished the tutorial; the days run round the attendance rows. The event, asked for,
+        // lists each row's day and reward.
         long now = GameServer.Instance.CurrentServerTime();
         AttendanceEventInfo[] days = DbManager.Instance._data_Attendance._dataList;
-        if (days.Length > 0 && (_attendanceDay == 0 || now >= _attendanceTs + 24L * 3600))
+        DummyAccount account = SessionAccount;
+        bool tutorialOver = account == null || account.Tutorial >= System.Linq.Enumerable.Max(DbManager.Instance._data_Tutorial._dataList, row => row.step);
+        if (tutorialOver && days.Length > 0 && (_attendanceDay == 0 || now >= _attendanceTs + 24L * 3600))
         {
             _attendanceDay = (_attendanceDay % days.Length) + 1;
             _attendanceTs = now;

@@ -206,7 +206,10 @@ namespace eNetData.Tests
 			try
 			{
 				GameStart.Fresh("Quit");
+				// The popups of the day's first entry: attendance, then the dashboard and the special attendance.
+				PlayerCommands.Do("tap AttendanceUI.OnClick_Dialog");
 				PlayerCommands.Do("tap ConquestDashboardUI.OnClick_Close");
+				PlayerCommands.Do("tap SpecialAttendanceUI.OnClick_Close");
 				PlayerCommands.Do("tap UIManager.OpenConsole");
 				PlayerCommands.Do("type ConsoleUI._cmdLine help");
 				PlayerCommands.Do("tap ConsoleUI.OnClick_Run");

@@ -94,11 +94,12 @@ namespace eNetData.Tests
 			{
 				HeroSlot hero = OpenHeroInfo();
 				int stone = hero.SlotHeroInfo.hero_piece_item, cash = Game.User.Cash;
+				Game.ItemInven.GetAmount_ByItemIndex(stone, out long owned);
 
 				PlayerCommands.Do("tap HeroInfoUI_HeroPage.OnClickOpenSoulStoneUI");
 				PlayerCommands.Do("tap HeroInfoUI_HeroPage.OnClickBuyHeroSoulStone");
 				Game.ItemInven.GetAmount_ByItemIndex(stone, out long bought);
-				Assert.Equal(DbManager.Instance._data_Hero_Grade.GetRequiredSoulStone(hero.GradeIndex, 2), bought);
+				Assert.Equal(DbManager.Instance._data_Hero_Grade.GetRequiredSoulStone(hero.GradeIndex, 2), bought - owned);
 				Assert.Equal(cash - DbManager.Instance._data_BuyCountCost.GetChargeSoulStoneCost(0), Game.User.Cash);
 
 				PlayerCommands.Do("tap HeroInfoUI.OnClick_HeroGradeUp");
@@ -106,7 +107,7 @@ namespace eNetData.Tests
 
 				Assert.Equal(2, Game.HeroInven.GetHero(hero.HeroID).Grade);
 				Game.ItemInven.GetAmount_ByItemIndex(stone, out long left);
-				Assert.Equal(0, left);
+				Assert.Equal(owned, left);
 				Assert.True(UIManager.Instance.IsOpened(eUI.HeroGradeUpEffect));
 			});
 		}
@@ -188,13 +189,14 @@ namespace eNetData.Tests
 
 				PersuadeHero second = persuade.GetHeroAt(1);
 				int cash = Game.User.Cash;
+				Game.ItemInven.GetAmount_ByItemIndex(second.SoulStoneID, out long owned);
 				PlayerCommands.Do("tap HeroPersuadeUI_Card.OnClick_CashPersuade 2");
 				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
 				PlayerCommands.Do("frames 60");
 				Assert.True(second.IsGetHero);
 				Assert.Equal(cash - second.CashCost, Game.User.Cash);
 				Game.ItemInven.GetAmount_ByItemIndex(second.SoulStoneID, out long stones);
-				Assert.Equal(second.SoulStoneCount, stones);
+				Assert.Equal(owned + second.SoulStoneCount, stones);
 
 				// New offers for cash, at the refresh count's price.
 				cash = Game.User.Cash;
