@@ -18,6 +18,33 @@ public static partial class GamePrefabs
 			}).ToArray();
 			Template<UIWidget>(ui.pageScrollView.itemPrefab);
 			Add<AdventurePage>(ui.pageScrollView.itemPrefab);
+			Child<SelectAdventureUI_EpisodeRewardInfo>(ui.gameObject, "EpisodeRewardInfo");
+		});
+		// The episode's star reward panel: its Start finds the press buttons and the slot row by path and each slot
+		// made from the template finds its parts by name; four slots with a claim and a press button each, bars
+		// between them, and the list of every step.
+		Part<SelectAdventureUI_EpisodeRewardInfo>(info =>
+		{
+			Object.DestroyImmediate(info.EpisodeRewardInfoobject);
+			info.EpisodeRewardInfoobject = info.gameObject;
+			Places(info.gameObject, "RewardInfoList", 1);
+			PressButtonList.SelectAdventureUI_PressButtonList press = Child<PressButtonList.SelectAdventureUI_PressButtonList>(Places(info.gameObject, "RewardButtonList", 1)[0], "Press");
+			info._rewardPressButton = Children<PressButtonList.SelectAdventureUI_PressButtonListObject>(press.gameObject, "Slot", 4).Select((button, i) =>
+			{
+				button._id = i;
+				press.btnList.Add(new PressButtonList.SelectAdventureUI_PressButtonList.EpisodeRewardButton { _btn = button });
+				return (UIButtonMessage)button;
+			}).ToArray();
+			info._rewardGetButton = Children<UIButton>(info.gameObject, "GetReward", 4);
+			info._rewardBar = Children<UISlider>(info.gameObject, "Bar", 3);
+			GameObject slot = info._EpisodeRewardInfo;
+			Child<UISprite>(slot, "ItemImage");
+			Child<UISprite>(slot, "SlotImage");
+			Child<UILabel>(slot, "ItemCount");
+			Child<UILabel>(Places(Places(slot, "Req_Star", 1)[0], "Group", 1)[0], "StarCount");
+			Places(slot, "Blind", 1);
+			Places(slot, "Alarm", 1);
+			Template<SelectAdventureUI_EpisodeRewardList_Item>(info._episodeRewardList._scrollView.itemPrefab);
 		});
 		Part<AdventurePage>(page =>
 		{
