@@ -150,7 +150,7 @@ public static class GameScenes
 		gameMgr._targetEffectMgr._targetEffPrefab = gameMgr._targetEffectMgr_skill1._targetEffPrefab = gameMgr._targetEffectMgr_skill2._targetEffPrefab = fx;
 		BattleObjectSelector selector = gameMgr._facade._BattleObjectSelector;
 		selector._select_fx_prefab_tile = selector._select_fx_prefab_ally = selector._select_fx_prefab_enemy = selector._select_fx_prefab_enemy_attack = fx;
-		gameMgr._facade._DropPlaceSelector._select_fx_prefab = fx;
+		gameMgr._facade._DropPlaceSelector._select_fx_prefab = gameMgr._facade._BattleObjectSelector_InstantBuff._select_fx_prefab_buff = fx;
 		gameMgr._facade._BattleParam._encounterCamSettingList = new[] {
 			new EncounterCameraSetting { _id = "normal_attack", _focus = EncounterCameraFocus.BATTLE_CENTER, _zoom_end = 4.5f, _zoom_speed = 10f },
 			new EncounterCameraSetting { _id = "skill_attack", _focus = EncounterCameraFocus.TARGET, _zoom_end = 4.5f, _zoom_speed = 10f } };
