@@ -3000,13 +3000,15 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         // A hero deck (Type 1) holds one to five of the user's heroes, each once, each on its own place of the
-        // five by three position map.
+        // five by three position map; the colosseum's list holds its two teams one after the other, each with its
+        // own map.
         if (req.Type == 1)
         {
             HashSet<int> heroes = new HashSet<int>();
             HashSet<int> places = new HashSet<int>();
+            bool teams = req.ContentNo == (int)eHeroDeckType.Colosseum;
 
-            if (req.DeckList.Count <= 0 || req.DeckList.Count > 5)
+            if (req.DeckList.Count <= 0 || req.DeckList.Count > (teams ? 10 : 5))
             {
                 return null;
             }
@@ -3015,7 +3017,7 @@ public class HttpRequest_Dummy : HttpRequest
             {
                 if (Single<GameInfo>.Instance.HeroInven.HasHero(deckHero.HeroIndex) == false || heroes.Add(deckHero.HeroIndex) == false ||
                     deckHero.PositionX < 0 || deckHero.PositionX >= 5 || deckHero.PositionY < 0 || deckHero.PositionY >= 3 ||
-                    places.Add(deckHero.PositionY * 5 + deckHero.PositionX) == false)
+                    (places.Add(deckHero.PositionY * 5 + deckHero.PositionX) == false && teams == false))
                 {
                     return null;
                 }

@@ -251,7 +251,7 @@ public class PauseMenuPanel : BattlePopUpPanel
 	
 	//이탈한 경우 승패처리가 되고 난후에 시작할 수 있다. 
 	//현재의 BattleStateManager는 게임종료시 더이상 등록하거나 소멸시킬 수 없음.
-	private void CancelBattle(BattleResultInfo resultInfo = null)
+	internal void CancelBattle(BattleResultInfo resultInfo = null)
 	{
 		SceneBase currentScene = ns.Single<SceneManager>.Instance.CurrScene;
 		

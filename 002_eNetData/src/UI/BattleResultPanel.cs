@@ -53,12 +53,13 @@ public class BattleResultPanel : BattleUI_Element
 	}
 
 	/// <summary>
-	/// Leaves the adventure battle for the territory with its result; the next stage's detail or the
-	/// stage page opens there.
+	/// Leaves the battle with its result as the pause menu leaves each mode: an adventure battle for the
+	/// territory, where the next stage's detail or the stage page opens, a mode with no result scene for
+	/// the territory as it is.
 	/// </summary>
 	public void OnBattleExit()
 	{
-		PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo);
+		((PauseMenuPanel)BattleUI.Instance.GetUI(BattleUI_ID.PAUSE_MENU_PANEL)).CancelBattle(_resultInfo);
 	}
 
 	public void OnBattleExit_NextDungeon()
