@@ -183,7 +183,7 @@ namespace eNetData.Tests
 		}
 
 		/// <summary>The tap on the inventory cell of the hero (cells in inventory order).</summary>
-		static void TapInventoryHero(int heroID)
+		internal static void TapInventoryHero(int heroID)
 		{
 			int index = Enumerable.Range(0, GameInfo.Instance.HeroInven.HeroCount).First(i => GameInfo.Instance.HeroInven.GetHeroAt(i).HeroID == heroID);
 			PlayerCommands.Do("tap ColosseumDeckItemUI_Inven.OnClick_Slot " + (index + 1));
