@@ -251,7 +251,7 @@ public class PauseMenuPanel : BattlePopUpPanel
 	
 	//이탈한 경우 승패처리가 되고 난후에 시작할 수 있다. 
 	//현재의 BattleStateManager는 게임종료시 더이상 등록하거나 소멸시킬 수 없음.
-	private void CancelBattle(BattleResultInfo resultInfo = null)
+	internal void CancelBattle(BattleResultInfo resultInfo = null)
 	{
 		SceneBase currentScene = ns.Single<SceneManager>.Instance.CurrScene;
 		
@@ -271,6 +271,10 @@ public class PauseMenuPanel : BattlePopUpPanel
 		else if(battleScene._battleSceneInfo._battleMode == BattleMode.REALTIME_PVP)
 		{
 			Process_RealtimePvP_Cancel(resultInfo);
+		}
+		else if(battleScene._battleSceneInfo._battleMode == BattleMode.CONQUEST)
+		{
+			Process_ConquestBattle_Cancel(resultInfo);
 		}
 		else 
 		{
@@ -307,7 +311,7 @@ public class PauseMenuPanel : BattlePopUpPanel
 	/// <summary>
 	/// Back to the conquest map with the battle's area and result, which scConquest shows.
 	/// </summary>
-	internal static void Process_ConquestBattle_Cancel(BattleResultInfo resultInfo)
+	private void Process_ConquestBattle_Cancel(BattleResultInfo resultInfo)
 	{
 		scBattle battleScene = ns.Single<SceneManager>.Instance.CurrScene as scBattle;
 
@@ -348,7 +352,7 @@ public class PauseMenuPanel : BattlePopUpPanel
 		}
 	}
 
-	internal static void Process_GuildBattle_Cancel(BattleResultInfo resultInfo = null)
+	private void Process_GuildBattle_Cancel(BattleResultInfo resultInfo = null)
 	{
 		SD_GuildBattleResult sd = new SD_GuildBattleResult();
 		sd.resultInfo = new BattleResultInfo(resultInfo);

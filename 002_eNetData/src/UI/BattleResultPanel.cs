@@ -53,19 +53,14 @@ public class BattleResultPanel : BattleUI_Element
 	}
 
 	/// <summary>
-	/// Leaves the adventure battle for the territory with its result; the next stage's detail or the
-	/// stage page opens there. A guild battle goes back to its fight dialog, a conquest battle to the conquest map with
-	/// its result.
+	/// Leaves the battle with its result as the pause menu leaves each mode: an adventure battle for the
+	/// territory, where the next stage's detail or the stage page opens, a guild battle for its fight
+	/// dialog, a conquest battle for the conquest map, a mode with no result scene for the territory as
+	/// it is.
 	/// </summary>
 	public void OnBattleExit()
 	{
-		scBattle battle = ns.Single<SceneManager>.Instance.CurrScene as scBattle;
-		if (battle != null && battle._battleSceneInfo._battleMode == BattleMode.GUILD_BATTLE)
-			PauseMenuPanel.Process_GuildBattle_Cancel(_resultInfo);
-		else if (battle != null && battle._battleSceneInfo._battleMode == BattleMode.CONQUEST)
-			PauseMenuPanel.Process_ConquestBattle_Cancel(_resultInfo);
-		else
-			PauseMenuPanel.Process_AdventureBattle_Cancel(_resultInfo);
+		((PauseMenuPanel)BattleUI.Instance.GetUI(BattleUI_ID.PAUSE_MENU_PANEL)).CancelBattle(_resultInfo);
 	}
 
 	public void OnBattleExit_NextDungeon()
