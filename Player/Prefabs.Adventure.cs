@@ -57,7 +57,7 @@ public static partial class GamePrefabs
 			area.clearGradeIcons = Children<UISprite>(area.gameObject, "Star", 3);
 		});
 
-		Part<SelectDayOfWeekUI>(ui => ui._areaObject = Asset<DayOfWeekArea>(ui._areaObject));
+		Part<SelectDayOfWeekUI>(ui => ui._areaObject = OwnPrefab<DayOfWeekArea>(ui._areaObject));
 
 		// The stage detail: its clear stars, the enemy heroes and the rewards.
 		Part<DungeonUIDetailInfo>(ui =>
@@ -72,23 +72,9 @@ public static partial class GamePrefabs
 			ui.heroItemGrid.AddComponent<UIGrid>();
 			ui.rewardItemGrid.AddComponent<UIGrid>();
 			ui.scrollViewPanel.AddComponent<UIScrollView>();
-			ui.heroItemPrefab = Asset<ImmediatelyClearResultUIHero>(ui.heroItemPrefab);
-			ui.rewardItemPrefab = Asset<ImmediatelyClearResultUIReward>(ui.rewardItemPrefab);
+			ui.heroItemPrefab = OwnPrefab<ImmediatelyClearResultUIHero>(ui.heroItemPrefab);
+			ui.rewardItemPrefab = OwnPrefab<ImmediatelyClearResultUIReward>(ui.rewardItemPrefab);
 		});
 		Part<ImmediatelyClearResultUIHero>(hero => hero.item._gradeBackIcon.AddComponent<UISprite>());
-	}
-
-	/// <summary>A row prefab that the code instantiates as it is (live): the class's own prefab asset instead of a child.</summary>
-	static GameObject Asset<T>(GameObject filled) where T : Component
-	{
-		Object.DestroyImmediate(filled);
-		return Resources.Load<GameObject>("Prefabs/" + typeof(T).Name);
-	}
-
-	/// <summary>A reference that the prefab leaves empty for the code to set: the child that filling made goes.</summary>
-	static T Unfilled<T>(T filled) where T : Component
-	{
-		Object.DestroyImmediate(filled.gameObject);
-		return null;
 	}
 }

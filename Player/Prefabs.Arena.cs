@@ -29,7 +29,8 @@ public static partial class GamePrefabs
 		{
 			ui._heroPos = Places(ui.gameObject, "HeroPos", 5);
 			// The row's cell is a prefab of its own: a copy of the row does not carry a live cell of its own.
-			Template<ColosseumDeckItemUI_InvenBag>(ui._scrollView.itemPrefab)._itemPrefab = Resources.Load<GameObject>("Prefabs/NGUI_Prefabs/ColosseumDeckItemUI_Inven");
+			ColosseumDeckItemUI_InvenBag bag = Template<ColosseumDeckItemUI_InvenBag>(ui._scrollView.itemPrefab);
+			bag._itemPrefab = OwnPrefab<ColosseumDeckItemUI_Inven>(bag._itemPrefab);
 		});
 		Part<HeroSlotImage_Long>(slot =>
 		{

@@ -45,16 +45,19 @@ public static partial class GamePrefabs
 		{
 			ui._heroPos = Places(ui.gameObject, "HeroPos", 6);
 			ui._scrollView.maxPerLine = 4;
-			Template<ConquestAttackDeckItemUI_InvenBag>(ui._scrollView.itemPrefab)._itemPrefab = Resources.Load<GameObject>("Prefabs/NGUI_Prefabs/ConquestAttackDeckItemUI_Inven");
+			ConquestAttackDeckItemUI_InvenBag row = Template<ConquestAttackDeckItemUI_InvenBag>(ui._scrollView.itemPrefab);
+			row._itemPrefab = OwnPrefab<ConquestAttackDeckItemUI_Inven>(row._itemPrefab);
 		});
 		Part<ConquestAttackDeckItemUI_Inven>(item => item._gradeStar.AddComponent<UISprite>());
 		// The defense and ban decks: each page's five places and its hero list's row, whose cell is a prefab of its own.
 		Part<ConquestDefenseDeckUI>(ui =>
 		{
 			ui._defenseDeckPage._heroPos = Places(ui._defenseDeckPage.gameObject, "HeroPos", 5);
-			Template<ConquestDefenseDeckUI_DefDeck_InvenItemBag>(ui._defenseDeckPage._scrollView.itemPrefab)._itemPrefab = Resources.Load<GameObject>("Prefabs/NGUI_Prefabs/ConquestDefenseDeckUI_DefDeck_InvenItem");
+			ConquestDefenseDeckUI_DefDeck_InvenItemBag defenseRow = Template<ConquestDefenseDeckUI_DefDeck_InvenItemBag>(ui._defenseDeckPage._scrollView.itemPrefab);
+			defenseRow._itemPrefab = OwnPrefab<ConquestDefenseDeckUI_DefDeck_InvenItem>(defenseRow._itemPrefab);
 			ui._banDeckPage._heroPos = Places(ui._banDeckPage.gameObject, "HeroPos", 5);
-			Template<ConquestDefenseDeckUI_BanDeck_InvenItemBag>(ui._banDeckPage._scrollView.itemPrefab)._itemPrefab = Resources.Load<GameObject>("Prefabs/NGUI_Prefabs/ConquestDefenseDeckUI_BanDeck_InvenItem");
+			ConquestDefenseDeckUI_BanDeck_InvenItemBag banRow = Template<ConquestDefenseDeckUI_BanDeck_InvenItemBag>(ui._banDeckPage._scrollView.itemPrefab);
+			banRow._itemPrefab = OwnPrefab<ConquestDefenseDeckUI_BanDeck_InvenItem>(banRow._itemPrefab);
 		});
 		Part<ConquestDefenseDeckUI_DefDeck_InvenItem>(item => item._gradeStar.AddComponent<UISprite>());
 		Part<ConquestDefenseDeckUI_DefDeck_DeckItem>(item => item._gradeStar.AddComponent<UISprite>());

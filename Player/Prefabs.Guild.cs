@@ -61,10 +61,7 @@ public static partial class GamePrefabs
 		Part<GuildBattleGuardDeckUI>(ui =>
 		{
 			ui._scrollView.maxPerLine = 4;
-			TroopOrganizationUIHeroInven row = Template<TroopOrganizationUIHeroInven>(ui._scrollView.itemPrefab);
-			// The row finds its own scroll item when it starts.
-			Object.DestroyImmediate(row._scrollItem.gameObject);
-			row.heroItemPrefab = OwnPrefab<TroopOrganizationUIHeroInvenItem>(row.heroItemPrefab);
+			Template<TroopOrganizationUIHeroInven>(ui._scrollView.itemPrefab);
 			ui._heroSlots = Children<HeroSlotImage_Long>(ui.gameObject, "HeroSlot", DeckHeroes);
 		});
 		// The matching: where the heroes of both sides go.
@@ -76,15 +73,6 @@ public static partial class GamePrefabs
 		Part<GuildBattleMatchingItemUI>(item => item._gradeStar.AddComponent<UISprite>());
 	}
 
-	/// <summary>
-	/// A cell that the code instantiates into its grid and shows as it comes: a prefab of its own, built by the rule
-	/// of its class (the child that filling made goes).
-	/// </summary>
-	static GameObject OwnPrefab<T>(GameObject filled) where T : Component
-	{
-		Object.DestroyImmediate(filled);
-		return Resources.Load<GameObject>("Prefabs/NGUI_Prefabs/" + typeof(T).Name);
-	}
 
 	/// <summary>The dialog's toggles as one group, each handing itself to the dialog's OnToggle when it changes.</summary>
 	static void Toggles(MonoBehaviour ui, params UIToggle[] toggles)
@@ -101,9 +89,6 @@ public static partial class GamePrefabs
 	/// <summary>A deck's heroes, each with the sprite its grade stars are laid out from.</summary>
 	static HeroInventoryItemUI[] HeroItems(GameObject parent)
 	{
-		HeroInventoryItemUI[] items = Children<HeroInventoryItemUI>(parent, "Hero", DeckHeroes);
-		foreach (HeroInventoryItemUI item in items)
-			item._gradeBack.AddComponent<UISprite>();
-		return items;
+		return Children<HeroInventoryItemUI>(parent, "Hero", DeckHeroes);
 	}
 }

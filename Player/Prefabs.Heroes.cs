@@ -64,14 +64,15 @@ public static partial class GamePrefabs
 		// slots.
 		Part<TroopOrganizationUI>(ui =>
 		{
-			TroopOrganizationUIHeroInven row = Template<TroopOrganizationUIHeroInven>(ui.heroInvenScrollView.itemPrefab);
-			// The row's scroll item is the one on the row itself, that the list gives it.
-			UnityEngine.Object.DestroyImmediate(row._scrollItem.gameObject);
-			row._scrollItem = null;
-			// The row makes its cells, active, from the cell prefab (an asset, not a child of the row).
-			UnityEngine.Object.DestroyImmediate(row.heroItemPrefab);
-			row.heroItemPrefab = Resources.Load<GameObject>("Prefabs/TroopOrganizationUIHeroInvenItem");
+			Template<TroopOrganizationUIHeroInven>(ui.heroInvenScrollView.itemPrefab);
 			ui._heroSlots = Children<HeroSlotImage_Long>(ui.gameObject, "HeroSlot", 5);
+		});
+		// A row of the troop screens' hero lists: its scroll item is the one on the row itself, that the list gives it;
+		// it makes its cells from the cell prefab.
+		Part<TroopOrganizationUIHeroInven>(row =>
+		{
+			row._scrollItem = Unfilled(row._scrollItem);
+			row.heroItemPrefab = OwnPrefab<TroopOrganizationUIHeroInvenItem>(row.heroItemPrefab);
 		});
 		Part<TroopOrganizationUIHeroInvenItem>(cell => cell.item._gradeBg.AddComponent<UISprite>());
 		// The position map: its heroes are the dialog's, its slot template, the hero icon the heroes are made from.

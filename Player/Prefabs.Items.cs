@@ -18,8 +18,7 @@ public static partial class GamePrefabs
 			ui._itemInfo._socketOption = Children<ItemInventoryUI_ItemInfo_SocketItemOption>(ui._itemInfo.gameObject, "_socketOption", 2);
 			ui._selectHero._scrollView.maxPerLine = 1;
 			ItemInventoryUI_SelectHero_EquipItemBag heroRow = Template<ItemInventoryUI_SelectHero_EquipItemBag>(ui._selectHero._scrollView.itemPrefab);
-			Object.DestroyImmediate(heroRow._itemPrefab);
-			heroRow._itemPrefab = CellPrefab<ItemInventoryUI_SelectHero_EquipItem>();
+			heroRow._itemPrefab = OwnPrefab<ItemInventoryUI_SelectHero_EquipItem>(heroRow._itemPrefab);
 		});
 		Part<ItemInventoryUI_SelectHero_EquipItem>(cell =>
 		{
@@ -63,8 +62,7 @@ public static partial class GamePrefabs
 		Part<ItemNaviUI>(ui =>
 		{
 			Panel(ui._scrollView, ui.gameObject, "Places");
-			Object.DestroyImmediate(ui._scrollView._itemPrefab);
-			ui._scrollView._itemPrefab = CellPrefab<ItemNaviItemUI>();
+			ui._scrollView._itemPrefab = OwnPrefab<ItemNaviItemUI>(ui._scrollView._itemPrefab);
 		});
 
 		// The item summon: a row per summon, with its two backgrounds; the row finds its popup and
@@ -97,19 +95,10 @@ public static partial class GamePrefabs
 		});
 	}
 
-	/// <summary>
-	/// A row's cell template is a prefab of its own, as in the project: it is not a live object
-	/// under each row, so a tap finds only the cells the row made.
-	/// </summary>
-	static GameObject CellPrefab<T>() where T : Component
-	{
-		return (GameObject)Resources.Load("Prefabs/NGUI_Prefabs/" + typeof(T).Name);
-	}
 
 	static void Cell<T>(ItemInventoryItemBag row) where T : Component
 	{
-		Object.DestroyImmediate(row._itemPrefab);
-		row._itemPrefab = CellPrefab<T>();
+		row._itemPrefab = OwnPrefab<T>(row._itemPrefab);
 	}
 
 	/// <summary>An array of count new empty children.</summary>

@@ -51,11 +51,10 @@ public static partial class GamePrefabs
 			UIInfiniteScrollView list = Child<UIInfiniteScrollView>(ui.gameObject, "HeroList");
 			list.maxPerLine = 4;
 			ui._scrollView._scrollView = list;
+			// The row's cells show the explore's own slot item.
 			TroopOrganizationUIHeroInven row = Template<TroopOrganizationUIHeroInven>(list.itemPrefab);
-			Object.DestroyImmediate(row._scrollItem.gameObject);
-			row._scrollItem = null;
-			row.heroItemPrefab.transform.parent = Stored(row.gameObject).transform;
-			TroopOrganizationUIHeroInvenItem cell = Add<TroopOrganizationUIHeroInvenItem>(row.heroItemPrefab);
+			TroopOrganizationUIHeroInvenItem cell = Child<TroopOrganizationUIHeroInvenItem>(Stored(row.gameObject), "Hero");
+			row.heroItemPrefab = cell.gameObject;
 			Object.DestroyImmediate(cell.item.gameObject);
 			cell.item = Child<ExploreSettingSlotItem>(cell.gameObject, "item");
 			cell.item._gradeBg.AddComponent<UISprite>();

@@ -39,13 +39,15 @@ public static partial class GamePrefabs
 		PlayerHost.RegisterPrefab("Prefabs/NGUI_Prefabs/LineMessage_Notice", go => Child<UILabel>(go, "Label"));
 		PlayerHost.RegisterPrefab("Prefabs/NGUI_Prefabs/TouchProtector", go => go.AddComponent<BoxCollider>());
 
-		// The hero inventory: its list's row template holding the hero cell template.
+		// The hero inventory: its list's row template and the hero cell that a row makes; a hero cell lays its grade
+		// stars out from a sprite.
 		Part<HeroInventoryUI>(ui =>
 		{
 			ui._scrollView.maxPerLine = 4;
 			HeroInventoryItemBagUI bag = Template<HeroInventoryItemBagUI>(ui._scrollView.itemPrefab);
-			Add<HeroInventoryItemUI>(bag._itemPrefab)._gradeBack.AddComponent<UISprite>();
+			bag._itemPrefab = OwnPrefab<HeroInventoryItemUI>(bag._itemPrefab);
 		});
+		Part<HeroInventoryItemUI>(cell => cell._gradeBack.AddComponent<UISprite>());
 		RegisterShops();
 		RegisterArena();
 		RegisterHeroes();
@@ -93,6 +95,23 @@ public static partial class GamePrefabs
 	{
 		go.SetActive(false);
 		return Add<T>(go);
+	}
+
+	/// <summary>
+	/// A template that the code copies as it is (live) into a list: a prefab of its own, built by the rule of its class,
+	/// in place of the child that filling made, so that only the copies show and take taps.
+	/// </summary>
+	public static GameObject OwnPrefab<T>(GameObject filled) where T : Component
+	{
+		UnityEngine.Object.DestroyImmediate(filled);
+		return Resources.Load<GameObject>("Prefabs/NGUI_Prefabs/" + typeof(T).Name);
+	}
+
+	/// <summary>A reference that the prefab leaves empty for the code to set: the child that filling made goes.</summary>
+	public static T Unfilled<T>(T filled) where T : Component
+	{
+		UnityEngine.Object.DestroyImmediate(filled.gameObject);
+		return null;
 	}
 
 	/// <summary>A new child object carrying the class.</summary>
