@@ -69,6 +69,9 @@ public class P2PNetworkManager_TCP : P2PNetworkManager
         GameServer.Instance.TcpNetWork.RegisterCallBack(eNetData.eCallBackName.ARENA_SERVER_DISCONNECT, SvrDisConnect);
         GameServer.Instance.TcpNetWork.RegisterCallBack(eNetData.eCallBackName.ARENA_PLAYER_CONNECTFAIL, ArenaInstanceEnterFail);
         GameServer.Instance.TcpNetWork.RegisterCallBack(eNetData.eCallBackName.ARENA_CLOSE, ArenaClose);
+        // In arena mode the TCP client reports its connects as RECONNECT and its drops as FAIL_DR.
+        GameServer.Instance.TcpNetWork.RegisterCallBack(eNetData.eCallBackName.RECONNECT, SvrConnect);
+        GameServer.Instance.TcpNetWork.RegisterCallBack(eNetData.eCallBackName.FAIL_DR, SvrDisConnect);
 
         ArenaMatchFailCb = ConnectFail;
 

@@ -764,9 +764,11 @@ public class TcpClient : SocketClient {
         this.Start(TcpInfo);
     }
 
+    // connects again at once to the last server, when there was one; a failure retries as a drop does.
     public void RetryConnect()
     {
-
+        if (TcpInfo != null)
+            this.InternalReconnect();
     }
 
     void InternalReconnect()
