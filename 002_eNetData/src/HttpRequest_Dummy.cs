@@ -82,6 +82,19 @@ public class HttpRequest_Dummy : HttpRequest
     /// </summary>
     public static string TcpServerSetting = string.Empty;
 
+    /// <summary>
+    /// The arena server that pairs the players asking for a match (the lobby server beside the game server stand-in):
+    /// given the asking player's GameID, the key of the match asked for and whether the player may wait under it, it
+    /// answers the host's GameID, or null when no match is made and the player does not wait. Null: no arena server.
+    /// </summary>
+    public static System.Func<string, string, bool, string> ArenaMatchSetting = null;
+
+    /// <summary>The last friendly match PIN given out, one series for every account that the process serves.</summary>
+    private static int _lastArenaPin = 1000;
+
+    /// <summary>The arena battles that this account has hosted.</summary>
+    private int _arenaBattles = 0;
+
     /// <summary>The user's fields and dungeons (clears, stars, plays today), and the dungeon entries by battle key.</summary>
     private eNetData.Common.SendDungeonInfo _dungeonData;
     private Dictionary<string, eNetData.Common.REQ_ENTER_DUNGEON> _dungeonEntries = new Dictionary<string, eNetData.Common.REQ_ENTER_DUNGEON>();
@@ -249,6 +262,9 @@ public class HttpRequest_Dummy : HttpRequest
             _creators.Add(eHttpRequestUrl.WcGameNoticeList, dummy_GameNotice);
             _creators.Add(eHttpRequestUrl.WcMissionReward, dummy_MissionReward);
             _creators.Add(eHttpRequestUrl.ReqSpecialAttandanceEvent, dummy_SpecialAttendance);
+
+            // pvp: arena matching through the arena server
+            _creators.Add(eHttpRequestUrl.WcArenaTargetFind, dummy_ArenaTargetFind);
         }
     }
 
@@ -436,7 +452,6 @@ public class HttpRequest_Dummy : HttpRequest
         newData.Stamina = DbManager.Instance._data_UserLevel.GetData(newData.Level).maxStamina;
         // A new user starts with the conquest tickets that free recharge fills.
         newData.ConquestTicket = 10;
-        newData.GameID = "DummyGameID";
         newData.AuthTokenG = "DummyGameToken";
 
         // A null or empty name falls back to TestUser plus a random number. The int overload of
@@ -455,7 +470,7 @@ public class HttpRequest_Dummy : HttpRequest
 
     /// <summary>
     /// Does nothing on null. The cash and token values are the same on every call; the ID is the
-    /// account's and the profile carries its name, tutorial step and push option.
+    /// account's, which is its GameID too, and the profile carries its name, tutorial step and push option.
     /// </summary>
     private void SetLoginData(eNetData.Common.RES_LOGIN data, string accountID, DummyAccount account)
     {
@@ -468,6 +483,7 @@ public class HttpRequest_Dummy : HttpRequest
         data.UserID = accountID;
         data.AuthToken = "DummyUserToken";
         data.User = CreateUserData(account.Name);
+        data.User.GameID = accountID;
         data.User.Tutorial = account.Tutorial;
         data.User.EnablePush = account.GetOption(GameOptionUI.eOption.PushMessage) != 0;
     }
@@ -1584,6 +1600,7 @@ public class HttpRequest_Dummy : HttpRequest
 
         eNetData.Common.RES_ARENA_MATCH dummy = new eNetData.Common.RES_ARENA_MATCH();
         dummy.ResCode = 100;
+        dummy.BattleKey = string.Format("{0}-Arena{1}", req.KeyValue1, ++_arenaBattles);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1598,6 +1615,58 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_ARENA_BATTLE_RESULT dummy = new eNetData.Common.RES_ARENA_BATTLE_RESULT();
+        // Each side as the host reports it; no score table is shipped, so the scores stay as they are.
+        dummy.ResultList = new List<eNetData.Common.ArenaMemberResult>();
+        foreach (eNetData.Common.ArenaBattleState state in req.StateList ?? new List<eNetData.Common.ArenaBattleState>())
+        {
+            eNetData.Common.ArenaMemberResult member = new eNetData.Common.ArenaMemberResult();
+            member.Name = state.Name;
+            member.State = state.State;
+            dummy.ResultList.Add(member);
+        }
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// A match asked for (MatchInfo "NEW": anyone of the mode), a friendly match hosted ("FriendlyMatch": under a new
+    /// PIN, which the answer carries) or joined by its PIN ("FriendlyMatch" and the PIN; a PIN that no host waits
+    /// under is not found), or a wait given up (no MatchInfo): the arena server pairs the players and pushes each the
+    /// match; the answer names the host.
+    /// </summary>
+    private eNetData.Common.RES_BASE dummy_ArenaTargetFind(eNetData.Common.REQ_DATA data)
+    {
+        eNetData.Common.REQ_ARENA_TARGET_FIND req = Unpack<eNetData.Common.REQ_ARENA_TARGET_FIND>(data);
+
+        if (req == null)
+        {
+            return null;
+        }
+
+        eNetData.Common.RES_ARENA_TARGET_FIND dummy = new eNetData.Common.RES_ARENA_TARGET_FIND();
+        dummy.Res = (int)(req.IsFriendlyMatch ? eResArenaTarget.SUCCESS_FRIENDLY : eResArenaTarget.SUCCESS);
+        if (ArenaMatchSetting == null)
+        {
+            dummy.Res = (int)eResArenaTarget.FAIL_UNKNOWN;
+        }
+        else if (string.IsNullOrEmpty(req.MatchInfo))
+        {
+            ArenaMatchSetting(req.KeyValue1, null, false);
+            dummy.HostID = req.LostHostID;
+        }
+        else if (req.MatchInfo == "FriendlyMatch")
+        {
+            dummy.MatchInfo = (++_lastArenaPin).ToString();
+            dummy.HostID = ArenaMatchSetting(req.KeyValue1, req.MatchInfo + dummy.MatchInfo, true);
+        }
+        else
+        {
+            dummy.HostID = ArenaMatchSetting(req.KeyValue1, req.IsFriendlyMatch ? req.MatchInfo : req.MatchInfo + req.ModeType, !req.IsFriendlyMatch);
+            if (dummy.HostID == null)
+            {
+                return Pack(dummy, eResType.ERROR_FAIL, eSubResType.SUB_NONE);
+            }
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
