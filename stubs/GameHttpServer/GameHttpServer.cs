@@ -1,10 +1,12 @@
 // Stand-in for the game's HTTP server: it answers the client's real network path with the project's offline server (HttpRequest_Dummy).
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -25,17 +27,32 @@ namespace GameHttpServer
 	{
 		const int HeaderSize = 12;
 
+		/// <summary>The game state that the offline server and the handler read (GameInfo's single instance).</summary>
+		static readonly FieldInfo GameState = typeof(ns.Single<GameInfo>).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static);
+
+		/// <summary>A signed-in account's offline server and game state, kept by the client's handler.</summary>
+		sealed class Account
+		{
+			public readonly HttpRequest_Dummy Offline = new HttpRequest_Dummy();
+			public readonly HttpHandler State = new HttpHandler();
+			public GameInfo Game;
+		}
+
 		readonly HttpListener _listener = new HttpListener();
 		readonly BlockingCollection<HttpListenerContext> _requests = new BlockingCollection<HttpListenerContext>();
 		readonly HttpRequest_Dummy _offline = new HttpRequest_Dummy();
-		readonly HttpHandler _state;
+		readonly Action<GameInfo> _newAccount;
+		readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
+		readonly string _dataPath = PlayerHost.PersistentDataPath;
 
 		/// <summary>
-		/// port 0 takes any free port; Port tells which. state, when given, applies each answer to the server's own game
-		/// state, as the client's handler does (the server as its own program); without it the client in the same
-		/// process keeps the state that the offline server reads.
+		/// port 0 takes any free port; Port tells which. newAccount, when given, makes each signed-in account (the id
+		/// that its requests carry first, which its GameID is too) an offline server and a game state of its own, which
+		/// newAccount loads, kept in a data folder of its own; each answer applies to the account's state as the client's
+		/// handler does (the server as its own program). Without it the client in the same process keeps the state that
+		/// the offline server reads.
 		/// </summary>
-		public Server(int port, HttpHandler state = null)
+		public Server(int port, Action<GameInfo> newAccount = null)
 		{
 			if (port == 0)
 			{
@@ -45,7 +62,7 @@ namespace GameHttpServer
 				free.Stop();
 			}
 			Port = port;
-			_state = state;
+			_newAccount = newAccount;
 			CNLib.AES128.Init();
 			_offline.Initialize(null);
 			_listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
@@ -91,8 +108,11 @@ namespace GameHttpServer
 				if (Enum.TryParse(name, out url) && req != null)
 				{
 					Log(name, "request", req.Data);
-					_offline.Request(url, req, (answer, resType, responseTime) => res = answer);
-					Apply(url, res);
+					Account account = AccountOf(req);
+					HttpRequest_Dummy offline = (account != null) ? account.Offline : _offline;
+					offline.Request(url, req, (answer, resType, responseTime) => res = answer);
+					if (account != null)
+						Apply(account, url, res);
 				}
 			}
 			catch (Exception e)
@@ -118,21 +138,49 @@ namespace GameHttpServer
 			}
 		}
 
+		/// <summary>The keys that every request carries.</summary>
+		sealed class Keys : REQ_BASE
+		{
+		}
+
 		/// <summary>
-		/// The server's own state takes the answer as the client does: the request, the answer unpacked from its ResData
+		/// The account that the request is of, made on its first request, with its game state and data folder current;
+		/// null without accounts of the server's own.
+		/// </summary>
+		Account AccountOf(REQ_DATA req)
+		{
+			if (_newAccount == null)
+				return null;
+			string id = HttpData.Unpack<Keys>(req.Data).KeyValue1 ?? string.Empty;
+			Account account;
+			if (!_accounts.TryGetValue(id, out account))
+			{
+				account = _accounts[id] = new Account();
+				account.Offline.Initialize(null);
+				GameState.SetValue(null, null);
+				account.Game = ns.Single<GameInfo>.Instance;
+				_newAccount(account.Game);
+			}
+			GameState.SetValue(null, account.Game);
+			PlayerHost.PersistentDataPath = Path.Combine(_dataPath, id);
+			return account;
+		}
+
+		/// <summary>
+		/// The account's state takes the answer as the client does: the request, the answer unpacked from its ResData
 		/// on a success, and the result code.
 		/// </summary>
-		void Apply(eHttpRequestUrl url, RES_BASE res)
+		void Apply(Account account, eHttpRequestUrl url, RES_BASE res)
 		{
-			if (_state == null || _offline.LastRequest == null)
+			if (account.Offline.LastRequest == null)
 				return;
 			eResType resType = (res != null) ? res.ResType : eResType.ERROR_INTERNAL;
 			object answer = null;
-			if (resType == eResType.ERROR_SUCCESS && _offline.LastAnswer != null)
-				answer = JsonConvert.DeserializeObject(HttpData.DecodingData(res.ResData), _offline.LastAnswer.GetType());
+			if (resType == eResType.ERROR_SUCCESS && account.Offline.LastAnswer != null)
+				answer = JsonConvert.DeserializeObject(HttpData.DecodingData(res.ResData), account.Offline.LastAnswer.GetType());
 			try
 			{
-				_state.Handle(url, _offline.LastRequest, answer, resType);
+				account.State.Handle(url, account.Offline.LastRequest, answer, resType);
 			}
 			catch (Exception e)
 			{
@@ -169,14 +217,17 @@ namespace GameHttpServer
 	}
 
 	/// <summary>
-	/// The stand-in as its own program: `GameHttpServer [port]` (default 8801). With no client beside it, it loads the
-	/// tables itself (from Data beside the program) and keeps its own game state, then serves until it is stopped.
+	/// The stand-in as its own program: `GameHttpServer [port] [lobby port]` (default 8801, and any free port). With no
+	/// client beside it, it loads the tables itself (from Data beside the program) and keeps each account's game state,
+	/// then serves until it is stopped. The lobby server runs beside it: the offline server hands its address out at
+	/// login and tells it the players who ask for an arena match.
 	/// </summary>
 	public static class Program
 	{
 		public static int Main(string[] args)
 		{
 			int port = (args.Length > 0) ? int.Parse(args[0]) : 8801;
+			int lobbyPort = (args.Length > 1) ? int.Parse(args[1]) : 0;
 
 			PlayerHost.DataPath = Path.Combine(AppContext.BaseDirectory, "Data");
 			PlayerHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "GameHttpServer");
@@ -196,8 +247,21 @@ namespace GameHttpServer
 			while (!bundles._bundleLoader._allBundleLoaded && wait.Elapsed.TotalSeconds < 10)
 				PlayerHost.Step();
 			db.Init();
-			// The game information that the client's global initialise step loads from the tables.
-			GameInfo game = ns.Single<GameInfo>.Instance;
+
+			using (LobbyServer.Server lobby = new LobbyServer.Server(lobbyPort))
+			using (Server server = new Server(port, LoadGame))
+			{
+				HttpRequest_Dummy.TcpServerSetting = "127.0.0.1:" + lobby.Port;
+				HttpRequest_Dummy.ArenaMatchSetting = lobby.Match;
+				Console.WriteLine("GameHttpServer: listening on " + server.Url + ", lobby server on " + HttpRequest_Dummy.TcpServerSetting);
+				Thread.Sleep(Timeout.Infinite);
+			}
+			return 0;
+		}
+
+		/// <summary>The game information that the client's global initialise step loads from the tables.</summary>
+		static void LoadGame(GameInfo game)
+		{
 			game.HeroInven.Load();
 			game.Conquest.Load();
 			game.Shop.Load(ServiceInfo.Market);
@@ -206,13 +270,6 @@ namespace GameHttpServer
 			game.Adventure.Load();
 			game.Skill.Load();
 			game.Arena.Load();
-
-			using (Server server = new Server(port, new HttpHandler()))
-			{
-				Console.WriteLine("GameHttpServer: listening on " + server.Url);
-				Thread.Sleep(Timeout.Infinite);
-			}
-			return 0;
 		}
 	}
 }
