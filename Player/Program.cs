@@ -10,7 +10,8 @@ using UnityEngine;
 /// it the folder is PlayerData in the temporary folder. GAME_SERVER (e.g. http://127.0.0.1:8801) takes the real network
 /// path to the game server stand-in at that address instead of the offline server. LOBBY_SERVER ("host:port", e.g.
 /// 127.0.0.1:7000) gives the lobby/chat server that the offline server hands out at login; without it the game runs
-/// with no TCP link.
+/// with no TCP link. PLAYER_ACCOUNT names the account that the platform sign-in gives (default "local"), so that two
+/// Players on one game server are two accounts.
 /// </summary>
 public static class Program
 {
@@ -25,6 +26,7 @@ public static class Program
 		ClientData.GameServerUrlSetting = Environment.GetEnvironmentVariable("GAME_SERVER") ?? string.Empty;
 		GameScenes.UseDummyServer = ClientData.GameServerUrlSetting.Length == 0;
 		HttpRequest_Dummy.TcpServerSetting = Environment.GetEnvironmentVariable("LOBBY_SERVER") ?? string.Empty;
+		ZalvanorSignIn.UserID = Environment.GetEnvironmentVariable("PLAYER_ACCOUNT") ?? ZalvanorSignIn.UserID;
 		GameScenes.Register();
 		PlayerHost.LoadScene(GameScenes.Intro);
 
