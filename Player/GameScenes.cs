@@ -173,6 +173,8 @@ public static class GameScenes
 			new EncounterCameraSetting { _id = "normal_attack", _focus = EncounterCameraFocus.BATTLE_CENTER, _zoom_end = 4.5f, _zoom_speed = 10f },
 			new EncounterCameraSetting { _id = "skill_attack", _focus = EncounterCameraFocus.TARGET, _zoom_end = 4.5f, _zoom_speed = 10f } };
 		gameMgr._facade._BattleParam._cameraShakeSettingList = new[] { new CameraShakeSetting { _id = "normal_attack" }, new CameraShakeSetting { _id = "skill_attack" } };
+		// A real-time battle's turns, each skipped after the setting's default time.
+		gameMgr._facade._BattleParam._p2pBattleSetting._turnSkipTimeList = new List<float>();
 		gameMgr._battleCamCtrl.gameObject.AddComponent<Camera>();
 		PlayerHost.RegisterPrefab("Prefabs/Battle/SkillRadiusTile", go => go.AddComponent<SkillRadiusTile>());
 		gameMgr._skillRadius._radiusTilePrefab = gameMgr._skillRadiusSimple._radiusTilePrefab = Resources.Load<GameObject>("Prefabs/Battle/SkillRadiusTile");

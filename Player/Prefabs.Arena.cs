@@ -13,9 +13,11 @@ public static partial class GamePrefabs
 		{
 			foreach (UILabel message in new[] { ui._matchingMessage, ui.friendList._matchingMessage, ui.inviteMstList._matchingMessage })
 				message.gameObject.AddComponent<TweenAlpha>();
-			// The lists lie deeper in the scene than filling reaches: their row templates are made here.
+			// The lists lie deeper in the scene than filling reaches: their row templates and scroll views are made here.
 			Template<ArenaMatchingUI_FriendList_Item>(ui.friendList._scrollView.itemPrefab = Places(ui.friendList._scrollView.gameObject, "Item", 1)[0]);
 			Template<ArenaMatchingUI_InviteMsgList_Item>(ui.inviteMstList._scrollView.itemPrefab = Places(ui.inviteMstList._scrollView.gameObject, "Item", 1)[0]);
+			foreach (UIInfiniteScrollView list in new[] { ui.friendList._scrollView, ui.inviteMstList._scrollView })
+				list.draggablePanel = list.gameObject.AddComponent<UIScrollView>();
 		});
 		Part<UserDetailInfoUI_Arena>(ui => ui._deckHeroItem = Children<UserDetailInfoHeroItem>(ui.gameObject, "DeckHero", 5).ToList());
 		Part<UserDetailInfoHeroItem>(item => item._gradeStar.AddComponent<UISprite>());

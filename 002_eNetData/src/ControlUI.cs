@@ -701,15 +701,17 @@ public class ControlUI : BattleUI_Element
         ResetLocalPosition_ControlButtonList();
 
         Unit conUnit = TurnManager.Instance.GetControlledUnit();
+        // In a real-time battle the player's units are those it controls: the guest's stand on the enemy side.
+        bool isPlayerUnit = GameManager.Instance._isRealTimePvP ? GameManager.Instance.IsMyControlInP2P() : conUnit.GetIsEnemy() == false;
 
-        if (conUnit.GetIsEnemy() == false)
+        if (isPlayerUnit)
         {
             SetActive(true);
         }
 
         // Auto and end-turn buttons (3, 4) return only for player units outside friend spawn.
         if (BattleStateManager.Instance.state != BattleStateId.FRIEND_SPAWN
-            && conUnit.GetIsEnemy() == false)
+            && isPlayerUnit)
         {
             if (_buttonList[3].gameObject.activeSelf == false)
                 _buttonList[3].SetActive(true);
