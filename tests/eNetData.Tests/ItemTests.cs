@@ -59,7 +59,7 @@ namespace eNetData.Tests
 				gold = Info.User.Gold;
 				PlayerCommands.Do("tap ItemInventoryUI_ItemInfo.OnClick_UseItem");
 				Assert.Equal(gold + pouch.GetItemInfo().use_function_value, Info.User.Gold);
-				Assert.Equal(pouches - 1, pouch.Amount);
+				Assert.Equal(pouches - 1, Bag(53001) == null ? 0 : Bag(53001).Amount);
 			}
 			finally { Finish(); }
 		}
@@ -191,7 +191,7 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap ItemEquipmentConfirmUI.OnClick_Ok");
 
 				Assert.Equal(41101, hero.GetEquipItemAt(0).GetSocketAt(0).Info.index);
-				Assert.Equal(stones - 1, stone.Amount);
+				Assert.Equal(stones - 1, Bag(41101) == null ? 0 : Bag(41101).Amount);
 			}
 			finally { Finish(); }
 		}
