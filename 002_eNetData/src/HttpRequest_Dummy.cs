@@ -354,7 +354,7 @@ public class HttpRequest_Dummy : HttpRequest
     /// </summary>
     private eNetData.Common.MissionData MissionRecord(eMissionType type, int index, int value, int goalValue)
     {
-        string key = string.Format("{0}:{1}", (int)type, index);
+        string key = MissionKey((int)type, index);
         eNetData.Common.MissionData mission = null;
         if (_missions.TryGetValue(key, out mission) == false)
         {
@@ -366,6 +366,12 @@ public class HttpRequest_Dummy : HttpRequest
         mission.IsCompleted = mission.IsReward || value >= goalValue;
         mission.IsComletedPopup = mission.IsCompleted;
         return mission;
+    }
+
+    /// <summary>The key of a mission's record: its type and index.</summary>
+    private string MissionKey(int type, int index)
+    {
+        return string.Format("{0}:{1}", type, index);
     }
 
     /// <summary>The server's user with that game ID (byID) or name, or null.</summary>
@@ -396,6 +402,29 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         return Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(itemID);
+    }
+
+    /// <summary>
+    /// One of the rows, drawn by its weight; the last row when the draw passes them all.
+    /// </summary>
+    private T PickByWeight<T>(List<T> rows, Func<T, int> weight)
+    {
+        int total = 0;
+        rows.ForEach(row => total += weight(row));
+
+        int pick = UnityEngine.Random.Range(0, total);
+
+        foreach (T row in rows)
+        {
+            if (pick < weight(row))
+            {
+                return row;
+            }
+
+            pick -= weight(row);
+        }
+
+        return rows[rows.Count - 1];
     }
 
     /// <summary>
@@ -1327,9 +1356,10 @@ public class HttpRequest_Dummy : HttpRequest
             dummy.ClearPoint = Mathf.Clamp(3 - fallen, 1, 3);
             dummy.SubMissionClear = dungeon.Sub_Mission > 1 && req.ClearPoint <= dungeon.Sub_Value;
             ClearDungeon(dungeon, dummy, 1);
-            if (dummy.SubMissionClear && FindDungeonState(dungeon.Index).SMissionState == 0)
+            eNetData.Common.DungeonState state = FindDungeonState(dungeon.Index);
+            if (dummy.SubMissionClear && state.SMissionState == 0)
             {
-                FindDungeonState(dungeon.Index).SMissionState = 1;
+                state.SMissionState = 1;
             }
             OpenDungeon(dungeon.NextDungeonTable);
         }
@@ -1793,6 +1823,12 @@ public class HttpRequest_Dummy : HttpRequest
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
+    /// <summary>The key of the invites sent to that name for the mode.</summary>
+    private string ArenaInviteKey(string name, int modeType)
+    {
+        return string.Format("{0}/{1}", name, modeType);
+    }
+
     private eNetData.Common.RES_BASE dummy_ArenaInvite(eNetData.Common.REQ_DATA data)
     {
         eNetData.Common.REQ_ARENA_INVITE req = Unpack<eNetData.Common.REQ_ARENA_INVITE>(data);
@@ -1806,11 +1842,8 @@ public class HttpRequest_Dummy : HttpRequest
 
         // 1: the target is the sender; 100: a friend or a ranked user of that name gets the invite, kept for its
         // invite list; 0: no such user.
-        bool known = Single<GameInfo>.Instance.Friend.FindFriend_byName(req.InviteGameName) != null;
-        foreach (eNetData.Common.RankData ranked in _rankedUsers.Values)
-        {
-            known = known || ranked.Name == req.InviteGameName;
-        }
+        bool known = Single<GameInfo>.Instance.Friend.FindFriend_byName(req.InviteGameName) != null
+            || System.Linq.Enumerable.Any(_rankedUsers.Values, ranked => ranked.Name == req.InviteGameName);
 
         if (req.InviteGameName == req.GameName)
         {
@@ -1823,7 +1856,7 @@ public class HttpRequest_Dummy : HttpRequest
             invite.PIN = req.PIN;
             invite.Channel = req.Channel;
             invite.InviteTs = GameServer.Instance.CurrentServerTime();
-            string key = string.Format("{0}/{1}", req.InviteGameName, req.ModeType);
+            string key = ArenaInviteKey(req.InviteGameName, req.ModeType);
             if (!_arenaInvites.ContainsKey(key))
             {
                 _arenaInvites[key] = new List<eNetData.Common.ArenaInvite>();
@@ -1848,7 +1881,7 @@ public class HttpRequest_Dummy : HttpRequest
 
         // The invites sent to this user for the mode.
         List<eNetData.Common.ArenaInvite> invites = null;
-        _arenaInvites.TryGetValue(string.Format("{0}/{1}", req.GameName, req.ModeType), out invites);
+        _arenaInvites.TryGetValue(ArenaInviteKey(req.GameName, req.ModeType), out invites);
         dummy.ArenaInviteList = new List<eNetData.Common.ArenaInvite>(invites ?? new List<eNetData.Common.ArenaInvite>());
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
@@ -1966,12 +1999,21 @@ public class HttpRequest_Dummy : HttpRequest
     }
 
     /// <summary>
+    /// A conquest match offered, with the area and the match type it was asked for.
+    /// </summary>
+    private class ConquestMatchOffer
+    {
+        public eNetData.Common.RES_CONQUEST_MATCH Match;
+        public int MapID;
+        public int MatchType;
+    }
+
+    /// <summary>
     /// The conquest state the offline server keeps for its user: the matches offered (by match ID) with their area
     /// and type, the battles started from them (battle ID to match ID), the war log, the season's score and whether today's reward was
     /// taken. The gold cost of a rematch by the round it is in.
     /// </summary>
-    private Dictionary<string, eNetData.Common.RES_CONQUEST_MATCH> _conquestMatches = new Dictionary<string, eNetData.Common.RES_CONQUEST_MATCH>();
-    private Dictionary<string, int[]> _conquestMatchAreas = new Dictionary<string, int[]>();
+    private Dictionary<string, ConquestMatchOffer> _conquestMatches = new Dictionary<string, ConquestMatchOffer>();
     private Dictionary<string, string> _conquestBattles = new Dictionary<string, string>();
     private List<eNetData.Common.ConquestBattleLog> _conquestLogs = new List<eNetData.Common.ConquestBattleLog>();
     private int _conquestScore = 0;
@@ -2040,8 +2082,7 @@ public class HttpRequest_Dummy : HttpRequest
         match.RematchAllow = true;
         match.ResCode = (int)eConquestMatchErrorCode.SUCCESS;
 
-        _conquestMatches[match.MatchID] = match;
-        _conquestMatchAreas[match.MatchID] = new int[] { mapID, matchType };
+        _conquestMatches[match.MatchID] = new ConquestMatchOffer { Match = match, MapID = mapID, MatchType = matchType };
         return match;
     }
 
@@ -2071,10 +2112,10 @@ public class HttpRequest_Dummy : HttpRequest
 
         // Another opponent for the same area, at a ticket.
         eNetData.Common.RES_CONQUEST_MATCH dummy = new eNetData.Common.RES_CONQUEST_MATCH();
-        int[] matched;
-        if (req.MatchID != null && _conquestMatchAreas.TryGetValue(req.MatchID, out matched))
+        ConquestMatchOffer offer;
+        if (req.MatchID != null && _conquestMatches.TryGetValue(req.MatchID, out offer))
         {
-            dummy = CreateConquestMatch(matched[0], matched[1], true);
+            dummy = CreateConquestMatch(offer.MapID, offer.MatchType, true);
         }
         else
         {
@@ -2089,14 +2130,14 @@ public class HttpRequest_Dummy : HttpRequest
         eNetData.Common.REQ_CONQUEST_BATTLE req = Unpack<eNetData.Common.REQ_CONQUEST_BATTLE>(data);
 
         // A battle starts only from a match offered and with a deck.
-        if (req == null || req.MatchID == null || !_conquestMatchAreas.ContainsKey(req.MatchID) || req.DeckList == null || req.DeckList.Count == 0)
+        if (req == null || req.MatchID == null || !_conquestMatches.ContainsKey(req.MatchID) || req.DeckList == null || req.DeckList.Count == 0)
         {
             return null;
         }
 
         eNetData.Common.RES_CONQUEST_BATTLE dummy = new eNetData.Common.RES_CONQUEST_BATTLE();
         dummy.BattleID = string.Format("ConquestBattle{0}", _nextConquestKey++);
-        dummy.MatchType = _conquestMatchAreas[req.MatchID][1];
+        dummy.MatchType = _conquestMatches[req.MatchID].MatchType;
         _conquestBattles[dummy.BattleID] = req.MatchID;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
@@ -2116,8 +2157,8 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
         _conquestBattles.Remove(req.BattleID);
-        eNetData.Common.RES_CONQUEST_MATCH match = _conquestMatches[matchID];
-        int[] matched = _conquestMatchAreas[matchID];
+        ConquestMatchOffer offer = _conquestMatches[matchID];
+        eNetData.Common.RES_CONQUEST_MATCH match = offer.Match;
 
         bool win = !req.GiveUp && req.TDeckInfo != null && req.TDeckInfo.TrueForAll(hero => hero.HP <= 0);
         eConquestRewardType resultType = win ? eConquestRewardType.Win : eConquestRewardType.Lose;
@@ -2129,9 +2170,9 @@ public class HttpRequest_Dummy : HttpRequest
         eNetData.Common.ConquestBattleLog log = new eNetData.Common.ConquestBattleLog();
         log.LogID = match.MatchLogID;
         log.MatchID = matchID;
-        log.MapID = matched[0];
+        log.MapID = offer.MapID;
         log.MapCount = match.MapCount;
-        log.BattleType = matched[1];
+        log.BattleType = offer.MatchType;
         log.TName = match.Name;
         log.TGrade = match.Grade;
         log.TLevel = match.HeroList.Count > 0 ? match.HeroList[0].Level : 0;
@@ -2141,7 +2182,7 @@ public class HttpRequest_Dummy : HttpRequest
         _conquestLogs.Add(log);
 
         eNetData.Common.RES_CONQUEST_BATTLE_LEAVE dummy = new eNetData.Common.RES_CONQUEST_BATTLE_LEAVE();
-        dummy.MapID = matched[0];
+        dummy.MapID = offer.MapID;
         dummy.AddScore = addScore;
         dummy.LastScore = _conquestScore;
         dummy.Win = _conquestWin;
@@ -4274,21 +4315,7 @@ public class HttpRequest_Dummy : HttpRequest
 
         for (int no = 1; no <= 3 && rows.Count > 0; ++no)
         {
-            int total = 0;
-            rows.ForEach(row => total += row.probability);
-
-            int pick = UnityEngine.Random.Range(0, total);
-            HeropersuadeGroupInfo info = rows[rows.Count - 1];
-
-            for (int ii = 0; ii < rows.Count; ++ii)
-            {
-                if (pick < rows[ii].probability)
-                {
-                    info = rows[ii];
-                    break;
-                }
-                pick -= rows[ii].probability;
-            }
+            HeropersuadeGroupInfo info = PickByWeight(rows, row => row.probability);
             rows.Remove(info);
 
             eNetData.Common.Persuade persuade = new eNetData.Common.Persuade();
@@ -4590,17 +4617,8 @@ public class HttpRequest_Dummy : HttpRequest
             }
         }
 
-        List<ItemSummon_RewardGroupInfo> group = new List<ItemSummon_RewardGroupInfo>();
-        int totalChance = 0;
-
-        foreach (ItemSummon_RewardGroupInfo row in DbManager.Instance._data_ItemSummon_RewardGroup._dataList)
-        {
-            if (row.index == info.rewarditem_groupid && row.chance > 0)
-            {
-                group.Add(row);
-                totalChance += row.chance;
-            }
-        }
+        List<ItemSummon_RewardGroupInfo> group = new List<ItemSummon_RewardGroupInfo>(
+            Array.FindAll(DbManager.Instance._data_ItemSummon_RewardGroup._dataList, row => row.index == info.rewarditem_groupid && row.chance > 0));
 
         if (group.Count <= 0)
         {
@@ -4613,19 +4631,7 @@ public class HttpRequest_Dummy : HttpRequest
         // Each draw picks one row of the reward group, weighted by its chance.
         for (int ii = 0; ii < (req.IsOneTime == true ? 1 : 10); ++ii)
         {
-            int pick = UnityEngine.Random.Range(0, totalChance);
-            ItemSummon_RewardGroupInfo reward = group[group.Count - 1];
-
-            foreach (ItemSummon_RewardGroupInfo row in group)
-            {
-                if (pick < row.chance)
-                {
-                    reward = row;
-                    break;
-                }
-
-                pick -= row.chance;
-            }
+            ItemSummon_RewardGroupInfo reward = PickByWeight(group, row => row.chance);
 
             ItemInfo itemInfo = DbManager.Instance._data_Item_List.GetData(reward.reward_index);
 
@@ -4901,7 +4907,7 @@ public class HttpRequest_Dummy : HttpRequest
 
         eNetData.Common.RES_MISSION_REWARD dummy = new eNetData.Common.RES_MISSION_REWARD();
         eNetData.Common.MissionData mission = null;
-        _missions.TryGetValue(string.Format("{0}:{1}", req.MissionType, req.MissionIndex), out mission);
+        _missions.TryGetValue(MissionKey(req.MissionType, req.MissionIndex), out mission);
         if (mission == null)
         {
             dummy.ResCode = eNetData.Common.eMissionResCode.E_MISSION_RES_NOTEXIST;
@@ -5088,7 +5094,7 @@ public class HttpRequest_Dummy : HttpRequest
             SaveAccounts();
             dummy.ResCode = (int)eRESULTCODE.SUCCESS_COMPLETE_REGISTER_COUPON;
         }
-        dummy.LastCash = ns.Single<GameInfo>.Instance.User.Cash;
+        dummy.LastCash = Single<GameInfo>.Instance.User.Cash;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
