@@ -79,14 +79,12 @@ public class GuildMemberCell : MonoBehaviour
             user = myGuild.GetMemberUserData(_gameID);
         }
 
+        // A request keeps the NORMAL grade, so it gets no grade suffix.
         var msg = (user != null) ? string.Format("Lv.{0} {1}", user.Level, user.Name) : _gameID;
-        if (isRequest == false)
-        {
-            if (grade == (int)eGuildGrade.MASTER)
-                msg += string.Format(" {0}", StringUtil.GetString("Guild_Master"));
-            else if (grade == (int)eGuildGrade.SUB_MASTER)
-                msg += string.Format(" {0}", StringUtil.GetString("Guild_SubMaster"));
-        }
+        if (grade == (int)eGuildGrade.MASTER)
+            msg += string.Format(" {0}", StringUtil.GetString("Guild_Master"));
+        else if (grade == (int)eGuildGrade.SUB_MASTER)
+            msg += string.Format(" {0}", StringUtil.GetString("Guild_SubMaster"));
         _label.text = msg;
 
         bool isMe = _gameID == Single<GameInfo>.Instance.User.GameID;

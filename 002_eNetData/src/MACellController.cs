@@ -63,6 +63,25 @@ public class MACellController : MonoBehaviour
     }
 
     /// <summary>
+    /// Shows the cell's achievement: its name, goal, progress and whether its reward can be taken.
+    /// </summary>
+    public void RefreshUI()
+    {
+        MissionAchieveData data = MissionTimeItem;
+        if (data == null || data.IsNull())
+            return;
+
+        MissionAchieveInfo info = data.GetInfo();
+        _missionNameLabel.text = StringUtil.GetString(info.name);
+        _explainLabel.text = StringUtil.GetString(info.info, StringUtil.NumberText(info.goal_value));
+        _rewardLabel.text = info.reward_value1.ToString();
+        _progressLabel.text = string.Format("{0}/{1}", data.Value, info.goal_value);
+        _missionProgress.value = (float)data.Value / info.goal_value;
+        _receiveResultLabel.text = StringUtil.GetString(data.IsGetReward ? "Complete" : data.IsCompleted ? "Mission_GetReward" : "Mission_GotoTargetArea");
+        _button.isEnabled = data.IsCompleted && !data.IsGetReward;
+    }
+
+    /// <summary>
     /// Claims the reward of the cell's achievement once it is complete, as the mission window claims
     /// a time mission's: the achievement reward request, then the achievement marked rewarded and the
     /// popup redrawn.

@@ -76,7 +76,7 @@ public class ItemCompositeUI : wUIPopup
 			return;
 		}
 
-		long heroKey = (_hero != null && !_hero.IsEmpty()) ? _hero.HeroKey : 0;
+		long heroKey = (_hero != null) ? _hero.HeroKey : 0;
 		GameServer.Instance.Request.request_ItemCombine(_item.ItemID, material.ItemID, heroKey, delegate(object data, eResType state)
 		{
 			ItemSlot held = ItemInfuseUI.HeldItem(_hero, _item.ItemID);

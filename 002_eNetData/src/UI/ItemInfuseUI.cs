@@ -57,8 +57,6 @@ public class ItemInfuseUI : wUIPopup
 
 	private long ItemID { get { return _item != null ? _item.ItemID : 0; } }
 
-	private long HeroKey { get { return (_hero != null && !_hero.IsEmpty()) ? _hero.HeroKey : 0; } }
-
 	private int Cost
 	{
 		get
@@ -94,7 +92,7 @@ public class ItemInfuseUI : wUIPopup
 	/// </summary>
 	public static ItemSlot HeldItem(HeroSlot hero, long itemID)
 	{
-		HeroSlot held = (hero != null && !hero.IsEmpty()) ? Single<GameInfo>.Instance.HeroInven.GetHero_ByKey(hero.HeroKey) : null;
+		HeroSlot held = (hero != null) ? Single<GameInfo>.Instance.HeroInven.GetHero_ByKey(hero.HeroKey) : null;
 		return (held != null) ? held.GetEquipItem_ByID(itemID) : Single<GameInfo>.Instance.ItemInven.GetItem_byItemID(itemID);
 	}
 
@@ -128,7 +126,8 @@ public class ItemInfuseUI : wUIPopup
 		}
 
 		List<ItemSlot> materials = new List<ItemSlot>(_selected);
-		GameServer.Instance.Request.request_ItemInfuse(_item.ItemID, HeroKey, materials, delegate(object data, eResType state)
+		long heroKey = (_hero != null) ? _hero.HeroKey : 0;
+		GameServer.Instance.Request.request_ItemInfuse(_item.ItemID, heroKey, materials, delegate(object data, eResType state)
 		{
 			ItemSlot held = HeldItem(_hero, _item.ItemID);
 			if (state != eResType.ERROR_SUCCESS || held == null)

@@ -15,7 +15,6 @@ public class ItemInventoryUI : wUIPopup
 	public UIButton[] _tabButtons;
 
 	private List<ItemSlot> _items = new List<ItemSlot>();
-	private int _itemCount = 0;
 	private int _selectedIndex = -1;
 
 	public ItemInventoryUI() : base(eUI.ItemInventory) {}
@@ -58,7 +57,6 @@ public class ItemInventoryUI : wUIPopup
 	{
 		ItemInventory inven = Single<GameInfo>.Instance.ItemInven;
 		_items = inven.ItemList.FindAll(item => item != null && !item.IsEmpty() && (inven.TabType == eItemInventoryTab.All || item.GetItemInfo().sortType == TabCategory(inven.TabType)));
-		_itemCount = _items.Count;
 
 		for (int i = 0; _tabButtons != null && i < _tabButtons.Length; ++i)
 		{
@@ -89,7 +87,7 @@ public class ItemInventoryUI : wUIPopup
 
 	public void RebuildItems()
 	{
-		_scrollView.SetItemCount(_itemCount, false);
+		_scrollView.SetItemCount(_items.Count, false);
 	}
 
 	public void ShowItemInfo(ItemSlot slot)

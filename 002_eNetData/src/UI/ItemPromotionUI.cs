@@ -90,7 +90,7 @@ public class ItemPromotionUI : wUIPopup
 			return;
 		}
 
-		long heroKey = (_hero != null && !_hero.IsEmpty()) ? _hero.HeroKey : 0;
+		long heroKey = (_hero != null) ? _hero.HeroKey : 0;
 		GameServer.Instance.Request.request_ItemUpgrade(_item.ItemID, heroKey, delegate(object data, eResType state)
 		{
 			ItemSlot held = ItemInfuseUI.HeldItem(_hero, _item.ItemID);

@@ -49,25 +49,8 @@ public class MissionAchieveUI : wUIPopup
 			int index = MAScrollController._scrollCount + i;
 			_cells[i].SetActive(index < list.Count);
 			_scrollController.refreshCell(_cells[i], index);
-			ShowCell(_cells[i].GetComponent<MACellController>());
+			_cells[i].GetComponent<MACellController>().RefreshUI();
 		}
-	}
-
-	/// <summary>The cell's achievement: its name, goal, progress and whether its reward can be taken.</summary>
-	void ShowCell(MACellController cell)
-	{
-		MissionAchieveData data = cell.MissionTimeItem;
-		if (data == null || data.IsNull())
-			return;
-
-		MissionAchieveInfo info = data.GetInfo();
-		cell._missionNameLabel.text = StringUtil.GetString(info.name);
-		cell._explainLabel.text = StringUtil.GetString(info.info, StringUtil.NumberText(info.goal_value));
-		cell._rewardLabel.text = info.reward_value1.ToString();
-		cell._progressLabel.text = string.Format("{0}/{1}", data.Value, info.goal_value);
-		cell._missionProgress.value = (float)data.Value / info.goal_value;
-		cell._receiveResultLabel.text = StringUtil.GetString(data.IsGetReward ? "Complete" : data.IsCompleted ? "Mission_GetReward" : "Mission_GotoTargetArea");
-		cell._button.isEnabled = data.IsCompleted && !data.IsGetReward;
 	}
 
 	public void OnClick_Close()
