@@ -184,7 +184,7 @@ public static class GameScenes
 		gameMgr._battleInfo._player1Info = new PlayerInfo();
 		gameMgr._battleInfo._player2Info = new PlayerInfo();
 		gameMgr._battleInfo._unitPrefab = Resources.Load<GameObject>("Prefabs/Battle/Unit");
-		Type[] panels = { typeof(ControlUI), typeof(ElementalUI), null, typeof(UnitUI), null, typeof(TurnUI), null, null, null, typeof(MissionInfoPanel), typeof(PauseMenuPanel), typeof(SkillInfoPanel),
+		Type[] panels = { typeof(ControlUI), typeof(ElementalUI), null, typeof(UnitUI), null, typeof(TurnUI), null, null, null, typeof(MissionInfoPanel), null, typeof(SkillInfoPanel),
 			typeof(SkillInfoPanel), null, null, typeof(TurnCountUI), null, null, typeof(AutoButtonUI), null, null, null, typeof(PauseMenuPanel),
 			typeof(BattleResultPanel), null, typeof(BattleSimulationUI), typeof(HeroDetailInfoPanel) };
 		BattleUI battleUI = gameMgr._facade._BattleUI;
@@ -200,8 +200,7 @@ public static class GameScenes
 		ControlUI controlUI = null;
 		for (int i = 0; i < (int)BattleUI_ID.COUNT; i++)
 		{
-			// The pause menu is also the option panel that BattleUI resumes the battle with.
-			GameObject panel = i == (int)BattleUI_ID.OPTION_PANEL ? null : i < panels.Length && panels[i] != null ? PlayerHost.CreateRoot(((BattleUI_ID)i).ToString(), panels[i]) : null;
+			GameObject panel = i < panels.Length && panels[i] != null ? PlayerHost.CreateRoot(((BattleUI_ID)i).ToString(), panels[i]) : null;
 			if (panel != null)
 				panel.transform.parent = battleUI.transform;
 			uiList.Add(panel != null ? panel.GetComponent<BattleUI_Element>() : null);
@@ -213,6 +212,7 @@ public static class GameScenes
 			if (panel != null && panel.GetComponent<TurnUI>() != null)
 				panel.GetComponent<TurnUI>().CharImaPre = Resources.Load<GameObject>("Prefabs/Battle/HeroSlotUI");
 		}
+		// The pause menu is also the option panel that BattleUI resumes the battle with.
 		uiList[(int)BattleUI_ID.OPTION_PANEL] = uiList[(int)BattleUI_ID.PAUSE_MENU_PANEL];
 		BuildPauseAndResult((PauseMenuPanel)uiList[(int)BattleUI_ID.PAUSE_MENU_PANEL], (BattleResultPanel)uiList[(int)BattleUI_ID.BATTLE_RESULT_PANEL]);
 		// The buttons in ControlUI's order, each named for what it does (a tap is UIEventTrigger.OnClick on it).

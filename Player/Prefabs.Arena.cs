@@ -1,9 +1,9 @@
 using System.Linq;
 using UnityEngine;
 
+/// <summary>The arena's and the colosseum's dialogs: their ranking rows, deck slots and list templates.</summary>
 public static partial class GamePrefabs
 {
-	/// <summary>The arena's and the colosseum's dialogs: their ranking rows, deck slots and list templates.</summary>
 	static void RegisterArena()
 	{
 		Part<ArenaUI>(ui => ui._itemList = Children<ArenaRankingItem>(ui.gameObject, "RankItem", 5).ToList());

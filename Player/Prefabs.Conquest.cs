@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>The conquest scene's prefab parts: the map tile, the side panels, the area, matching and deck dialogs.</summary>
@@ -68,22 +67,5 @@ public static partial class GamePrefabs
 	{
 		Panel(controller._open, controller.gameObject, "Open");
 		Panel(controller._close, controller.gameObject, "Close");
-	}
-
-	/// <summary>
-	/// A dialog's [Serializable] part: its own object under the dialog (its _gameObject), with a new child for each
-	/// object or component it refers to, as the prefab holds them.
-	/// </summary>
-	static void Panel(object panel, GameObject dialog, string name)
-	{
-		GameObject root = new GameObject(name);
-		root.transform.parent = dialog.transform;
-		foreach (FieldInfo field in panel.GetType().GetFields())
-		{
-			if (field.FieldType == typeof(GameObject))
-				field.SetValue(panel, field.Name == "_gameObject" ? root : Places(root, field.Name, 1)[0]);
-			else if (typeof(Component).IsAssignableFrom(field.FieldType))
-				field.SetValue(panel, Add(Places(root, field.Name, 1)[0], field.FieldType));
-		}
 	}
 }

@@ -73,7 +73,6 @@ public static partial class GamePrefabs
 		Part<GuildBattleMatchingItemUI>(item => item._gradeStar.AddComponent<UISprite>());
 	}
 
-
 	/// <summary>The dialog's toggles as one group, each handing itself to the dialog's OnToggle when it changes.</summary>
 	static void Toggles(MonoBehaviour ui, params UIToggle[] toggles)
 	{

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -101,25 +100,5 @@ public static partial class GamePrefabs
 		ui._heroInfo = Fields<HeroIconInfoUI._HeroInfo>(ui.gameObject, "HeroInfo");
 		for (int i = 0; i < MaxGradeStars; i++)
 			ui._heroInfo._grades.Add(Child<UISprite>(ui.gameObject, "Grade" + i).gameObject);
-	}
-
-	/// <summary>
-	/// A [Serializable] part of a prefab (a plain class, not a component) under a new child: each of its object and
-	/// component fields a new child of that one, as the prefab holds them.
-	/// </summary>
-	static T Fields<T>(GameObject parent, string name) where T : new()
-	{
-		GameObject root = new GameObject(name);
-		root.transform.parent = parent.transform;
-		T part = new T();
-		foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public))
-		{
-			if (field.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(field.FieldType))
-				continue;
-			GameObject child = new GameObject(field.Name);
-			child.transform.parent = root.transform;
-			field.SetValue(part, field.FieldType == typeof(GameObject) ? child : (object)Add(child, field.FieldType));
-		}
-		return part;
 	}
 }

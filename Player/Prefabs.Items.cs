@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -38,16 +37,12 @@ public static partial class GamePrefabs
 			ItemEquipmentUI_ItemInfo_OldItem old = ui._oldItemInfo;
 			old._socketButton = Children<UIButton>(old.gameObject, "_socketButton", 2);
 			old._socketButtonText = Children<UILabel>(old.gameObject, "_socketButtonText", 2);
-			old._socketSelect = Objects(old.gameObject, "_socketSelect", 2);
+			old._socketSelect = Places(old.gameObject, "_socketSelect", 2);
 			old._socketOption = Children<ItemEquipmentUI_ItemInfo_Option>(old.gameObject, "_socketOption", 2);
 			ui._newItemInfo._socketOption = Children<ItemEquipmentUI_ItemInfo_Option>(ui._newItemInfo.gameObject, "_socketOption", 2);
 			ui._itemList._scrollView.maxPerLine = 1;
 			Template<ItemEquipmentUI_ItemListItem>(ui._itemList._scrollView.itemPrefab);
 		});
-		// The hero info's grade star, which a refresh after an equip reads, while no part of the hero
-		// screens gives it (theirs replaces this one).
-		if (!Parts.ContainsKey(typeof(HeroInfoUI)))
-			Part<HeroInfoUI>(ui => ui._heroGradeStar.AddComponent<UISprite>());
 		Part<ItemEquipmentUI_ItemInfo_Option>(line => line._options = Children<UILabel>(line.gameObject, "_option", 2));
 
 		// The infuse screen's material list: rows of material cells.
@@ -83,27 +78,20 @@ public static partial class GamePrefabs
 			Object.DestroyImmediate(row._scrollItem.gameObject);
 			row._parents = null;
 			row._scrollItem = null;
-			row._objBackGround = Objects(row.gameObject, "_objBackGround", 2);
+			row._objBackGround = Places(row.gameObject, "_objBackGround", 2);
 		});
 		// A card's faces by grade (0 and 3 are shown); each back carries its grade icon.
 		Part<ItemSummonUI_ResultItem>(card =>
 		{
-			card._frontCard = Objects(card.gameObject, "_frontCard", 4);
-			card._backCard = Objects(card.gameObject, "_backCard", 4);
+			card._frontCard = Places(card.gameObject, "_frontCard", 4);
+			card._backCard = Places(card.gameObject, "_backCard", 4);
 			foreach (GameObject back in card._backCard)
 				Child<UISprite>(back, "img_CardGradeIcon");
 		});
 	}
 
-
 	static void Cell<T>(ItemInventoryItemBag row) where T : Component
 	{
 		row._itemPrefab = OwnPrefab<T>(row._itemPrefab);
-	}
-
-	/// <summary>An array of count new empty children.</summary>
-	static GameObject[] Objects(GameObject parent, string name, int count)
-	{
-		return Children<Transform>(parent, name, count).Select(t => t.gameObject).ToArray();
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -137,5 +138,30 @@ public static partial class GamePrefabs
 	public static T[] Children<T>(GameObject parent, string name, int count) where T : Component
 	{
 		return Enumerable.Range(0, count).Select(i => Child<T>(parent, name + i)).ToArray();
+	}
+
+	/// <summary>
+	/// A dialog's [Serializable] part: its own object under the dialog (its _gameObject), with a new child for each
+	/// object or component it refers to, as the prefab holds them.
+	/// </summary>
+	static void Panel(object panel, GameObject dialog, string name)
+	{
+		GameObject root = new GameObject(name);
+		root.transform.parent = dialog.transform;
+		foreach (FieldInfo field in panel.GetType().GetFields())
+		{
+			if (field.FieldType == typeof(GameObject))
+				field.SetValue(panel, field.Name == "_gameObject" ? root : Places(root, field.Name, 1)[0]);
+			else if (typeof(Component).IsAssignableFrom(field.FieldType))
+				field.SetValue(panel, Add(Places(root, field.Name, 1)[0], field.FieldType));
+		}
+	}
+
+	/// <summary>A new [Serializable] part of a prefab (a plain class, not a component), made as Panel makes a dialog's.</summary>
+	static T Fields<T>(GameObject parent, string name) where T : new()
+	{
+		T part = new T();
+		Panel(part, parent, name);
+		return part;
 	}
 }

@@ -229,18 +229,16 @@ namespace GameHttpServer
 			int port = (args.Length > 0) ? int.Parse(args[0]) : 8801;
 			int lobbyPort = (args.Length > 1) ? int.Parse(args[1]) : 0;
 
-			PlayerHost.DataPath = Path.Combine(AppContext.BaseDirectory, "Data");
 			PlayerHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "GameHttpServer");
+			// The managers as the Player's GameGlobal holds them (the bundle manager's loader filled in); the host's
+			// data folder is the Data beside the program.
 			GameObject root = new GameObject("GameGlobal");
 			root.AddComponent<GameServer>();
 			root.AddComponent<TimeEventTimer>();
-			BundleManager bundles = root.AddComponent<BundleManager>();
-			bundles._bundleLoader = root.AddComponent<BundleLoader>();
-			bundles._bundleLoader._bundleTableLocal = Resources.Load("BundleTable", typeof(TextAsset)) as TextAsset;
+			BundleManager bundles = PlayerHost.AddFilled<BundleManager>(root);
+			bundles._bundleLoader._bundleTableLocal = Resources.Load<TextAsset>("BundleTable");
 			bundles._atlasMatTable = ScriptableObject.CreateInstance<AtlasMaterialTable>();
-			DbManager db = root.AddComponent<DbManager>();
-			BundleManager._instance = bundles;
-			DbManager._instance = db;
+			DbManager db = PlayerHost.AddFilled<DbManager>(root);
 			bundles.Init(string.Empty);
 			// The bundle files are read in the background, so frames run until they are in.
 			Stopwatch wait = Stopwatch.StartNew();
