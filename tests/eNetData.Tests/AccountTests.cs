@@ -12,18 +12,6 @@ namespace eNetData.Tests
 	{
 		static GameInfo Info { get { return ns.Single<GameInfo>.Instance; } }
 
-		/// <summary>Whether an active label on screen shows the text (a line message, a message box).</summary>
-		static bool Shown(string text)
-		{
-			return Object.FindObjectsOfType<UILabel>().Any(label => label.gameObject.activeInHierarchy && label.text != null && label.text.Contains(text));
-		}
-
-		static void End()
-		{
-			PlayerHost.Reset();
-			GameStart.ForgetGameSingletons();
-		}
-
 		// A new data folder: the start screen's tap finds no member, the account is created with the name typed, the
 		// tutorial battle starts with its prologue and its script, the player leaves it from the pause menu, and the
 		// next start logs the account in at the tutorial step it has reached.
@@ -60,7 +48,10 @@ namespace eNetData.Tests
 				Assert.Equal(0, Tutorial.Step);
 				Assert.NotNull(Tutorial.GetTutorialUI());
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// The name is checked before anything is sent: one character is too short, and no account is made, so the
@@ -74,13 +65,16 @@ namespace eNetData.Tests
 				PlayerCommands.Do("type CreateAccountUI_Guest._accountName a");
 				PlayerCommands.Do("tap CreateAccountUI_Guest.OnClick_ConfirmAccount");
 
-				Assert.True(Shown("Account_NameLength"));
+				Assert.True(OnScreen.Shows("Account_NameLength"));
 				Assert.Equal(GameScenes.Intro, PlayerHost.CurrentScene);
 				GameStart.Restart();
 				Assert.Equal(GameScenes.Intro, PlayerHost.CurrentScene);
 				Assert.NotNull(UIManager.Instance.FindPopup(eUI.CreateAccount));
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// The options: music and push turned off are kept, music on this device and push by the server, whose login
@@ -108,7 +102,10 @@ namespace eNetData.Tests
 				Assert.False(options._bgm.value);
 				Assert.False(options._pushMessage.value);
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// The language chosen from the options, once confirmed, is the locale of the next start too.
@@ -121,7 +118,7 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap MenuBarHandler.OnClick_Option");
 				PlayerCommands.Do("tap GameOptionUI.OnClick_Language");
 				PlayerCommands.Do("tap LanguageUI.OnClick_Korean");
-				Assert.True(Shown("Language_SelectAsk"));
+				Assert.True(OnScreen.Shows("Language_SelectAsk"));
 				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
 				Assert.Equal(eGameLocale.Korean, ns.Single<GameLocale>.Instance.Locale);
 
@@ -129,7 +126,10 @@ namespace eNetData.Tests
 				Assert.Equal(eGameLocale.Korean, ns.Single<GameLocale>.Instance.Locale);
 				Assert.Equal("Korean", Localization.language);
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// A coupon registers once: the server answers success, then that it was used; an empty code and one with a
@@ -144,19 +144,22 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap GameOptionUI.OnClick_Coupon");
 				PlayerCommands.Do("type CouponUI._couponNumber ABCD-1234");
 				PlayerCommands.Do("tap CouponUI.OnClick_Send");
-				Assert.True(Shown("System_Coupon_Success_Title"));
+				Assert.True(OnScreen.Shows("System_Coupon_Success_Title"));
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				PlayerCommands.Do("tap CouponUI.OnClick_Send");
-				Assert.True(Shown("System_Coupon_Msg3"));
+				Assert.True(OnScreen.Shows("System_Coupon_Msg3"));
 
 				PlayerCommands.Do("type CouponUI._couponNumber");
 				PlayerCommands.Do("tap CouponUI.OnClick_Send");
-				Assert.True(Shown("System_Coupon_Msg1"));
+				Assert.True(OnScreen.Shows("System_Coupon_Msg1"));
 				PlayerCommands.Do("type CouponUI._couponNumber AB#12");
 				PlayerCommands.Do("tap CouponUI.OnClick_Send");
-				Assert.True(Shown("System_Coupon_Msg2"));
+				Assert.True(OnScreen.Shows("System_Coupon_Msg2"));
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// The help from the options opens on its first page and its tabs turn the pages.
@@ -176,7 +179,10 @@ namespace eNetData.Tests
 				Assert.False(help._goPageWindow[0].activeSelf);
 				Assert.True(help._goPageWindow[1].activeSelf);
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// Withdrawing, once confirmed, deletes the account: the game goes back to the start screen, whose tap finds
@@ -195,7 +201,10 @@ namespace eNetData.Tests
 				GameScenes.Play(3600);
 				Assert.NotNull(UIManager.Instance.FindPopup(eUI.CreateAccount));
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// Escape opens the quit dialog and closes it again, does nothing while the console is shown, and the dialog's
@@ -213,7 +222,7 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap UIManager.OpenConsole");
 				PlayerCommands.Do("type ConsoleUI._cmdLine help");
 				PlayerCommands.Do("tap ConsoleUI.OnClick_Run");
-				Assert.True(Shown("-- command list"));
+				Assert.True(OnScreen.Shows("-- command list"));
 				PlayerCommands.Do("key Escape");
 				Assert.False(UIManager.Instance.IsOpenedQuitDialog());
 				PlayerCommands.Do("tap ConsoleUI.OnClick_Close");
@@ -226,7 +235,10 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap QuitDialogHandler.OnOk");
 				Assert.True(PlayerHost.QuitRequested);
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// A new user's first tutorial step in Territory: its dialogue, then its touch, which opens the hero inventory;
@@ -237,18 +249,21 @@ namespace eNetData.Tests
 			try
 			{
 				GameStart.Joined("Tutorial", 0);
-				Assert.True(Shown("Tutorial_Hero_1"));
+				Assert.True(OnScreen.Shows("Tutorial_Hero_1"));
 				PlayerCommands.Do("tap TutorialUI_Dialogue.OnClick_PlayNext");
-				Assert.True(Shown("Tutorial_Hero_2"));
+				Assert.True(OnScreen.Shows("Tutorial_Hero_2"));
 				PlayerCommands.Do("tap TutorialUI_Dialogue.OnClick_PlayNext");
 				Assert.Null(UIManager.Instance.FindPopup(eUI.HeroInventory));
 
 				PlayerCommands.Do("tap TutorialUI.OnClick_Test");
 				Assert.NotNull(UIManager.Instance.FindPopup(eUI.HeroInventory));
 				Assert.Equal(1, Tutorial.Step);
-				Assert.True(Shown("Tutorial_HeroInventory_1"));
+				Assert.True(OnScreen.Shows("Tutorial_HeroInventory_1"));
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// A start resumes after the step saved; the last step, which has no action of its own, is saved as soon as
@@ -259,7 +274,7 @@ namespace eNetData.Tests
 			try
 			{
 				GameStart.Joined("TutorialResume", 1);
-				Assert.True(Shown("Tutorial_StepName_2"));
+				Assert.True(OnScreen.Shows("Tutorial_StepName_2"));
 				PlayerCommands.Do("tap TutorialUI_Dialogue.OnClick_PlayNext");
 				Assert.Equal(GameStart.LastTutorialStep(), Tutorial.Step);
 
@@ -267,7 +282,10 @@ namespace eNetData.Tests
 				Assert.Equal(GameStart.LastTutorialStep(), Tutorial.Step);
 				Assert.Null(Tutorial.GetTutorialUI());
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 	}
 }

@@ -8,10 +8,6 @@ namespace eNetData.Tests
 	{
 		static AdventureData Adventure { get { return ns.Single<GameInfo>.Instance.Adventure; } }
 
-		static T Open<T>() where T : Component { return Object.FindObjectOfType<T>(); }
-
-		static string Message<T>() where T : wUISystemPopup { return Open<T>()._message.text; }
-
 		// The pause button stops the battle; quitting from its menu, confirmed, leaves for Territory as a give-up:
 		// nothing cleared, no stamina spent, time running again.
 		[Fact]
@@ -28,7 +24,7 @@ namespace eNetData.Tests
 				Assert.True(BattleUI.Instance.GetUI(BattleUI_ID.PAUSE_MENU_PANEL).gameObject.activeSelf);
 
 				PlayerCommands.Do("tap PauseMenuPanel.OnBattleExit");
-				Assert.Equal("Warning_Giveupgame_dungeon", Message<MessageBox2>());
+				Assert.Equal("Warning_Giveupgame_dungeon", OnScreen.Message<MessageBox2>());
 				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
 
 				Assert.Equal(GameScenes.Territory, PlayerHost.CurrentScene);
@@ -38,8 +34,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -59,7 +54,7 @@ namespace eNetData.Tests
 
 				PlayerCommands.Do("tap Structure.OpenUI BD_CATTLE");
 				PlayerCommands.Do("tap AdventureArea.OnClick_DungeonBt Area1");
-				Assert.StartsWith("Pop_Limitation_PlayerLevel(10)", Message<MessageBox1>());
+				Assert.StartsWith("Pop_Limitation_PlayerLevel(10)", OnScreen.Message<MessageBox1>());
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 
 				PlayerCommands.Do("tap AdventureArea.OnClick_DungeonBt Area0");
@@ -70,24 +65,23 @@ namespace eNetData.Tests
 				int stamina = user.Stamina;
 				PlayerCommands.Do("tap DungeonUIDetailInfo.OnClick_DungeonClearTicket");
 				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
-				Assert.NotNull(Open<ImmediatelyClearResultUI>());
+				Assert.NotNull(Object.FindObjectOfType<ImmediatelyClearResultUI>());
 				Assert.Equal(2, Adventure.GetDungeonClearCount((int)eFieldType.NORMAL, 1));
 				Assert.Equal(stamina - 6, user.Stamina);
 				Assert.Equal(3, ns.Single<GameInfo>.Instance.ItemInven.GetItemAmount_ByItemIndex(26001));
-				Assert.Equal("3 / 5", Open<DungeonUIDetailInfo>().labelDayClearCount.text);
+				Assert.Equal("3 / 5", Object.FindObjectOfType<DungeonUIDetailInfo>().labelDayClearCount.text);
 
 				int cash = user.Cash;
 				PlayerCommands.Do("tap DungeonUIDetailInfo.OnClick_ResetDayClearCount");
 				PlayerCommands.Do("tap DungeonDailyClearCountUI.OnClick_Ok");
-				Assert.Equal("Sys_Warning_Clear_Reset04", Message<MessageBox1>());
+				Assert.Equal("Sys_Warning_Clear_Reset04", OnScreen.Message<MessageBox1>());
 				Assert.Equal(0, Adventure.GetDungeonClearCount((int)eFieldType.NORMAL, 1));
 				Assert.Equal(cash - DbManager.Instance._data_BuyCountCost._dataList[0].dungeonPlay_reset, user.Cash);
-				Assert.Equal("5 / 5", Open<DungeonUIDetailInfo>().labelDayClearCount.text);
+				Assert.Equal("5 / 5", Object.FindObjectOfType<DungeonUIDetailInfo>().labelDayClearCount.text);
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -100,25 +94,24 @@ namespace eNetData.Tests
 			{
 				GameStart.Fresh("AdventureWeek");
 				PlayerCommands.Do("tap Structure.OpenUI BD_WEEKDAYUNGEON");
-				SelectDayOfWeekUI week = Open<SelectDayOfWeekUI>();
+				SelectDayOfWeekUI week = Object.FindObjectOfType<SelectDayOfWeekUI>();
 				Assert.Equal("WeekField_" + (int)System.DateTime.Today.DayOfWeek, week._info.text);
 				Assert.Equal(new[] { "Dungeon_101", "Dungeon_102" }, Object.FindObjectsOfType<DayOfWeekArea>().Select(a => a.name).OrderBy(n => n));
 
 				PlayerCommands.Do("tap DayOfWeekArea.OnClick_Dungeon Dungeon_102");
-				Assert.Equal("Pop_invisibility_entrance", Message<MessageBox1>());
+				Assert.Equal("Pop_invisibility_entrance", OnScreen.Message<MessageBox1>());
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				PlayerCommands.Do("tap DayOfWeekArea.OnClick_Dungeon Dungeon_101");
-				Assert.Equal("Dungeon_101", Open<DungeonUIDetailInfo>().labelDungeonName.text);
-				Assert.Null(Open<SelectDayOfWeekUI>());
+				Assert.Equal("Dungeon_101", Object.FindObjectOfType<DungeonUIDetailInfo>().labelDungeonName.text);
+				Assert.Null(Object.FindObjectOfType<SelectDayOfWeekUI>());
 
 				PlayerCommands.Do("tap DungeonUIDetailInfo.OnClick_Close");
 				PlayerCommands.Do("tap Structure.OpenUI BD_ADV_TOWER");
-				Assert.StartsWith("SelectAdvTowerUI", Open<SelectAdventureUI>().name);
+				Assert.StartsWith("SelectAdvTowerUI", Object.FindObjectOfType<SelectAdventureUI>().name);
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -132,9 +125,9 @@ namespace eNetData.Tests
 				GameStart.Fresh("AdventureRules");
 				ns.Single<GameInfo>.Instance.User.Stamina = 5;
 				BattleRunTests.EnterStage("Area0");
-				Assert.Equal("Sys_AdmissionValue_Shortage", Message<MessageBox2>());
+				Assert.Equal("Sys_AdmissionValue_Shortage", OnScreen.Message<MessageBox2>());
 				Assert.Equal(GameScenes.Territory, PlayerHost.CurrentScene);
-				Assert.True(Open<TroopOrganizationUI>()._battleStartButton.isEnabled);
+				Assert.True(Object.FindObjectOfType<TroopOrganizationUI>()._battleStartButton.isEnabled);
 
 				HttpProcessor server = GameServer.Instance.Request;
 				eNetData.Common.eResType enter = eNetData.Common.eResType.ERROR_SUCCESS, clear = enter, leave = enter;
@@ -150,8 +143,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 	}

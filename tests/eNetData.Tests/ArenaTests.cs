@@ -9,18 +9,12 @@ namespace eNetData.Tests
 	/// </summary>
 	public class ArenaTests
 	{
-		/// <summary>The messages of the open message boxes, oldest first.</summary>
-		static string[] Messages()
-		{
-			return Object.FindObjectsOfType<MessageBox1>().Select(box => box._message.text).ToArray();
-		}
-
 		static string[] ShownNames(System.Collections.Generic.List<ArenaRankingItem> rows)
 		{
 			return rows.Where(row => row.gameObject.activeSelf).Select(row => row._nameLb.text).ToArray();
 		}
 
-		static void OpenArena(string button)
+		internal static void OpenArena(string button)
 		{
 			PlayerCommands.Do("tap Structure.OpenUI BD_ARENA");
 			PlayerCommands.Do("tap SelectArenaUI." + button);
@@ -52,8 +46,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -68,17 +61,16 @@ namespace eNetData.Tests
 				OpenArena("OnClick_OpenArenaRankUI");
 
 				PlayerCommands.Do("tap ArenaUI.OnClick_RecieveReward");
-				Assert.Equal(new[] { "Post_GetArenaSeasonReward" }, Messages());
+				Assert.Equal(new[] { "Post_GetArenaSeasonReward" }, OnScreen.Messages());
 				Assert.True(GameInfo.Instance.Post.HasPost());
 
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				PlayerCommands.Do("tap ArenaUI.OnClick_RecieveReward");
-				Assert.Equal(new[] { "Arena_NoReward" }, Messages());
+				Assert.Equal(new[] { "Arena_NoReward" }, OnScreen.Messages());
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -99,8 +91,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -121,7 +112,7 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				PlayerCommands.Do("tap TroopOrganizationUI.OnClick_BattleStart");
 
-				Assert.Equal(new[] { "Arena_InvalidTime" }, Messages());
+				Assert.Equal(new[] { "Arena_InvalidTime" }, OnScreen.Messages());
 				Assert.False(TerritoryUIManager.Instance.arenaMatchingUI.gameObject.activeSelf);
 
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
@@ -131,13 +122,12 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap TroopOrganizationUI.OnClick_BattleStart");
 
 				Assert.True(GameGlobal.Inst.GetIsFriendlyMatch());
-				Assert.Equal(new[] { "TCP_ArenaBattle_ConnectError" }, Messages());
+				Assert.Equal(new[] { "TCP_ArenaBattle_ConnectError" }, OnScreen.Messages());
 				Assert.False(TerritoryUIManager.Instance.arenaMatchingUI.gameObject.activeSelf);
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -164,17 +154,16 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap ArenaMatchingUI.OnClick_FriendlyMatchFindUser");
 
 				Assert.Equal("1234", GameGlobal.Inst.GetFriendlyMatchInfoTempPIN());
-				Assert.Equal(new[] { "TCP_ArenaBattle_ConnectError" }, Messages());
+				Assert.Equal(new[] { "TCP_ArenaBattle_ConnectError" }, OnScreen.Messages());
 				Assert.False(matching.IsVisible);
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
-		static ColosseumDeckSettingUI OpenColosseumDeck()
+		internal static ColosseumDeckSettingUI OpenColosseumDeck()
 		{
 			PlayerCommands.Do("tap Structure.OpenUI BD_COLOSEUM");
 			PlayerCommands.Do("tap ColosseumMainUI.OnClick_OpenEntireDeckUI");
@@ -210,7 +199,7 @@ namespace eNetData.Tests
 				TapInventoryHero(thirdOut);
 				PlayerCommands.Do("tap ColosseumDeckSettingUI.OnClick_Save");
 
-				Assert.Equal(new[] { "HeroDeck_Saved" }, Messages());
+				Assert.Equal(new[] { "HeroDeck_Saved" }, OnScreen.Messages());
 				Assert.True(saved.HasHero(heroIn));
 				Assert.False(saved.HasHero(heroOut) || saved.HasHero(thirdOut));
 				Assert.NotEqual(scoreBefore, overview._firstDeckBattleScore.text);
@@ -221,8 +210,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -238,20 +226,19 @@ namespace eNetData.Tests
 				int[] team = Enumerable.Range(0, saved.Count).Select(i => saved.GetSlot(i).HeroID).Where(id => id > 0).ToArray();
 
 				PlayerCommands.Do("tap ColosseumDeckSettingUI.OnClick_Save");
-				Assert.Equal(new[] { "HeroDeck_NoChangedHero" }, Messages());
+				Assert.Equal(new[] { "HeroDeck_NoChangedHero" }, OnScreen.Messages());
 
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				foreach (int hero in team)
 					TapInventoryHero(hero);
 				PlayerCommands.Do("tap ColosseumDeckSettingUI.OnClick_Save");
 
-				Assert.Equal(new[] { "HeroDeck_Empty" }, Messages());
+				Assert.Equal(new[] { "HeroDeck_Empty" }, OnScreen.Messages());
 				Assert.Equal(team, Enumerable.Range(0, saved.Count).Select(i => saved.GetSlot(i).HeroID).Where(id => id > 0));
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 	}

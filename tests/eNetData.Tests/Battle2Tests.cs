@@ -12,11 +12,6 @@ namespace eNetData.Tests
 	{
 		static AdventureData Adventure { get { return ns.Single<GameInfo>.Instance.Adventure; } }
 
-		static string[] Messages()
-		{
-			return Object.FindObjectsOfType<MessageBox1>().Select(box => box._message.text).ToArray();
-		}
-
 		static ControlUI Controls { get { return (ControlUI)BattleUI.Instance.GetUI(BattleUI_ID.CONTROL_UI); } }
 
 		/// <summary>The player's unit whose turn it is, once it waits for the player's command.</summary>
@@ -80,8 +75,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -104,7 +98,7 @@ namespace eNetData.Tests
 				Assert.True(reward._rewardGetButton[0].gameObject.activeSelf);
 
 				PlayerCommands.Do("tap SelectAdventureUI_EpisodeRewardInfo.OnClick_GetRewardItem");
-				Assert.Equal(new[] { "Post_GetReward2" }, Messages());
+				Assert.Equal(new[] { "Post_GetReward2" }, OnScreen.Messages());
 				Assert.Equal(1, Adventure.GetCurRewardStep());
 				Assert.True(reward._Blind[0].activeSelf);
 				Assert.False(reward._rewardGetButton[1].gameObject.activeSelf);
@@ -115,8 +109,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -131,13 +124,12 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap Structure.OpenUI BD_CATTLE");
 				Assert.False(Object.FindObjectOfType<SelectAdventureUI_EpisodeRewardInfo>()._rewardGetButton[0].gameObject.activeSelf);
 				PlayerCommands.Do("tap SelectAdventureUI_EpisodeRewardInfo.OnClick_GetRewardItem");
-				Assert.NotEqual(new[] { "Post_GetReward2" }, Messages());
+				Assert.NotEqual(new[] { "Post_GetReward2" }, OnScreen.Messages());
 				Assert.Equal(0, Adventure.GetCurRewardStep());
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -150,9 +142,7 @@ namespace eNetData.Tests
 			try
 			{
 				GameStart.Fresh("ColosseumBattle");
-				PlayerCommands.Do("tap Structure.OpenUI BD_COLOSEUM");
-				PlayerCommands.Do("tap ColosseumMainUI.OnClick_OpenEntireDeckUI");
-				PlayerCommands.Do("tap ColosseumEntireDeckUI.OnClick_OpenColosseumDeckSettingUI");
+				ArenaTests.OpenColosseumDeck();
 				InventoryDeck first = GameInfo.Instance.Colosseum.FirstDeckSettingData.WorkDeck;
 				int[] moved = Enumerable.Range(2, 3).Select(i => first.GetSlot(i).HeroID).ToArray();
 				int left = Enumerable.Range(0, GameInfo.Instance.HeroInven.HeroCount).Select(i => GameInfo.Instance.HeroInven.GetHeroAt(i).HeroID).First(id => !first.HasHero(id));
@@ -162,7 +152,7 @@ namespace eNetData.Tests
 				foreach (int hero in moved.Concat(new[] { left }))
 					ArenaTests.TapInventoryHero(hero);
 				PlayerCommands.Do("tap ColosseumDeckSettingUI.OnClick_Save");
-				Assert.Equal(new[] { "HeroDeck_Saved" }, Messages());
+				Assert.Equal(new[] { "HeroDeck_Saved" }, OnScreen.Messages());
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				Assert.Equal(4, Enumerable.Range(0, 5).Count(i => GameInfo.Instance.HeroDeck.GetDeck(eHeroDeckType.Colosseum, 1).GetSlot(i).HeroID > 0));
 
@@ -183,8 +173,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 	}

@@ -86,8 +86,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 	}

@@ -25,12 +25,6 @@ namespace eNetData.Tests
 			return (ConquestAreaInfoUI)UIManager.Instance.FindPopup(eUI.ConquestAreaInfo);
 		}
 
-		static string MessageBoxText()
-		{
-			MessageBox1 box = Object.FindObjectsOfType<MessageBox1>().LastOrDefault(b => b.IsVisible);
-			return box != null ? box._message.text : null;
-		}
-
 		static T Response<T>(System.Action<HttpNotifyCallback> request) where T : class
 		{
 			T result = null;
@@ -68,8 +62,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -83,14 +76,13 @@ namespace eNetData.Tests
 				Info.User.ConquestTicket = 0;
 				TapArea();
 				PlayerCommands.Do("tap ConquestAreaInfoUI.OnClick_Matching");
-				Assert.Equal("Conquest_NoMatchCost", MessageBoxText());
+				Assert.Equal("Conquest_NoMatchCost", OnScreen.Message<MessageBox1>());
 				Assert.False(Info.Conquest.Matching.HasData());
 				Assert.Equal(0, Info.Conquest.Matching.MatchingArea);
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -105,7 +97,7 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap ConquestSceneButtonUI.OnClick_AttackDeck");
 				PlayerCommands.Do("tap ConquestAttackDeckItemUI_Inven.OnClick_Slot 1");
 				PlayerCommands.Do("tap ConquestAttackDeckUI.OnClick_Save");
-				Assert.Equal("HeroDeck_Saved", MessageBoxText());
+				Assert.Equal("HeroDeck_Saved", OnScreen.Message<MessageBox1>());
 				Assert.False(Info.HeroDeck.GetDeck(eHeroDeckType.ConquestAttack, 0).IsEmpty());
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 
@@ -121,8 +113,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -162,8 +153,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -179,7 +169,7 @@ namespace eNetData.Tests
 				PlayerCommands.Do("frames 300");
 				PlayerCommands.Do("tap UIEventTrigger.OnClick Pause");
 				PlayerCommands.Do("tap PauseMenuPanel.OnBattleExit");
-				Assert.Equal("Warning_Giveupgame_Conquest", Object.FindObjectOfType<MessageBox2>()._message.text);
+				Assert.Equal("Warning_Giveupgame_Conquest", OnScreen.Message<MessageBox2>());
 				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
 				PlayerCommands.Do("frames 300");
 				BattleResultPanel result = BattleUI.Instance.GetUI(BattleUI_ID.BATTLE_RESULT_PANEL) as BattleResultPanel;
@@ -192,8 +182,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -208,7 +197,7 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap ConquestSceneButtonUI.OnClick_DefenseDeck");
 				PlayerCommands.Do("tap ConquestDefenseDeckUI_DefDeck_InvenItem.OnClick_Me 1");
 				PlayerCommands.Do("tap ConquestDefenseDeckUI_DefDeck.OnClick_Save");
-				Assert.Equal("Conquest_DefenseDeck_SaveSuccess", MessageBoxText());
+				Assert.Equal("Conquest_DefenseDeck_SaveSuccess", OnScreen.Message<MessageBox1>());
 				int hero = Info.HeroInven.GetHeroAt(0).HeroID;
 				Assert.True(Info.HeroDeck.GetDeck(eHeroDeckType.ConquestDefense, 0).HasHero(hero));
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
@@ -217,16 +206,15 @@ namespace eNetData.Tests
 				Assert.Equal(1, Info.Conquest.UserClass);
 				PlayerCommands.Do("tap ConquestDefenseDeckUI_BanDeck_InvenItem.OnClick_Me 1");
 				PlayerCommands.Do("tap ConquestDefenseDeckUI_BanDeck_InvenItem.OnClick_Me 2");
-				Assert.Equal("Conquest_BanDeck_ClassMaxRegister", MessageBoxText());
+				Assert.Equal("Conquest_BanDeck_ClassMaxRegister", OnScreen.Message<MessageBox1>());
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				PlayerCommands.Do("tap ConquestDefenseDeckUI_BanDeck.OnClick_Save");
-				Assert.Equal("Conquest_BanDeck_SaveSuccess", MessageBoxText());
+				Assert.Equal("Conquest_BanDeck_SaveSuccess", OnScreen.Message<MessageBox1>());
 				Assert.Equal(1, Info.Conquest.BanDeck.GetHeroCount());
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -261,8 +249,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -276,19 +263,18 @@ namespace eNetData.Tests
 				EnterConquest("ConquestDaily");
 				PlayerCommands.Do("tap ConquestSceneButtonUI.OnClick_Reward");
 				PlayerCommands.Do("tap ConquestRewardUI.OnClick_GetDailyReward");
-				Assert.Equal("Post_GetConquestDailyReward", MessageBoxText());
+				Assert.Equal("Post_GetConquestDailyReward", OnScreen.Message<MessageBox1>());
 				Assert.True(Info.Conquest.Reward.daily_GetReward);
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 
 				// Told by the server only (the game's own mark cleared, as a new day would): no reward.
 				Info.Conquest.Reward.daily_GetReward = false;
 				PlayerCommands.Do("tap ConquestRewardUI.OnClick_GetDailyReward");
-				Assert.Equal("Conquest_NoReward", MessageBoxText());
+				Assert.Equal("Conquest_NoReward", OnScreen.Message<MessageBox1>());
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -303,7 +289,7 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap ConquestSceneButtonUI.OnClick_AttackDeck");
 				PlayerCommands.Do("tap ConquestAttackDeckUI.OnClick_ResetHP");
 				PlayerCommands.Do("tap ConquestAttackDeckUI_ResetHP.OnClick_Ok");
-				Assert.Equal("Conquest_HpReset_Success", MessageBoxText());
+				Assert.Equal("Conquest_HpReset_Success", OnScreen.Message<MessageBox1>());
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				PlayerCommands.Do("tap ConquestAttackDeckUI.OnClick_Close");
 
@@ -315,8 +301,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 	}

@@ -9,18 +9,6 @@ namespace eNetData.Tests
 	{
 		static GameInfo Game { get { return ns.Single<GameInfo>.Instance; } }
 
-		static T Open<T>() where T : Component
-		{
-			return (T)Object.FindObjectOfType(typeof(T));
-		}
-
-		/// <summary>The message of the message box on screen, null with none.</summary>
-		static string Message()
-		{
-			MessageBox1 box = UIManager.Instance.FindPopup(eUI.MessageBox1) as MessageBox1;
-			return box != null ? box._message.text : null;
-		}
-
 		/// <summary>Opens the guild building and makes the guild "NewGuild", as the player types it.</summary>
 		static void MakeGuild()
 		{
@@ -55,7 +43,7 @@ namespace eNetData.Tests
 			{
 				GameStart.Fresh("GuildMake");
 				PlayerCommands.Do("tap Structure.OpenUI BD_GUILD");
-				NoGuildPage noGuild = Open<NoGuildPage>();
+				NoGuildPage noGuild = Object.FindObjectOfType<NoGuildPage>();
 				Assert.True(noGuild.IsVisible);
 				Assert.Equal(3, Object.FindObjectsOfType<GuildSummaryCell>().Count(c => c.name.StartsWith("item")));
 				PlayerCommands.Do("type NoGuildPage._searchInput guild3");
@@ -72,18 +60,17 @@ namespace eNetData.Tests
 				Assert.Equal(gold - DbManager.Instance._data_GuildCreate.GetValue(eGuildCreateReqType.REQ_GOLD), Game.User.Gold);
 				GuildMember me = Game.MyGuild.GetMember(Game.User.GameID);
 				Assert.Equal((int)eGuildGrade.MASTER, me.Grade);
-				MyGuildPage page = Open<MyGuildPage>();
+				MyGuildPage page = Object.FindObjectOfType<MyGuildPage>();
 				Assert.True(page.IsVisible);
 				Assert.Equal("NewGuild", page._nameLabel.text);
 				Assert.Equal("1/20", page._memberLabel.text);
 				Assert.Equal(Game.GuildRanking.MyGuildRanking.Rank.ToString(), page._rankingLabel.text);
-				Assert.Contains(Game.User.UserName, Open<GuildMemberCell>()._label.text);
-				Assert.Contains("Guild_Master", Open<GuildMemberCell>()._label.text);
+				Assert.Contains(Game.User.UserName, Object.FindObjectOfType<GuildMemberCell>()._label.text);
+				Assert.Contains("Guild_Master", Object.FindObjectOfType<GuildMemberCell>()._label.text);
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -96,12 +83,12 @@ namespace eNetData.Tests
 				GameStart.Fresh("GuildNotice");
 				MakeGuild();
 				PlayerCommands.Do("tap MyGuildPage.OnClick_ChangeNotice");
-				Assert.Equal("Hello", Open<GuildChangeNoticeUI>()._noticeInput.value);
+				Assert.Equal("Hello", Object.FindObjectOfType<GuildChangeNoticeUI>()._noticeInput.value);
 				PlayerCommands.Do("type GuildChangeNoticeUI._noticeInput Welcome all");
 				PlayerCommands.Do("tap GuildChangeNoticeUI.OnClick_OK");
 
 				Assert.Equal("Welcome all", Game.MyGuild.GuildInfo.Notice);
-				Assert.Equal("Welcome all", Open<MyGuildPage>()._noticeLabel.text);
+				Assert.Equal("Welcome all", Object.FindObjectOfType<MyGuildPage>()._noticeLabel.text);
 				Assert.Null(UIManager.Instance.FindPopup(eUI.GuildNoticeChange));
 
 				PlayerCommands.Do("tap MyGuildPage.OnClick_ChangeCondition");
@@ -114,8 +101,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -128,17 +114,16 @@ namespace eNetData.Tests
 				GameStart.Fresh("GuildRemove");
 				MakeGuild();
 				PlayerCommands.Do("tap MyGuildPage.OnClick_Leave");
-				Assert.Equal("Guild_ReleaseAsk", ((MessageBox2)UIManager.Instance.FindPopup(eUI.MessageBox2))._message.text);
+				Assert.Equal("Guild_ReleaseAsk", OnScreen.Message<MessageBox2>());
 				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
 
 				Assert.Null(Game.MyGuild.GuildInfo);
-				Assert.True(Open<NoGuildPage>().IsVisible);
-				Assert.Null(Open<MyGuildPage>());
+				Assert.True(Object.FindObjectOfType<NoGuildPage>().IsVisible);
+				Assert.Null(Object.FindObjectOfType<MyGuildPage>());
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -160,17 +145,16 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap GuildSummaryCell.OnClick_Join item0");
 				Assert.Equal("OtherGuild1", Game.MyGuild.GuildInfo.Name);
 				Assert.Equal((int)eGuildGrade.NORMAL, Game.MyGuild.GetMember(Game.User.GameID).Grade);
-				Assert.Equal("2/20", Open<MyGuildPage>()._memberLabel.text);
+				Assert.Equal("2/20", Object.FindObjectOfType<MyGuildPage>()._memberLabel.text);
 
 				PlayerCommands.Do("tap MyGuildPage.OnClick_Leave");
 				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
 				Assert.Null(Game.MyGuild.GuildInfo);
-				Assert.True(Open<NoGuildPage>().IsVisible);
+				Assert.True(Object.FindObjectOfType<NoGuildPage>().IsVisible);
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -184,22 +168,21 @@ namespace eNetData.Tests
 				GameStart.Fresh("GuildBuff");
 				MakeGuild();
 				PlayerCommands.Do("tap MyGuildPage.OnClick_Buff");
-				Assert.Equal("100", Open<GuildBuffUI>()._guildPointLabel.text);
+				Assert.Equal("100", Object.FindObjectOfType<GuildBuffUI>()._guildPointLabel.text);
 				PlayerCommands.Do("tap GuildBuffCell.OnClick_Upgrade 1");
 
 				Assert.Equal(50, Game.MyGuild.GuildPoint);
 				Assert.Equal(1, Game.MyGuild.GetBuff(eGuildBuffType.PHYSICAL_ATTACK).Level);
-				Assert.Equal("50", Open<GuildBuffUI>()._guildPointLabel.text);
+				Assert.Equal("50", Object.FindObjectOfType<GuildBuffUI>()._guildPointLabel.text);
 
 				PlayerCommands.Do("tap GuildBuffCell.OnClick_Upgrade 1");
-				Assert.Equal("Guild_NoGuildPoint", Message());
+				Assert.Equal("Guild_NoGuildPoint", OnScreen.Message<MessageBox1>());
 				Assert.Equal(1, Game.MyGuild.GetBuff(eGuildBuffType.PHYSICAL_ATTACK).Level);
 				Assert.Equal(50, Game.MyGuild.GuildPoint);
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -213,11 +196,11 @@ namespace eNetData.Tests
 				GameStart.Fresh("GuildRules");
 				PlayerCommands.Do("tap Structure.OpenUI BD_GUILD");
 				PlayerCommands.Do("tap NoGuildPage.OnClick_Search");
-				Assert.Equal("System_Guild_Search2", Message());
+				Assert.Equal("System_Guild_Search2", OnScreen.Message<MessageBox1>());
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				PlayerCommands.Do("type NoGuildPage._searchInput nothing");
 				PlayerCommands.Do("tap NoGuildPage.OnClick_Search");
-				Assert.Equal("System_Guild_Search1", Message());
+				Assert.Equal("System_Guild_Search1", OnScreen.Message<MessageBox1>());
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 
 				PlayerCommands.Do("tap GuildSummaryCell.OnClick_Join item0");
@@ -231,8 +214,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -246,7 +228,7 @@ namespace eNetData.Tests
 				GameStart.Fresh("GuildBattleApply");
 				MakeGuild();
 				PlayerCommands.Do("tap GuildUI.OnClick_GuildBattlePage");
-				GuildBattlePage page = Open<GuildBattlePage>();
+				GuildBattlePage page = Object.FindObjectOfType<GuildBattlePage>();
 				Assert.Equal((int)eGuildBattleStep.Apply, Game.GuildBattle.GuildBattleInfoData.getGuildBattleStep);
 				Assert.Equal("Guild_Request", page._BattleStepApplyLabel.text);
 				PlayerCommands.Do("tap GuildBattlePage.OnClick_GuildBattleApply");
@@ -256,12 +238,11 @@ namespace eNetData.Tests
 				Assert.False(page._ApplyGuildBattleBtn.isEnabled);
 
 				PlayerCommands.Do("tap GuildBattlePage.OnClick_GuildBattleApply");
-				Assert.Equal("Guild_Battle_Msg2_Join", Message());
+				Assert.Equal("Guild_Battle_Msg2_Join", OnScreen.Message<MessageBox1>());
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -280,12 +261,11 @@ namespace eNetData.Tests
 				Assert.Equal(Game.User.GameID, selected.GetStrongHoldUnit.GameID);
 				Assert.Equal(2, selected.GetStrongHoldUnit.Heros.Count);
 				Assert.Equal(selected.GetStrongHoldUnit.getMasterHeroIndex(), Game.GuildBattle.GuildBattleInfoData.getStrongHoldHeroIndexes[0]);
-				Assert.Equal("1/6", Open<GuildBattlePage>()._FormationInfoLabel.text);
+				Assert.Equal("1/6", Object.FindObjectOfType<GuildBattlePage>()._FormationInfoLabel.text);
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -308,15 +288,14 @@ namespace eNetData.Tests
 				GuildBattleInfoData info = Game.GuildBattle.GuildBattleInfoData;
 				Assert.Equal((int)eGuildBattleStep.Battle, info.getGuildBattleStep);
 				Assert.Equal("OtherGuild5", info.getEnemyGuildName);
-				Assert.True(Open<GuildBattlePage>()._EntranceGuildBattleBtn.gameObject.activeSelf);
+				Assert.True(Object.FindObjectOfType<GuildBattlePage>()._EntranceGuildBattleBtn.gameObject.activeSelf);
 				eResType applied = eResType.ERROR_SUCCESS;
 				GameServer.Instance.Request.request_GuildBattleApply((data, state) => applied = state);
 				Assert.Equal(eResType.ERROR_FAIL, applied);
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 
@@ -336,7 +315,7 @@ namespace eNetData.Tests
 				PlayerCommands.Do("frames 6000");
 				PlayerCommands.Do("tap GuildBattlePage.OnClick_Refresh");
 				PlayerCommands.Do("tap GuildBattlePage.OnClick_GuildBattleEnt");
-				Assert.Equal("Lv.1 OtherGuild5", Open<GuildBattleFightUI>()._EnemyGuildName_Label.text);
+				Assert.Equal("Lv.1 OtherGuild5", Object.FindObjectOfType<GuildBattleFightUI>()._EnemyGuildName_Label.text);
 				PlayerCommands.Do("tap GuildBattleFightDeckItemUI_Inven.OnClick_EnemyDeck");
 				PlayerCommands.Do("tap GuildBattleFightUI.OnClick_EntBattle");
 				PlayerCommands.Do("tap GuildBattleMatchingUI.OnClick_HeroManagement");
@@ -348,19 +327,12 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap GuildBattleGuardDeckUI.OnClick_SaveArmy");
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				PlayerCommands.Do("tap GuildBattleFightUI.OnClick_EntBattle");
-				Assert.Equal("OtherGuild5_1", Open<GuildBattleMatchingUI>()._targetUserName.text);
+				Assert.Equal("OtherGuild5_1", Object.FindObjectOfType<GuildBattleMatchingUI>()._targetUserName.text);
 				PlayerCommands.Do("tap GuildBattleMatchingUI.OnClick_BattleStart");
 
 				Assert.Equal(GameScenes.Battle, PlayerHost.CurrentScene);
 				Assert.Equal(BattleMode.GUILD_BATTLE, ((scBattle)ns.Single<SceneManager>.Instance.CurrScene)._battleSceneInfo._battleMode);
-				BattleResultPanel result = null;
-				for (int turn = 0; turn < 200 && (result == null || result._resultInfo == null); turn++)
-				{
-					if (Object.FindObjectsOfType<UIEventTrigger>().Any(t => t.name == "Auto"))
-						PlayerCommands.Do("tap UIEventTrigger.OnClick Auto");
-					PlayerCommands.Do("frames 60");
-					result = BattleUI.Instance != null ? BattleUI.Instance.GetUI(BattleUI_ID.BATTLE_RESULT_PANEL) as BattleResultPanel : null;
-				}
+				BattleResultPanel result = BattleRunTests.PlayToEnd();
 
 				RES_GUILD_BATTLE_END end = result._resultInfo._guildbattleResult;
 				Assert.NotNull(end);
@@ -374,16 +346,15 @@ namespace eNetData.Tests
 				Assert.Equal(GameScenes.Territory, PlayerHost.CurrentScene);
 				PlayerCommands.Do("tap Structure.OpenUI BD_GUILD");
 				PlayerCommands.Do("tap GuildUI.OnClick_GuildBattlePage");
-				Assert.Equal("win_lose_draw(1, 0, 0)", Open<GuildBattlePage>()._GuildBattleScoreLabel.text);
-				Assert.True(Open<GuildBattlePage>()._ReceiveBtn.isEnabled);
+				Assert.Equal("win_lose_draw(1, 0, 0)", Object.FindObjectOfType<GuildBattlePage>()._GuildBattleScoreLabel.text);
+				Assert.True(Object.FindObjectOfType<GuildBattlePage>()._ReceiveBtn.isEnabled);
 				PlayerCommands.Do("tap GuildBattlePage.OnClick_RecvBtn");
-				Assert.Equal("Post_GetReward", Message());
+				Assert.Equal("Post_GetReward", OnScreen.Message<MessageBox1>());
 				Assert.False(Game.GuildBattle.GuildBattleInfoData.isReward);
 			}
 			finally
 			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
+				GameStart.Reset();
 			}
 		}
 	}

@@ -13,12 +13,6 @@ namespace eNetData.Tests
 	{
 		static GameInfo Game { get { return ns.Single<GameInfo>.Instance; } }
 
-		/// <summary>The dialog's text of the message box of that type shown last.</summary>
-		static string Message<T>() where T : wUISystemPopup
-		{
-			return UnityEngine.Object.FindObjectsOfType<T>().Last()._message.text;
-		}
-
 		/// <summary>The hero menu, the owned heroes' tab and a tap on the n-th cell: the info dialog on its hero.</summary>
 		static HeroSlot OpenHeroInfo(int cell = 1)
 		{
@@ -35,25 +29,12 @@ namespace eNetData.Tests
 			return Game.HeroInven.GetHeroList().Single(hero => hero.HeroName == name);
 		}
 
-		static void Run(string name, Action job)
-		{
-			try
-			{
-				GameStart.Fresh("Hero" + name);
-				job();
-			}
-			finally
-			{
-				PlayerHost.Reset();
-				GameStart.ForgetGameSingletons();
-			}
-		}
-
 		[Fact]
 		public void AHeroCellOpensTheInfoDialogWithTheHerosNameLevelAndHp()
 		{
-			Run("Info", () =>
+			try
 			{
+				GameStart.Fresh("HeroInfo");
 				HeroSlot hero = OpenHeroInfo();
 
 				HeroInfoUI ui = UnityEngine.Object.FindObjectOfType<HeroInfoUI>();
@@ -65,14 +46,19 @@ namespace eNetData.Tests
 				// A long press on an enemy's slot shows the hero read-only.
 				UIManager.Instance.OpenTargetHeroInfo(hero);
 				Assert.Equal(hero.HeroName, UnityEngine.Object.FindObjectOfType<TargetHeroInfoUI>()._heroName.text);
-			});
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
 		public void AnEnchantSpendsTheTablesGoldRaisesTheEnchantLevelAndShowsTheEffect()
 		{
-			Run("Enchant", () =>
+			try
 			{
+				GameStart.Fresh("HeroEnchant");
 				HeroSlot hero = OpenHeroInfo();
 				int level = hero.EnchantLevel, gold = Game.User.Gold;
 				int cost = DbManager.Instance._data_Hero_Enchant.GetData(hero.SlotHeroInfo.enchant_index, level + 1).require_gold;
@@ -84,14 +70,19 @@ namespace eNetData.Tests
 				Assert.Equal(level + 1, Game.HeroInven.GetHero(hero.HeroID).EnchantLevel);
 				Assert.Equal(gold - cost, Game.User.Gold);
 				Assert.True(UIManager.Instance.IsOpened(eUI.HeroEnchantEffect));
-			});
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
 		public void BoughtSoulStonesRaiseTheGradeAndAreSpent()
 		{
-			Run("GradeUp", () =>
+			try
 			{
+				GameStart.Fresh("HeroGradeUp");
 				HeroSlot hero = OpenHeroInfo();
 				int stone = hero.SlotHeroInfo.hero_piece_item, cash = Game.User.Cash;
 				Game.ItemInven.GetAmount_ByItemIndex(stone, out long owned);
@@ -109,14 +100,19 @@ namespace eNetData.Tests
 				Game.ItemInven.GetAmount_ByItemIndex(stone, out long left);
 				Assert.Equal(owned, left);
 				Assert.True(UIManager.Instance.IsOpened(eUI.HeroGradeUpEffect));
-			});
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
 		public void ASkillLevelUpSpendsAPointAndTheLevelsGold()
 		{
-			Run("Skill", () =>
+			try
 			{
+				GameStart.Fresh("HeroSkill");
 				HeroSlot hero = OpenHeroInfo();
 				int points = Game.Skill.SkillPoint, gold = Game.User.Gold, level = hero.ActiveSkill1.Level;
 
@@ -126,28 +122,38 @@ namespace eNetData.Tests
 				Assert.Equal(level + 1, Game.HeroInven.GetHero(hero.HeroID).ActiveSkill1.Level);
 				Assert.Equal(points - 1, Game.Skill.SkillPoint);
 				Assert.Equal(gold - DbManager.Instance._data_SkillLevel.GetData(level + 1).requireGold, Game.User.Gold);
-			});
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
 		public void ChangeMasterHeroMakesTheShownHeroTheMaster()
 		{
-			Run("Master", () =>
+			try
 			{
+				GameStart.Fresh("HeroMaster");
 				HeroSlot hero = OpenHeroInfo(2);
 				Assert.NotEqual(hero.HeroID, Game.HeroInven.MasterHeroID);
 
 				PlayerCommands.Do("tap HeroInfoUI.OnClick_ChangeMasterHero");
 
 				Assert.Equal(hero.HeroID, Game.HeroInven.MasterHeroID);
-			});
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
 		public void AHistoryRowReachedByTheEnchantLevelGivesItsRewardOnce()
 		{
-			Run("History", () =>
+			try
 			{
+				GameStart.Fresh("HeroHistory");
 				// A cell that shows an enchant level.
 				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_HeroBtn");
 				PlayerCommands.Do("tap HeroInventoryUI.OnClick_HasHeroesTab");
@@ -161,16 +167,21 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap HeroHistoryItem.OnClick_OpenStoryMode");
 
 				Assert.Equal(1, Game.HeroInven.GetHero(hero.HeroID).EnchantRewardStep);
-				Assert.Equal("Post_GetReward", Message<MessageBox1>());
+				Assert.Equal("Post_GetReward", OnScreen.Message<MessageBox1>());
 				Assert.False(row._rewardBt.isEnabled);
-			});
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
 		public void PersuadeOffersThreeHeroesAGoldTryRaisesTheNextCostACashTryWinsTheSoulStones()
 		{
-			Run("Persuade", () =>
+			try
 			{
+				GameStart.Fresh("HeroPersuade");
 				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_HeroPersuadeBtn");
 				HeroPersuadeData persuade = Game.HeroPersuade;
 				Assert.Equal(3, persuade.HeroCount);
@@ -206,21 +217,26 @@ namespace eNetData.Tests
 				Assert.Equal(cash - DbManager.Instance._data_BuyCountCost.GetHeroPersuadeRefreshCost(0), Game.User.Cash);
 				Assert.Equal(1, persuade.HeroRefreshCount);
 				Assert.True(persuade.HasHero());
-			});
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
 		public void TheDeckScreenSavesASwappedHeroAndRefusesAnUnchangedDeck()
 		{
-			Run("Deck", () =>
+			try
 			{
+				GameStart.Fresh("HeroDeck");
 				// The arena's start button opens the deck screen on the arena deck.
 				UIManager.Instance.OpenArenaDeckSettingUI(eArenaMode.ARENA_RANK);
 				PlayerHost.Step();
 				Assert.True(UIManager.Instance.IsOpened(eUI.TroopOrganization));
 
 				PlayerCommands.Do("tap TroopOrganizationUI.OnClick_Save");
-				Assert.Equal("HeroDeck_NoChangedHero", Message<MessageBox1>());
+				Assert.Equal("HeroDeck_NoChangedHero", OnScreen.Message<MessageBox1>());
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 
 				PlayerCommands.Do("tap TroopOrganizationUI.OpenPositionUI");
@@ -237,35 +253,45 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap TroopOrganizationUIHeroInvenItem.OnClick " + outCell);
 				PlayerCommands.Do("tap TroopOrganizationUI.OnClick_Save");
 
-				Assert.Equal("HeroDeck_Saved", Message<MessageBox1>());
+				Assert.Equal("HeroDeck_Saved", OnScreen.Message<MessageBox1>());
 				Assert.True(deck.FindSlot(added) >= 0);
 				Assert.True(deck.FindSlot(removed) < 0);
-			});
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
 		public void AnEnchantWithoutTheGoldIsRefusedWithItsMessage()
 		{
-			Run("EnchantNoGold", () =>
+			try
 			{
+				GameStart.Fresh("HeroEnchantNoGold");
 				HeroSlot hero = OpenHeroInfo();
 				int level = hero.EnchantLevel;
 				Game.User.Gold = 0;
 
 				PlayerCommands.Do("tap HeroInfoUI.OnClick_HeroEnchant");
 
-				Assert.Equal("HeroEnchant_NoCost", Message<MessageBox1>());
+				Assert.Equal("HeroEnchant_NoCost", OnScreen.Message<MessageBox1>());
 				Assert.False(UIManager.Instance.IsOpened(eUI.HeroEnchant));
 				Assert.Equal(level, Game.HeroInven.GetHero(hero.HeroID).EnchantLevel);
-			});
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		/// <summary>The offline server's refusals: what it answers fails the request and changes nothing.</summary>
 		[Fact]
 		public void TheServerRefusesASkillWithoutPointsASoulStoneBuyPastTheVipLimitAndADeckOfAnotherUsersHero()
 		{
-			Run("Refusals", () =>
+			try
 			{
+				GameStart.Fresh("HeroRefusals");
 				HttpProcessor request = GameServer.Instance.Request;
 				HeroSlot hero = Game.HeroInven.GetHeroAt(0);
 				eNetData.Common.eResType state = eNetData.Common.eResType.ERROR_SUCCESS;
@@ -287,7 +313,11 @@ namespace eNetData.Tests
 				deck.SetSlot(1004, 0, 0, 0);
 				request.request_SaveHeroDeck(deck, eHeroDeckType.Arena, (data, s) => state = s);
 				Assert.Equal(eNetData.Common.eResType.ERROR_FAIL, state);
-			});
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 	}
 }

@@ -23,15 +23,12 @@ namespace eNetData.Tests
 
 		static ItemSlot Bag(int itemIndex) { return Info.ItemInven.GetItem_byItemIndex(itemIndex); }
 
-		// What a tap on the hero's cell in the hero inventory opens. Its pages may throw while the hero
-		// screens' parts are not all there; the dialog stays open on the hero.
+		// What a tap on the hero's cell in the hero inventory opens.
 		static void OpenHeroInfo(HeroSlot hero)
 		{
-			try { UIManager.Instance.OpenHeroInfo(hero); } catch (System.NullReferenceException) { }
+			UIManager.Instance.OpenHeroInfo(hero);
 			PlayerCommands.Settle();
 		}
-
-		static void Finish() { PlayerHost.Reset(); GameStart.ForgetGameSingletons(); }
 
 		[Fact]
 		public void TheInventoryListsTheBagSellsAStackUsesTheGoldPouchAndRefusesToUseAMaterial()
@@ -44,7 +41,7 @@ namespace eNetData.Tests
 				Assert.Equal(Info.ItemInven.ItemList.Count(item => item.GetItemInfo().sortType == eItemCategory.Material), ui._scrollView.GetComponentsInChildren<ItemInventoryItemUI>().Length);
 
 				PlayerCommands.Do("tap ItemInventoryUI_ItemInfo.OnClick_UseItem");
-				Assert.Equal("ItemUse_UnusableItem", Popup<MessageBox1>(eUI.MessageBox1)._message.text);
+				Assert.Equal("ItemUse_UnusableItem", OnScreen.Message<MessageBox1>());
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 
 				int gold = Info.User.Gold;
@@ -61,7 +58,10 @@ namespace eNetData.Tests
 				Assert.Equal(gold + pouch.GetItemInfo().use_function_value, Info.User.Gold);
 				Assert.Equal(pouches - 1, Bag(53001) == null ? 0 : Bag(53001).Amount);
 			}
-			finally { Finish(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
@@ -92,7 +92,10 @@ namespace eNetData.Tests
 				Assert.NotNull(Info.ItemInven.GetItem_byItemID(weapon.ItemID));
 				Assert.Equal(gold - Info.IGrade.GetRemoveEquipCost(weapon), Info.User.Gold);
 			}
-			finally { Finish(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
@@ -111,7 +114,10 @@ namespace eNetData.Tests
 				Assert.Equal(weapon.ItemID, hero.GetEquipItemAt(0).ItemID);
 				Assert.NotNull(Info.ItemInven.GetItem_byItemID(worn));
 			}
-			finally { Finish(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
@@ -129,7 +135,10 @@ namespace eNetData.Tests
 				ItemTooltip tooltip = Assert.Single(Object.FindObjectsOfType<ItemTooltip>());
 				Assert.Equal(hero.GetEquipItemAt(1).GetItemInfo().name, tooltip._name.text);
 			}
-			finally { Finish(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		static string[] NaviPlaces()
@@ -151,7 +160,10 @@ namespace eNetData.Tests
 				Assert.Equal("Dungeon_1", Popup<DungeonUIDetailInfo>(eUI.DungeonDetailInfo).labelDungeonName.text);
 				Assert.Null(Popup<ItemNaviUI>(eUI.ItemNavi));
 			}
-			finally { Finish(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
@@ -163,7 +175,7 @@ namespace eNetData.Tests
 				OpenInventory("Material");
 				PlayerCommands.Do("tap ItemInventoryUI_ItemInfo.OnClick_GetInfo");
 				PlayerCommands.Do("tap ItemNaviItemUI.OnClick 2");
-				Assert.Equal("Pop_invisibility_entrance", Popup<MessageBox1>(eUI.MessageBox1)._message.text);
+				Assert.Equal("Pop_invisibility_entrance", OnScreen.Message<MessageBox1>());
 				Assert.Null(Popup<DungeonUIDetailInfo>(eUI.DungeonDetailInfo));
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 
@@ -171,7 +183,10 @@ namespace eNetData.Tests
 				Assert.NotNull(Popup<ItemSummonUI>(eUI.ItemSummon));
 				Assert.Null(Popup<ItemNaviUI>(eUI.ItemNavi));
 			}
-			finally { Finish(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
@@ -193,7 +208,10 @@ namespace eNetData.Tests
 				Assert.Equal(41101, hero.GetEquipItemAt(0).GetSocketAt(0).Info.index);
 				Assert.Equal(stones - 1, Bag(41101) == null ? 0 : Bag(41101).Amount);
 			}
-			finally { Finish(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
@@ -230,9 +248,12 @@ namespace eNetData.Tests
 
 				PlayerCommands.Do("tap ItemInventoryUI_ItemInfo.OnClick_PromotionItem");
 				PlayerCommands.Do("tap ItemPromotionUI.OnClick_Promotion");
-				Assert.Equal("ItemPromotion_NoPromotion", Popup<MessageBox1>(eUI.MessageBox1)._message.text);
+				Assert.Equal("ItemPromotion_NoPromotion", OnScreen.Message<MessageBox1>());
 			}
-			finally { Finish(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
@@ -253,7 +274,10 @@ namespace eNetData.Tests
 				Assert.Equal(materials - 1, Info.ItemInven.GetItemAmount_ByItemIndex(22052));
 				Assert.Equal(gold - 500, Info.User.Gold);
 			}
-			finally { Finish(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		[Fact]
@@ -284,7 +308,10 @@ namespace eNetData.Tests
 				GameServer.Instance.Request.request_SummonItem(1, true, true, false, false, (data, state) => refused = state != eNetData.Common.eResType.ERROR_SUCCESS);
 				Assert.True(refused);
 			}
-			finally { Finish(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 	}
 }

@@ -27,8 +27,7 @@ namespace eNetData.Tests
 				{
 					ClientData.GameServerUrlSetting = string.Empty;
 					GameScenes.UseDummyServer = true;
-					PlayerHost.Reset();
-					GameStart.ForgetGameSingletons();
+					GameStart.Reset();
 				}
 			}
 		}

@@ -102,8 +102,7 @@ namespace eNetData.Tests
 		/// <summary>The player opens a friendly match as its host; the matching dialog shows the PIN the server gave.</summary>
 		static string HostFriendlyMatch()
 		{
-			PlayerCommands.Do("tap Structure.OpenUI BD_ARENA");
-			PlayerCommands.Do("tap SelectArenaUI.OnClick_OpenArenaRankUI");
+			ArenaTests.OpenArena("OnClick_OpenArenaRankUI");
 			PlayerCommands.Do("tap ArenaUI.OnClick_FriendlyMatchStart");
 			PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 			PlayerCommands.Do("tap TroopOrganizationUI.OnClick_BattleStart");
@@ -137,8 +136,7 @@ namespace eNetData.Tests
 					HttpRequest_Dummy.ArenaMatchSetting = null;
 					if (GameServer.Instance != null)
 						GameServer.Instance.TcpNetWork.Close();
-					PlayerHost.Reset();
-					GameStart.ForgetGameSingletons();
+					GameStart.Reset();
 				}
 			}
 		}
@@ -207,8 +205,7 @@ namespace eNetData.Tests
 		{
 			WithLobby(lobby =>
 			{
-				PlayerCommands.Do("tap Structure.OpenUI BD_ARENA");
-				PlayerCommands.Do("tap SelectArenaUI.OnClick_OpenArenaRankUI");
+				ArenaTests.OpenArena("OnClick_OpenArenaRankUI");
 				PlayerCommands.Do("tap ArenaUI.OnClick_FriendlyMatchStart");
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				PlayerCommands.Do("tap TroopOrganizationUI.OpenFriendlyMatchUI");

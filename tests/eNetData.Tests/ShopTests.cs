@@ -11,25 +11,6 @@ namespace eNetData.Tests
 	{
 		static GameInfo Info { get { return ns.Single<GameInfo>.Instance; } }
 
-		/// <summary>Whether an active label on screen shows the text (a line message, a message box).</summary>
-		static bool Shown(string text)
-		{
-			return Object.FindObjectsOfType<UILabel>().Any(label => label.gameObject.activeInHierarchy && label.text != null && label.text.Contains(text));
-		}
-
-		static long Amount(int itemIndex)
-		{
-			long amount;
-			Info.ItemInven.GetAmount_ByItemIndex(itemIndex, out amount);
-			return amount;
-		}
-
-		static void End()
-		{
-			PlayerHost.Reset();
-			GameStart.ForgetGameSingletons();
-		}
-
 		// The cash shop: a product priced in game cash is bought from its tab, the cash goes down by its price and
 		// the count comes back with the in-app list when the shop opens again.
 		[Fact]
@@ -47,14 +28,17 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap CellController.OnClick_Buy 1");
 
 				Assert.Equal(cash - cell._itemData.Info.buy_itemvalue, Info.User.Cash);
-				Assert.True(Shown("Shop_BuySuccess"));
+				Assert.True(OnScreen.Shows("Shop_BuySuccess"));
 				PlayerCommands.Do("tap CashShopUI.OnClick_Close");
 				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_CashShopBtn");
 				PlayerCommands.Do("tap CashShopUI.OnClick_StaminaAB");
 				Assert.Equal(1, Info.Billing.GetInappBuyList()["2"]);
 				Assert.Equal("Shop_BuyCount(1, 10)", Object.FindObjectOfType<CellController>()._buyInfoLabel.text);
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// A real-money product goes to billing, which answers unpaid; a game-cash product dearer than the user's cash
@@ -69,7 +53,7 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_CashShopBtn");
 				Assert.True(Object.FindObjectOfType<CellController>()._itemData.Info.PayType_Money());
 				PlayerCommands.Do("tap CellController.OnClick_Buy 1");
-				Assert.True(Shown("Shop_BuyFail"));
+				Assert.True(OnScreen.Shows("Shop_BuyFail"));
 
 				PlayerCommands.Do("tap CashShopUI.OnClick_GoldTAB");
 				CellController dear = Object.FindObjectOfType<CellController>();
@@ -80,7 +64,10 @@ namespace eNetData.Tests
 				Assert.Equal(0, dear._itemData._buyItemCount);
 				Assert.Empty(Info.Billing.GetInappBuyList());
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// The content shop (from the friend dialog, the alliance shop): a slot bought with medals is sold out and
@@ -91,7 +78,7 @@ namespace eNetData.Tests
 			try
 			{
 				GameStart.Fresh("ShopContent");
-				long medals = Amount(15001);
+				int medals = Info.ItemInven.GetItemAmount_ByItemIndex(15001);
 				int cash = Info.User.Cash;
 				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_FriendBtn");
 				PlayerCommands.Do("tap FriendUI.OnClick_ContentShop");
@@ -101,10 +88,10 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap ContentShopCellController.OnClick_OK 1");
 				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
 
-				Assert.Equal(medals - price, Amount(15001));
+				Assert.Equal(medals - price, Info.ItemInven.GetItemAmount_ByItemIndex(15001));
 				Assert.Equal((medals - price).ToString(), shop._arenaMedalLabel.text);
 				Assert.Equal(0, Info.ContentShopDat.GetSellingList(eNetData.Common.eContentsType.AllianceShop)[0].TempValue);
-				Assert.True(Shown("Shop_BuySuccess"));
+				Assert.True(OnScreen.Shows("Shop_BuySuccess"));
 
 				int cost = Info.ContentShopDat.GetRefreshCost(0);
 				PlayerCommands.Do("tap ContentShopUI.OnClick_RefreshItem");
@@ -114,7 +101,10 @@ namespace eNetData.Tests
 				Assert.Equal(1, Info.ContentShopDat.GetRefreshCount(eNetData.Common.eContentsType.AllianceShop));
 				Assert.Equal(price, Info.ContentShopDat.GetSellingList(eNetData.Common.eContentsType.AllianceShop)[0].TempValue);
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// A slot dearer than the medals held is refused on the client with the shop's money message.
@@ -124,7 +114,7 @@ namespace eNetData.Tests
 			try
 			{
 				GameStart.Fresh("ShopNoMedals");
-				long medals = Amount(15001);
+				int medals = Info.ItemInven.GetItemAmount_ByItemIndex(15001);
 				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_FriendBtn");
 				PlayerCommands.Do("tap FriendUI.OnClick_ContentShop");
 				Assert.True(Info.ContentShopDat.GetSellingList(eNetData.Common.eContentsType.AllianceShop)[1].TempValue > medals);
@@ -132,10 +122,13 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap ContentShopCellController.OnClick_OK 2");
 				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
 
-				Assert.True(Shown("Shop_NoMoney(Shop_Money_Alliance)"));
-				Assert.Equal(medals, Amount(15001));
+				Assert.True(OnScreen.Shows("Shop_NoMoney(Shop_Money_Alliance)"));
+				Assert.Equal(medals, Info.ItemInven.GetItemAmount_ByItemIndex(15001));
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// Explore floor 1 with one hero for an hour: the floor counts down, the early finish costs cash and the
@@ -168,9 +161,12 @@ namespace eNetData.Tests
 				Assert.Equal(cash - 60, Info.User.Cash);
 				Assert.False(Info.Explore.isExploring(1, out floor));
 				Assert.Equal(1, floor.CashCount);
-				Assert.True(Shown("Sys_Arena_SeasonReward01"));
+				Assert.True(OnScreen.Shows("Sys_Arena_SeasonReward01"));
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// The server refuses a floor above the user's level: nothing starts.
@@ -189,7 +185,10 @@ namespace eNetData.Tests
 				Assert.False(Info.Explore.isExploring(2, out floor));
 				Assert.True(UIManager.Instance.IsOpened(eUI.ExploreSetting));
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// Trade 10 stones of one kind: the gold goes down by the trade's cost, the stones by 10 (plus the reward
@@ -204,7 +203,7 @@ namespace eNetData.Tests
 				long stones = Info.ItemInven.GetItems_byItemType(eDetailItemType.SoulStone).Sum(x => (long)x.Amount);
 				PlayerCommands.Do("tap Structure.OpenUI BD_TRADE");
 				TradeHeroScrollViewItem[] list = Object.FindObjectsOfType<TradeHeroScrollViewItem>();
-				int most = list.Select((item, n) => new { n, count = Amount(item.itemId) }).OrderByDescending(x => x.count).First().n + 1;
+				int most = list.Select((item, n) => new { n, count = Info.ItemInven.GetItemAmount_ByItemIndex(item.itemId) }).OrderByDescending(x => x.count).First().n + 1;
 
 				PlayerCommands.Do("tap TradeHeroScrollViewItem.OnClick " + most);
 				PlayerCommands.Do("tap TradeSelectSoulStoneUI.OnClick_Ok");
@@ -219,7 +218,10 @@ namespace eNetData.Tests
 				Assert.InRange(stones - 10 - after, -3, -1);
 				Assert.All(trade._selectSlots, slot => Assert.Equal(0, slot.id));
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 
 		// Fewer than 10 stones: the trade is not sent and the code's message shows.
@@ -236,10 +238,13 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap TradeSelectSoulStoneUI.OnClick_Ok");
 				PlayerCommands.Do("tap TradeUI.OnClick_StartTrade");
 
-				Assert.True(Shown("Trade_UI_Alert_Lack_Piece"));
+				Assert.True(OnScreen.Shows("Trade_UI_Alert_Lack_Piece"));
 				Assert.Equal(gold, Info.User.Gold);
 			}
-			finally { End(); }
+			finally
+			{
+				GameStart.Reset();
+			}
 		}
 	}
 }

@@ -12,19 +12,6 @@ namespace eNetData.Tests
 	{
 		static GameInfo Info { get { return ns.Single<GameInfo>.Instance; } }
 
-		/// <summary>The text of the open one-button message box, or null.</summary>
-		static string Message()
-		{
-			MessageBox1 box = Object.FindObjectsOfType<MessageBox1>().FirstOrDefault(b => b.IsVisible);
-			return box != null ? box._message.text : null;
-		}
-
-		static void Reset()
-		{
-			PlayerHost.Reset();
-			GameStart.ForgetGameSingletons();
-		}
-
 		// The friend popup: accept a request (the list grows), give a friend a present, search a user and invite them.
 		[Fact]
 		public void FriendsAcceptARequestGiveAPresentAndSearchAndInviteAUser()
@@ -45,7 +32,7 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap FriendUI_FriendList_Item.OnClick_SendPoint");
 				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
 				Assert.False(Info.Friend.GetFriendAt(0).CanSendPoint());
-				Assert.Equal("Friend_SendPointSuccess(GameFriend_1)", Message());
+				Assert.Equal("Friend_SendPointSuccess(GameFriend_1)", OnScreen.Message<MessageBox1>());
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 
 				PlayerCommands.Do("tap FriendUI.OnClick_FriendSearch");
@@ -54,11 +41,11 @@ namespace eNetData.Tests
 				Assert.Equal("GameUser_3", Info.Friend.GetSearchAt(0).Name);
 				PlayerCommands.Do("tap FriendUI_FriendSearch_Item.OnClick_InviteUser");
 				Assert.Equal(0, Info.Friend.SearchCount);
-				Assert.Null(Message());
+				Assert.Null(OnScreen.Message<MessageBox1>());
 			}
 			finally
 			{
-				Reset();
+				GameStart.Reset();
 			}
 		}
 
@@ -73,12 +60,12 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_FriendBtn");
 				PlayerCommands.Do("tap FriendUI.OnClick_FriendSearch");
 				PlayerCommands.Do("tap FriendUI_FriendSearch.OnClick_SearchUser");
-				Assert.Equal("Friend_Search_InputUserName", Message());
+				Assert.Equal("Friend_Search_InputUserName", OnScreen.Message<MessageBox1>());
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 
 				PlayerCommands.Do("type FriendUI_FriendSearch._searchUserName Nobody");
 				PlayerCommands.Do("tap FriendUI_FriendSearch.OnClick_SearchUser");
-				Assert.Equal("Friend_NoUser", Message());
+				Assert.Equal("Friend_NoUser", OnScreen.Message<MessageBox1>());
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 
 				PlayerCommands.Do("tap FriendUI_FriendSearch.OnClick_RefreshRecommendList");
@@ -92,7 +79,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				Reset();
+				GameStart.Reset();
 			}
 		}
 
@@ -128,7 +115,7 @@ namespace eNetData.Tests
 					ChatUI_UserInfo user = Object.FindObjectOfType<ChatUI_UserInfo>();
 					Assert.Equal("GameUser_1", user.userName.text);
 					PlayerCommands.Do("tap ChatUI_UserInfo.OnClick_ReqFriendInvite");
-					Assert.Equal("Friend_Invite_Success", Message());
+					Assert.Equal("Friend_Invite_Success", OnScreen.Message<MessageBox1>());
 
 					PlayerCommands.Do("type ChatUI._chatInput hello");
 					PlayerCommands.Do("tap ChatUI.OnInputChatMessage");
@@ -144,7 +131,7 @@ namespace eNetData.Tests
 					other.Close();
 					if (GameServer.Instance != null)
 						GameServer.Instance.TcpNetWork.Close();
-					Reset();
+					GameStart.Reset();
 				}
 			}
 		}
@@ -169,7 +156,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				Reset();
+				GameStart.Reset();
 			}
 		}
 
@@ -205,7 +192,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				Reset();
+				GameStart.Reset();
 			}
 		}
 
@@ -233,7 +220,7 @@ namespace eNetData.Tests
 				GameStart.Fresh("SocialMissions");
 				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_QuestBtn");
 				PlayerCommands.Do(TapReceive(Cell(3)));
-				Assert.Equal("Mission_GotoTargetAreaAsk", Object.FindObjectsOfType<MessageBox2>().Single(b => b.IsVisible)._message.text);
+				Assert.Equal("Mission_GotoTargetAreaAsk", OnScreen.Message<MessageBox2>());
 				PlayerCommands.Do("tap MessageBox2.OnClick_Cancel");
 
 				PlayerCommands.Do(TapReceive(Cell(2)));
@@ -261,7 +248,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				Reset();
+				GameStart.Reset();
 			}
 		}
 
@@ -293,16 +280,16 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap PlayTimeEventButtonUI.OnClick_OpenEventUI");
 				Assert.True(Info.User.PlayTimeEvent.IsCurrentStep(0));
 				PlayerCommands.Do("tap PlayTimeEventUI_RewardItem.OnClick_Me 1");
-				Assert.Equal("Post_GetReward", Message());
+				Assert.Equal("Post_GetReward", OnScreen.Message<MessageBox1>());
 				Assert.True(Info.User.PlayTimeEvent.IsCurrentStep(1));
 				Assert.InRange(GameServer.Instance.GetRemainedTime(Info.User.PlayTimeEvent.RewardTime), 590, 600);
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				PlayerCommands.Do("tap PlayTimeEventUI_RewardItem.OnClick_Me 2");
-				Assert.Equal("PlayTimeEvent_NoReward", Message());
+				Assert.Equal("PlayTimeEvent_NoReward", OnScreen.Message<MessageBox1>());
 			}
 			finally
 			{
-				Reset();
+				GameStart.Reset();
 			}
 		}
 
@@ -318,11 +305,11 @@ namespace eNetData.Tests
 				LevelUpPackageItem package = Info.LevelUpPackage.GetPackageByID(1);
 				Assert.True(package.GetRewardByID(1).IsComplete);
 				PlayerCommands.Do("tap LevelUpPackageUI_RewardItem.OnClick_GetReward 2");
-				Assert.Equal("Post_GetReward", Message());
+				Assert.Equal("Post_GetReward", OnScreen.Message<MessageBox1>());
 				Assert.True(package.GetRewardByID(2).IsComplete);
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				PlayerCommands.Do("tap LevelUpPackageUI_RewardItem.OnClick_GetReward 3");
-				Assert.Equal("LevelUpPackage_IsNotRewardTime", Message());
+				Assert.Equal("LevelUpPackage_IsNotRewardTime", OnScreen.Message<MessageBox1>());
 				Assert.False(package.GetRewardByID(3).IsComplete);
 				eNetData.Common.RES_SHOP_PACKAGE_REWARD_GET again = null;
 				GameServer.Instance.Request.request_LevelUpPackage_GetReward(1, 2, (data, state) => again = data as eNetData.Common.RES_SHOP_PACKAGE_REWARD_GET);
@@ -330,7 +317,7 @@ namespace eNetData.Tests
 			}
 			finally
 			{
-				Reset();
+				GameStart.Reset();
 			}
 		}
 	}

@@ -57,12 +57,21 @@ namespace eNetData.Tests
 
 		static void Start()
 		{
-			PlayerHost.Reset();
-			ForgetGameSingletons();
+			Reset();
 			PlayerHost.DataPath = TableTests.ShippedData();
 			GameScenes.Register();
 			PlayerHost.LoadScene(GameScenes.Intro);
 			GameScenes.Play(3600);
+		}
+
+		/// <summary>
+		/// The Player's objects and the game's singletons dropped: what a start begins with, and what a test that
+		/// started the game leaves behind.
+		/// </summary>
+		public static void Reset()
+		{
+			PlayerHost.Reset();
+			ForgetGameSingletons();
 		}
 
 		/// <summary>The shipped tutorial table's last step: the tutorial is over once it is reached.</summary>
@@ -81,6 +90,29 @@ namespace eNetData.Tests
 			foreach (Type type in typeof(GameServer).Assembly.GetTypes())
 				if (typeof(ns.ISingleton).IsAssignableFrom(type) && !type.IsAbstract && !type.ContainsGenericParameters && type.GetConstructor(Type.EmptyTypes) != null)
 					typeof(ns.Single<>).MakeGenericType(type).GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+	}
+
+	/// <summary>What the started game shows: its message boxes and its labels.</summary>
+	public static class OnScreen
+	{
+		/// <summary>The message of the newest message box of that type on screen, null with none.</summary>
+		public static string Message<T>() where T : wUISystemPopup
+		{
+			T box = UnityEngine.Object.FindObjectsOfType<T>().LastOrDefault();
+			return box != null ? box._message.text : null;
+		}
+
+		/// <summary>The messages of the one-button message boxes on screen, oldest first.</summary>
+		public static string[] Messages()
+		{
+			return UnityEngine.Object.FindObjectsOfType<MessageBox1>().Select(box => box._message.text).ToArray();
+		}
+
+		/// <summary>Whether an active label on screen shows the text (a line message, a message box).</summary>
+		public static bool Shows(string text)
+		{
+			return UnityEngine.Object.FindObjectsOfType<UILabel>().Any(label => label.text != null && label.text.Contains(text));
 		}
 	}
 
