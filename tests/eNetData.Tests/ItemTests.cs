@@ -241,6 +241,7 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap ItemInventoryUI_ItemInfo.OnClick_CompositeItem");
 				PlayerCommands.Do("tap ItemCompositeUI.OnClick_Composite");
 				Assert.Equal(31201, weapon.ItemIndex);
+				Assert.Equal((int)weapon.GetItemInfo().grade, weapon.Grade);
 				Assert.Equal(1, weapon.EnchantLevel);
 				Assert.Empty(Info.ItemInven.GetAllItem_byItemIndex(31101));
 				Assert.Equal(gold - cost, Info.User.Gold);

@@ -55,13 +55,14 @@ public class ItemPromotionUI : wUIPopup
 	}
 
 	/// <summary>
-	/// The held item becomes the mix row's result: the same item, of the result's index, back at
-	/// enchant level 1 with no experience; the screen's copy follows it.
+	/// The held item becomes the mix row's result: the same item, of the result's index and grade,
+	/// back at enchant level 1 with no experience; the screen's copy follows it.
 	/// </summary>
 	public static void ChangeToResult(ItemSlot held, ItemSlot shown, Item_MIXInfo mix)
 	{
 		Item data = held.CloneServerData();
 		data.ItemIDX = mix.result_item_index1;
+		data.Grade = (int)DbManager.Instance._data_Item_List.GetData(mix.result_item_index1).grade;
 		data.EnchantLevel = 1;
 		data.EnchantExp = 0;
 		held.Set(data);
