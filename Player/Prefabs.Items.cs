@@ -63,14 +63,19 @@ public static partial class GamePrefabs
 		// The item summon: a row per summon, with its two backgrounds; the row finds its popup and
 		// scroll item itself, so those stay empty, as does the popup's last-used row. The result
 		// holds one card for a single summon and ten for ten.
+		// Each card set and each row's free, discount and paid buttons stand in the container that
+		// the code shows or hides; the ten cards show the ten draws in turn.
 		Part<ItemSummonUI>(ui =>
 		{
 			ui._scrollView.maxPerLine = 1;
 			Template<ItemSummonUI_Item>(ui._scrollView.itemPrefab);
 			Object.DestroyImmediate(ui._item.gameObject);
 			ui._item = null;
-			ui._result.reqItem_Value1 = Children<ItemSummonUI_ResultItem>(ui._result.gameObject, "reqItem_Value1_", 1);
-			ui._result.reqItem_Value10 = Children<ItemSummonUI_ResultItem>(ui._result.gameObject, "reqItem_Value10_", 10);
+			ui._result.reqItem_Value1 = Children<ItemSummonUI_ResultItem>(ui._result.objReqItem_Value1, "reqItem_Value1_", 1);
+			ui._result.reqItem_Value10 = Children<ItemSummonUI_ResultItem>(ui._result.objReqItem_Value10, "reqItem_Value10_", 10);
+			for (int i = 0; i < ui._result.reqItem_Value10.Length; i++)
+				ui._result.reqItem_Value10[i]._itemIndex = i;
+			ui._result.RetryBuyBtn.AddComponent<UIButton>();
 		});
 		Part<ItemSummonUI_Item>(row =>
 		{
@@ -79,10 +84,15 @@ public static partial class GamePrefabs
 			row._parents = null;
 			row._scrollItem = null;
 			row._objBackGround = Places(row.gameObject, "_objBackGround", 2);
+			Into(row._objFreeBtn, row._btRequireFreeItem_Value1, row._sprRequireFreeItem_Value1, row._lbDescription_RequireFreeItem);
+			Into(row._objDiscountBtn, row._btRequireDisItem_Value1, row._sprRequireDisItem_Value1, row._lbDescription_RequireDisItem);
+			Into(row._objPaidBtn, row._btRequireItem_Value1, row._sprRequireItem_Value1, row._btRequireItem_Value10, row._sprRequireItem_Value10);
 		});
 		// A card's faces by grade (0 and 3 are shown); each back carries its grade icon.
+		// The card opens by the animator of its SellCardItem child.
 		Part<ItemSummonUI_ResultItem>(card =>
 		{
+			Child<Animator>(card.gameObject, "SellCardItem");
 			card._frontCard = Places(card.gameObject, "_frontCard", 4);
 			card._backCard = Places(card.gameObject, "_backCard", 4);
 			foreach (GameObject back in card._backCard)
@@ -93,5 +103,12 @@ public static partial class GamePrefabs
 	static void Cell<T>(ItemInventoryItemBag row) where T : Component
 	{
 		row._itemPrefab = OwnPrefab<T>(row._itemPrefab);
+	}
+
+	/// <summary>The parts that a container shows and hides with it, moved under it.</summary>
+	static void Into(GameObject container, params Component[] parts)
+	{
+		foreach (Component part in parts)
+			part.transform.parent = container.transform;
 	}
 }

@@ -4649,6 +4649,13 @@ public class HttpRequest_Dummy : HttpRequest
             item.EnchantLevel = 1;
             item.SocketNum = SocketCount(itemInfo.index);
             item.StatList = new List<eNetData.Common.ItemStatData>();
+
+            // A kind that stacks adds to the stack held, or to the one an earlier draw of this summon grew.
+            if (itemInfo.limit_stack > 1)
+            {
+                item = dummy.AddedItemList.FindLast(added => added.ItemIDX == itemInfo.index) ?? AddedToStack(itemInfo, 0);
+                item.Count += reward.reward_value;
+            }
             dummy.AddedItemList.Add(item);
 
             eNetData.Common.GameItemData itemData = new eNetData.Common.GameItemData();

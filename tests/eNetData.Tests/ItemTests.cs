@@ -281,8 +281,14 @@ namespace eNetData.Tests
 			}
 		}
 
+		// The ten cards that show a summon's draws of the item.
+		static ItemSummonUI_ResultItem[] Shown(ItemSummonUI_ResultItem[] cards, int itemIndex)
+		{
+			return cards.Where(card => card._itemName.text == StringUtil.GetString(DbManager.Instance._data_Item_List.GetData(itemIndex).name)).ToArray();
+		}
+
 		[Fact]
-		public void AFreeSummonPutsTheResultInTheBagAndUsesTheFreeCountAndTenWithoutCashAskNothing()
+		public void AFreeSummonUsesTheFreeCountTenWithoutCashAskNothingAndTenForGoldShowEachDrawAndStackWhatStacks()
 		{
 			try
 			{
@@ -303,11 +309,26 @@ namespace eNetData.Tests
 				Assert.Equal(cash, Info.User.Cash);
 				Assert.Equal(1, Info.ItemSummon.GetUserFreeSummonInfo_BySummonIndex(1).SummonCount);
 				Assert.Equal("ItemSummon_FreeSummonComplete", ui.GetComponentInChildren<ItemSummonUI_Item>()._lbFreeSummon_Count.text);
+				Assert.False(ui.GetComponentInChildren<ItemSummonUI_Item>()._btRequireFreeItem_Value1.gameObject.activeInHierarchy);
 
 				// The offline server refuses a second free summon the same day.
 				bool refused = false;
 				GameServer.Instance.Request.request_SummonItem(1, true, true, false, false, (data, state) => refused = state != eNetData.Common.eResType.ERROR_SUCCESS);
 				Assert.True(refused);
+
+				// Ten for gold: each card shows its own draw; the weapons take new slots, the rest grow the stacks held.
+				PlayerCommands.Do("tap ItemSummonUI_Result.OnClick_Close");
+				items = Info.ItemInven.ItemCount;
+				long materials = Bag(22052).Amount, pouches = Bag(53001).Amount;
+				PlayerCommands.Do("tap ItemSummonUI_Item.OnClick_ReqItem_Value10 2");
+				ItemSummonUI_ResultItem[] cards = ui._result.reqItem_Value10;
+				Assert.False(ui._result.reqItem_Value1[0].gameObject.activeInHierarchy);
+				Assert.Equal(items + Shown(cards, 31101).Length, Info.ItemInven.ItemCount);
+				Assert.Equal(materials + Shown(cards, 22052).Sum(card => int.Parse(card._itemAmount.text)), Bag(22052).Amount);
+				Assert.Equal(pouches + Shown(cards, 53001).Sum(card => int.Parse(card._itemAmount.text)), Bag(53001).Amount);
+
+				PlayerCommands.Do("tap ItemSummonUI_Result.OnClick_ALLOpen");
+				Assert.True(cards.All(card => card.IsOpenCard) && ui._result.RetryBuyBtn.activeSelf);
 			}
 			finally
 			{
