@@ -169,13 +169,11 @@ public class ImmediatelyClearResultUI : wUIPopup
     {
         if (lbAccountExp != null)
         {
-            // The account label shows HeroExp and the hero label shows UserExp, as the fields are
-            // assigned below.
-            lbAccountExp.text = "+" + StringUtil.NumberText(resUseAutoClear.HeroExp);
+            lbAccountExp.text = "+" + StringUtil.NumberText(resUseAutoClear.UserExp);
         }
         if (lbHeroExp != null)
         {
-            lbHeroExp.text = "+" + StringUtil.NumberText(resUseAutoClear.UserExp);
+            lbHeroExp.text = "+" + StringUtil.NumberText(resUseAutoClear.HeroExp);
         }
         if (lbGoldExp != null)
         {

@@ -39,7 +39,8 @@ namespace eNetData.Tests
 		}
 
 		// After a three-star win: the next stage asks a higher level, the sub mission's reward is taken, a ticket
-		// clears the stage at once, and the day's plays are reset for cash.
+		// clears the stage at once (its result showing the stage's account and hero experience), and the day's plays
+		// are reset for cash.
 		[Fact]
 		public void AfterAWinTheStageIsClearedWithATicketItsSubMissionPaidAndItsPlaysReset()
 		{
@@ -65,7 +66,9 @@ namespace eNetData.Tests
 				int stamina = user.Stamina;
 				PlayerCommands.Do("tap DungeonUIDetailInfo.OnClick_DungeonClearTicket");
 				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
-				Assert.NotNull(Object.FindObjectOfType<ImmediatelyClearResultUI>());
+				ImmediatelyClearResultUI result = Object.FindObjectOfType<ImmediatelyClearResultUI>();
+				DungeonUIDetailInfo detail = Object.FindObjectOfType<DungeonUIDetailInfo>();
+				Assert.Equal(new[] { "+" + detail.labelAccountExpValue.text, "+" + detail.labelHeroExpValue.text }, new[] { result.lbAccountExp.text, result.lbHeroExp.text });
 				Assert.Equal(2, Adventure.GetDungeonClearCount((int)eFieldType.NORMAL, 1));
 				Assert.Equal(stamina - 6, user.Stamina);
 				Assert.Equal(3, ns.Single<GameInfo>.Instance.ItemInven.GetItemAmount_ByItemIndex(26001));
