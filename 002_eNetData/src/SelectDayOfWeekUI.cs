@@ -56,6 +56,8 @@ public class SelectDayOfWeekUI : wUIDialog
 		rewardInfo = StringUtil.GetString(weekFieldTableInfo.string_sub);				// 보상 장비 이름
 		this._reward.text = rewardInfo;
 		
+		// The adventure deck, as SelectAdventureUI sets it up: the ticket clear and its result read the work deck.
+		TroopOrganizationInfo.Instance.SetupDeck(eHeroDeckType.Adventure);
 		// 지역 정보 초기화
 		initAreas(fieldInfo);
 	}

@@ -88,8 +88,8 @@ namespace eNetData.Tests
 			}
 		}
 
-		// The day-of-week building shows today's stages (the first open, the next locked behind it) and opens one;
-		// the tower building opens the stage pager.
+		// The day-of-week building shows today's stages (the first open, the next locked behind it) and opens one,
+		// whose ticket clear finds the adventure deck and asks for a ticket; the tower building opens the stage pager.
 		[Fact]
 		public void TheDayOfWeekDialogShowsTodaysStagesAndOpensOneAndTheTowerOpens()
 		{
@@ -107,6 +107,9 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap DayOfWeekArea.OnClick_Dungeon Dungeon_101");
 				Assert.Equal("Dungeon_101", Object.FindObjectOfType<DungeonUIDetailInfo>().labelDungeonName.text);
 				Assert.Null(Object.FindObjectOfType<SelectDayOfWeekUI>());
+				PlayerCommands.Do("tap DungeonUIDetailInfo.OnClick_DungeonClearTicket");
+				Assert.Equal("Sys_Warnig_ImmediatelyClear", OnScreen.Message<MessageBox1>());
+				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 
 				PlayerCommands.Do("tap DungeonUIDetailInfo.OnClick_Close");
 				PlayerCommands.Do("tap Structure.OpenUI BD_ADV_TOWER");
