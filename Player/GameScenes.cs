@@ -214,6 +214,8 @@ public static class GameScenes
 		}
 		// The pause menu is also the option panel that BattleUI resumes the battle with.
 		uiList[(int)BattleUI_ID.OPTION_PANEL] = uiList[(int)BattleUI_ID.PAUSE_MENU_PANEL];
+		// The turn count is also the panel that BattleUI tells of each turn's entry.
+		uiList[(int)BattleUI_ID.TURN_EVENT_UI] = uiList[(int)BattleUI_ID.TURNCOUNT_UI];
 		BuildPauseAndResult((PauseMenuPanel)uiList[(int)BattleUI_ID.PAUSE_MENU_PANEL], (BattleResultPanel)uiList[(int)BattleUI_ID.BATTLE_RESULT_PANEL]);
 		// The buttons in ControlUI's order, each named for what it does (a tap is UIEventTrigger.OnClick on it).
 		string[] buttons = { "Skill1", "Skill2", "CancelTargeting", "Auto", "EndTurn", "Cancel", "NormalAttack" };

@@ -54,6 +54,7 @@ namespace eNetData.Tests
 				Assert.Equal(-1, Controls.GetSelectedSkillSlotIndex());
 
 				unit = EndTurnsUntilPhase(2);
+				Assert.Equal("2", ((TurnCountUI)BattleUI.Instance.GetUI(BattleUI_ID.TURNCOUNT_UI))._turnCountLb.text);
 				Assert.Equal(SkillStateId.READY, unit._skillScheduler.GetSkillState(0));
 				Assert.Equal(SkillStateId.PHASE_LOCK, unit._skillScheduler.GetSkillState(1));
 				PlayerCommands.Do("tap UIEventTrigger.OnClick Skill1");
