@@ -39,7 +39,8 @@ namespace eNetData.Tests
 		}
 
 		// After a three-star win: the next stage asks a higher level, the sub mission's reward is taken, a ticket
-		// clears the stage at once, and the day's plays are reset for cash.
+		// clears the stage at once (its result showing the stage's account and hero experience), and the day's plays
+		// are reset for cash.
 		[Fact]
 		public void AfterAWinTheStageIsClearedWithATicketItsSubMissionPaidAndItsPlaysReset()
 		{
@@ -65,7 +66,9 @@ namespace eNetData.Tests
 				int stamina = user.Stamina;
 				PlayerCommands.Do("tap DungeonUIDetailInfo.OnClick_DungeonClearTicket");
 				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
-				Assert.NotNull(Object.FindObjectOfType<ImmediatelyClearResultUI>());
+				ImmediatelyClearResultUI result = Object.FindObjectOfType<ImmediatelyClearResultUI>();
+				DungeonUIDetailInfo detail = Object.FindObjectOfType<DungeonUIDetailInfo>();
+				Assert.Equal(new[] { "+" + detail.labelAccountExpValue.text, "+" + detail.labelHeroExpValue.text }, new[] { result.lbAccountExp.text, result.lbHeroExp.text });
 				Assert.Equal(2, Adventure.GetDungeonClearCount((int)eFieldType.NORMAL, 1));
 				Assert.Equal(stamina - 6, user.Stamina);
 				Assert.Equal(3, ns.Single<GameInfo>.Instance.ItemInven.GetItemAmount_ByItemIndex(26001));
@@ -85,8 +88,8 @@ namespace eNetData.Tests
 			}
 		}
 
-		// The day-of-week building shows today's stages (the first open, the next locked behind it) and opens one;
-		// the tower building opens the stage pager.
+		// The day-of-week building shows today's stages (the first open, the next locked behind it) and opens one,
+		// whose ticket clear finds the adventure deck and asks for a ticket; the tower building opens the stage pager.
 		[Fact]
 		public void TheDayOfWeekDialogShowsTodaysStagesAndOpensOneAndTheTowerOpens()
 		{
@@ -104,6 +107,9 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap DayOfWeekArea.OnClick_Dungeon Dungeon_101");
 				Assert.Equal("Dungeon_101", Object.FindObjectOfType<DungeonUIDetailInfo>().labelDungeonName.text);
 				Assert.Null(Object.FindObjectOfType<SelectDayOfWeekUI>());
+				PlayerCommands.Do("tap DungeonUIDetailInfo.OnClick_DungeonClearTicket");
+				Assert.Equal("Sys_Warnig_ImmediatelyClear", OnScreen.Message<MessageBox1>());
+				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 
 				PlayerCommands.Do("tap DungeonUIDetailInfo.OnClick_Close");
 				PlayerCommands.Do("tap Structure.OpenUI BD_ADV_TOWER");
