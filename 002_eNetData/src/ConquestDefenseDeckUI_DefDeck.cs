@@ -518,6 +518,7 @@ public class ConquestDefenseDeckUI_DefDeck : wUIElement
     /// </summary>
     public void OnClick_Save()
     {
+        HeroPosInfoUIHeroBase.DuplicationCheck_HeroPos(ns.Single<GameInfo>.Instance.Conquest.DefenseDeckSetting.WorkDeck);
         string err = null;
         if( AvailableSave(out err) )
         {

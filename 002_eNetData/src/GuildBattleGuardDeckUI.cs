@@ -130,6 +130,7 @@ public class GuildBattleGuardDeckUI : wUIPopup
 	{		
 		// hero slot clear.
 		_ArmyInfo.OrigDeck.Clear();
+		HeroPosInfoUIHeroBase.DuplicationCheck_HeroPos(_ArmyInfo.WorkDeck);
 		string err;
 		if (AvailableSaveArmy(out err))
 		{

@@ -186,8 +186,9 @@ namespace eNetData.Tests
 			}
 		}
 
-		// A hero picked from the defense deck's list is saved through the server; on the ban page the user's class
-		// (the lowest, from the score) opens one ban slot: a first hero is saved, a second refused.
+		// Two heroes picked from the defense deck's list are saved through the server, each on a place of its own; on
+		// the ban page the user's class (the lowest, from the score) opens one ban slot: a first hero is saved, a second
+		// refused.
 		[Fact]
 		public void TheDefenseDeckAndTheBanDeckAreSaved()
 		{
@@ -196,10 +197,11 @@ namespace eNetData.Tests
 				EnterConquest("ConquestDefense");
 				PlayerCommands.Do("tap ConquestSceneButtonUI.OnClick_DefenseDeck");
 				PlayerCommands.Do("tap ConquestDefenseDeckUI_DefDeck_InvenItem.OnClick_Me 1");
+				PlayerCommands.Do("tap ConquestDefenseDeckUI_DefDeck_InvenItem.OnClick_Me 2");
 				PlayerCommands.Do("tap ConquestDefenseDeckUI_DefDeck.OnClick_Save");
 				Assert.Equal("Conquest_DefenseDeck_SaveSuccess", OnScreen.Message<MessageBox1>());
-				int hero = Info.HeroInven.GetHeroAt(0).HeroID;
-				Assert.True(Info.HeroDeck.GetDeck(eHeroDeckType.ConquestDefense, 0).HasHero(hero));
+				InventoryDeck deck = Info.HeroDeck.GetDeck(eHeroDeckType.ConquestDefense, 0);
+				Assert.Equal(2, Enumerable.Range(0, deck.Count).Count(i => deck.GetSlot(i).HeroID != 0));
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 
 				PlayerCommands.Do("tap ConquestDefenseDeckUI.OnClick_BanDeckPage");

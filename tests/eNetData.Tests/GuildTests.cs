@@ -321,9 +321,6 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap GuildBattleMatchingUI.OnClick_HeroManagement");
 				for (int i = 1; i <= 4; i++)
 					PlayerCommands.Do("tap TroopOrganizationUIHeroInvenItem.OnClick " + i);
-				// The position map puts each hero on a place of its own.
-				PlayerCommands.Do("tap GuildBattleGuardDeckUI.OpenGuardHeroPosUI");
-				PlayerCommands.Do("tap HeroPosInfoUI.CloseUI");
 				PlayerCommands.Do("tap GuildBattleGuardDeckUI.OnClick_SaveArmy");
 				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
 				PlayerCommands.Do("tap GuildBattleFightUI.OnClick_EntBattle");
