@@ -95,6 +95,15 @@ public class HttpRequest_Dummy : HttpRequest
     /// <summary>The arena battles that this account has hosted.</summary>
     private int _arenaBattles = 0;
 
+    /// <summary>
+    /// The account's arena record by mode (eArenaMatchMode: ranked, fair), as the battles reported count it, and the mode
+    /// of the last match hosted.
+    /// </summary>
+    private int[] _arenaWins = new int[2];
+    private int[] _arenaLoses = new int[2];
+    private int[] _arenaSuccessiveWins = new int[2];
+    private int _arenaMode = 0;
+
     /// <summary>The user's fields and dungeons (clears, stars, plays today), and the dungeon entries by battle key.</summary>
     private eNetData.Common.SendDungeonInfo _dungeonData;
     private Dictionary<string, eNetData.Common.REQ_ENTER_DUNGEON> _dungeonEntries = new Dictionary<string, eNetData.Common.REQ_ENTER_DUNGEON>();
@@ -875,14 +884,14 @@ public class HttpRequest_Dummy : HttpRequest
                 {
                     eNetData.Common.ArenaData arenaData = new eNetData.Common.ArenaData();
                     arenaData.TitleCode = 1;
-                    arenaData.SuccessiveWin = 5;
+                    arenaData.SuccessiveWin = _arenaSuccessiveWins[(int)eArenaMatchMode.Normal];
                     arenaData.Rank = 1;
                     arenaData.Score = 100;
-                    arenaData.Win = 5;
-                    arenaData.Lose = 2;
+                    arenaData.Win = _arenaWins[(int)eArenaMatchMode.Normal];
+                    arenaData.Lose = _arenaLoses[(int)eArenaMatchMode.Normal];
                     arenaData.Rate = 0;
                     // Reads the current user from GameInfo, so that user must be set before this
-                    // type is requested. ARENA and ARENA_FAIR send identical data.
+                    // type is requested. ARENA and ARENA_FAIR send the record of their own mode.
                     arenaData.GameID = Single<GameInfo>.Instance.User.GameID;
                     arenaData.Name = Single<GameInfo>.Instance.User.UserName;
                     arenaData.Temp = "temp";
@@ -894,11 +903,11 @@ public class HttpRequest_Dummy : HttpRequest
                 {
                     eNetData.Common.ArenaData arenaData = new eNetData.Common.ArenaData();
                     arenaData.TitleCode = 1;
-                    arenaData.SuccessiveWin = 5;
+                    arenaData.SuccessiveWin = _arenaSuccessiveWins[(int)eArenaMatchMode.Fair];
                     arenaData.Rank = 1;
                     arenaData.Score = 100;
-                    arenaData.Win = 5;
-                    arenaData.Lose = 2;
+                    arenaData.Win = _arenaWins[(int)eArenaMatchMode.Fair];
+                    arenaData.Lose = _arenaLoses[(int)eArenaMatchMode.Fair];
                     arenaData.Rate = 0;
                     arenaData.GameID = Single<GameInfo>.Instance.User.GameID;
                     arenaData.Name = Single<GameInfo>.Instance.User.UserName;
@@ -1631,6 +1640,7 @@ public class HttpRequest_Dummy : HttpRequest
         eNetData.Common.RES_ARENA_MATCH dummy = new eNetData.Common.RES_ARENA_MATCH();
         dummy.ResCode = 100;
         dummy.BattleKey = string.Format("{0}-Arena{1}", req.KeyValue1, ++_arenaBattles);
+        _arenaMode = req.ModeType;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1645,10 +1655,21 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_ARENA_BATTLE_RESULT dummy = new eNetData.Common.RES_ARENA_BATTLE_RESULT();
-        // Each side as the host reports it; no score table is shipped, so the scores stay as they are.
+        // Each side as the host reports it; no score table is shipped, so the scores stay as they are. The account's
+        // own side counts in its record of the match's mode: State 1 is a win, 2 a loss.
         dummy.ResultList = new List<eNetData.Common.ArenaMemberResult>();
         foreach (eNetData.Common.ArenaBattleState state in req.StateList ?? new List<eNetData.Common.ArenaBattleState>())
         {
+            if (state.Name == Single<GameInfo>.Instance.User.UserName && state.State == 1)
+            {
+                _arenaWins[_arenaMode]++;
+                _arenaSuccessiveWins[_arenaMode]++;
+            }
+            else if (state.Name == Single<GameInfo>.Instance.User.UserName)
+            {
+                _arenaLoses[_arenaMode]++;
+                _arenaSuccessiveWins[_arenaMode] = 0;
+            }
             eNetData.Common.ArenaMemberResult member = new eNetData.Common.ArenaMemberResult();
             member.Name = state.Name;
             member.State = state.State;

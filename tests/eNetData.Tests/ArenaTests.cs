@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using eNetData.Common;
 using UnityEngine;
 using Xunit;
 
@@ -156,6 +158,42 @@ namespace eNetData.Tests
 				Assert.Equal("1234", GameGlobal.Inst.GetFriendlyMatchInfoTempPIN());
 				Assert.Equal(new[] { "TCP_ArenaBattle_ConnectError" }, OnScreen.Messages());
 				Assert.False(matching.IsVisible);
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
+		}
+
+		/// <summary>A match of the mode as its host asks the server for it, and the result the host reports.</summary>
+		static void Report(bool fair, bool won)
+		{
+			string me = GameInfo.Instance.User.UserName;
+			GameServer.Instance.Request.request_ArenaMatch(fair, new List<string> { me, "Rival" });
+			GameServer.Instance.Request.request_ArenaBattleResult(new REQ_ARENA_BATTLE_RESULT { StateList = new List<ArenaBattleState> {
+				new ArenaBattleState { Name = me, State = won ? 1 : 2 }, new ArenaBattleState { Name = "Rival", State = won ? 2 : 1 } } }, null);
+		}
+
+		// The server counts each result in the account's record of the match's mode, which the arena dialog shows: a win
+		// adds to the wins and the run of wins, a loss to the losses and ends the run; the other mode keeps its own.
+		[Fact]
+		public void EachReportedResultCountsInTheRecordOfItsMode()
+		{
+			try
+			{
+				GameStart.Fresh("ArenaRecord");
+				Report(false, true);
+				Report(false, true);
+				Report(false, false);
+				Report(true, true);
+
+				OpenArena("OnClick_OpenArenaRankUI");
+				MyAreneRankData ranked = GameInfo.Instance.Arena._myArenaRankInfo;
+				Assert.Equal(new[] { 2, 1, 0 }, new[] { ranked.Win, ranked.Lose, ranked.SuccessiveWin });
+				PlayerCommands.Do("tap ArenaUI.OnClick_Close");
+				OpenArena("OnClick_OpenArenaFairRankUI");
+				MyAreneRankData fair = GameInfo.Instance.Arena._myArenaFairRankInfo;
+				Assert.Equal(new[] { 1, 0, 1 }, new[] { fair.Win, fair.Lose, fair.SuccessiveWin });
 			}
 			finally
 			{

@@ -144,7 +144,8 @@ namespace eNetData.Tests
 		// The host's friendly match under its PIN; the rival joins: both are pushed the match, enter it, hear of each
 		// other and that play may start; the rival joins the host with its deck, the host starts the real-time battle
 		// and sends its own; the host's end of turn reaches the rival, the turns change in step; the rival gives up,
-		// the host wins, reports the result and sends it on; leaving it closes the match, which the rival hears.
+		// the host wins, reports the result and sends it on; leaving it closes the match, which the rival hears. The win
+		// is in the host's arena record.
 		[Fact]
 		public void TwoPlayersMeetInAFriendlyMatchAndPlayTheArenaBattleToItsResult()
 		{
@@ -194,6 +195,8 @@ namespace eNetData.Tests
 					Assert.Equal(GameScenes.Territory, PlayerHost.CurrentScene);
 					rival.Receive(eTcpProtocol.ArenaClose);
 					Assert.Null(p2p.MatchInfo);
+					GameServer.Instance.Request.request_GetGameData(eGetGameDataType.ARENA, null);
+					Assert.Equal(1, ns.Single<GameInfo>.Instance.Arena._myArenaRankInfo.Win);
 				}
 			});
 		}

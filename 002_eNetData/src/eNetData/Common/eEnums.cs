@@ -16,7 +16,7 @@ namespace eNetData.Common
 
     public enum eArenaBattleResult
     {
-        WIN,
+        WIN = 1,
         LOSS,
     }
 
