@@ -114,14 +114,23 @@ public static class PlayerCommands
 		return target;
 	}
 
-	/// <summary>Runs frames while network access or a scene change is pending, then a second more.</summary>
+	/// <summary>The client's network path and the request it has out (none on the offline server).</summary>
+	static readonly FieldInfo Transport = typeof(HttpProcessor).GetField("_request", Members);
+	static readonly FieldInfo RequestOut = typeof(HttpRequest_Real).GetField("_task", Members);
+
+	/// <summary>
+	/// Runs frames while network access, a request (a background one too) or a scene change is pending, then a second
+	/// more.
+	/// </summary>
 	public static void Settle()
 	{
 		for (int frame = 0, quiet = 0; quiet < 30 && frame < 30 * 120 && !PlayerHost.QuitRequested; frame++)
 		{
 			GameScenes.Step();
 			bool busy = Application.isLoadingLevel || ns.Single<SceneManager>.Instance.IsBusy
-				|| (UIManager.Instance != null && UIManager.Instance.NetworkAccess_IsOpened());
+				|| (UIManager.Instance != null && UIManager.Instance.NetworkAccess_IsOpened())
+				|| (GameServer.Instance != null && Transport.GetValue(GameServer.Instance.Request) is HttpRequest_Real real
+					&& RequestOut.GetValue(real) is HttpRequestData request && request.IsWaitResponse());
 			quiet = busy ? 0 : quiet + 1;
 		}
 	}

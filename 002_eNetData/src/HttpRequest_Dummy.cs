@@ -1713,9 +1713,11 @@ public class HttpRequest_Dummy : HttpRequest
         else
         {
             dummy.HostID = ArenaMatchSetting(req.KeyValue1, req.IsFriendlyMatch ? req.MatchInfo : req.MatchInfo + req.ModeType, !req.IsFriendlyMatch);
+            // No host waits under it: a refusal that the client's network path hands on to the matching as not found
+            // (a plain ERROR_FAIL would close the game there).
             if (dummy.HostID == null)
             {
-                return Pack(dummy, eResType.ERROR_FAIL, eSubResType.SUB_NONE);
+                return Pack(dummy, eResType.ERROR_CONTENT_DENY, eSubResType.SUB_NONE);
             }
         }
 

@@ -201,12 +201,12 @@ namespace eNetData.Tests
 			});
 		}
 
-		// The invited side's PIN under which no host waits is not found; a rival who drops after entering the match
-		// ends it on the host's side before any battle, back to Territory.
+		// Through the game server, the invited side's PIN under which no host waits is not found; a rival who drops
+		// after entering the match ends it on the host's side before any battle, back to Territory.
 		[Fact]
 		public void AnUnknownPinFindsNoMatchAndARivalWhoDropsEndsTheMatch()
 		{
-			WithLobby(lobby =>
+			NetworkTests.ThroughTheGameServer(server => WithLobby(lobby =>
 			{
 				ArenaTests.OpenArena("OnClick_OpenArenaRankUI");
 				PlayerCommands.Do("tap ArenaUI.OnClick_FriendlyMatchStart");
@@ -229,7 +229,7 @@ namespace eNetData.Tests
 				}
 				Assert.True(TcpTests.StepUntil(() => ns.Single<SceneManager>.Instance.CurrScene != territory && PlayerHost.CurrentScene == GameScenes.Territory
 					&& !TerritoryUIManager.Instance.arenaMatchingUI.IsVisible));
-			});
+			}));
 		}
 	}
 }
