@@ -68,6 +68,13 @@ public static partial class GamePrefabs
 			ui._scrollView._grid = Child<UIGrid>(ui._scrollView._scrollView.gameObject, "Grid");
 			ui._scrollView._scrollViewItemPrefab = Child<TradeHeroScrollViewItem>(Stored(ui.gameObject), "SoulStone");
 		});
+
+		// The package popup: a package's slot (its name, price and buy button) and its place in a group of one.
+		Part<ShopPackageUI>(ui =>
+		{
+			ui._packageUI = new[] { Fields<ShopPackageUI_Package>(ui.gameObject, "Package") };
+			ui._posInfo_1EA = Places(ui.gameObject, "PosInfo", 1);
+		});
 	}
 
 	/// <summary>

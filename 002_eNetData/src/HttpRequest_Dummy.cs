@@ -77,6 +77,10 @@ public class HttpRequest_Dummy : HttpRequest
     /// <summary>The names the player has invited, so that a second invite is refused.</summary>
     private List<string> _invitedNames = new List<string>();
 
+    /// <summary>The post box, until each post is claimed (null before its first use), and the last post ID given.</summary>
+    private List<eNetData.Common.PostData> _posts;
+    private long _lastPostID = 0;
+
     /// <summary>
     /// The lobby/chat TCP server's address as "host:port", set by a test; empty means no TCP server.
     /// </summary>
@@ -1155,8 +1159,8 @@ public class HttpRequest_Dummy : HttpRequest
 
         eNetData.Common.RES_ATTANDANCE_EVENT dummy = new eNetData.Common.RES_ATTANDANCE_EVENT();
         // A day is counted when a day has passed since the last one counted, once the account has
-        // finished the tutorial; the days run round the attendance rows. The event, asked for,
-        // lists each row's day and reward.
+        // finished the tutorial; the days run round the attendance rows, and the day's row reward
+        // goes to the post box. The event, asked for, lists each row's day and reward.
         long now = GameServer.Instance.CurrentServerTime();
         AttendanceEventInfo[] days = DbManager.Instance._data_Attendance._dataList;
         DummyAccount account = SessionAccount;
@@ -1165,6 +1169,7 @@ public class HttpRequest_Dummy : HttpRequest
         {
             _attendanceDay = (_attendanceDay % days.Length) + 1;
             _attendanceTs = now;
+            SendPost(days[_attendanceDay - 1].description, days[_attendanceDay - 1].reward_type, 0, days[_attendanceDay - 1].reward_value);
         }
         dummy.AttandanceDay = _attendanceDay;
         if (req.EventInfo == true)
@@ -1226,6 +1231,7 @@ public class HttpRequest_Dummy : HttpRequest
             reward.ItemCount = step.reward_value1;
             dummy.Reward = new List<eNetData.Common.GameItemData>();
             dummy.Reward.Add(reward);
+            SendPost(step.name, step.reward_type1, step.reward_index1, step.reward_value1);
         }
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -1239,7 +1245,8 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        // 100: the day's reward taken, the next one a day later; 1: already taken today.
+        // 100: the day's reward taken (the reward of the attendance day reached, to the post box),
+        // the next one a day later; 1: already taken today.
         eNetData.Common.RES_SPECIAL_ATTANDANCE dummy = new eNetData.Common.RES_SPECIAL_ATTANDANCE();
         long now = GameServer.Instance.CurrentServerTime();
         if (_specialAttendanceNextTs != 0 && now < _specialAttendanceNextTs)
@@ -1250,6 +1257,8 @@ public class HttpRequest_Dummy : HttpRequest
         {
             _specialAttendanceNextTs = now + 24L * 3600;
             dummy.ResCode = 100;
+            AttendanceEventInfo day = DbManager.Instance._data_Attendance._dataList[Math.Max(_attendanceDay, 1) - 1];
+            SendPost(day.description, day.reward_type, 0, day.reward_value);
         }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
@@ -1467,6 +1476,7 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
         dungeonData.RewardState.StepIndex = step.index;
+        SendPost(step.title_stringkey, step.rewarditem_index, step.rewarditem_index, step.rewarditem_count);
 
         UnityEngine.Object dummy = new UnityEngine.Object();
 
@@ -1818,6 +1828,7 @@ public class HttpRequest_Dummy : HttpRequest
         if (grade != null && grade.week_rewardtype > 0 && _arenaRewardsGiven.Add(req.ModeType))
         {
             dummy.ResCode = grade.arenarank_grade;
+            SendPost(grade.arenarank_name, grade.week_rewardtype, 0, grade.week_rewardvalue);
         }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
@@ -1928,6 +1939,7 @@ public class HttpRequest_Dummy : HttpRequest
         {
             _packageRewardSteps.Add(reward.index);
             dummy.ResCode = 100;
+            SendPost(package.mail_string_key, reward.reward_type1, reward.reward_index1, reward.reward_value1);
         }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
@@ -2414,6 +2426,10 @@ public class HttpRequest_Dummy : HttpRequest
         floor.StartTime = 0;
         floor.EndTime = 0;
         dummy.CashCount = floor.CashCount;
+
+        // A reward row drawn by its chance goes to the post box.
+        Explore_RewardInfo reward = PickByWeight(new List<Explore_RewardInfo>(DbManager.Instance._data_ExploreRewardTable._dataList), row => row.chance);
+        SendPost(info.name, reward.reward_type, reward.reward_index, reward.reward_value);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -3705,6 +3721,11 @@ public class HttpRequest_Dummy : HttpRequest
 
         _guildBattle.Rewarded = true;
 
+        // The reward row of the guild's rank goes to the post box.
+        int rank = GuildRankingList().FindIndex(x => x.GuildKey == MyGuildCopy().Key) + 1;
+        Guild_RewardInfo reward = Array.Find(DbManager.Instance._data_GuildReward._dataList, row => row.min <= rank && rank <= row.max);
+        SendPost(reward.reward_string, (int)reward.reward_type1, reward.reward_index1, reward.reward_value1);
+
         eNetData.Common.RES_GUILD_BATTLE_REWARD dummy = new eNetData.Common.RES_GUILD_BATTLE_REWARD();
         dummy.ResCode = 100;
 
@@ -4924,6 +4945,18 @@ public class HttpRequest_Dummy : HttpRequest
         {
             mission.IsReward = true;
             dummy.ResCode = eNetData.Common.eMissionResCode.E_MISSION_RES_SUCCESS;
+            // The row's reward goes to the post box: gold for a time mission, cash for an achievement, as their
+            // reward icons show; an event mission's row holds no reward.
+            MissionTimeInfo time = Array.Find(DbManager.Instance._data_MissionTime._dataList, info => info.index == req.MissionIndex);
+            MissionAchieveInfo achieve = Array.Find(DbManager.Instance._data_MissionAchieve._dataList, info => info.index == req.MissionIndex);
+            if (req.MissionType == (int)eMissionType.TIME)
+            {
+                SendPost(time.name, (int)eDetailItemType.Gold, 0, time.reward_value1);
+            }
+            else if (req.MissionType == (int)eMissionType.ACHIEVEMENT)
+            {
+                SendPost(achieve.name, (int)eDetailItemType.Cash, 0, achieve.reward_value1);
+            }
         }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
@@ -4939,28 +4972,30 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         eNetData.Common.RES_POSTLIST dummy = new eNetData.Common.RES_POSTLIST();
-        dummy.PostList = new List<eNetData.Common.PostData>();
+        dummy.PostList = new List<eNetData.Common.PostData>(PostBox());
+
+        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+    }
+
+    /// <summary>
+    /// The post box; a new one holds three currency posts and five item posts.
+    /// </summary>
+    private List<eNetData.Common.PostData> PostBox()
+    {
+        if (_posts != null)
+        {
+            return _posts;
+        }
+        _posts = new List<eNetData.Common.PostData>();
 
         // Post IDs run on across both loops: the three currency posts take 1..3, and the item
         // posts continue from 4.
-        int monthFreePostID = 1;
         int[] dummyCashDiamond = { 1, 2, 3 };
 
         for (int ii = 0; ii < dummyCashDiamond.Length; ++ii)
         {
-            eNetData.Common.PostData postData = new eNetData.Common.PostData();
-            postData.PostID = monthFreePostID;
-            postData.ExpireTs = 0;
-            postData.SendKey = string.Format("SendKey{0}", monthFreePostID);
-            postData.RecvKey = string.Format("RecvKey{0}", monthFreePostID);
-            postData.SendName = string.Format("UserName{0}", monthFreePostID);
-            postData.Message = string.Format("Message{0}", monthFreePostID);
             // ItemData is three '|'-separated fields; here it is 1|0|100, 2|0|200 and 3|0|300.
-            postData.ItemData = string.Format("{0}|{1}|{2}", dummyCashDiamond[ii], 0, 100 + (ii * 100));
-
-            dummy.PostList.Add(postData);
-
-            ++monthFreePostID;
+            SendPost(string.Format("UserName{0}", ii + 1), dummyCashDiamond[ii], 0, 100 + (ii * 100));
         }
 
         int[] dummyItemIndex =
@@ -4979,21 +5014,29 @@ public class HttpRequest_Dummy : HttpRequest
                 continue;
             }
 
-            eNetData.Common.PostData postData = new eNetData.Common.PostData();
-            postData.PostID = monthFreePostID;
-            postData.ExpireTs = 0;
-            postData.SendKey = string.Format("SendKey{0}", monthFreePostID);
-            postData.RecvKey = string.Format("RecvKey{0}", monthFreePostID);
-            postData.SendName = StringUtil.GetString(itemInfo.name);
-            postData.Message = string.Format("Message{0}", monthFreePostID);
-            postData.ItemData = string.Format("{0}|{1}|{2}", dummyItemIndex[ii], itemInfo.index, 90 + (ii * 1));
-
-            dummy.PostList.Add(postData);
-
-            ++monthFreePostID;
+            SendPost(StringUtil.GetString(itemInfo.name), dummyItemIndex[ii], itemInfo.index, 90 + (ii * 1));
         }
 
-        return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
+        return _posts;
+    }
+
+    /// <summary>
+    /// Adds a post from the sender to the box, holding count of the item of that kind: its ItemData is kind|item|count,
+    /// the item's index (0 for gold, cash or stamina, kinds 1 to 3) and the count.
+    /// </summary>
+    private void SendPost(string sendName, int kind, int item, int count)
+    {
+        List<eNetData.Common.PostData> box = PostBox();
+        eNetData.Common.PostData postData = new eNetData.Common.PostData();
+        postData.PostID = ++_lastPostID;
+        postData.ExpireTs = 0;
+        postData.SendKey = string.Format("SendKey{0}", postData.PostID);
+        postData.RecvKey = string.Format("RecvKey{0}", postData.PostID);
+        postData.SendName = sendName;
+        postData.Message = string.Format("Message{0}", postData.PostID);
+        postData.ItemData = string.Format("{0}|{1}|{2}", kind, item, count);
+
+        box.Add(postData);
     }
 
     private eNetData.Common.RES_BASE dummy_GetPostItem(eNetData.Common.REQ_DATA data)
@@ -5013,7 +5056,9 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        PostItem postItem = Single<GameInfo>.Instance.Post.GetPost(postId);
+        // The post as the box holds it, its ItemData read as the client reads it.
+        PostItem postItem = new PostItem();
+        postItem.Set(PostBox().Find(post => post.PostID == postId));
 
         if (postItem == null || postItem.IsEmpty())
         {
@@ -5027,8 +5072,9 @@ public class HttpRequest_Dummy : HttpRequest
         dummy.ChangeItem = new List<eNetData.Common.Item>();
         dummy.PointData = new List<eNetData.Common.GameItemData>();
 
-        // Only the claimed post is listed for removal.
+        // Only the claimed post is listed for removal, and it leaves the box.
         dummy.RemovePost.Add(postItem.PostID);
+        PostBox().RemoveAll(post => post.PostID == postId);
 
         for (int ii = 0; ii < itemList.Count; ++ii)
         {
@@ -5093,6 +5139,8 @@ public class HttpRequest_Dummy : HttpRequest
             account.Coupons.Add(req.CouponCode);
             SaveAccounts();
             dummy.ResCode = (int)eRESULTCODE.SUCCESS_COMPLETE_REGISTER_COUPON;
+            // The coupon's reward goes to the post box: 100 cash.
+            SendPost(req.CouponCode, (int)eDetailItemType.Cash, 0, 100);
         }
         dummy.LastCash = Single<GameInfo>.Instance.User.Cash;
 
@@ -5171,6 +5219,9 @@ public class HttpRequest_Dummy : HttpRequest
         _shopBuyCounts.TryGetValue(req.ShopCode, out buyCount);
         _shopBuyCounts[req.ShopCode] = buyCount + 1;
         dummy.ResCode = (int)eRESULTCODE.SUCCESS_SHOP_ITEM_BUY;
+        // The product goes to the post box as the item above, of what its shop tab sells.
+        eDetailItemType kind = (shopItem.Info.sort == eCashShopTab.TAB_STAMINA) ? eDetailItemType.Stamina : (shopItem.Info.sort == eCashShopTab.TAB_GOLD) ? eDetailItemType.Gold : eDetailItemType.Cash;
+        SendPost(shopItem.Info.name, (int)kind, item.ItemIDX, item.Count);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -5599,6 +5650,7 @@ public class HttpRequest_Dummy : HttpRequest
 
         item.TempValue = 0;
         dummy.ResCode = (int)eRESULTCODE.SUCCESS_SHOP_ITEM_BUY;
+        SendPost(((eNetData.Common.eContentsType)req.Type).ToString(), item.ItemType, StringUtil.ConvertToInt32(item.ItemCode), item.ItemCount);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
