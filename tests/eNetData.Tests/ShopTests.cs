@@ -41,6 +41,34 @@ namespace eNetData.Tests
 			}
 		}
 
+		// A game-cash product goes to the post box: the gold product bought, its post comes with the next list and its
+		// claim pays the product's gold.
+		[Fact]
+		public void ABoughtProductArrivesInThePostAndItsClaimPaysIt()
+		{
+			try
+			{
+				GameStart.Fresh("ShopPost");
+				int gold = Info.User.Gold;
+				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_CashShopBtn");
+				PlayerCommands.Do("tap CashShopUI.OnClick_GoldTAB");
+				PlayerCommands.Do("tap CellController.OnClick_Buy 2");
+				PlayerCommands.Do("tap CashShopUI.OnClick_Close");
+				PlayerCommands.Do("tap MenuBarHandler.OnClick_Post");
+				int posts = Info.Post.PostCount();
+				Assert.Equal("Shop_Name_4", Info.Post.GetPostAt(posts - 1).UserName);
+
+				PlayerCommands.Do("tap PostItemUI.OnClick_OpenPost " + posts);
+				PlayerCommands.Do("tap DetailPostUI.OnClick_GetPost");
+				Assert.Equal(gold + 1, Info.User.Gold);
+				Assert.Equal(posts - 1, Info.Post.PostCount());
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
+		}
+
 		// A real-money product goes to billing, which answers unpaid; a game-cash product dearer than the user's cash
 		// is refused by the server. Neither changes the cash or the counts.
 		[Fact]
@@ -63,6 +91,27 @@ namespace eNetData.Tests
 				Assert.Equal(cash, Info.User.Cash);
 				Assert.Equal(0, dear._itemData._buyItemCount);
 				Assert.Empty(Info.Billing.GetInappBuyList());
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
+		}
+
+		// The package button's popup lists the package row's real-money product; its purchase goes to billing, which
+		// answers unpaid.
+		[Fact]
+		public void ThePackagePopupListsItsProductWhosePurchaseStaysUnpaid()
+		{
+			try
+			{
+				GameStart.Fresh("ShopPackage");
+				PlayerCommands.Do("tap PackageButtonUI.OnClick_ShopPackage");
+				Assert.Equal("Shop_Name_1", Object.FindObjectOfType<ShopPackageUI>()._packageUI[0]._packageName.text);
+
+				PlayerCommands.Do("tap ShopPackageUI.OnClick_BuyPackage1");
+				Assert.Equal("ShopPackage_BuyFail", OnScreen.Message<MessageBox1>());
+				Assert.Equal(0, Info.ShopPackage.GetPackage(1).BuyCount);
 			}
 			finally
 			{

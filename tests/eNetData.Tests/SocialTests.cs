@@ -160,10 +160,12 @@ namespace eNetData.Tests
 			}
 		}
 
-		// The post: open the gold post and claim it (gold +100), claim an item post (the item comes into the inventory),
-		// then claim the rest at once (cash +200, the stamina post, the other items); the list ends empty.
+		// The post box: a new box's eight posts and the day's attendance reward. Open the gold post and claim it (gold
+		// +100), claim an item post (the item comes into the inventory), then claim the rest at once (cash +200, the
+		// attendance's 1,000 gold, the stamina post, the other items). The box is left empty: the server lists no post,
+		// and claiming all again gains nothing.
 		[Fact]
-		public void PostClaimsAGoldPostAnItemPostAndThenAllTheRest()
+		public void PostClaimsAGoldPostAnItemPostAndThenAllTheRestAndTheBoxIsEmpty()
 		{
 			try
 			{
@@ -171,13 +173,14 @@ namespace eNetData.Tests
 				long gold = Info.User.Gold, cash = Info.User.Cash;
 				int stones1 = Info.ItemInven.GetItemAmount_ByItemIndex(21001), stones5 = Info.ItemInven.GetItemAmount_ByItemIndex(21005);
 				PlayerCommands.Do("tap MenuBarHandler.OnClick_Post");
-				Assert.Equal(8, Info.Post.PostCount());
+				Assert.Equal(9, Info.Post.PostCount());
+				Assert.Equal("Attendance_Desc_1", Info.Post.GetPostAt(8).UserName);
 
 				PlayerCommands.Do("tap PostItemUI.OnClick_OpenPost 1");
 				Assert.Equal("Post_Sender(UserName1)", Object.FindObjectOfType<PostUI>()._postUI._sender.text);
 				PlayerCommands.Do("tap DetailPostUI.OnClick_GetPost");
 				Assert.Equal(gold + 100, Info.User.Gold);
-				Assert.Equal(7, Info.Post.PostCount());
+				Assert.Equal(8, Info.Post.PostCount());
 
 				PlayerCommands.Do("tap PostItemUI.OnClick_OpenPost 3");
 				PlayerCommands.Do("tap DetailPostUI.OnClick_GetPost");
@@ -187,8 +190,15 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap PostUI.OnClick_GetAllItems");
 				Assert.Equal(0, Info.Post.PostCount());
 				Assert.Equal(cash + 200, Info.User.Cash);
+				Assert.Equal(gold + 1100, Info.User.Gold);
 				Assert.Equal(stones5 + 94, Info.ItemInven.GetItemAmount_ByItemIndex(21005));
 				Assert.False(Object.FindObjectOfType<PostUI>().IsBusy());
+
+				eNetData.Common.RES_POSTLIST box = null;
+				GameServer.Instance.Request.request_PostList((data, state) => box = data as eNetData.Common.RES_POSTLIST);
+				Assert.Empty(box.PostList);
+				PlayerCommands.Do("tap PostUI.OnClick_GetAllItems");
+				Assert.Equal(gold + 1100, Info.User.Gold);
 			}
 			finally
 			{
@@ -211,7 +221,8 @@ namespace eNetData.Tests
 
 		// Missions: the daily list from the tables with the server's progress (the lord level finishes the level-5
 		// mission); its reward is claimed; an unfinished one asks to go to its place; the server refuses a second claim.
-		// The achievement of the same goal is claimed from its window.
+		// The achievement of the same goal is claimed from its window. Both rewards arrive in the post box: the
+		// mission row's 100 gold and the achievement row's 10 cash.
 		[Fact]
 		public void MissionsClaimAFinishedMissionAndAnAchievementAndRefuseAnUnfinishedOne()
 		{
@@ -242,6 +253,16 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap MACellController.OnClick_OK");
 				Assert.True(achievement.MissionTimeItem.IsGetReward);
 				Assert.Equal("Complete", achievement._receiveResultLabel.text);
+
+				int gold = Info.User.Gold, cash = Info.User.Cash;
+				PlayerCommands.Do("tap MenuBarHandler.OnClick_Post");
+				PlayerCommands.Do("tap PostItemUI.OnClick_OpenPost 10");
+				PlayerCommands.Do("tap DetailPostUI.OnClick_GetPost");
+				PlayerCommands.Do("tap PostItemUI.OnClick_OpenPost 10");
+				PlayerCommands.Do("tap DetailPostUI.OnClick_GetPost");
+				Assert.Equal(gold + 100, Info.User.Gold);
+				Assert.Equal(cash + 10, Info.User.Cash);
+				PlayerCommands.Do("tap PostUI.OnClick_Close");
 
 				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_EventBtn");
 				Assert.Equal(new[] { "0/10", "0/5" }, Object.FindObjectsOfType<MissionEventItemUI>().Select(row => row._progressLabel.text).OrderByDescending(t => t.Length));
