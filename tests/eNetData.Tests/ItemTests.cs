@@ -296,6 +296,7 @@ namespace eNetData.Tests
 				PlayerCommands.Do("tap Structure.OpenUI BD_ITEMSUMMON");
 				ItemSummonUI ui = Popup<ItemSummonUI>(eUI.ItemSummon);
 				int items = Info.ItemInven.ItemCount;
+				long amount = Info.ItemInven.ItemList.Sum(item => item.Amount);
 				int cash = Info.User.Cash;
 
 				PlayerCommands.Do("tap ItemSummonUI_Item.OnClick_ReqItem_Value10 1");
@@ -305,7 +306,7 @@ namespace eNetData.Tests
 
 				PlayerCommands.Do("tap ItemSummonUI_Item.OnClick_ReqItem_Free 1");
 				Assert.True(ui._result.IsVisible);
-				Assert.Equal(items + 1, Info.ItemInven.ItemCount);
+				Assert.Equal(amount + 1, Info.ItemInven.ItemList.Sum(item => item.Amount));
 				Assert.Equal(cash, Info.User.Cash);
 				Assert.Equal(1, Info.ItemSummon.GetUserFreeSummonInfo_BySummonIndex(1).SummonCount);
 				Assert.Equal("ItemSummon_FreeSummonComplete", ui.GetComponentInChildren<ItemSummonUI_Item>()._lbFreeSummon_Count.text);
