@@ -1057,8 +1057,8 @@ public class HttpRequest_Dummy : HttpRequest
                     // The requests to join the own guild that it holds, with the requesters.
                     eNetData.Common.GameDataArray<eNetData.Common.GuildRequest> requests = new eNetData.Common.GameDataArray<eNetData.Common.GuildRequest>();
                     eNetData.Common.GameDataArray<eNetData.Common.GuildUserInfo> users = new eNetData.Common.GameDataArray<eNetData.Common.GuildUserInfo>();
-                    requests.DataList = Single<GameInfo>.Instance.MyGuild.GuildRequestList;
-                    users.DataList = Single<GameInfo>.Instance.MyGuild.GuildRequestUserList;
+                    requests.DataList = MyGuild().GuildRequestList;
+                    users.DataList = MyGuild().GuildRequestUserList;
 
                     dummy.ResData1 = NSJson.Serialize(requests);
                     dummy.ResData2 = NSJson.Serialize(users);
@@ -2594,9 +2594,17 @@ public class HttpRequest_Dummy : HttpRequest
     private List<eNetData.Common.Guild> _otherGuilds = null;
 
     /// <summary>
-    /// Keys of the guilds the player makes, from "1" up, per instance.
+    /// The guilds that the accounts of the game server stand-in make, by key, shared as a game server's players share
+    /// them: each is the guild data of its maker's state, which the maker's answers keep (the guild, its members and
+    /// their profiles); the offline servers of the other accounts add to it the requests to join it and the members who
+    /// join or leave on their own. Null for the offline server alone, whose own guild is the one GameInfo.MyGuild holds.
     /// </summary>
-    private int _nextGuildKey = 1;
+    public static Dictionary<string, MyGuildData> GuildsSetting = null;
+
+    /// <summary>
+    /// Keys of the guilds the player makes, from "1" up, one series for every account that the process serves.
+    /// </summary>
+    private static int _nextGuildKey = 1;
 
     private List<eNetData.Common.Guild> OtherGuilds
     {
@@ -2684,7 +2692,73 @@ public class HttpRequest_Dummy : HttpRequest
     /// </summary>
     private eNetData.Common.Guild MyGuildCopy()
     {
-        return CopyOf(Single<GameInfo>.Instance.MyGuild.GuildInfo);
+        return CopyOf(MyGuild().GuildInfo);
+    }
+
+    /// <summary>
+    /// The guild data that holds the player's own guild: GameInfo's, or the shared guild that has the player among its
+    /// members. A shared guild that GameInfo still holds but no longer has the player is none.
+    /// </summary>
+    private MyGuildData MyGuild()
+    {
+        MyGuildData mine = Single<GameInfo>.Instance.MyGuild;
+
+        if (GuildsSetting == null)
+        {
+            return mine;
+        }
+
+        foreach (MyGuildData guild in GuildsSetting.Values)
+        {
+            if (guild.GetMember(Single<GameInfo>.Instance.User.GameID) != null)
+            {
+                return guild;
+            }
+        }
+
+        return (mine.GuildInfo != null && GuildsSetting.ContainsKey(mine.GuildInfo.Key) == true) ? new MyGuildData() : mine;
+    }
+
+    /// <summary>
+    /// The shared guild of the key; null for any other guild and for the offline server alone.
+    /// </summary>
+    private MyGuildData SharedGuild(string guildKey)
+    {
+        MyGuildData guild = null;
+
+        if (GuildsSetting != null && guildKey != null)
+        {
+            GuildsSetting.TryGetValue(guildKey, out guild);
+        }
+
+        return guild;
+    }
+
+    /// <summary>
+    /// Whether the player's request to join the guild stands: a shared guild holds it among its requests until it is
+    /// answered, any other guild in the player's own list.
+    /// </summary>
+    private bool RequestStands(string guildKey)
+    {
+        MyGuildData shared = SharedGuild(guildKey);
+
+        return (shared != null) ? shared.GetGuildRequest(Single<GameInfo>.Instance.User.GameID) != null : Single<GameInfo>.Instance.MyGuild.IsExistsMyRequest(guildKey);
+    }
+
+    /// <summary>
+    /// The player, who has joined a guild, withdrawn from the requests that the shared guilds hold.
+    /// </summary>
+    private void DropSharedRequests(string gameID)
+    {
+        if (GuildsSetting == null)
+        {
+            return;
+        }
+
+        foreach (MyGuildData guild in GuildsSetting.Values)
+        {
+            guild.RemoveGuildRequest(gameID);
+        }
     }
 
     /// <summary>
@@ -2692,7 +2766,7 @@ public class HttpRequest_Dummy : HttpRequest
     /// </summary>
     private eNetData.Common.GuildMember MyMemberCopy()
     {
-        eNetData.Common.GuildMember member = Single<GameInfo>.Instance.MyGuild.GetMember(Single<GameInfo>.Instance.User.GameID);
+        eNetData.Common.GuildMember member = MyGuild().GetMember(Single<GameInfo>.Instance.User.GameID);
 
         if (member == null || string.IsNullOrEmpty(member.GuildKey) == true)
         {
@@ -2711,12 +2785,23 @@ public class HttpRequest_Dummy : HttpRequest
     }
 
     /// <summary>
-    /// Every guild: the own guild first, as GameInfo holds it, then the others.
+    /// Every guild: the own guild first, as GameInfo holds it, then the others and the shared guilds.
     /// </summary>
     private List<eNetData.Common.Guild> AllGuilds()
     {
         eNetData.Common.Guild myGuild = MyGuildCopy();
         List<eNetData.Common.Guild> guilds = OtherGuilds.FindAll(x => myGuild == null || x.Key != myGuild.Key);
+
+        if (GuildsSetting != null)
+        {
+            foreach (MyGuildData shared in GuildsSetting.Values)
+            {
+                if (shared.GuildInfo != null && (myGuild == null || shared.GuildInfo.Key != myGuild.Key))
+                {
+                    guilds.Add(shared.GuildInfo);
+                }
+            }
+        }
 
         if (myGuild != null)
         {
@@ -2727,11 +2812,19 @@ public class HttpRequest_Dummy : HttpRequest
     }
 
     /// <summary>
-    /// The members of one of the other guilds with their profiles: its master first, then plain
-    /// members, at levels 10 and up.
+    /// The members of one of the other guilds with their profiles: a shared guild's as its guild
+    /// data holds them; else its master first, then plain members, at levels 10 and up.
     /// </summary>
     private List<eNetData.Common.GuildMember> OtherGuildMembers(eNetData.Common.Guild guild, List<eNetData.Common.GuildUserInfo> users)
     {
+        MyGuildData shared = SharedGuild(guild.Key);
+
+        if (shared != null)
+        {
+            users.AddRange(shared.MemberList.ConvertAll(x => shared.GetMemberUserData(x.GameID)).FindAll(x => x != null));
+            return CopyOf(shared.MemberList);
+        }
+
         List<eNetData.Common.GuildMember> members = new List<eNetData.Common.GuildMember>();
 
         for (int ii = 0; ii < guild.MemberNum; ++ii)
@@ -2880,17 +2973,17 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        // The own guild and its members as GameInfo holds them; the player's login of the day
+        // The own guild and its members as its guild data holds them; the player's login of the day
         // counts for the guild. Without a guild, the guilds that take members are recommended
         // when asked for, along with the player's own join requests.
-        MyGuildData myGuild = Single<GameInfo>.Instance.MyGuild;
+        MyGuildData myGuild = MyGuild();
 
         eNetData.Common.RES_GET_MY_GUILD_INFO dummy = new eNetData.Common.RES_GET_MY_GUILD_INFO();
         dummy.Guild = MyGuildCopy();
         dummy.MemberList = CopyOf(myGuild.MemberList);
         dummy.MemberUserList = new List<eNetData.Common.GuildUserInfo>();
         dummy.RecommandGuildList = new List<eNetData.Common.Guild>();
-        dummy.RequestList = CopyOf(myGuild.MyRequestList);
+        dummy.RequestList = CopyOf(Single<GameInfo>.Instance.MyGuild.MyRequestList.FindAll(x => RequestStands(x.GuildKey)));
         dummy.IsDelegatedMaster = false;
         dummy.RewardReceiveStatus = (int)eGuildRewardReceiveStatus.NONE;
 
@@ -2944,7 +3037,7 @@ public class HttpRequest_Dummy : HttpRequest
 
         if (me != null && me.GuildKey == guild.Key)
         {
-            dummy.MemberList = CopyOf(Single<GameInfo>.Instance.MyGuild.MemberList);
+            dummy.MemberList = CopyOf(MyGuild().MemberList);
             dummy.MemberUserList.Add(MyGuildUserInfo());
         }
         else
@@ -2989,7 +3082,7 @@ public class HttpRequest_Dummy : HttpRequest
         int needGold = DbManager.Instance._data_GuildCreate.GetValue(eGuildCreateReqType.REQ_GOLD);
         UserInfo user = Single<GameInfo>.Instance.User;
 
-        if (MyMemberCopy() != null || user.Level < needLevel || user.Gold < needGold || OtherGuilds.Exists(x => x.Name == req.Name) == true)
+        if (MyMemberCopy() != null || user.Level < needLevel || user.Gold < needGold || AllGuilds().Exists(x => x.Name == req.Name) == true)
         {
             return null;
         }
@@ -3004,6 +3097,11 @@ public class HttpRequest_Dummy : HttpRequest
         dummy.Guild.MemberNum = 1;
         dummy.Member = NewGuildMember(guildKey, user.GameID, eGuildGrade.MASTER);
         AddGuildPoint(dummy.Guild, dummy.Member, eGuildPointType.DAILY_LOGIN);
+
+        if (GuildsSetting != null)
+        {
+            GuildsSetting[guildKey] = Single<GameInfo>.Instance.MyGuild;
+        }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -3021,7 +3119,7 @@ public class HttpRequest_Dummy : HttpRequest
         // master grade gives the old master the grade the new one had.
         eNetData.Common.Guild guild = MyGuildCopy();
         eNetData.Common.GuildMember me = MyMemberCopy();
-        eNetData.Common.GuildMember target = CopyOf(Single<GameInfo>.Instance.MyGuild.GetMember(req.MemberGameID));
+        eNetData.Common.GuildMember target = CopyOf(MyGuild().GetMember(req.MemberGameID));
 
         if (guild == null || me == null || target == null || guild.Key != req.GuildKey || me.Grade != (int)eGuildGrade.MASTER || target.GameID == me.GameID
             || req.Grade < (int)eGuildGrade.NORMAL || req.Grade > (int)eGuildGrade.MASTER)
@@ -3056,11 +3154,13 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         // A player in a guild, or one who asked that guild already, is refused, as is a guild that
-        // takes nobody or is full. A guild that takes members at once takes the player in; one
-        // that takes them by request keeps the player's request.
-        eNetData.Common.Guild guild = OtherGuilds.Find(x => x.Key == req.GuildKey);
+        // takes nobody or is full. A guild that takes members at once takes the player in, who
+        // withdraws from the requests to the shared guilds; one that takes them by request keeps
+        // the player's request (a shared guild among its requests, for its managers).
+        eNetData.Common.Guild guild = FindGuild(req.GuildKey);
+        MyGuildData shared = SharedGuild(req.GuildKey);
 
-        if (guild == null || MyMemberCopy() != null || Single<GameInfo>.Instance.MyGuild.IsExistsMyRequest(req.GuildKey) == true
+        if (guild == null || MyMemberCopy() != null || RequestStands(req.GuildKey) == true
             || guild.JoinType == (int)eGuildJoinType.BLOCK || guild.MemberNum >= guild.MaxMemberNum)
         {
             return null;
@@ -3075,6 +3175,12 @@ public class HttpRequest_Dummy : HttpRequest
             dummy.Request.GuildName = guild.Name;
             dummy.Request.GameID = Single<GameInfo>.Instance.User.GameID;
 
+            if (shared != null)
+            {
+                shared.GuildRequestList.Add(dummy.Request);
+                shared.GuildRequestUserList.Add(MyGuildUserInfo());
+            }
+
             return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
         }
 
@@ -3083,6 +3189,13 @@ public class HttpRequest_Dummy : HttpRequest
         eNetData.Common.GuildMember me = NewGuildMember(guild.Key, Single<GameInfo>.Instance.User.GameID, eGuildGrade.NORMAL);
         dummy.MemberList.Add(me);
         dummy.MemberUserList.Add(MyGuildUserInfo());
+        DropSharedRequests(me.GameID);
+
+        if (shared != null)
+        {
+            shared.SetGuildMember(me);
+            shared.SetMemberUserData(MyGuildUserInfo());
+        }
 
         guild.MemberNum += 1;
         guild.IsFull = guild.MemberNum >= guild.MaxMemberNum;
@@ -3103,8 +3216,9 @@ public class HttpRequest_Dummy : HttpRequest
         }
 
         // A manager of the own guild answers a request the guild holds; an accepted requester
-        // joins as a plain member while the guild has room.
-        MyGuildData myGuild = Single<GameInfo>.Instance.MyGuild;
+        // joins as a plain member while the guild has room, withdrawn from the requests to the
+        // shared guilds.
+        MyGuildData myGuild = MyGuild();
         eNetData.Common.Guild guild = MyGuildCopy();
         eNetData.Common.GuildMember me = MyMemberCopy();
 
@@ -3123,6 +3237,7 @@ public class HttpRequest_Dummy : HttpRequest
             dummy.MemberUserData = CopyOf(myGuild.GetGuildRequester(req.UserGameID));
             guild.MemberNum += 1;
             guild.IsFull = guild.MemberNum >= guild.MaxMemberNum;
+            DropSharedRequests(req.UserGameID);
         }
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
@@ -3140,7 +3255,7 @@ public class HttpRequest_Dummy : HttpRequest
         // A manager fires a member of a lower grade of the own guild.
         eNetData.Common.Guild guild = MyGuildCopy();
         eNetData.Common.GuildMember me = MyMemberCopy();
-        eNetData.Common.GuildMember target = Single<GameInfo>.Instance.MyGuild.GetMember(req.MemberGameID);
+        eNetData.Common.GuildMember target = MyGuild().GetMember(req.MemberGameID);
 
         if (guild == null || me == null || target == null || guild.Key != req.GuildKey || me.Grade < (int)eGuildGrade.SUB_MASTER || target.Grade >= me.Grade)
         {
@@ -3160,10 +3275,15 @@ public class HttpRequest_Dummy : HttpRequest
     {
         eNetData.Common.REQ_CANCEL_JOIN_GUILD_REQUEST req = Unpack<eNetData.Common.REQ_CANCEL_JOIN_GUILD_REQUEST>(data);
 
-        // Only a request the player has made can be withdrawn.
+        // Only a request the player has made can be withdrawn; a shared guild no longer holds it.
         if (req == null || Single<GameInfo>.Instance.MyGuild.IsExistsMyRequest(req.GuildKey) == false)
         {
             return null;
+        }
+
+        if (SharedGuild(req.GuildKey) != null)
+        {
+            SharedGuild(req.GuildKey).RemoveGuildRequest(Single<GameInfo>.Instance.User.GameID);
         }
 
         UnityEngine.Object dummy = new UnityEngine.Object();
@@ -3221,6 +3341,11 @@ public class HttpRequest_Dummy : HttpRequest
         eNetData.Common.RES_REMOVE_GUILD dummy = new eNetData.Common.RES_REMOVE_GUILD();
         dummy.Member = NewGuildMember(string.Empty, me.GameID, eGuildGrade.NORMAL);
 
+        if (GuildsSetting != null)
+        {
+            GuildsSetting.Remove(guild.Key);
+        }
+
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
 
@@ -3233,7 +3358,8 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        // A member other than the master leaves the own guild, which has one member less.
+        // A member other than the master leaves the own guild, which has one member less (a
+        // shared guild loses the member too).
         eNetData.Common.GuildMember me = MyMemberCopy();
 
         if (me == null || me.Grade == (int)eGuildGrade.MASTER)
@@ -3241,7 +3367,13 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        eNetData.Common.Guild guild = OtherGuilds.Find(x => x.Key == me.GuildKey);
+        MyGuildData shared = SharedGuild(me.GuildKey);
+        eNetData.Common.Guild guild = (shared != null) ? shared.GuildInfo : OtherGuilds.Find(x => x.Key == me.GuildKey);
+
+        if (shared != null)
+        {
+            shared.RemoveGuildMember(me.GameID);
+        }
 
         if (guild != null)
         {

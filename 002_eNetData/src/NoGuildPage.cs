@@ -101,8 +101,9 @@ public class NoGuildPage : wUIElement
     }
 
     /// <summary>
-    /// Fetches guild data first when marked stale and fills lists only on success; otherwise uses
-    /// the cached data right away.
+    /// Fetches guild data first when marked stale and, only on success, refreshes with it (which
+    /// fills the lists, or moves to the guild page when the data holds the player's guild);
+    /// otherwise uses the cached data right away.
     /// </summary>
     private void CheckData()
     {
@@ -112,7 +113,7 @@ public class NoGuildPage : wUIElement
             {
                 if (state == eResType.ERROR_SUCCESS)
                 {
-                    SetData();
+                    RefreshUI();
                 }
             });
             return;

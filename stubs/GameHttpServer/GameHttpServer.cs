@@ -49,8 +49,8 @@ namespace GameHttpServer
 		/// port 0 takes any free port; Port tells which. newAccount, when given, makes each signed-in account (the id
 		/// that its requests carry first, which its GameID is too) an offline server and a game state of its own, which
 		/// newAccount loads, kept in a data folder of its own; each answer applies to the account's state as the client's
-		/// handler does (the server as its own program). Without it the client in the same process keeps the state that
-		/// the offline server reads.
+		/// handler does (the server as its own program), and the process's own state and folder are back after it.
+		/// Without it the client in the same process keeps the state that the offline server reads.
 		/// </summary>
 		public Server(int port, Action<GameInfo> newAccount = null)
 		{
@@ -102,6 +102,8 @@ namespace GameHttpServer
 			string name = context.Request.Url.AbsolutePath.Trim('/');
 			RES_BASE res = null;
 			eHttpRequestUrl url;
+			object game = GameState.GetValue(null);
+			string dataPath = PlayerHost.PersistentDataPath;
 			try
 			{
 				REQ_DATA req = JsonConvert.DeserializeObject<REQ_DATA>(new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd());
@@ -119,6 +121,8 @@ namespace GameHttpServer
 			{
 				Console.WriteLine(string.Format("GameHttpServer: {0} failed: {1}", name, e));
 			}
+			GameState.SetValue(null, game);
+			PlayerHost.PersistentDataPath = dataPath;
 			if (res == null)
 			{
 				res = new RES_BASE { ResType = eResType.ERROR_INTERNAL };
@@ -220,7 +224,7 @@ namespace GameHttpServer
 	/// The stand-in as its own program: `GameHttpServer [port] [lobby port]` (default 8801, and any free port). With no
 	/// client beside it, it loads the tables itself (from Data beside the program) and keeps each account's game state,
 	/// then serves until it is stopped. The lobby server runs beside it: the offline server hands its address out at
-	/// login and tells it the players who ask for an arena match.
+	/// login and tells it the players who ask for an arena match. The accounts share the guilds that they make.
 	/// </summary>
 	public static class Program
 	{
@@ -251,6 +255,7 @@ namespace GameHttpServer
 			{
 				HttpRequest_Dummy.TcpServerSetting = "127.0.0.1:" + lobby.Port;
 				HttpRequest_Dummy.ArenaMatchSetting = lobby.Match;
+				HttpRequest_Dummy.GuildsSetting = new Dictionary<string, MyGuildData>();
 				Console.WriteLine("GameHttpServer: listening on " + server.Url + ", lobby server on " + HttpRequest_Dummy.TcpServerSetting);
 				Thread.Sleep(Timeout.Infinite);
 			}

@@ -1,7 +1,11 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using eNetData.Common;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace eNetData.Tests
 {
@@ -32,6 +36,118 @@ namespace eNetData.Tests
 			PlayerCommands.Do("tap TroopOrganizationUIHeroInvenItem.OnClick 2");
 			PlayerCommands.Do("tap GuildBattleGuardDeckUI.OnClick_SaveArmy");
 			PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
+		}
+
+		/// <summary>
+		/// The player's game through the game server, and beside it Bob, a second account of a game server that keeps
+		/// his state (Bob's side posted by the test, as two games cannot run in one process); the two share the guilds.
+		/// </summary>
+		static void WithBob(Action<GameHttpServer.Server> test)
+		{
+			HttpRequest_Dummy.GuildsSetting = new Dictionary<string, MyGuildData>();
+			using (GameHttpServer.Server server = new GameHttpServer.Server(0))
+			{
+				ClientData.GameServerUrlSetting = server.Url;
+				GameScenes.UseDummyServer = false;
+				try
+				{
+					GameStart.Fresh("GuildShared");
+					using (GameHttpServer.Server bob = new GameHttpServer.Server(0, game => { game.User.GameID = "bob"; game.User.UserName = "Bob"; }))
+						test(bob);
+				}
+				finally
+				{
+					HttpRequest_Dummy.GuildsSetting = null;
+					ClientData.GameServerUrlSetting = string.Empty;
+					GameScenes.UseDummyServer = true;
+					GameStart.Reset();
+				}
+			}
+		}
+
+		/// <summary>Bob's request, posted as his client packs it; the answer unpacked, null for a refusal.</summary>
+		static T Bob<T>(GameHttpServer.Server bob, eHttpRequestUrl url, REQ_BASE req) where T : class
+		{
+			req.KeyValue1 = "bob";
+			using (HttpClient http = new HttpClient())
+			{
+				StringContent body = new StringContent(NSJson.Serialize(new REQ_DATA { Data = HttpData.Pack(req) }));
+				RES_BASE res = NSJson.Deserialize<RES_BASE>(http.PostAsync(bob.Url + "/" + url, body).Result.Content.ReadAsStringAsync().Result);
+				return (res.ResType == eResType.ERROR_SUCCESS) ? HttpData.Unpack<T>(res.ResData) : null;
+			}
+		}
+
+		static RES_JOIN_GUILD BobAsks(GameHttpServer.Server bob, string guildKey)
+		{
+			return Bob<RES_JOIN_GUILD>(bob, eHttpRequestUrl.WcJoinGuild, new REQ_JOIN_GUILD { GuildKey = guildKey });
+		}
+
+		static RES_GET_MY_GUILD_INFO BobsGuild(GameHttpServer.Server bob)
+		{
+			return Bob<RES_GET_MY_GUILD_INFO>(bob, eHttpRequestUrl.WcGetMyGuildInfo, new REQ_GET_MY_GUILD_INFO());
+		}
+
+		// Through the game server Bob finds the guild the player makes and asks to join; the player's request list
+		// shows him and the player accepts him: both see the two members. Bob, a plain member, may change no grade;
+		// the master raises his grade and then dismisses him, each reaching Bob's guild at his next request. The guild
+		// is the server's: a new start of the player's game shows it.
+		[Fact]
+		public void TheAccountsShareAGuildFromTheJoinRequestToTheDismissal()
+		{
+			WithBob(bob =>
+			{
+				MakeGuild();
+				Guild found = Bob<RES_SEARCH_GUILD>(bob, eHttpRequestUrl.WcSearchGuild, new REQ_SEARCH_GUILD { Name = "NewGuild" }).Guild;
+				Assert.NotNull(BobAsks(bob, found.Key).Request);
+				PlayerCommands.Do("tap UIButton.OnClick _requestListButton");
+				Assert.Contains("Bob", Object.FindObjectOfType<GuildMemberCell>()._label.text);
+				PlayerCommands.Do("tap GuildMemberCell.OnClick_Accept");
+
+				Assert.Equal(new[] { Game.User.GameID, "bob" }, Game.MyGuild.MemberList.Select(m => m.GameID));
+				Assert.Empty(Game.MyGuild.GuildRequestList);
+				Assert.Equal(new[] { Game.User.GameID, "bob" }, BobsGuild(bob).MemberList.Select(m => m.GameID));
+				Assert.Null(Bob<RES_CHANGE_MEMBER_GRADE>(bob, eHttpRequestUrl.WcChangeGuildMemberGrade,
+					new REQ_CHANGE_MEMBER_GRADE { GuildKey = found.Key, MemberGameID = Game.User.GameID, Grade = (int)eGuildGrade.NORMAL }));
+
+				PlayerCommands.Do("tap UIButton.OnClick _memberListButton");
+				PlayerCommands.Do("tap GuildMemberCell.OnClick_Grade 2");
+				PlayerCommands.Do("tap UIToggle.OnClick _subMasterToggle");
+				PlayerCommands.Do("tap GuildChangeGradeUI.OnClick_Ok");
+				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
+				Assert.Equal((int)eGuildGrade.SUB_MASTER, BobsGuild(bob).MemberList.Single(m => m.GameID == "bob").Grade);
+				PlayerCommands.Do("tap GuildMemberCell.OnClick_Fire 2");
+				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
+				Assert.Null(Game.MyGuild.GetMember("bob"));
+				Assert.Null(BobsGuild(bob).Guild);
+
+				// A new start of the player's game finds the guild on opening the building.
+				GameStart.Restart();
+				PlayerCommands.Do("tap Structure.OpenUI BD_GUILD");
+				Assert.Equal("NewGuild", Object.FindObjectOfType<MyGuildPage>()._nameLabel.text);
+			});
+		}
+
+		// A request stands once: asking again is refused until the player refuses it; Bob's new request then goes
+		// when he joins a guild that takes members at once.
+		[Fact]
+		public void ARequestStandsOnceAndAnInstantJoinWithdrawsIt()
+		{
+			WithBob(bob =>
+			{
+				MakeGuild();
+				string key = Game.MyGuild.GuildInfo.Key;
+				Assert.NotNull(BobAsks(bob, key));
+				Assert.Null(BobAsks(bob, key));
+				PlayerCommands.Do("tap UIButton.OnClick _requestListButton");
+				PlayerCommands.Do("tap GuildMemberCell.OnClick_Refuse");
+				Assert.Empty(Game.MyGuild.GuildRequestList);
+				Assert.Null(Game.MyGuild.GetMember("bob"));
+
+				Assert.NotNull(BobAsks(bob, key));
+				Assert.Equal("bob", Game.MyGuild.GuildRequestList.Single().GameID);
+				Assert.Equal("OtherGuild1", BobAsks(bob, "10").Guild.Name);
+				Assert.Empty(Game.MyGuild.GuildRequestList);
+			});
 		}
 
 		// Without a guild the page recommends the guilds that take members; a search shows the guild found.
