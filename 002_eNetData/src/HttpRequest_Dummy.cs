@@ -1666,19 +1666,16 @@ public class HttpRequest_Dummy : HttpRequest
 
         eNetData.Common.RES_ARENA_BATTLE_RESULT dummy = new eNetData.Common.RES_ARENA_BATTLE_RESULT();
         // Each side as the host reports it; no score table is shipped, so the scores stay as they are. The account's
-        // own side counts in its record of the match's mode: State 1 is a win, 2 a loss.
+        // own side counts in its record of the match's mode: a win adds to the run of wins, a loss ends it.
         dummy.ResultList = new List<eNetData.Common.ArenaMemberResult>();
         foreach (eNetData.Common.ArenaBattleState state in req.StateList ?? new List<eNetData.Common.ArenaBattleState>())
         {
-            if (state.Name == Single<GameInfo>.Instance.User.UserName && state.State == 1)
+            if (state.Name == Single<GameInfo>.Instance.User.UserName)
             {
-                _arenaWins[_arenaMode]++;
-                _arenaSuccessiveWins[_arenaMode]++;
-            }
-            else if (state.Name == Single<GameInfo>.Instance.User.UserName)
-            {
-                _arenaLoses[_arenaMode]++;
-                _arenaSuccessiveWins[_arenaMode] = 0;
+                bool won = state.State == (int)eArenaBattleResult.WIN;
+                _arenaWins[_arenaMode] += won ? 1 : 0;
+                _arenaLoses[_arenaMode] += won ? 0 : 1;
+                _arenaSuccessiveWins[_arenaMode] = won ? _arenaSuccessiveWins[_arenaMode] + 1 : 0;
             }
             eNetData.Common.ArenaMemberResult member = new eNetData.Common.ArenaMemberResult();
             member.Name = state.Name;
@@ -3320,9 +3317,11 @@ public class HttpRequest_Dummy : HttpRequest
             return null;
         }
 
-        if (SharedGuild(req.GuildKey) != null)
+        MyGuildData shared = SharedGuild(req.GuildKey);
+
+        if (shared != null)
         {
-            SharedGuild(req.GuildKey).RemoveGuildRequest(Single<GameInfo>.Instance.User.GameID);
+            shared.RemoveGuildRequest(Single<GameInfo>.Instance.User.GameID);
         }
 
         UnityEngine.Object dummy = new UnityEngine.Object();
@@ -5109,14 +5108,14 @@ public class HttpRequest_Dummy : HttpRequest
             dummy.ResCode = eNetData.Common.eMissionResCode.E_MISSION_RES_SUCCESS;
             // The row's reward goes to the post box: gold for a time mission, cash for an achievement, as their
             // reward icons show; an event mission's row holds no reward.
-            MissionTimeInfo time = Array.Find(DbManager.Instance._data_MissionTime._dataList, info => info.index == req.MissionIndex);
-            MissionAchieveInfo achieve = Array.Find(DbManager.Instance._data_MissionAchieve._dataList, info => info.index == req.MissionIndex);
             if (req.MissionType == (int)eMissionType.TIME)
             {
+                MissionTimeInfo time = Array.Find(DbManager.Instance._data_MissionTime._dataList, info => info.index == req.MissionIndex);
                 SendPost(time.name, (int)eDetailItemType.Gold, 0, time.reward_value1);
             }
             else if (req.MissionType == (int)eMissionType.ACHIEVEMENT)
             {
+                MissionAchieveInfo achieve = Array.Find(DbManager.Instance._data_MissionAchieve._dataList, info => info.index == req.MissionIndex);
                 SendPost(achieve.name, (int)eDetailItemType.Cash, 0, achieve.reward_value1);
             }
         }
@@ -5381,9 +5380,9 @@ public class HttpRequest_Dummy : HttpRequest
         _shopBuyCounts.TryGetValue(req.ShopCode, out buyCount);
         _shopBuyCounts[req.ShopCode] = buyCount + 1;
         dummy.ResCode = (int)eRESULTCODE.SUCCESS_SHOP_ITEM_BUY;
-        // The product goes to the post box as the item above, of what its shop tab sells.
+        // The product goes to the post box, as many as the item above holds of what its shop tab sells.
         eDetailItemType kind = (shopItem.Info.sort == eCashShopTab.TAB_STAMINA) ? eDetailItemType.Stamina : (shopItem.Info.sort == eCashShopTab.TAB_GOLD) ? eDetailItemType.Gold : eDetailItemType.Cash;
-        SendPost(shopItem.Info.name, (int)kind, item.ItemIDX, item.Count);
+        SendPost(shopItem.Info.name, (int)kind, 0, item.Count);
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
