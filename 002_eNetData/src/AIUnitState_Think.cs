@@ -276,10 +276,12 @@ public class AIUnitState_Think : UnitState
         // 충돌은 타겟 체크가 아예 없다. 
         if (_isSkill && skillInfo.TargetFaction == SkillTargetType.ENEMY_COLLISION_HIT)
         {
-            actionDecided = true;
             // Takes the first living enemy only as a nominal target, since collision skills skip
-            // target checks. This throws if that list is empty.
-            targetBO = GameManager.Instance.GetEnemyUnits(_unit, true)[0];
+            // target checks. With no living enemy the action is not decided.
+            List<Unit> aliveEnemyList = GameManager.Instance.GetEnemyUnits(_unit, true);
+            actionDecided = aliveEnemyList != null && aliveEnemyList.Count > 0;
+            if (actionDecided)
+                targetBO = aliveEnemyList[0];
         }
         else if (_isSkill && skillInfo.IsDrop_BuffObject())
         {
@@ -477,8 +479,11 @@ public class AIUnitState_Think : UnitState
 
 
         NSDebug.Assert(targetTile._shortcutTargetEff != null, string.Empty);
-        _thinkState_processed_properly = aiController.MoveTo(targetTile._shortcutTargetEff._shorcutAttackMoveDest.gridPosition);
-        NSDebug.Log(string.Format("_thinkState_processed_properly: {0}", _thinkState_processed_properly), LogCat.AI_THINK_TEST);
+        if (targetTile._shortcutTargetEff != null && targetTile._shortcutTargetEff._shorcutAttackMoveDest != null)
+        {
+            _thinkState_processed_properly = aiController.MoveTo(targetTile._shortcutTargetEff._shorcutAttackMoveDest.gridPosition);
+            NSDebug.Log(string.Format("_thinkState_processed_properly: {0}", _thinkState_processed_properly), LogCat.AI_THINK_TEST);
+        }
 
 
         yield return null;
