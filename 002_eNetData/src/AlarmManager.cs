@@ -276,6 +276,10 @@ public class AlarmManager : GameInfoEntity
 		long invenCount = 0;
 		long needCount = 0;
 
+		int nextGrade = DbManager.Instance._data_Hero_Grade.GetNextGrade(slot.SlotHeroInfo.grade_index, slot.Grade);
+		if (0 < slot.SlotHeroInfo.grade_index)
+			needCount = DbManager.Instance._data_Hero_Grade.GetRequiredSoulStone(slot.SlotHeroInfo.grade_index, nextGrade);
+
 		if (0 < slot.SlotHeroInfo.hero_piece_item)
 			ns.Single<GameInfo>.Instance.ItemInven.GetAmount_ByItemIndex(slot.SlotHeroInfo.hero_piece_item, out invenCount);
 
