@@ -204,11 +204,14 @@ public class ArenaMatchingTest : MonoBehaviour
             P2PNetworkManager_TCP p2PNetworkManager_TCP = this._p2pNetworkMgrBase as P2PNetworkManager_TCP;
             // A match ID means a host was registered on the server, so it is cancelled there
             // before the connection ends.
-            if (!string.IsNullOrEmpty(p2PNetworkManager_TCP.MatchID))
+            if (p2PNetworkManager_TCP != null && !string.IsNullOrEmpty(p2PNetworkManager_TCP.MatchID))
             {
                 GameServer.Instance.Request.request_ArenaCancelHost(false, p2PNetworkManager_TCP.MatchID, null);
             }
-            p2PNetworkManager_TCP.EndNetwork();
+            if (p2PNetworkManager_TCP != null)
+            {
+                p2PNetworkManager_TCP.EndNetwork();
+            }
         }
     }
 }
