@@ -504,7 +504,7 @@ public class ArenaMatchingUI : wUIDialog
         }
 
         if (_tempPIN != null)
-            _tempPIN.value = "PIN 번호를 입력해 주세요.";
+            _tempPIN.value = string.Empty;
 
         Close();
     }
