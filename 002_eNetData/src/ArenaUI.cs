@@ -160,7 +160,8 @@ public class ArenaUI : wUIDialog
 
                 System.DateTime begin;
                 System.DateTime end;
-                if (targetTime.GetBeginTimeData(out begin) &&
+                if (targetTime != null &&
+                    targetTime.GetBeginTimeData(out begin) &&
                     targetTime.GetEndTimeData(out end))
                 {
                     _entranceTime.text = begin.ToString("tt h:mm") + " ~ " + end.ToString("tt h:mm");
