@@ -71,6 +71,8 @@ public class AttendanceUI_Item : MonoBehaviour
 
 		//indicate vip-exclusive item
 		gameObject.SetActive(true);
+		if(ItemData.ItemList == null || ItemData.ItemList.Count == 0)
+			return;
 		if(ItemData.ItemList[0] != null)
 		{
 			// Exclusive VIP Level.
