@@ -97,12 +97,12 @@ public class BattleMapLoader : TiledMapLoader
     {
         // The lambda writes through ref into the lists passed in, so each "user" or "enemy" object
         // appends to its side's flat list and grid. Tile bounds are inclusive at both ends: a
-        // 64-wide object at x=0 on 32-pixel tiles covers columns 0, 1 and 2.
+        // 64-wide object at x=0 on 32-pixel tiles covers columns 0 and 1.
         InsertSpawnPos insertPosToList = (ref List<Vector2_Int> list, ref List<List<Vector2_Int>> map, TiledObject obj) => {
             int left = obj.x / _mainMapTmj.tilewidth;
-            int right = (obj.x + obj.width) / _mainMapTmj.tilewidth;
+            int right = (obj.x + obj.width - 1) / _mainMapTmj.tilewidth;
             int top = obj.y / _mainMapTmj.tileheight;
-            int bottom = (obj.y + obj.height) / _mainMapTmj.tileheight;
+            int bottom = (obj.y + obj.height - 1) / _mainMapTmj.tileheight;
             for (int i = left; i <= right; ++i) {
                 for (int k = top; k <= bottom; ++k) {
                     list.Add(new Vector2_Int(i, k));
@@ -110,24 +110,24 @@ public class BattleMapLoader : TiledMapLoader
             }
 
             // The first loop adds tiles column by column with the rows inner, so reading the flat
-            // list in the same order rebuilds each column. This only works while this object is
-            // the first one written to the list, because listIt starts at 0.
-            int listIt = 0;
+            // list in the same order rebuilds each column. listIt starts at this object's first
+            // tile in the list.
             int w = right - left + 1;
             int h = bottom - top + 1;
-            // Columns are appended after any columns already in the map, while map[i] indexes from
-            // 0. A second spawn object for the same side would therefore fill the first object's
-            // columns.
+            int listIt = list.Count - w * h;
+            int mapIt = map.Count;
+            // Columns are appended after any columns already in the map, and are indexed from
+            // where this object's columns begin.
             for (int i = 0; i < w; ++i) {
                 map.Add(new List<Vector2_Int>());
                 for (int k = 0; k < h; ++k) {
-                    map[i].Add(list[listIt]);
+                    map[mapIt + i].Add(list[listIt]);
                     ++listIt;
                 }
             }
 
             // Every tile added by the first loop must be consumed here, w*h in total.
-            NSDebug.Assert(w * h == listIt, string.Empty);
+            NSDebug.Assert(list.Count == listIt, string.Empty);
         };
 
         // init
@@ -165,8 +165,8 @@ public class BattleMapLoader : TiledMapLoader
     }
 
     /// <summary>
-    /// After the base load, the land type tables are replaced by those of this map info. The border
-    /// map loaded later therefore overwrites the main map's tables.
+    /// After the base load, the land type tables are replaced by those of this map info when it is
+    /// the main map. The border map loaded later leaves the main map's tables in place.
     /// </summary>
     protected override TiledMap LoadMap(TiledMapInfo tiledMapInfo, int mapLayout)
     {
@@ -174,7 +174,10 @@ public class BattleMapLoader : TiledMapLoader
 
         TiledMap loadedMap = base.LoadMap(tiledMapInfo, mapLayout);
 
-        LoadLandTypeTable(tiledMapInfo);        
+        if (loadedMap != null && loadedMap._tmj == _mainMapTmj)
+        {
+            LoadLandTypeTable(tiledMapInfo);
+        }
 
         return loadedMap;
     }
