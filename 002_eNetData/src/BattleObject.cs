@@ -263,7 +263,7 @@ public class BattleObject : MonoBehaviour {
 				// a local offset.
 				effObj.transform.parent = transform;
 				effObj.transform.localPosition = new Vector3(prefab.transform.position.x, prefab.transform.position.y, prefab.transform.position.z);
-				effObj.transform.localRotation = Quaternion.Euler(new Vector3(prefab.transform.rotation.x, prefab.transform.rotation.y, prefab.transform.rotation.z));
+				effObj.transform.localRotation = prefab.transform.rotation;
 			}
 			else if(use_relative_pos_from_prefab) {
 				// The prefab's own position is treated as an offset from this object. For example,
@@ -288,18 +288,21 @@ public class BattleObject : MonoBehaviour {
 			else if(effPs != null)
 				effectDuration = effPs.duration;
 
-			yield return new WaitForSeconds(effectDuration);
-			
-			// The effect is added only after the wait, so it is not in _fxList while it plays.
-			if(fxArg != null && fxArg._addToFxList)
+			// The effect is added before the wait, so it is in _fxList while it plays.
+			if(fxArg != null && fxArg._addToFxList && effPs != null)
 				_fxList.Add(effPs);
+
+			yield return new WaitForSeconds(effectDuration);
 			
 			// Looping effects are left alive after the wait. Only non-loop effects are destroyed
 			// here, including when fxArg is null.
 			bool isLoop = (fxArg != null && fxArg._loop) ? true : false;
 			
-			if(!isLoop)
+			if(!isLoop) {
 				GameObject.Destroy (effObj);
+				if(effPs != null)
+					_fxList.Remove(effPs);
+			}
 		}		
 	}
 	
@@ -337,7 +340,7 @@ public class BattleObject : MonoBehaviour {
 			{
 					effObj.transform.parent = transform;
 					effObj.transform.localPosition = new Vector3(prefab.transform.position.x, prefab.transform.position.y, prefab.transform.position.z);
-					effObj.transform.localRotation = Quaternion.Euler(new Vector3(prefab.transform.rotation.x, prefab.transform.rotation.y, prefab.transform.rotation.z));
+					effObj.transform.localRotation = prefab.transform.rotation;
 					attached = true;
 			}
 			else if(attachMode == 2)
@@ -353,7 +356,7 @@ public class BattleObject : MonoBehaviour {
 					{
 						effObj.transform.parent = unitModel._effectBoneTransform;
 						effObj.transform.localPosition = new Vector3(prefab.transform.position.x, prefab.transform.position.y, prefab.transform.position.z);
-						effObj.transform.localRotation = Quaternion.Euler(new Vector3(prefab.transform.rotation.x, prefab.transform.rotation.y, prefab.transform.rotation.z));
+						effObj.transform.localRotation = prefab.transform.rotation;
 						attached = true;
 					}
 				}
@@ -368,7 +371,7 @@ public class BattleObject : MonoBehaviour {
 					{
 						effObj.transform.parent = unitModel._effectBoneL_Transform;
 						effObj.transform.localPosition = new Vector3(prefab.transform.position.x, prefab.transform.position.y, prefab.transform.position.z);
-						effObj.transform.localRotation = Quaternion.Euler(new Vector3(prefab.transform.rotation.x, prefab.transform.rotation.y, prefab.transform.rotation.z));
+						effObj.transform.localRotation = prefab.transform.rotation;
 						attached = true;
 					}
 				}

@@ -68,7 +68,7 @@ public class UnitModel : AnimEventListener
 						// The prefab's world position is reused as the local offset under the wing
 						// bone.
 						effect.transform.localPosition = new Vector3(prefab.transform.position.x, prefab.transform.position.y, prefab.transform.position.z);
-						effect.transform.localRotation = Quaternion.Euler(new Vector3(prefab.transform.rotation.x, prefab.transform.rotation.y, prefab.transform.rotation.z));
+						effect.transform.localRotation = prefab.transform.rotation;
 				   }
 				}
 			}
