@@ -198,7 +198,8 @@ public class BattleObjectInfoUI : BattleUI_Element
 		UILabel coopdamageLb = coopdamageLbobj.GetComponent<UILabel>();
 
 
-		damageLbObj = Object.Instantiate(_damageLb.gameObject) as GameObject;
+		GameObject hitDamageLbObj = Object.Instantiate(_damageLb.gameObject) as GameObject;
+		damageLbObj = hitDamageLbObj;
 		damageLbObj.transform.parent = _damageLb.transform.parent;
 		damageLbObj.transform.localPosition = _damageLb.transform.localPosition;
 		damageLbObj.transform.localScale = _damageLb.transform.localScale;
@@ -330,15 +331,15 @@ public class BattleObjectInfoUI : BattleUI_Element
 			yield return null;
 		}
 
-		// Entries are removed by reference. damageLbObj is a field, so a later hit can overwrite
-		// it before this line runs.
-		_damageLbObjList.Remove(damageLbObj);
+		// Entries are removed by reference. The local clone is used because the damageLbObj field
+		// can be overwritten by a later hit before this line runs.
+		_damageLbObjList.Remove(hitDamageLbObj);
 		_coopdamageLbObjList.Remove(coopdamageLbobj);
 
 		NSDebug.Log(string.Format("{0} START DAMAGELB end", targetObjName), LogCat.BATTLE_UI_TEST);
-		if (damageLbObj != null)
+		if (hitDamageLbObj != null)
 		{
-			Object.Destroy(damageLbObj);
+			Object.Destroy(hitDamageLbObj);
 		}
 
 		if (coopdamageLbobj != null)
