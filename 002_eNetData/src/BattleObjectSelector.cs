@@ -612,8 +612,8 @@ public class BattleObjectSelector: BaseTileSelector
 
         if (conUnit.IsAlly(selectedBO.GetIsEnemy()) == false)
         {
-            // Casts selectedBO to Unit, so a non-unit enemy object here would give null.
-            Tile center = GameManager.Instance.map[(int)(selectedBO as Unit).gridPosition.x][(int)(selectedBO as Unit).gridPosition.y];
+            // Uses the object's own grid position, which units and map objects both have.
+            Tile center = GameManager.Instance.map[(int)selectedBO.gridPosition.x][(int)selectedBO.gridPosition.y];
 
             ControlUI ctrl_ui = (ControlUI)BattleUI.Instance.GetUI(BattleUI_ID.CONTROL_UI);
             int S = ctrl_ui.GetSelectedSkillSlotIndex();
@@ -649,7 +649,7 @@ public class BattleObjectSelector: BaseTileSelector
             else
             {
                 int[][] attackArray = conUnit._controller.GetDamageRadiusArray(-1);
-                Vector3 direction = (selectedBO as Unit).cachedTransform.position - conUnit.cachedTransform.position;
+                Vector3 direction = selectedBO.cachedTransform.position - conUnit.cachedTransform.position;
                 Vector3 direction2D = direction.normalized;
                 
                 conUnit.cachedTransform.rotation =  Quaternion.LookRotation(direction2D);
