@@ -44,6 +44,7 @@ public class BattleResultInfo
 			_isWin = info._isWin;
 			_score = info._score;
 			_giveUp = info._giveUp;
+			_isUserLevelup = info._isUserLevelup;
 
 			if (info._adventureResult != null)
 			{
