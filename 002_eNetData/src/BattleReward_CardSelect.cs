@@ -344,6 +344,10 @@ public class BattleReward_CardSelect : MonoBehaviour
                     }
                 }
             }
+            else
+            {
+                EndSelectCard();
+            }
         }
         else if (scBattleScene._battleSceneInfo._battleMode == BattleMode.COLOSSEUM_BATTLE)
         {
@@ -380,15 +384,21 @@ public class BattleReward_CardSelect : MonoBehaviour
                     }
                 }
             }
+            else
+            {
+                EndSelectCard();
+            }
         }
         else if (scBattleScene._battleSceneInfo._battleMode == BattleMode.REALTIME_PVP)
         {
             
             // Picks this player's rewards by matching the user name against each PvP result entry.
+            bool matched = false;
             foreach (eNetData.Common.ArenaMemberResult result in _panel._resultInfo._pvpResult.ResultList)
             {
                 if (ns.Single<GameInfo>.Instance.User.UserName.Equals(result.Name))
                 {
+                    matched = true;
                     itemList = result.RewardData;
                     if (SetItemList(itemList))
                     {
@@ -403,6 +413,10 @@ public class BattleReward_CardSelect : MonoBehaviour
                         }
                     }
                 }
+            }
+            if (!matched)
+            {
+                EndSelectCard();
             }
         }
     }
