@@ -54,7 +54,7 @@ public class BattleSceneEnvironment : MonoBehaviour
         }
 
         // This is reached with _envObj still null when the map names no environment prefab.
-        SetShaderRecursive(_envObj.transform);
+        if (_envObj != null) SetShaderRecursive(_envObj.transform);
         SetBackgroundColor(mapInfo._backgroundColor);
         SetLight(mapInfo._lightIntensity, mapInfo._lightColor, mapInfo._shadowColor);
         SetAmbientColor(mapInfo);
