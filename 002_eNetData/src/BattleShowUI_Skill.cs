@@ -59,7 +59,7 @@ public class BattleShowUI_Skill : BattleShowUI_Element
             else
             {
                 _skillNameLb_enemy.text = skillName;
-                _skillNameBgSp.width = _skillNameLb_enemy.width + -160;
+                _skillNameBgSp.width = _skillNameLb_enemy.width + 160;
             }
                 
             Vector3 pos = _leftBgSp.cachedTransform.localPosition;
