@@ -144,7 +144,7 @@ public class BattleSimulationUI : BattleUI_Element
 		skill_damage = skillInfo.Tooltip_Value2 + (skillInfo.Tooltip_Value2_Level * slotLV);
 
 		// These scripts run synchronously through callbacks that set _buff_damage_pcnt and
-		// _buff_defence_pcnt. With no self script, _buff_damage_pcnt keeps its previous value.
+		// _buff_defence_pcnt. With no self script, _buff_damage_pcnt resets to 100.
 		ReturnBuffForSkillSimul(conUnit,selectedSkillSlotIndex);
 		ReturnBuffADDForSkillSimul(conUnit, selectedSkillSlotIndex);
 
@@ -165,6 +165,11 @@ public class BattleSimulationUI : BattleUI_Element
 		if(!string.IsNullOrEmpty(actionScript_TargetSelf))
 		{
 			SkillScriptManager.Inst.RunScript(actionScript_TargetSelf, ScriptCb);
+		}
+		else
+		{
+			// With no self script, the damage percentage resets to 100, meaning no change.
+			_buff_damage_pcnt = 100;
 		}
 	}
 	private void ReturnBuffADDForSkillSimul(Unit conUnit, int selectedSkillSlotIndex)
