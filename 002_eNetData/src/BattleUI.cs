@@ -538,7 +538,7 @@ public class BattleUI : MonoBehaviour
 			{
 				GameObject			go = sender as GameObject;
 				BattleUI_Element	uiElement = go.GetComponent<BattleUI_Element>();
-				if(uiElement._uiId != BattleUI_ID.MENU_BUTTON_UI)
+				if(uiElement == null || uiElement._uiId != BattleUI_ID.MENU_BUTTON_UI)
 				{
 					return;    
 				}
@@ -855,7 +855,7 @@ public class BattleUI : MonoBehaviour
 		_dialogueUIObj.transform.parent 		= _centerAnchor;
 		
 		float 		targetPositionY 			= _dialogueUI_Pefab.transform.localPosition.y;
-		Vector3		targetPosition  			= new Vector3(0, 0, targetPositionY);
+		Vector3		targetPosition  			= new Vector3(0, targetPositionY, 0);
 		_dialogueUIObj.transform.localPosition  = targetPosition;
 		_dialogueUIObj.transform.localScale 	= Vector3.one;		
 	
@@ -959,9 +959,9 @@ public class BattleUI : MonoBehaviour
 		
 		GameManager.Instance._battleMainCam.backgroundColor = Color.black;	
 		
-		// With Nothing, the camera keeps whatever the buffer already holds instead of drawing the
+		// With SolidColor, the camera clears to the black background colour instead of drawing the
 		// sky. StopBlackScreen sets Skybox back.
-		GameManager.Instance._battleMainCam.clearFlags = CameraClearFlags.Nothing;
+		GameManager.Instance._battleMainCam.clearFlags = CameraClearFlags.SolidColor;
 	}
 	public void StopBlackScreen()
 	{
