@@ -127,9 +127,9 @@ public class BuffIconPanel : BattleUI_Element {
 		skillIconUI.Init(_battleUI, new BuffIconUIArgs(this));
 		skillIconUI.SetSkillInfo(skillInfo);
 
-        // With the detail panel closed, only the first 11 icons are tracked in _buffIconList.
-        // Further clones are still created and shown but are not destroyed by ClearIcons.
-        if(iconCount < 11 && _heroDetailInfoPanel.gameObject.activeSelf == false) {
+        // Every icon is tracked in _buffIconList, whether or not the detail panel is open.
+        // This lets ClearIcons destroy every clone that was created.
+        if(_heroDetailInfoPanel.gameObject.activeSelf == false) {
             _buffIconList.Add(new BuffIconInfo(skillId, skillInfo, skillIconUI));
         }else if (_heroDetailInfoPanel.gameObject.activeSelf == true) {
             _buffIconList.Add(new BuffIconInfo(skillId, skillInfo, skillIconUI));
