@@ -208,9 +208,8 @@ public class CCellController : MonoBehaviour {
         // Rightward recycling mirrors the left case and walks the row back one slot.
         if(x> _rightMargin)
         {
-            // The guard checks either count, so the row's own count is decremented only after this
-            // shared test.
-            if(CScrollController._OddscrollCount > 0 || CScrollController._EvenscrollCount> 0)
+            // The guard checks this row's own count, which is decremented only after this test.
+            if((IsOdd ? CScrollController._OddscrollCount : CScrollController._EvenscrollCount) > 0)
             {                
                 int index = 0;
                 float pos = 0;
