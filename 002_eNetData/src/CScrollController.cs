@@ -172,8 +172,8 @@ public class CScrollController : MonoBehaviour {
 
     public void ResetScrollPosition()
     {
-        // Uses world y as a local y value.
-        _TableController.transform.localPosition = new Vector3(0, _TableController.transform.position.y,0);
+        // Keeps the current local y and moves x back to 0.
+        _TableController.transform.localPosition = new Vector3(0, _TableController.transform.localPosition.y,0);
     }
 
     //all destroy
