@@ -96,7 +96,7 @@ public class ConquestBanDeck
 
 	public bool IsEmpty()
 	{
-		return GetHeroCount() > 0;
+		return GetHeroCount() == 0;
 	}
 
 	public bool HasEmptySlot()
