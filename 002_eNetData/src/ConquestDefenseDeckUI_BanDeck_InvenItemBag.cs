@@ -76,6 +76,13 @@ public class ConquestDefenseDeckUI_BanDeck_InvenItemBag : wUIElement
 			return;
 		}
 
+		// A row first built as the partly filled last row gains cells once it is recycled to a fuller row.
+		int maxPerLine = Mathf.Max(1, scrollItem.listPopulator.maxPerLine);
+		for (int i = _bagItems.Count; i < maxPerLine && scrollItem.HasRealIndex(i); ++i)
+		{
+			MakeSlotHeroItem(i);
+		}
+
 		int id = 0;
 		foreach (Transform tf in _bagItems)
 		{

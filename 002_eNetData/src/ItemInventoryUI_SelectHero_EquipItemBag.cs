@@ -61,6 +61,10 @@ public class ItemInventoryUI_SelectHero_EquipItemBag : wUIElement
 	{
 		if (scrollItem == null) return;
 
+		// A row first built as the partly filled last row gains slots once it shows a fuller row.
+		for (int i = _bagItems.Count; i < Mathf.Max(1, scrollItem.listPopulator.maxPerLine) && scrollItem.HasRealIndex(i); ++i)
+			MakeSlotHeroItem(i);
+
 		int iIndex = 0;
 		// Slot order in _bagItems matches column order, so the running count equals each slot's
 		// column; with a missing column the later slots would be handed the wrong column's index.
