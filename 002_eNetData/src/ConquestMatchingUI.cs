@@ -200,8 +200,7 @@ public class ConquestMatchingUI : wUIPopup
                     }
                 }
 
-                // comp may be null here, and later loops that call Clear() on every entry assume
-                // it is not.
+                // comp may be null here, so later loops that call Clear() skip null entries.
                 _myHeroSlots.Add(comp);
             }
         }
@@ -385,7 +384,8 @@ public class ConquestMatchingUI : wUIPopup
         {
             // Every target slot is cleared before redrawing, so leftovers from the other view (ban
             // or deck) never remain.
-            _targetHeroSlots[i].Clear();
+            if (_targetHeroSlots[i] != null)
+                _targetHeroSlots[i].Clear();
         }
 
         if (_targetHeroButton != null)
@@ -460,7 +460,8 @@ public class ConquestMatchingUI : wUIPopup
         // 먼저 청소
         for (int i = 0; i < _myHeroSlots.Count; ++i)
         {
-            _myHeroSlots[i].Clear();
+            if (_myHeroSlots[i] != null)
+                _myHeroSlots[i].Clear();
         }
 
         InventoryDeck deck = ns.Single<GameInfo>.Instance.HeroDeck.GetDeck(eHeroDeckType.ConquestAttack, 0);

@@ -281,7 +281,8 @@ public class GuildBattleMatchingUI : wUIPopup
         // previous target.
         for (int i = 0; i < _targetHeroSlots.Count; i++)
 		{
-			_targetHeroSlots[i].Clear();
+			if (_targetHeroSlots[i] != null)
+				_targetHeroSlots[i].Clear();
 		}
         if (_targetHeroButton != null)
         {
@@ -372,7 +373,8 @@ public class GuildBattleMatchingUI : wUIPopup
 		// My Hero Slot
 		for (int i = 0; i < _myHeroSlots.Count; i++)
 		{
-			_myHeroSlots[i].Clear();
+			if (_myHeroSlots[i] != null)
+				_myHeroSlots[i].Clear();
 		}
 
 		myDeck = ns.Single<GameInfo>.Instance.HeroDeck.GetDeck(eHeroDeckType.GuildBattleAttack, 0);
