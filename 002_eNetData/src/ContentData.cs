@@ -119,8 +119,8 @@ public class ContentData : GameInfoEntity
                 for (int j = 0; j < shopData[i].SellingList.Count; ++j )
                 {
                     _conquestSellingList.Add(shopData[i].SellingList[j]);
-                    // SearchItem never returns null, because it starts from a new empty row, so
-                    // the fallback below is not reached through this call.
+                    // SearchItem returns null when no table row matches, and the fallback below
+                    // then builds the row from the slot.
                     SHOP_ContentsInfo info = SearchItem(shopData[i].SellingList[j]);
                     if (info == null)
                         info = SetSHOP_ContentsInfo(shopData[i], j);
@@ -202,12 +202,12 @@ public class ContentData : GameInfoEntity
     }
 
     /// <summary>
-    /// Matches on item code and count together; the last matching row wins, and an empty new row
-    /// comes back when nothing matches.
+    /// Matches on item code and count together; the last matching row wins, and null comes back
+    /// when nothing matches.
     /// </summary>
     public SHOP_ContentsInfo SearchItem(eNetData.Common.GameItemData data)
     {
-        SHOP_ContentsInfo info = new SHOP_ContentsInfo();
+        SHOP_ContentsInfo info = null;
 
         SHOP_ContentsInfo[] shickData = DbManager.Instance._data_SHOP_Contents._dataList;
         for (int i = 0; i < shickData.Length; ++i )
