@@ -253,6 +253,7 @@ public class ExploreScrollItem : CommonScrollItem
 
 		long lastExploreTime = data.EndTime - currentTime;
 		setLastExploreTime(lastExploreTime);
+		setDoneButtonStatus(data.CashCount, lastExploreTime);
 	}
     
 	//==================================================================================================
