@@ -59,8 +59,8 @@ public class FxManager : MonoBehaviour
                 // ParticleSystem unless keepAlive is set.
                 yield return new WaitForSeconds(effPs.duration);
                 UnityEngine.Object.Destroy(effObj);
-                // Clears the channel even if another effect has taken it in the meantime.
-                _fxObjDict[channel] = null;
+                // Clears the channel only if no other effect has taken it in the meantime.
+                if (_fxObjDict[channel] == effObj) _fxObjDict[channel] = null;
             }
         }
 
@@ -112,7 +112,7 @@ public class FxManager : MonoBehaviour
             {
                 yield return new WaitForSeconds(effPs.duration);
                 UnityEngine.Object.Destroy(effObj);
-                _fxObjDict_UI[channel] = null;
+                if (_fxObjDict_UI[channel] == effObj) _fxObjDict_UI[channel] = null;
             }
         }
 
