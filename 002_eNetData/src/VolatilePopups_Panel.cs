@@ -467,6 +467,7 @@ public class LoseHelpUI : BattlePopUpPanel
     {
         int level = ns.Single<GameInfo>.Instance.User.Level;
         LoseHelpInfo helpInfo = DbManager.Instance._data_LoseHelp.GetRandomInfo(level);
+        if (helpInfo == null) return;
 
         // Page numbers start at 1, so page 1 is array entry 0; a number outside the array throws.
         PageList[helpInfo.Page_Number - 1].SetActive(true);
