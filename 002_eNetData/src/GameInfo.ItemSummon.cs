@@ -248,9 +248,9 @@ public class cItemSummonData : GameInfoEntity
 						  System.DateTime.Now.Day,
 						  hour));
 		
-		// The parsed DateTime and the 1970 base are both unspecified-kind values, so no time-zone
-		// offset goes into this seconds count.
-		System.TimeSpan ospan = basetime - _UNIX_BASE_TIME;
+		// The parsed DateTime is local time, so it is converted to UTC before counting seconds
+		// from the 1970 base.
+		System.TimeSpan ospan = basetime.ToUniversalTime() - _UNIX_BASE_TIME;
 		long basetimesec = (long)ospan.TotalSeconds;
 		
 		// Once today's reset hour has passed, move to the same hour tomorrow (1440 * 60 = 86400
