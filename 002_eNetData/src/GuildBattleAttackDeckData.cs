@@ -25,7 +25,7 @@ public class GuildBattleAttackDeckData
 
 	public void SetAttackDeck(InventoryDeck attackdeck)
 	{
-		_AttackDeck = attackdeck;
+		_origDeck = attackdeck;
 	}
 
 	/// <summary>
