@@ -370,10 +370,10 @@ public class GuildBattlePage : wUIElement
         bool wait = false;
         bool UIOpen = true;
 
-        // Yielding one frame does not stop the request while busy; execution continues afterwards.
+        // While busy no new request is sent; the coroutine ends at once.
         if(_busy)
         {
-            yield return null;
+            yield break;
         }
 
         wait = true;
