@@ -44,11 +44,11 @@ public class HeroDialogueUI : MonoBehaviour
 
         foreach (string re in regexList)
         {
-            // Regex.Match finds only the first match, so each pattern replaces at most one
-            // distinct placeholder; Replace then swaps every copy of that exact text.
+            // Each match of the pattern is visited in turn; Replace then swaps every copy of
+            // that exact text.
             Match m = Regex.Match(digText, re);
 
-            if (m.Success)
+            while (m.Success)
             {
                 string targetName = string.Empty;
 
@@ -86,6 +86,7 @@ public class HeroDialogueUI : MonoBehaviour
                 // When the unit slot is null the placeholder is removed and replaced by an empty
                 // string.
                 digText = digText.Replace(m.Value, targetName);
+                m = m.NextMatch();
             }
         }
 
