@@ -129,7 +129,7 @@ public class HeroInventoryUI : wUIDialog
 
 
 
-                RebuildItems();
+                RebuildItems(false);
                 Tutorial.SetNetworkProcess(TutorialAction.eEventTouchType.HeroInventoryUI_1SlotSummonTouch);
             }
             // Cleared on both success and failure so a failed request does not lock the screen.
