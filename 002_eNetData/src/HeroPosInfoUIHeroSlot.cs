@@ -19,10 +19,11 @@ public abstract class HeroPosInfoUIHeroSlot : MonoBehaviour
 	protected static HeroPosInfoUIHero _draggedHero;
 	protected static HeroPosInfoUIHero _draggedDropHero;
 	/// <summary>
-	/// This field holds both the tooltip text and the label's original text, which Update falls
+	/// This field holds the label's original text, which Update falls
 	/// back to.
 	/// </summary>
 	private string _text = string.Empty;
+	private string _tooltipText = string.Empty;
 
 	protected abstract HeroPosInfoUIHero observedHero { get; }
 	public abstract void Replace_DuplicatePosData(HeroPosInfoUIHero hero);
@@ -49,7 +50,7 @@ public abstract class HeroPosInfoUIHeroSlot : MonoBehaviour
 				{
 					text += "\n[FF9900]." + baseHero.description;
 				}
-				_text = text;
+				_tooltipText = text;
 			}
 		}
 	}
@@ -146,9 +147,9 @@ public abstract class HeroPosInfoUIHeroSlot : MonoBehaviour
 	{
 		if (_draggedHero != null && _draggedHero.baseHero != null)
 		{
-			// OnTooltip fills _text before it goes to the cursor as the tooltip.
+			// OnTooltip fills _tooltipText before it goes to the cursor as the tooltip.
 			OnTooltip(true);
-			HeroPosInfoUIHeroCursor.Set(_draggedHero.baseHero.iconAtlas, _draggedHero.baseHero.iconName, _text);
+			HeroPosInfoUIHeroCursor.Set(_draggedHero.baseHero.iconAtlas, _draggedHero.baseHero.iconName, _tooltipText);
 			HeroPosInfoUIHeroCursor.SetDraggedHero(_draggedHero);
 		}
 		else
