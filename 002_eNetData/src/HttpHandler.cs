@@ -603,8 +603,7 @@ public class HttpHandler
                 return true;
 
             // Either part may be missing and is passed on as null. The reset timestamp is stored
-            // only when the play-time data exists. This case breaks out of the switch and returns
-            // false even after applying the data.
+            // only when the play-time data exists. This case returns true after applying the data.
             case eGetGameDataType.PLAYTIME_EVENT:
                 {
                     GameDataArray<GameEventPlayTime> arry = null;
@@ -627,7 +626,7 @@ public class HttpHandler
                         _loginTimeData.PlayTimeEventResetTime = playTimeData.ResetTs;
                     }
                 }
-                break;
+                return true;
 
             // ResData2 is deserialized whenever ResData1 is non-empty; its own emptiness is not
             // checked. This case returns true whether or not anything was applied.
