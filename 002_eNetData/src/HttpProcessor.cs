@@ -2622,7 +2622,7 @@ public class HttpProcessor
 			SlotNum = slotNum,
 		};
 
-		Request<eNetData.Common.REQ_CANCEL_SOCKET_GATHERING>(
+		Request<eNetData.Common.RES_CANCEL_SOCKET_GATHERING>(
 			eNetData.Common.eHttpRequestUrl.WcCancelSocketGathering,
 			req,
 			notify

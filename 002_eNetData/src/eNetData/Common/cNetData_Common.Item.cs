@@ -23,6 +23,10 @@ namespace eNetData.Common
 		public int SlotNum;
 	}
 
+	public class RES_CANCEL_SOCKET_GATHERING
+	{
+	}
+
 	public class REQ_CHANGE_MASTER_HERO : REQ_BASE
 	{
 		public int MasterHeroIDX;
