@@ -48,7 +48,7 @@ public class ItemBag : MonoBehaviour
             // height.
             if (MAScrollController._scrollWidth - _tableController.transform.localPosition.y >= _tableController._Anchor_Bound.sizeDelta.y)
             {
-                if (MAScrollController._scrollCount < _tableController._items.Count - 1)
+                if (MAScrollController._scrollCount + 6 < _tableController._items.Count)
                 {
                     // The cell moves to the slot below the last visible one: six slots plus the
                     // count already scrolled, each one cell height down from _FixedOffset.
