@@ -345,6 +345,9 @@ public class ItemEquipmentUI : wUIPopup {
         _oldItemData.Clear();
         _newItemData.Clear();
 
+        // The slot is empty now, so the item buttons are turned off.
+        SetActiveButton(null);
+
         // 구 아이템 정보 UI 갱신.
         UpdateOldItemInfo();
 
