@@ -38,7 +38,7 @@ public class ItemGrade : GameInfoEntity
 		// returns null for an unknown grade, and every caller below checks for that.
 		for (int i = 0; i < _data.Count; ++i)
 		{
-			if (_data[i].GetInfo().grade == grade)
+			if (_data[i].GetInfo() != null && _data[i].GetInfo().grade == grade)
 				return _data[i];
 		}
 
