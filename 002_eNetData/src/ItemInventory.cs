@@ -454,9 +454,11 @@ public class ItemInventory : GameInfoEntity
                 NSDebug.Assert( item != null && item.ItemIDX > 0, "Invalid item data." );
             }
         }
-        // Gathering slots are appended without being cleared first, so running Setup again adds
-        // duplicates.
+        // Gathering slots are cleared before being appended, so running Setup again replaces
+        // them.
         _socketGatheringSlotSize = data.SocketGatheringSlotSize;
+
+        _socketGatheringList.Clear();
 
         if ( data.SocketGatheringSlotList != null )
         {
