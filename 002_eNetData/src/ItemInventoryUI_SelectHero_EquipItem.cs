@@ -146,10 +146,12 @@ public class ItemInventoryUI_SelectHero_EquipItem : wUIElement
                 }
                 
                 UISprite itemImage = GetItemImage(itemSlot1);
-                // No null check: an equip index outside the _itemImage range returns null and this
-                // line throws.
-                itemImage.spriteName = itemSlot1.GetItemInfo().icon_resouce;
-                itemImage.gameObject.SetActive(itemImage.isValid);
+                // An equip index outside the _itemImage range returns null and no icon is drawn.
+                if (itemImage != null)
+                {
+                    itemImage.spriteName = itemSlot1.GetItemInfo().icon_resouce;
+                    itemImage.gameObject.SetActive(itemImage.isValid);
+                }
             }
         }
     }
