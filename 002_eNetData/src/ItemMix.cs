@@ -45,6 +45,7 @@ public class ItemMix : GameInfoEntity
 			ItemMixData data = new ItemMixData( info[i] );
 			_data.Add( data );
 		}
+		_loaded = true;
 	}
 	
 	public void Reset()
