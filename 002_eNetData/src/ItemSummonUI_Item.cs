@@ -870,7 +870,14 @@ public class ItemSummonUI_Item : wUIElement
 			return;
 		}
 		// backImage_grade indexes _objBackGround directly, so it must be within the array bounds.
-		// Other background objects are never turned off here.
+		// Other background objects are turned off first, since scroll items are recycled.
+		for (int i = 0; i < this._objBackGround.Length; i++)
+		{
+			if (this._objBackGround[i] != null)
+			{
+				this._objBackGround[i].SetActive(false);
+			}
+		}
 		if (this._objBackGround[this.itemData.itemSummonInfoList[dataIndex].backImage_grade] == null)
 		{
 			return;
