@@ -46,6 +46,7 @@ public class ItemSummonUI_Result : wUIElement
 		Blind.SetActive (true);
 		AllOpenBtn.SetActive (true);
 		RetryBuyBtn.SetActive (false);
+		RetryBuyBtn.GetComponent<UIButton>().isEnabled = true;
 
 		// Destroy any effect left from an earlier open so only one summon effect instance exists
 		// under this popup.
