@@ -37,14 +37,15 @@ public class MatchingState_ConnectToHost
 
                 _stateMgr.Message(StringUtil.GetString("TCP_Battle_GetHostInfo"));
                 float elapsed = 0.0f;
-                // After 15 seconds the time-over box opens every frame while waiting goes on; the
-                // loop ends only on host info or invalid data.
+                // After 15 seconds the time-over box opens once and waiting stops; otherwise the
+                // loop ends on host info or invalid data.
                 while (!_p2pNetworkMgr._hostInfoReceived && !_p2pNetworkMgr._invalidHostData)
                 {
                     elapsed += Time.deltaTime;
                     if (elapsed > 15.0f)
                     {
                         _stateMgr.MsgBox(StringUtil.GetString("MatchFail"), StringUtil.GetString("TimeOver"));
+                        yield break;
                     }
                     yield return null;
                 }
