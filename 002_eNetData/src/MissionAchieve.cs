@@ -95,8 +95,8 @@ public class MissionAchieve : GameInfoEntity
   }
 
   /// <summary>
-  /// Reset clears progress but keeps the loaded definition lists, and _loaded is set false, so a
-  /// later Initialize call would append a second copy of every definition.
+  /// Reset clears progress and empties the loaded definition lists, and _loaded is set false, so a
+  /// later Initialize call rebuilds them once.
   /// </summary>
   public void Reset()
   {
@@ -158,6 +158,17 @@ public class MissionAchieve : GameInfoEntity
     _alarmMgr.Reset();
     if (_achieveIDList != null)
       _achieveIDList.Clear();
+
+    if (_data != null)
+      _data.Clear();
+    if (_battleData != null)
+      _battleData.Clear();
+    if (_advantureData != null)
+      _advantureData.Clear();
+    if (_pvpData != null)
+      _pvpData.Clear();
+    if (_friendData != null)
+      _friendData.Clear();
 
     if (_displayMissionAchieveList != null)
       _displayMissionAchieveList.Clear();
