@@ -172,10 +172,12 @@ public class MissionAchievePopup : MonoBehaviour
     void startPopup()
     {
         _busy = true;
-        // The first popup after firstStart leaves the animator at speed 0; the flag is cleared so
-        // later popups animate.
+        // The first popup after firstStart is hidden at once instead of played; the flag is cleared
+        // so later popups animate.
         if (ns.Single<GameInfo>.Instance.MissionAchi.firstStart == false)
             PopUpAnimator.speed = 1;
+        else
+            stopPopup();
         ns.Single<GameInfo>.Instance.MissionAchi.firstStart = false;
     }
 
