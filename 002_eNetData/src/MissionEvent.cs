@@ -118,6 +118,7 @@ public class MissionEvent : GameInfoEntity
     _missionResCode = NET_RES_CODE.E_MISSION_RES_NONE;
 
     MissionEventInfo[] events = DbManager.Instance._data_MissionEvent._dataList;
+    _data.Clear();
     for (int i = 0; i < events.Length; ++i)
     {
       MissionEventData data = new MissionEventData(events[i]);
@@ -129,8 +130,8 @@ public class MissionEvent : GameInfoEntity
   }
 
   /// <summary>
-  /// Keeps the definitions but sets _loaded false, so calling Initialize afterwards would add
-  /// duplicate entries.
+  /// Keeps the definitions but sets _loaded false, so calling Initialize afterwards rebuilds the
+  /// entries.
   /// </summary>
   public void Reset()
   {
