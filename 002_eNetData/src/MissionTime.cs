@@ -323,10 +323,10 @@ public class MissionTime : GameInfoEntity
 
 	public void ResetMonthlyMissionTime()
 	{
-		DateTime now	= TimeUtil.Now;
-		DateTime today	= new DateTime(now.Year, now.Month, now.Day, 0, 0, 0);
+		DateTime now	= new DateTime(CurrentServerTicks());
+		DateTime today	= new DateTime(now.Year, now.Month, 1, 0, 0, 0);
 		DateTime next	= today.AddMonths(1);
-		// Advances by the length of the current calendar month counted from today, for example 31
+		// Advances by the length of the current calendar month on the server clock, for example 31
 		// days (2,678,400 s) in January and 28 or 29 days in February.
 		long diff		= (long)(next - today).TotalSeconds;
 
