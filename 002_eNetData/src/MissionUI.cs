@@ -111,12 +111,12 @@ public class MissionUI : wUIPopup
 
         // The group reward button is enabled only when all five listed missions are complete and
         // the group reward has not been taken yet. Below 100% the label text is left unchanged.
-        if (_progress >= 100f && data.IsGetReward)
+        if (_progress >= 100f && data != null && data.IsGetReward)
         {
             _completeReceiveBtn.isEnabled = false;
             _completeBtnLabel.text = StringUtil.GetString("Complete");
         }
-        else if (_progress >= 100f && !data.IsGetReward)
+        else if (_progress >= 100f && data != null && !data.IsGetReward)
         {
             _completeReceiveBtn.isEnabled = true;
             _completeBtnLabel.text = StringUtil.GetString("Mission_GetReward2");
@@ -153,8 +153,8 @@ public class MissionUI : wUIPopup
         SetMissionType(type);
 
         // The group (all-complete bonus) mission is kept apart from the list and never gets a
-        // cell. It stays null when the list has none, and SetCompleteReceiveBtn and
-        // OnClick_CompleteReceiveReward then dereference it.
+        // cell. It stays null when the list has none, and the group reward button then stays
+        // inactive.
         _completeMissionData = GetGroupMission(missions);
         if (missions != null)
         {
@@ -362,12 +362,13 @@ public class MissionUI : wUIPopup
         GameServer.Instance.Request.request_MissionData(
         delegate(object data, eResType state)
         {
-            // After a successful response the daily list is always rebuilt, whatever tab is
-            // current. SetMissionTime adds cells without calling DeleteAllItem first.
+            // After a successful response the list of the current tab is rebuilt. SetMissionTime
+            // adds cells without calling DeleteAllItem first, so the old cells are removed here.
             if (IsVisible == true && state == eResType.ERROR_SUCCESS)
             {
                 //Update Item
-                SetMissionTime(eTimeType.E_TIME_TYPE_DAILY);
+                DeleteAllItem();
+                SetMissionTime(GetMissionType());
             }
             else
             {
@@ -435,7 +436,7 @@ public class MissionUI : wUIPopup
             return;
         }
 
-        if (_completeMissionData.IsGetReward == true)
+        if (_completeMissionData == null || _completeMissionData.IsGetReward == true)
         {
             return;
         }
