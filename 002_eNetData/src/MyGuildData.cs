@@ -59,6 +59,9 @@ public class MyGuildData : GameInfoEntity
 		_guildRequestList.Clear();
 		_guildRequesterList.Clear();
 
+		_lastRequestTime = 0;
+		_lastRequestTimeForGuildReq = 0;
+
 		_searchGuildInfo = null;
 		_searchMemberList.Clear();
 		_searchMemberUserList.Clear();
