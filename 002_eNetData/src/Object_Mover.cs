@@ -39,10 +39,15 @@ class Object_Mover {
         float sumTime = _endTime - _startTime;
         float currentMoveTime = currentTime - _startTime;
 
-        // A zero or negative duration ends the move at once without calling the finish callback
-        // and without moving the object.
+        // A zero or negative duration ends the move at once, places the object at the target
+        // and calls the finish callback.
         if (sumTime <= 0) {
+            ObjectUtil.Move(_object.transform, _endPos.x, _endPos.y, _objectSize);
+            Object_Mover_Delegate finishedCb = _onFinished;
             Clear();
+            if (finishedCb != null) {
+                finishedCb();
+            }
             return;
         }
 
@@ -53,13 +58,13 @@ class Object_Mover {
         float y = Mathf.Lerp(_startPos.y, _endPos.y, t);
         ObjectUtil.Move(_object.transform, x, y, _objectSize);
 
-        // The callback runs before Clear, so a callback that starts a new Move has that move wiped
-        // by the Clear that follows.
+        // The callback runs after Clear, so a callback that starts a new Move keeps that move.
         if (currentTime >= _endTime) {
-            if (_onFinished != null) {
-                _onFinished();
-            }
+            Object_Mover_Delegate finishedCb = _onFinished;
             Clear();
+            if (finishedCb != null) {
+                finishedCb();
+            }
         }
     }
 
