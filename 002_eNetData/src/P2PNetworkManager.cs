@@ -159,6 +159,12 @@ public class P2PNetworkManager : MonoBehaviour
             return;
         }
 
+        if (!sendEndRequest)
+        {
+            ns.Single<SceneManager>.Instance.ChangeScene(eScene.Territory);
+            return;
+        }
+
         ErrorCallback errorCb = (errorString) =>
         {
             UIManager.Instance.OpenMessageBox1(StringUtil.GetString("BattleEndError"), errorString, () =>
