@@ -79,11 +79,11 @@ public class Projectile_InvisibleCollision : Projectile {
             // exactly touching edges don't count.
             if ((curPos.x - xOffset < targetPos.x - tempOffsetX && targetPos.x - tempOffsetX < curPos.x + xOffset) ||
                 (curPos.x - xOffset < targetPos.x + tempOffsetX && targetPos.x + tempOffsetX < curPos.x + xOffset) ||
-                (curPos.x - xOffset > targetPos.x - tempOffsetX && targetPos.x + tempOffsetX > curPos.x + xOffset))
+                (curPos.x - xOffset >= targetPos.x - tempOffsetX && targetPos.x + tempOffsetX >= curPos.x + xOffset))
             {
                 if ((curPos.z - zOffset < targetPos.z - tempOffsetZ && targetPos.z - tempOffsetZ < curPos.z + zOffset) ||
                     (curPos.z - zOffset < targetPos.z + tempOffsetZ && targetPos.z + tempOffsetZ < curPos.z + zOffset) ||
-                    (curPos.z - zOffset > targetPos.z - tempOffsetZ && targetPos.z + tempOffsetZ > curPos.z + zOffset))
+                    (curPos.z - zOffset >= targetPos.z - tempOffsetZ && targetPos.z + tempOffsetZ >= curPos.z + zOffset))
                 {
                     // Returns after the first new hit, so at most one unit is struck per frame.
                     if (!_hitUnitList.Contains(unit))

@@ -329,13 +329,13 @@ public class UnitState_UnitAttack : UnitState_AttackBase
             target_z_half = targetUnit.colBoxSize / 2;
 
             // Overlap if the target's left edge lies inside, its right edge lies inside, or the
-            // target spans the whole box. Equal edges count as no overlap.
+            // target spans the whole box, equal edges included; edges that only touch don't count.
             if (
                 (pos.x - inflation_x_half < target_pos.x - target_x_half && target_pos.x - target_x_half < pos.x + inflation_x_half)
                 ||
                 (pos.x - inflation_x_half < target_pos.x + target_x_half && target_pos.x + target_x_half < pos.x + inflation_x_half)
                 ||
-                (pos.x - inflation_x_half > target_pos.x - target_x_half && target_pos.x + target_x_half > pos.x + inflation_x_half)
+                (pos.x - inflation_x_half >= target_pos.x - target_x_half && target_pos.x + target_x_half >= pos.x + inflation_x_half)
                 )
             {
 
@@ -344,7 +344,7 @@ public class UnitState_UnitAttack : UnitState_AttackBase
                     ||
                     (pos.z - inflation_z_half < target_pos.z + target_z_half && target_pos.z + target_z_half < pos.z + inflation_z_half)
                     ||
-                    (pos.z - inflation_z_half > target_pos.z - target_z_half && target_pos.z + target_z_half > pos.z + inflation_z_half)
+                    (pos.z - inflation_z_half >= target_pos.z - target_z_half && target_pos.z + target_z_half >= pos.z + inflation_z_half)
                     )
                 {
                     // _hitUnitList stops the same unit being hit on several frames of one dash.
