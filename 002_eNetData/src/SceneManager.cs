@@ -403,6 +403,8 @@ public class SceneManager : ns.ISingleton
 	{
 		// Unused assets are released before the loading scene comes in, which lowers peak memory
 		// during the switch.
+		if ( showLoadingScene )
+			_busy = true;
 		yield return Resources.UnloadUnusedAssets();
 
 		if ( showLoadingScene )
