@@ -47,6 +47,7 @@ public class SelectAdventureUI : wUIDialog
 
     private int _lastPageNumber;
     private int _CurFieldNumber;
+    private bool _customEventAdded = false;
 
     private int _MaxPosPointCount = 10;
 
@@ -500,9 +501,13 @@ public class SelectAdventureUI : wUIDialog
         UpdateButton(_CurFieldNumber);
         SetTabButton(_gameMode);
 
-        // A new handler is added on every refresh. Switching tabs therefore adds another callback,
-        // and CloseUI can run once per added handler.
-        pageScrollView.AddCustomEvent((o1, o2) => ItemCustomNotifyCallback(o1, o2));
+        // The handler is added only on the first refresh, so switching tabs or reopening does not
+        // add another callback.
+        if (!_customEventAdded)
+        {
+            pageScrollView.AddCustomEvent((o1, o2) => ItemCustomNotifyCallback(o1, o2));
+            _customEventAdded = true;
+        }
     }
 
     public void ItemCustomNotifyCallback(object event_type_obj, object value_obj)
