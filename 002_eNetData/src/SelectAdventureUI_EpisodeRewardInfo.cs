@@ -128,8 +128,8 @@ public class SelectAdventureUI_EpisodeRewardInfo : MonoBehaviour {
     {
         _starGetRewardInfo = ns.Single<GameInfo>.Instance.Adventure.GetStarGetRewardInfo_ByCurRewardStep();
         int curStep = ns.Single<GameInfo>.Instance.Adventure.GetCurRewardStep();
-        //재료 배열 값이 3 이상이면서  현재 스탭이 리워드 맥스 스탭보다 작으면 새로 갱신해준다.
-        if (_starGetRewardInfoList.Count > 2 && curStep < ns.Single<GameInfo>.Instance.Adventure.GetMaxRewardStep())
+        //재료 배열 값이 3 이상이면서  현재 스탭이 리워드 맥스 스탭보다 작거나 같으면 새로 갱신해준다.
+        if (_starGetRewardInfoList.Count > 2 && curStep <= ns.Single<GameInfo>.Instance.Adventure.GetMaxRewardStep())
         {
             _starGetRewardInfoList.Clear();
         }
@@ -212,8 +212,8 @@ public class SelectAdventureUI_EpisodeRewardInfo : MonoBehaviour {
             return;
         if (_starGetRewardInfo.rewarditem_index == 0)
             return;
-        //재료 배열 값이 3 이상이면서  현재 스탭이 리워드 맥스 스탭보다 작으면 새로 갱신해준다.
-        if (item.Count > 2 && ns.Single<GameInfo>.Instance.Adventure.GetCurRewardStep() < ns.Single<GameInfo>.Instance.Adventure.GetMaxRewardStep())  
+        //재료 배열 값이 3 이상이면서  현재 스탭이 리워드 맥스 스탭보다 작거나 같으면 새로 갱신해준다.
+        if (item.Count > 2 && ns.Single<GameInfo>.Instance.Adventure.GetCurRewardStep() <= ns.Single<GameInfo>.Instance.Adventure.GetMaxRewardStep())  
         {
             item.Clear();
         }
