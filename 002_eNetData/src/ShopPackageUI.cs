@@ -19,6 +19,7 @@ public class ShopPackageUI : wUIPopup
 	private string _showKey;
 	private bool _isLoadingImage;
 	private bool _isBusy;
+	private Coroutine _loadImageCoroutine;
 
 	public ShopPackageUI()
 		: base(eUI.ShopPackage)
@@ -118,9 +119,12 @@ public class ShopPackageUI : wUIPopup
 	{
 		if (_isLoadingImage)
 		{
-			// Stopping by name reaches only coroutines started by name; the flag is cleared so the
+			// The running load is stopped through its handle; the flag is cleared so the
 			// next load is not skipped by LoadPackageImage's guard.
-			base.StopCoroutine("LoadPackageImage");
+			if (_loadImageCoroutine != null)
+			{
+				base.StopCoroutine(_loadImageCoroutine);
+			}
 			_isLoadingImage = false;
 		}
 
@@ -195,7 +199,7 @@ public class ShopPackageUI : wUIPopup
 
 		if (group != null)
 		{
-			base.StartCoroutine(LoadPackageImage(group.PackageURL));
+			_loadImageCoroutine = base.StartCoroutine(LoadPackageImage(group.PackageURL));
 		}
 	}
 
