@@ -472,7 +472,7 @@ public class SinglePlayScript_CommandManager
 		}
 
 		// paramList[3]: LastDialouge
-		if (paramList[3] != null)
+		if (paramList.Length > 3 && paramList[3] != null)
 		{
 			bool lastDialogue = System.Convert.ToBoolean(paramList[3]);
 			if (lastDialogue == true)
