@@ -38,9 +38,9 @@ public class SinglePlayScript_Json_Sequence
 		{
 			// WAIT is handled here rather than by reflection; a WAIT with no arguments is skipped
 			// without delay.
-			if (command._command == "WAIT" && command._args != null)
+			if (command._command == "WAIT")
 			{
-				if (command._args.Count > 0)
+				if (command._args != null && command._args.Count > 0)
 				{
 					float waitSeconds = (float)System.Convert.ToDouble(command._args[0]);
 					yield return new WaitForSeconds(waitSeconds);
