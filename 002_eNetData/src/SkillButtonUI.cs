@@ -208,7 +208,7 @@ public class SkillButtonUI : ControlButtonUI
                     if(_fxObjForNormalAttack != null)
                     {   
                         if(_fxObjForNormalAttack.activeSelf == false)
-                            _fxObjForNormalAttack.SetActive(false);
+                            _fxObjForNormalAttack.SetActive(true);
                     }                    
                 }
             }
@@ -246,7 +246,7 @@ public class SkillButtonUI : ControlButtonUI
                     if(_fxObjForNormalAttack != null)
                     {   
                         if(_fxObjForNormalAttack.activeSelf == false)
-                            _fxObjForNormalAttack.SetActive(false);
+                            _fxObjForNormalAttack.SetActive(true);
                     }  
                 }
             }
