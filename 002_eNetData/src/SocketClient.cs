@@ -179,6 +179,11 @@ public abstract class SocketClient
             }
 
             TryConnect = true;
+            // The session is marked live before connecting, so the completion handler and Stop see
+            // it. IsConnect still reports false until the socket is connected.
+            IsSocketReset = false;
+            // A receive buffer left from an earlier session would otherwise be sent by ConnectAsync.
+            EventAsync.SetBuffer(null, 0, 0);
             // CheckIPV6 always sets SupportIpV6 to false, so the IPv6 branch below is never taken.
             CheckIPV6();
 
@@ -207,10 +212,6 @@ public abstract class SocketClient
                 TryConnect = false;
                 Stop("TryConnectIpv4 fail");
             }
-
-            // This is set even after a failed IPv4 attempt, right after Stop has run. IsConnect
-            // still reports false because the socket is not connected.
-            IsSocketReset = false;
         }
         catch
         {
