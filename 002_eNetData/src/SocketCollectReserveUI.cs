@@ -157,7 +157,7 @@ public class SocketCollectReserveUI : wUIDialog
 			heroItemTransform.GetComponent<UISprite>().enabled = false;
 
 			//채집중인 영웅이라면
-			if (IsGatheringNow(hero.HeroID) == true)
+			if (IsGatheringHero(hero.HeroKey) == true)
 			{
 				heroItemTransform = _missionHelper.Search(_item.transform, "SelectSprite");
 				heroItemTransform.GetComponent<UISprite>().enabled = true;
@@ -176,6 +176,19 @@ public class SocketCollectReserveUI : wUIDialog
 		for (int i = 0; i < _selectHeroList.Count; i++)
 		{
 			if (heroID == _selectHeroList[i].HeroID)
+				return true;
+		}
+		return false;
+	}
+
+	private bool IsGatheringHero(long heroKey)
+	{
+		if (_selectHeroList == null)
+			return false;
+
+		for (int i = 0; i < _selectHeroList.Count; i++)
+		{
+			if (heroKey == _selectHeroList[i].HeroKey)
 				return true;
 		}
 		return false;
@@ -201,7 +214,7 @@ public class SocketCollectReserveUI : wUIDialog
 	public void OnClick_SelectHero(SocketCollectReserveUI parent, SocketCollectReserveItemUI item)
 	{
 		//채집중인 영웅인 경우
-		if (IsGatheringNow(item.HeroData.HeroID) == true)
+		if (IsGatheringHero(item.HeroData.HeroKey) == true)
 		{
 			UIManager.Instance.OpenMessageBox1(StringUtil.GetString("Ok"), StringUtil.GetString("Socket_Collect_AlreadyCollectHero"), null);
 			return;
@@ -410,7 +423,7 @@ public class SocketCollectReserveUI : wUIDialog
 		{
 			if (_slotHeroList[i] != null)
 			{
-				// The server request uses HeroKey, while selection checks compare HeroID.
+				// The server request and the gathering check use HeroKey, while unselection compares HeroID.
 				heroIdList.Add(_slotHeroList[i].HeroData.HeroKey);
 			}
 		}
