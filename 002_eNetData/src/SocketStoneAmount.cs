@@ -44,6 +44,7 @@ public class SocketStoneAmount : GameInfoEntity
 			SocketAmountData data = new SocketAmountData( list[i] );
 			_data.Add( data );
 		}
+		_loaded = true;
 	}
 
 	public void Reset()

@@ -44,6 +44,7 @@ public class SocketStoneCombine : GameInfoEntity
 			SocketCombineData data = new SocketCombineData( list[i] );
 			_data.Add( data );
 		}
+		_loaded = true;
 	}
 
 	public void Reset()
