@@ -44,6 +44,7 @@ public class SocketStoneType : GameInfoEntity
 			SocketTypeData data = new SocketTypeData(list[i]);
 			_data.Add(data);
 		}
+		_loaded = true;
 	}
 
 	public void Reset()
