@@ -240,17 +240,15 @@ public class SocketUpgradeUI : wUIDialog
                 {
                     for(int j=0; j <lists[i].Count; ++j)
                     {
-                        itemCount = ns.Single<GameInfo>.Instance.ItemInven.GetItemAmount_ByItemIndex(lists[i][j].ItemIndex);
-
-                        // The loop uses k <= itemCount, so each material index adds itemCount+1
-                        // entries.
-                        for (int k=0; k <= itemCount; ++k)
+                        // Each slot adds its own id once for every unit it holds.
+                        itemCount = lists[i][j].Amount;
+                        for (int k=0; k < itemCount; ++k)
                         {
+                            _requestCombine.Add(lists[i][j].ItemID);
                             if(_requestCombine.Count >= (requireVal * requireCount))
                             {
                                 return _requestCombine.Count / requireVal;
                             }
-                            _requestCombine.Add(lists[i][j].ItemID);
                         }
                     }
                 }
