@@ -44,7 +44,7 @@ public class StructureManager : MonoBehaviour
 
 	/// <summary>
 	/// The layers are read in order. A null layer stops the scan, so later layers are skipped and
-	/// SetBuilding is never reached. Calling Init twice adds every building to the list twice.
+	/// the buildings gathered so far are initialized. Calling Init twice adds every building to the list twice.
 	/// </summary>
 	public void Init()
 	{
@@ -61,6 +61,7 @@ public class StructureManager : MonoBehaviour
 		}
 		if (_territoryObject_Layer2 == null)
 		{
+			this.SetBuilding();
 			return;
 		}
 		componentsInChildren = _territoryObject_Layer2.GetComponentsInChildren<Structure>();
@@ -72,6 +73,7 @@ public class StructureManager : MonoBehaviour
 		}
 		if (_territoryObject_Layer3 == null)
 		{
+			this.SetBuilding();
 			return;
 		}
 		componentsInChildren = _territoryObject_Layer3.GetComponentsInChildren<Structure>();
@@ -83,6 +85,7 @@ public class StructureManager : MonoBehaviour
 		}
 		if (_territoryObject_Layer4 == null)
 		{
+			this.SetBuilding();
 			return;
 		}
 		componentsInChildren = _territoryObject_Layer4.GetComponentsInChildren<Structure>();
