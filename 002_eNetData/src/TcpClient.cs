@@ -970,7 +970,7 @@ public class TcpClient : SocketClient {
 
         // An arena connection keeps its lobby number across a drop; other connections clear it.
         LobbyNumber = this.IsDirectReconnect ? this.LobbyNumber : 0;
-        NextLobbyNumber = 0;
+        NextLobbyNumber = IsChangeServer ? NextLobbyNumber : 0;
 
         NextSendLatency = 0;
         // A server move closes the socket on purpose, so the reconnect is scheduled for the next
