@@ -325,6 +325,7 @@ public class TerritoryMainDrag : MonoBehaviour
 		if (Terittory_DragLayer.eAutoDrag.None == _layers[0].autoDrag)
 		{
 			_layerAutoDrag.autoDrag = Terittory_DragLayer.eAutoDrag.None;
+			_layers.ForEach(p=>p.setAutoDrag(Terittory_DragLayer.eAutoDrag.None, 0, 0, 0));
 			StartCoroutine(coLayerAutoDragCallback());
 		}
 	}
