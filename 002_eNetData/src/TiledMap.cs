@@ -38,9 +38,9 @@ public class TiledTileSet
 	/// </summary>
 	public bool ContainsGID(int gid)
 	{
-		// Spacing and margin are not subtracted here, unlike the row width used in GetTileRect.
-		int col = imagewidth / tilewidth;
-		int row = imageheight / tileheight;
+		// Spacing and margin are taken into account, as in the row width used in GetTileRect.
+		int col = (imagewidth - 2 * margin + spacing) / (tilewidth + spacing);
+		int row = (imageheight - 2 * margin + spacing) / (tileheight + spacing);
 		return firstgid <= gid && gid < firstgid + col * row;
 	}
 }
