@@ -50,6 +50,8 @@ public class TouchController : MonoBehaviour
         UIRoot root = rootUI2D.GetComponent<UIRoot>();
 		_uiScaleFactor = root.transform.localScale.x * UICamera.mainCamera.transform.localScale.x;
 
+        makeEasyInTable();
+
         // Handlers are attached here, in Start, so touches are ignored before the first frame.
         Oninitialze();
     }
@@ -140,8 +142,7 @@ public class TouchController : MonoBehaviour
         // Adding 1 to the time keeps the divisor at least 1.
         _deltaX = _dx * (10 / _deltaTime);
 
-        // makeEasyInTable is never called in this class, so _interpolation_index stays 0 and the
-        // fling loop runs no steps.
+        // The fling steps through the table built by makeEasyInTable in Start.
         StartCoroutine("processCallBack");
     }
 
