@@ -18,8 +18,9 @@ public class TradeHeroScrollSlotItem : HeroInventorySlotItem {
 		TradeUI tradeUI = UIManager.Instance.FindPopup<TradeUI>(eUI.Trade);
 		if (null != tradeUI)
 		{
-			// Selection is checked by hero id, while the trade slots store item ids.
-			if (tradeUI.isSelectedSlot(heroId))
+			// Selection is checked by the hero's soul stone item id, as the trade slots store item ids.
+			HeroSlot heroSlot = ns.Single<GameInfo>.Instance.HeroInven.GetHero(heroId);
+			if (null != heroSlot && tradeUI.isSelectedSlot(heroSlot.SlotHeroInfo.hero_piece_item))
 			{
 				isSelected = true;
 			}
