@@ -1114,6 +1114,10 @@ public class TroopOrganizationUI : wUIDialog
                         {
                             UIManager.Instance.OpenMessageBox2(StringUtil.GetString("Ok"), StringUtil.GetString("Battle_StrongEnemyAsk"), () =>
                             {
+                                if (result == true && isRepeating == false)
+                                {
+                                    ns.Single<GameInfo>.Instance.Adventure.ForeachRepeatBattleCount = value;
+                                }
                                 BattleStart();
                             },
                             () =>
