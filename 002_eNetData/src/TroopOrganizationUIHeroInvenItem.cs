@@ -194,10 +194,12 @@ public class TroopOrganizationUIHeroInvenItem : wUIElement
     }
 
 	/// <summary>
-	/// Only ever turns the mark on; a recycled slot keeps a previous mark and flag.
+	/// Clears the mark and flag, then turns them on if the current hero is restricted.
 	/// </summary>
 	private void CheckForLimitationHero()
 	{
+		SetActive_SprLimitation(false);
+		isLimitationHero = false;
         foreach (int iter in itemData.dungeonInfo.Limitation_Hero)
         {
             if (iter == HeroID)
