@@ -150,15 +150,28 @@ public class TurnManager : MonoBehaviour
 			// click is then ignored.
 			if (!unit.isUnitAlreadyTurnAction)
 			{
-				StartCoroutine(_turnCtrl.DecideControlUnit());
-				BattleUI.Instance.OnTurnEnter();
+				StartCoroutine(ChangeCharacterCoroutine());
 			}
 		}
+	}
+
+	private IEnumerator ChangeCharacterCoroutine()
+	{
+		yield return StartCoroutine(_turnCtrl.DecideControlUnit());
+		BattleUI.Instance.OnTurnEnter();
 	}
 
 	public void EndTurn(bool calledFromReconnection = false, bool sendSyncData = false)
 	{
 		Unit prevControlledUnit = GetControlledUnit();
+
+		// Guards against a second turn change while one is still running; a repeated call is
+		// dropped rather than queued.
+		if (_isDoingTurnChange)
+		{
+			NSDebug.Log(" _isDoingTurnChange", LogCat.P2P_NETWORK_TEST);
+			return;
+		}
 
 		// Outside live versus the exit runs at once, so the battle-end and game-over checks below
 		// can stop the turn change before it starts.
@@ -169,14 +182,6 @@ public class TurnManager : MonoBehaviour
 			if (BattleStateManager.Instance.state == BattleStateId.END) return;		// Battle End
 
 			if (!ExistsAliveUnit()) return;		// 살아있는 유닛이 없나? Game Over
-		}
-
-		// Guards against a second turn change while one is still running; a repeated call is
-		// dropped rather than queued.
-		if (_isDoingTurnChange)
-		{
-			NSDebug.Log(" _isDoingTurnChange", LogCat.P2P_NETWORK_TEST);
-			return;
 		}
 
 		StartCoroutine(this.EndTurnCoroutine(prevControlledUnit, calledFromReconnection, sendSyncData));
@@ -425,7 +430,7 @@ public class TurnManager : MonoBehaviour
 							if (buffObject.InRange(targetUnit))
 							{
 								// 출현 이펙트도 있으니까..바로 삭제할순 없다.
-								targetUnit._stageMgr.ChangeState(UnitStateId.ITEM_ACQUISITION, new UnitStateArgs_ItemAcquisition(buffObject, i == 0 ? true : false));
+								targetUnit._stageMgr.ChangeState(UnitStateId.ITEM_ACQUISITION, new UnitStateArgs_ItemAcquisition(buffObject, appliedUnitList.Count == 0 ? true : false));
 								appliedUnitList.Add(targetUnit);
 							}
 						}
