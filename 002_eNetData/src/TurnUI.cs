@@ -52,7 +52,7 @@ public class TurnUI : BattleUI_Element {
 		_userNameLb.gameObject.SetActive(false);
 		_enemyUsernameLb.gameObject.SetActive(false);
 
-		_charImgShow = true;
+		_charImgShow = false;
 		// The starting Y is taken as the hidden position. Showing slides the strip to Y 0.
 		_charImgParentOrigY = _charImgParent.localPosition.y;
 	}
