@@ -951,11 +951,10 @@ public class Unit : UnitBase
 					{
 						result *= eff._buff_avo_pcnt / 100f;
 					}
-					// Critical damage is multiplied by the raw value with no division by 100,
-					// unlike every other branch here.
+					// Critical damage is divided by 100, like every other branch here.
 					if ( effType == SkillEffectType.MODIFY_CRITICALDAMAGE )
 					{
-						result *= eff._buff_cridmg_pcnt;
+						result *= eff._buff_cridmg_pcnt / 100f;
 					}
 				}
 			}
@@ -1036,7 +1035,7 @@ public class Unit : UnitBase
 		SkillEffect skillEffect = null;
 		bool toRemove = false;
 		// The loop stops when the index runs past the list or the list empties. A null entry is
-		// never stepped over, so a null left in the list keeps the loop on that index.
+		// stepped over.
 		do
 		{
 			if ( 0 <= index && index < _skillEffectList.Count )
@@ -1063,6 +1062,10 @@ public class Unit : UnitBase
 					{
 						++index;
 					}
+				}
+				else
+				{
+					++index;
 				}
 			}
 			else
@@ -1096,7 +1099,8 @@ public class Unit : UnitBase
 		{
 			//damage pop up
 			UnitInfoUI ui = BattleUI.Instance.GetUnitInfoUI(this);
-			ui.StartCoroutine(ui.UpdateDamageLb(hpDelta, -1, null, hpDelta > 0 ? true : false, false, false, false, false));
+			if ( ui != null )
+				ui.StartCoroutine(ui.UpdateDamageLb(hpDelta, -1, null, hpDelta > 0 ? true : false, false, false, false, false));
 		}
 	}
 	
