@@ -201,7 +201,7 @@ public class UnitActionSelector {
 
         // This runs whether or not any passive unit qualified.
         Unit movableUnit = TurnManager.Instance.GetControlledUnit();
-        if (this.Equals(movableUnit)) {
+        if (_unit.Equals(movableUnit)) {
             ControlUI controlUI = BattleUI.Instance.GetUI(BattleUI_ID.CONTROL_UI) as ControlUI;
             controlUI.ReadyToMove();
         }
