@@ -421,7 +421,7 @@ public class UnitController : MonoBehaviour
 	
 	
 	/// <summary>
-	/// The callback is cleared after it is called, so it runs at most once per move.
+	/// The callback is cleared before it is called, so it runs at most once per move.
 	/// </summary>
 	private void OnMoveEnd()
 	{
@@ -430,11 +430,13 @@ public class UnitController : MonoBehaviour
 		
 		_positionQueue.Clear();
 
-		if (_moveEndCb != null)
-			_moveEndCb();
+		MoveEndCallback moveEndCb = _moveEndCb;
 		_moveEndCb = null;
 		
 		this._unit.GetComponent<UnitAnimation>().StopAnim("run");
+
+		if (moveEndCb != null)
+			moveEndCb();
 	}
 
 	/// <summary>
