@@ -51,7 +51,7 @@ public class UnitManager : MonoBehaviour
 
 		// Clamped to at least 1 so a zero or negative member count still creates one model; a skin
 		// always uses exactly one model.
-		int modelCount = _selectedUnitInfo.memberCount;
+		int modelCount = _selectedUnitInfo != null ? _selectedUnitInfo.memberCount : 1;
 		modelCount = System.Math.Max(1, modelCount);
 
         if (unitPlaceInfo.skinAvailable == true)
@@ -231,12 +231,23 @@ public class UnitManager : MonoBehaviour
 
     private bool Traverse(Tile tile, ref Vector2 newPlacementPos)
     {
-        foreach (Tile n in tile.neighbors)
+        HashSet<Tile> visited = new HashSet<Tile>();
+        Queue<Tile> queue = new Queue<Tile>();
+        visited.Add(tile);
+        queue.Enqueue(tile);
+        while (queue.Count > 0)
         {
-            if (Test(n, ref newPlacementPos))
-                return true;
+            Tile current = queue.Dequeue();
+            foreach (Tile n in current.neighbors)
+            {
+                if (!visited.Add(n))
+                    continue;
 
-            return Traverse(n, ref newPlacementPos);
+                if (Test(n, ref newPlacementPos))
+                    return true;
+
+                queue.Enqueue(n);
+            }
         }
         return false;
     }
@@ -267,7 +278,7 @@ public class UnitManager : MonoBehaviour
 		int foundIndex = 0;
 		foreach (Unit foundUnit in GameManager.Instance.Units)
 		{
-			if (foundUnit._stageMgr.state == UnitStateId.DEAD)
+			if (foundUnit._stageMgr.state == UnitStateId.DEAD && foundUnit.GetIsEnemy() == unit.GetIsEnemy())
 			{
 				GameManager.Instance.Units[foundIndex] = unit;
 				isDeadUnitExist = true;
