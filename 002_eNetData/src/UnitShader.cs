@@ -14,15 +14,20 @@ public class UnitShader : MonoBehaviour
 	private static bool _IsUsingMaterialList = false;
 
 	/// <summary>
-	/// A new unit's Awake drops the shared material list once it has been used by a hit flash or a
-	/// shadow switch, so stale materials from earlier units do not linger in it.
+	/// A new unit's Awake drops destroyed materials from the shared material list, and each unit
+	/// removes its own materials when destroyed, so stale materials from earlier units do not linger in it.
 	/// </summary>
 	private void Awake()
 	{
-		if(_IsUsingMaterialList)
-			ClearMaterialList();
+		_materialListAll.RemoveAll(m => m == null);
 		SetMaterialList();
 		SetDefaultValue();
+	}
+
+	private void OnDestroy()
+	{
+		for(int i = 0; i < _materialList.Count; i++)
+			_materialListAll.Remove(_materialList[i]);
 	}
 
 	Color getRimColor()
@@ -87,16 +92,25 @@ public class UnitShader : MonoBehaviour
 			StartCoroutine(_SetHitColor(i));
 	}
 
+	private Dictionary<Material, int> _hitCount = new Dictionary<Material, int>();
+	private Dictionary<Material, float> _hitWeight = new Dictionary<Material, float>();
+
 	private IEnumerator _SetHitColor(int index)
 	{
-		// The current weight is saved before it is raised to 2.0 and restored after 0.5 seconds.
-		// If another flash starts inside that window, it saves 2.0 and restores 2.0.
-		float ColorWeight = _materialList[index].GetFloat("_ColorWeight");
-		_materialList[index].SetFloat("_ColorWeight", 2.0f); // 시인성을 위해서 높은 값으로 설정
+		// The current weight is saved before the first overlapping flash raises it to 2.0, and
+		// restored 0.5 seconds after the last overlapping flash started.
+		Material mat = _materialList[index];
+		int count;
+		if(!_hitCount.TryGetValue(mat, out count) || count == 0)
+			_hitWeight[mat] = mat.GetFloat("_ColorWeight");
+		_hitCount[mat] = count + 1;
+		mat.SetFloat("_ColorWeight", 2.0f); // 시인성을 위해서 높은 값으로 설정
 		
 		yield return new WaitForSeconds(0.5f);
 		
-		_materialList[index].SetFloat("_ColorWeight", ColorWeight);
+		_hitCount[mat] -= 1;
+		if(_hitCount[mat] == 0)
+			mat.SetFloat("_ColorWeight", _hitWeight[mat]);
 	}
 
 	/// <summary>
