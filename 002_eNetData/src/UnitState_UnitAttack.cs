@@ -268,14 +268,24 @@ public class UnitState_UnitAttack : UnitState_AttackBase
 
     IEnumerator WaitFor_InvisibleProjectileEnd()
     {
-        // Unlike the other waits this has no timeout or enabled check; it depends on
-        // On_InvisibleProjectileEnd being called.
-        while (_isWaitingFor_InvisibleProjectileEnd)
+        // Like the other waits this ends on On_InvisibleProjectileEnd, on the worst-case timeout,
+        // or once the state is disabled.
+        float abnormalStateElapsed_worst_case = 0;
+        while (_isWaitingFor_InvisibleProjectileEnd && enabled)
         {
+            abnormalStateElapsed_worst_case += Time.unscaledDeltaTime;
+            if (abnormalStateElapsed_worst_case > BattleCommonDefine.ABNORMAL_ATTACK_WAIT_TIME_WORST_CASE)
+            {
+                NSDebug.Log("[ESCAPING ABNORMAL ATTACK WAIT, WORST CASE]", LogCat.BATTLE_ETC_TEST);
+                break;
+            }
             yield return null;
         }
 
-        _stageMgr.ChangeState(UnitStateId.IDLE);
+        if (enabled)
+        {
+            _stageMgr.ChangeState(UnitStateId.IDLE);
+        }
     }
 
     List<Unit> _targetUnitList;
@@ -350,16 +360,21 @@ public class UnitState_UnitAttack : UnitState_AttackBase
                     // _hitUnitList stops the same unit being hit on several frames of one dash.
                     if (!_hitUnitList.Contains(targetUnit))
                     {
+                        bool isSkillTarget = false;
                         foreach (BattleObject dmgTakenTarget in _targetList)
                         {
                             if (targetUnit == dmgTakenTarget)
                             {
 
                                 // Units in the skill's own target list already take damage from
-                                // the main attack; the scan stops at the first such unit, even if
-                                // others in the list also overlap.
-                                return false;
+                                // the main attack; such a unit is skipped and the scan goes on.
+                                isSkillTarget = true;
+                                break;
                             }
+                        }
+                        if (isSkillTarget)
+                        {
+                            continue;
                         }
 
                         targetUnit.Hit(_unit.cachedTransform.forward, _unit, false, false);
