@@ -210,6 +210,32 @@ public class UnitTurnController_Tongturn : UnitTurnController
 
         do
         {
+            // A dead controlled unit is replaced by the first alive candidate of the current phase
+            // (of the enemy phase only at its start), before the phase-end checks below see it.
+            if (_controlledUnit._stageMgr.state == UnitStateId.DEAD)
+            {
+                if (_enemyTurn == true)
+                {
+                    if (_turnIndex == 0)
+                    {
+                        _controlledUnit = _enemyaliveUnitList[0];
+                        _turnIndex = _enemyUnitListInTurnOrder.IndexOf(_controlledUnit) + 1;
+                    }
+                }
+                else
+                {
+                    Unit nextAlly = _aliveUnitList.Find(u => u.isUnitAlreadyTurnAction == false);
+                    if (nextAlly != null)
+                    {
+                        _controlledUnit = nextAlly;
+                    }
+                    else
+                    {
+                        AllyTurnCheckCount = _arrayCount;
+                    }
+                }
+            }
+
             if (_enemyTurn == true)
             {
                 // The enemy phase ends when the index runs past the list or the last alive enemy
