@@ -55,7 +55,7 @@ public class UserDetailInfoHeroItem : wUIElement
             {
                 ClearStar();
                 // Grade indices up to 10 use the first star sprite and higher ones use the second.
-                if (info.grade_index <= 10)
+                if (info == null || info.grade_index <= 10)
                 {
                     _gradeStar.GetComponent<UISprite>().spriteName = GradeStar1;
                 }
