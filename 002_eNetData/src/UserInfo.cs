@@ -316,7 +316,7 @@ public class UserInfo : GameInfoEntity
 			// only when the old level was below 15.
 			if( 15 <= Level && 15 > oldLevel ) {
 				MessageSender.Instance.SendMessage( eMessage.ConquestShieldStop, null );
-				_conquest.Shield = false;
+				if( _conquest != null ) _conquest.Shield = false;
 			}
 			if( _conquest != null ) {
 				_conquest.OnUserLevelUp();
