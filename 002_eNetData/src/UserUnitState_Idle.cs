@@ -137,8 +137,8 @@ public class UserUnitState_Idle : UnitState_Idle
                     }
                     else
                     {
-                        // Clicks the currently selected slot, which may differ from slot i.
-                        conUI.ClickSkillBt(conUI.GetSelectedSkillSlotIndex());
+                        // Clicks slot i, the slot that passed the checks above.
+                        conUI.ClickSkillBt(i);
                     }
 
                     break;
