@@ -179,8 +179,7 @@ public class ZalvanorIOSPlugin : ZalvanorPlugin
 public class ZalvanorPlugin : MonoBehaviour
 {
     /// <summary>
-    /// This always adds the Android implementation, whatever the platform; the iOS class is never
-    /// chosen here.
+    /// This adds the iOS implementation on iOS and the Android implementation elsewhere.
     /// </summary>
     public static ZalvanorPlugin create(GameObject parent)
     {
@@ -188,7 +187,10 @@ public class ZalvanorPlugin : MonoBehaviour
         go.transform.parent = parent.transform;
         go.transform.localPosition = Vector3.zero;
         ZalvanorPlugin plugin = null;
-        plugin = go.AddComponent<ZalvanorAndroidPlugin>() as ZalvanorPlugin;
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+            plugin = go.AddComponent<ZalvanorIOSPlugin>() as ZalvanorPlugin;
+        else
+            plugin = go.AddComponent<ZalvanorAndroidPlugin>() as ZalvanorPlugin;
         
         return plugin;
     }
