@@ -165,6 +165,36 @@ namespace eNetData.Tests
 			}
 		}
 
+		// The invited side cancels and comes back: the PIN field is empty again, so Find with nothing typed asks for
+		// the PIN and matching does not start.
+		[Fact]
+		public void AfterACancelTheEmptyPinIsAskedForAgain()
+		{
+			try
+			{
+				GameStart.Fresh("ArenaInvitedCancel");
+				OpenArena("OnClick_OpenArenaRankUI");
+				PlayerCommands.Do("tap ArenaUI.OnClick_FriendlyMatchStart");
+				PlayerCommands.Do("tap MessageBox1.OnClick_Ok");
+				PlayerCommands.Do("tap TroopOrganizationUI.OpenFriendlyMatchUI");
+				PlayerCommands.Do("tap ArenaFriendlyMatchUI.OnClick_FriendlyMatchStartBt");
+				PlayerCommands.Do("tap ArenaMatchingUI.OnCancelButtonClicked");
+				PlayerCommands.Do("tap ArenaFriendlyMatchUI.OnClick_FriendlyMatchStartBt");
+
+				ArenaMatchingUI matching = TerritoryUIManager.Instance.arenaMatchingUI;
+				Assert.True(matching.IsVisible);
+				PlayerCommands.Do("tap ArenaMatchingUI.OnClick_FriendlyMatchFindUser");
+
+				Assert.Empty(OnScreen.Messages());
+				Assert.True(matching.IsVisible);
+				Assert.Equal(string.Empty, GameGlobal.Inst.GetFriendlyMatchInfoTempPIN());
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
+		}
+
 		/// <summary>A match of the mode as its host asks the server for it, and the result the host reports.</summary>
 		static void Report(bool fair, bool won)
 		{
