@@ -99,6 +99,32 @@ namespace eNetData.Tests
 		}
 
 		[Fact]
+		public void TakingOffAWornItemTurnsTheEquipmentScreensItemButtonsOff()
+		{
+			try
+			{
+				GameStart.Fresh("ItemTakeOffButtons");
+				HeroSlot hero = Info.HeroInven.GetHeroAt(0);
+				OpenHeroInfo(hero);
+				PlayerCommands.Do("tap HeroInfoUI.OnClick_EquipItem1");
+				ItemEquipmentUI ui = Popup<ItemEquipmentUI>(eUI.ItemEquipment);
+				Assert.True(ui._itemEnchantButton.isEnabled || ui._itemPromotionButton.isEnabled);
+
+				PlayerCommands.Do("tap ItemEquipmentUI_ItemInfo_OldItem.OnClick_TakeOff");
+				PlayerCommands.Do("tap ItemEquipmentTakeOffUI.OnClick_Ok");
+
+				Assert.Null(hero.GetEquipItemAt(0));
+				Assert.False(ui._itemEnchantButton.isEnabled);
+				Assert.False(ui._itemPromotionButton.isEnabled);
+				Assert.False(ui._itemCompositeButton.isEnabled);
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
+		}
+
+		[Fact]
 		public void EquippingOverAWornItemPutsTheOldItemBackInTheBag()
 		{
 			try
