@@ -307,6 +307,40 @@ namespace eNetData.Tests
 			}
 		}
 
+		[Fact]
+		public void ADrawWhoseCardIsOpenedByHandOffersItsRetryAfterAnEarlierDrawCouldNotAffordOne()
+		{
+			try
+			{
+				GameStart.Fresh("ItemSummonRetry");
+				PlayerCommands.Do("tap Structure.OpenUI BD_ITEMSUMMON");
+				ItemSummonUI ui = Popup<ItemSummonUI>(eUI.ItemSummon);
+				UIButton retry = ui._result.RetryBuyBtn.GetComponent<UIButton>();
+
+				// Five single draws for cash spend all of it, so the last one's retry is unaffordable.
+				for (int draw = 0; draw < 4; draw++)
+				{
+					PlayerCommands.Do("tap ItemSummonUI_Item.OnClick_ReqItem_Value1 1");
+					PlayerCommands.Do("tap ItemSummonUI_Result.OnClick_Close");
+				}
+				PlayerCommands.Do("tap ItemSummonUI_Item.OnClick_ReqItem_Value1 1");
+				PlayerCommands.Do("tap ItemSummonUI_Result.OnClick_ALLOpen");
+				Assert.Equal(0, Info.User.Cash);
+				Assert.False(retry.isEnabled);
+
+				// A single draw for gold, whose retry is affordable.
+				PlayerCommands.Do("tap ItemSummonUI_Result.OnClick_Close");
+				PlayerCommands.Do("tap ItemSummonUI_Item.OnClick_ReqItem_Value1 2");
+				PlayerCommands.Do("tap ItemSummonUI_ResultItem.OnClick_Card");
+				Assert.True(ui._result.RetryBuyBtn.activeSelf);
+				Assert.True(retry.isEnabled);
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
+		}
+
 		// The ten cards that show a summon's draws of the item.
 		static ItemSummonUI_ResultItem[] Shown(ItemSummonUI_ResultItem[] cards, int itemIndex)
 		{
