@@ -273,6 +273,56 @@ namespace eNetData.Tests
 			}
 		}
 
+		// The mission window's refresh rebuilds the list of the tab shown: the daily list keeps one cell a mission, and
+		// the weekly tab (no weekly missions today) stays empty.
+		[Fact]
+		public void MissionsRefreshRebuildsTheShownTabsListOnce()
+		{
+			try
+			{
+				GameStart.Fresh("SocialMissionsRefresh");
+				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_QuestBtn");
+				int cells = Object.FindObjectsOfType<MissionItemUI>().Length;
+				PlayerCommands.Do("tap MissionUI.OnRequestMissionTimeData");
+				Assert.Equal(cells, Object.FindObjectsOfType<MissionItemUI>().Length);
+
+				PlayerCommands.Do("tap MissionUI.OnClick_WeeklyMissionTime");
+				PlayerCommands.Do("tap MissionUI.OnRequestMissionTimeData");
+				Assert.Empty(Object.FindObjectsOfType<MissionItemUI>());
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
+		}
+
+		// After a withdrawal the start makes a new account in the same session; its event window lists each event
+		// mission once, not again beside the first account's.
+		[Fact]
+		public void AfterAWithdrawalTheNewAccountsEventWindowListsEachMissionOnce()
+		{
+			try
+			{
+				GameStart.Fresh("SocialEventsNewAccount");
+				PlayerCommands.Do("tap MenuBarHandler.OnClick_Option");
+				PlayerCommands.Do("tap GameOptionUI.OnClick_Withdraw");
+				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
+				GameScenes.Play(3600);
+				PlayerCommands.Do("type CreateAccountUI_Guest._accountName Hero7");
+				PlayerCommands.Do("tap CreateAccountUI_Guest.OnClick_ConfirmAccount");
+				PlayerCommands.Do("tap UIEventTrigger.OnClick Pause");
+				PlayerCommands.Do("tap PauseMenuPanel.OnBattleExit");
+				PlayerCommands.Do("tap MessageBox2.OnClick_Ok");
+
+				PlayerCommands.Do("tap TerritoryUIAccountMenu.OnClick_EventBtn");
+				Assert.Equal(new[] { "0/10", "0/5" }, Object.FindObjectsOfType<MissionEventItemUI>().Select(row => row._progressLabel.text).OrderByDescending(t => t.Length));
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
+		}
+
 		// On entering Territory: attendance shows day one and today's reward; the special attendance reward is taken
 		// once a day; the play-time event's first step is rewarded at once, the next one only when its time comes.
 		[Fact]
