@@ -89,5 +89,31 @@ namespace eNetData.Tests
 				GameStart.Reset();
 			}
 		}
+
+		// With the option to show the turn strip (as it is saved by default), a battle starts with the strip shown
+		// and the option kept; the button then hides it.
+		[Fact]
+		public void TheTurnStripStartsShownAsTheSavedOptionSaysAndItsButtonHidesIt()
+		{
+			try
+			{
+				GameStart.Fresh("BattleTurnStrip");
+				Assert.True(ns.Single<LocalDB>.Instance.Option.BattleTurnUI);
+				EnterStage("Area0");
+				PlayerCommands.Do("frames 60");
+
+				TurnUI turnUI = (TurnUI)BattleUI.Instance.GetUI(BattleUI_ID.TURN_UI);
+				Assert.True(turnUI.charImgShow);
+				Assert.True(ns.Single<LocalDB>.Instance.Option.BattleTurnUI);
+
+				PlayerCommands.Do("tap TurnUI.OnClickShowHideButton");
+				Assert.False(turnUI.charImgShow);
+				Assert.False(ns.Single<LocalDB>.Instance.Option.BattleTurnUI);
+			}
+			finally
+			{
+				GameStart.Reset();
+			}
+		}
 	}
 }
