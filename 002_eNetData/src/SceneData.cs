@@ -1,39 +1,22 @@
-/// <summary>
-/// Carries only its type tag. The receiving scene acts on the type alone.
-/// </summary>
-public class SD_TutorialStart : SceneData
-{
-    public SD_TutorialStart()
-        : base(eSceneDataType.TutorialStart)
-    {
-    }
-}
-
-public class SD_TutorialCompleted : SceneData
+public abstract class SceneData
 {
     /// <summary>
-    /// Battle result handed to the scene that receives the completed tutorial.
+    /// Set only by the constructors; None when no type is given.
     /// </summary>
-    public BattleResultInfo resultInfo;
+    private eSceneDataType m_type;
 
-    public SD_TutorialCompleted()
-        : base(eSceneDataType.TutorialCompleted)
+    public SceneData()
     {
+        m_type = eSceneDataType.None;
     }
-}
 
-public class SD_TutorialCanceled : SceneData
-{
-    public SD_TutorialCanceled()
-        : base(eSceneDataType.TutorialCanceled)
+    public SceneData(eSceneDataType type)
     {
+        m_type = type;
     }
-}
 
-public class SD_GameStart : SceneData
-{
-    public SD_GameStart()
-        : base(eSceneDataType.GameStart)
+    public eSceneDataType DataType
     {
+        get { return m_type; }
     }
 }
