@@ -8,7 +8,7 @@ namespace eNetData.Tests
 	/// The adventure's episode star reward, the battle's skills by their phase lock, and the colosseum battle, as the
 	/// player's taps reach them.
 	/// </summary>
-	public class Battle2Tests
+	public class BattleModeTests
 	{
 		static AdventureData Adventure { get { return ns.Single<GameInfo>.Instance.Adventure; } }
 
