@@ -589,20 +589,20 @@ public class HeroInventory : GameInfoEntity {
 			return 0;
 		}
 
-		HeroInfo	expA = a.SlotHeroInfo;
-		HeroInfo	expB = b.SlotHeroInfo;
-		if (expA == null || expB == null)
+		HeroInfo	infoA = a.SlotHeroInfo;
+		HeroInfo	infoB = b.SlotHeroInfo;
+		if (infoA == null || infoB == null)
 		{
 			return 0;
 		}
 		
 		// Attribute and battle type sort ascending, while level, grade and enchant sort
 		// descending.
-		if (expA.unit_type < expB.unit_type)
+		if (infoA.unit_type < infoB.unit_type)
 		{
 			return -1;
 		}
-		else if (expA.unit_type > expB.unit_type)
+		else if (infoA.unit_type > infoB.unit_type)
 		{
 			return 1;
 		}
@@ -617,18 +617,18 @@ public class HeroInventory : GameInfoEntity {
 			return 0;
 		}
 
-		ArmyInfo	expA = a.SlotArmyInfo;
-		ArmyInfo	expB = b.SlotArmyInfo;
-		if (expA == null || expB == null)
+		ArmyInfo	armyA = a.SlotArmyInfo;
+		ArmyInfo	armyB = b.SlotArmyInfo;
+		if (armyA == null || armyB == null)
 		{
 			return 0;
 		}
 		
-		if (expA.job < expB.job)
+		if (armyA.job < armyB.job)
 		{
 			return -1;
 		}
-		else if (expA.job > expB.job)
+		else if (armyA.job > armyB.job)
 		{
 			return 1;
 		}
