@@ -269,14 +269,14 @@ public class SkillEffect : MonoBehaviour {
 
             //멀티타겟인 경우 한명이라도 죽으면 끝나버림..
             if(_args._skillOwners != null && _args._skillOwners.Count > 0) {
-                var deAc = false;
+                var anyOwnerDead = false;
                 foreach(var u in _args._skillOwners) {
                     if (u._stageMgr.state == UnitStateId.DEAD) {
-                        deAc = true;
+                        anyOwnerDead = true;
                         break;
                     }
                 }
-                if(deAc) {
+                if(anyOwnerDead) {
                     break;
                 }
             }
@@ -472,9 +472,9 @@ public class SkillEffect : MonoBehaviour {
                 break;
 			case SkillEffectType.MODIFY_HP:
 				//? HP를 x% 증가 or 감소 한다
-                float vvv = (float)effectValue;
+                float hpPercent = (float)effectValue;
                 float baseHp = (float)_unit._unitVars.maxHp;
-                int finalHp = (int)(baseHp * (vvv / 100.0f));
+                int finalHp = (int)(baseHp * (hpPercent / 100.0f));
 
                 _unit.ModifyHp(finalHp, true);
                 break;
