@@ -70,9 +70,9 @@ public class BattleStatScript
 		float attack = info.skillAttack ? info.magicalAttack * info.skillDamageRate : info.physicalAttack;
 		attack *= info.locationRelation / 100f;
 
-		int a = info.attackerUnitType;
-		int d = info.defenderUnitType;
-		if ((a == 1 && d == 3) || (a == 2 && d == 1) || (a == 3 && d == 2) || (a == 4 && d == 5) || (a == 5 && d == 4))
+		int attackerType = info.attackerUnitType;
+		int defenderType = info.defenderUnitType;
+		if ((attackerType == 1 && defenderType == 3) || (attackerType == 2 && defenderType == 1) || (attackerType == 3 && defenderType == 2) || (attackerType == 4 && defenderType == 5) || (attackerType == 5 && defenderType == 4))
 		{
 			attack *= 1.5f * info.unitTypeBuff;
 		}
