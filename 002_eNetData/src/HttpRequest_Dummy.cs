@@ -348,12 +348,12 @@ public class HttpRequest_Dummy : HttpRequest
             {
                 eNetData.Common.FriendInvite user = new eNetData.Common.FriendInvite();
                 int group = (ii < 10) ? 0 : (ii < 15) ? 1 : 2;
-                int nn = (group == 0) ? ii : (group == 1) ? ii - 10 : ii - 15;
-                user.FriendGameID = ((group + 1) * 10000 + nn).ToString();
-                user.FriendName = string.Format((group == 0) ? "GameFriend_{0}" : (group == 1) ? "RequestUser_{0}" : "GameUser_{0}", nn + 1);
-                user.Level = (group == 0) ? 10 + nn : (group == 1) ? 5 + nn : 20 + nn;
-                user.MasterIDX = dummyMasterIndex[nn % dummyMasterIndex.Length];
-                user.CGrade = (group == 0) ? 1 + nn : (group == 1) ? 20 - nn : 5;
+                int indexInGroup = (group == 0) ? ii : (group == 1) ? ii - 10 : ii - 15;
+                user.FriendGameID = ((group + 1) * 10000 + indexInGroup).ToString();
+                user.FriendName = string.Format((group == 0) ? "GameFriend_{0}" : (group == 1) ? "RequestUser_{0}" : "GameUser_{0}", indexInGroup + 1);
+                user.Level = (group == 0) ? 10 + indexInGroup : (group == 1) ? 5 + indexInGroup : 20 + indexInGroup;
+                user.MasterIDX = dummyMasterIndex[indexInGroup % dummyMasterIndex.Length];
+                user.CGrade = (group == 0) ? 1 + indexInGroup : (group == 1) ? 20 - indexInGroup : 5;
                 user.InviteTs = 0;
                 _users.Add(user);
             }
