@@ -32,13 +32,13 @@ public class PacketBuffer
 		WritePos += size;
 		if (WritePos + 8196 > MaxSize)
 		{
-			int num = WritePos - ReadPos;
+			int unread = WritePos - ReadPos;
 			// The unread bytes go through a scratch array, so overlapping source and destination
 			// ranges cannot corrupt the copy.
-			byte[] array = new byte[PackBuffer.Length];
-			Buffer.BlockCopy(PackBuffer, ReadPos, array, 0, num);
-			Buffer.BlockCopy(array, 0, PackBuffer, 0, num);
-			WritePos = num;
+			byte[] scratch = new byte[PackBuffer.Length];
+			Buffer.BlockCopy(PackBuffer, ReadPos, scratch, 0, unread);
+			Buffer.BlockCopy(scratch, 0, PackBuffer, 0, unread);
+			WritePos = unread;
 			ReadPos = 0;
 		}
 	}
@@ -69,25 +69,25 @@ public class PacketBuffer
 		{
 			return null;
 		}
-		int num = BitConverter.ToInt32(PackBuffer, ReadPos);
+		int protocol = BitConverter.ToInt32(PackBuffer, ReadPos);
 		PackData packData = new PackData();
 		packData.Value1 = BitConverter.ToInt16(PackBuffer, ReadPos + 4);
-		packData.Protocol = num;
-		int num2 = bodySize + PacketToBytes.HeaderSize;
+		packData.Protocol = protocol;
+		int packetSize = bodySize + PacketToBytes.HeaderSize;
 		if (bodySize > 0)
 		{
-			int num3 = BitConverter.ToInt32(PackBuffer, ReadPos + 12);
+			int decodedSize = BitConverter.ToInt32(PackBuffer, ReadPos + 12);
 			// The decoded size is rejected when it exceeds 255 times the compressed size, for
 			// example 100 compressed bytes allowing at most 25500.
-			if (num3 < 0 || (long)num3 > (long)bodySize * 255L)
+			if (decodedSize < 0 || (long)decodedSize > (long)bodySize * 255L)
 			{
 				return null;
 			}
-			byte[] array = new byte[bodySize];
-			Buffer.BlockCopy(PackBuffer, ReadPos + PacketToBytes.HeaderSize, array, 0, bodySize);
-			packData.BodyData = LZ4Codec.Decode(array, 0, array.Length, num3);
+			byte[] compressedBody = new byte[bodySize];
+			Buffer.BlockCopy(PackBuffer, ReadPos + PacketToBytes.HeaderSize, compressedBody, 0, bodySize);
+			packData.BodyData = LZ4Codec.Decode(compressedBody, 0, compressedBody.Length, decodedSize);
 		}
-		ReadPos += num2;
+		ReadPos += packetSize;
 		return packData;
 	}
 
