@@ -52,14 +52,14 @@ public class ConquestRatioUI : wUIDialog
 	/// </summary>
 	public void SetProgress()
 	{
-		float num = ns.Single<GameInfo>.Instance.Conquest.ActiveAreas.AreaCount;
-		float num2 = ns.Single<GameInfo>.Instance.Conquest.Territory.AreaCount;
-		float num3 = ns.Single<GameInfo>.Instance.Conquest.Revenge.RevengeAreaCount;
-		float num4 = num2 / num;
-		float value = (num2 - num3) / num;
-		AttackedArea.value = value;
-		OccupyArea.value = num4;
-		TerritoryCountLb.text = num2 + " / " + num;
+		float activeAreaCount = ns.Single<GameInfo>.Instance.Conquest.ActiveAreas.AreaCount;
+		float territoryAreaCount = ns.Single<GameInfo>.Instance.Conquest.Territory.AreaCount;
+		float revengeAreaCount = ns.Single<GameInfo>.Instance.Conquest.Revenge.RevengeAreaCount;
+		float occupyRatio = territoryAreaCount / activeAreaCount;
+		float attackedRatio = (territoryAreaCount - revengeAreaCount) / activeAreaCount;
+		AttackedArea.value = attackedRatio;
+		OccupyArea.value = occupyRatio;
+		TerritoryCountLb.text = territoryAreaCount + " / " + activeAreaCount;
 	}
 
 	/// <summary>
