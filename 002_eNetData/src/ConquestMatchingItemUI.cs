@@ -162,17 +162,17 @@ public class ConquestMatchingItemUI : wUIElement
 		if (this._portrait != null)
 		{
 			UIUtils.SetHeroIllust_Tex(this._portrait, this._hero.Portrait);
-			float num = 0f;
-			float num2 = 0f;
+			float portraitX = 0f;
+			float portraitY = 0f;
 			float z = this._portrait.transform.localPosition.z;
 			// Portrait offset comes from the first two HeroImage_pos entries; with fewer than two,
 			// the portrait sits at (0,0) and keeps its z.
 			if (this._hero.SlotHeroInfo != null && this._hero.SlotHeroInfo.HeroImage_pos != null && this._hero.SlotHeroInfo.HeroImage_pos.Count >= 2)
 			{
-				num = this._hero.SlotHeroInfo.HeroImage_pos[0];
-				num2 = this._hero.SlotHeroInfo.HeroImage_pos[1];
+				portraitX = this._hero.SlotHeroInfo.HeroImage_pos[0];
+				portraitY = this._hero.SlotHeroInfo.HeroImage_pos[1];
 			}
-			this._portrait.transform.localPosition = new Vector3(num, num2, z);
+			this._portrait.transform.localPosition = new Vector3(portraitX, portraitY, z);
 		}
 	}
 
@@ -215,15 +215,15 @@ public class ConquestMatchingItemUI : wUIElement
 		if (this._portrait != null)
 		{
 			UIUtils.SetHeroIllust_Tex(this._portrait, heroInfo.image_card1);
-			float num = 0f;
-			float num2 = 0f;
+			float portraitX = 0f;
+			float portraitY = 0f;
 			float z = this._portrait.transform.localPosition.z;
 			if (heroInfo.HeroImage_pos != null && heroInfo.HeroImage_pos.Count >= 2)
 			{
-				num = heroInfo.HeroImage_pos[0];
-				num2 = heroInfo.HeroImage_pos[1];
+				portraitX = heroInfo.HeroImage_pos[0];
+				portraitY = heroInfo.HeroImage_pos[1];
 			}
-			this._portrait.transform.localPosition = new Vector3(num, num2, z);
+			this._portrait.transform.localPosition = new Vector3(portraitX, portraitY, z);
 		}
 	}
 
