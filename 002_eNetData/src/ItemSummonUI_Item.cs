@@ -269,18 +269,18 @@ public class ItemSummonUI_Item : wUIElement
 			return;
 		}
 		int requireitem_type = this.itemData.itemSummonInfoList[this._itemDataIndex].requireitem_type;
-		int num;
+		int cost;
 		if (isRetry)
 		{
 			// With isRetry false this branch is never taken, so a single draw always charges the
 			// full requireitem_value1.
-			num = this.itemData.itemSummonInfoList[this._itemDataIndex].requireitem_value1 / 2;
+			cost = this.itemData.itemSummonInfoList[this._itemDataIndex].requireitem_value1 / 2;
 		}
 		else
 		{
-			num = this.itemData.itemSummonInfoList[this._itemDataIndex].requireitem_value1;
+			cost = this.itemData.itemSummonInfoList[this._itemDataIndex].requireitem_value1;
 		}
-		int requireitem_value = num;
+		int requireitem_value = cost;
 		if (!this.CheckCost((eDetailItemType)requireitem_type, requireitem_value))
 		{
 			return;
@@ -301,36 +301,36 @@ public class ItemSummonUI_Item : wUIElement
 
 	private void ShowShortMoneyMsgBox(eDetailItemType type)
 	{
-		string text = string.Empty;
-		string text2 = string.Empty;
-		bool flag = false;
+		string message = string.Empty;
+		string title = string.Empty;
+		bool isCurrencyType = false;
 		switch (type)
 		{
 		case eDetailItemType.Cash:
-			text2 = StringUtil.GetString("SummonItem_MsgTitle3");
-			text = StringUtil.GetString("SummonItem_MsgText3");
-			flag = true;
+			title = StringUtil.GetString("SummonItem_MsgTitle3");
+			message = StringUtil.GetString("SummonItem_MsgText3");
+			isCurrencyType = true;
 			break;
 		case eDetailItemType.Gold:
-			text2 = StringUtil.GetString("SummonItem_MsgTitle2");
-			text = StringUtil.GetString("SummonItem_MsgText2");
-			flag = true;
+			title = StringUtil.GetString("SummonItem_MsgTitle2");
+			message = StringUtil.GetString("SummonItem_MsgText2");
+			isCurrencyType = true;
 			break;
 		default:
-			flag = false;
+			isCurrencyType = false;
 			break;
 		}
-		if (!flag)
+		if (!isCurrencyType)
 		{
 			return;
 		}
-		if (string.IsNullOrEmpty(text))
+		if (string.IsNullOrEmpty(message))
 		{
 			NSDebug.DebugLogError("string strMsg = null");
 			// A blank space is passed so the message box never gets an empty body.
-			text = " ";
+			message = " ";
 		}
-		UIManager.Instance.OpenMessageBox1(text2, text, null);
+		UIManager.Instance.OpenMessageBox1(title, message, null);
 	}
 
 	public void OnClick_ReqItem_Value10()
@@ -444,7 +444,7 @@ public class ItemSummonUI_Item : wUIElement
 		serverRes_Data.IsOneTime = IsOneTime;
 		if (resData.AddedItemList != null)
 		{
-			bool flag = false;
+			bool heroItemAdded = false;
 			// Earlier new-item markers are cleared so only this draw's items are flagged as new.
 			Single<GameInfo>.Instance.Alarm.ClearNewItemList();
 			// Mission progress counts every item received, e.g. 10 for a ten-draw.
@@ -461,7 +461,7 @@ public class ItemSummonUI_Item : wUIElement
 				// is sorted and rebroadcast once after the loop rather than for each item.
 				if (itemType == eDetailItemType.SoulStone || itemType == eDetailItemType.HeroEnchant)
 				{
-					flag = true;
+					heroItemAdded = true;
 				}
 			}
 			if (isDiscount)
@@ -482,7 +482,7 @@ public class ItemSummonUI_Item : wUIElement
 				// spend nothing.
 				this.DecreaseGoldOrCash(IsOneTime, isDiscount, IsRetry);
 			}
-			if (flag)
+			if (heroItemAdded)
 			{
 				Single<GameInfo>.Instance.HeroInven.Sort();
 				Single<MessageSender>.Instance.SendMessage(eMessage.UpdateHeroInventory, null);
@@ -538,49 +538,49 @@ public class ItemSummonUI_Item : wUIElement
 
 	private void DecreaseGoldOrCash(bool IsOneTime, bool IsDiscount, bool isRetry)
 	{
-		int num = 0;
+		int costType = 0;
 		if (isRetry)
 		{
 			// On a retry the currency type is taken from the entry the parent remembered, while
 			// the amount below still uses this entry's index.
-			num = this.itemData.itemSummonInfoList[this._parents._itemDataIndex].requireitem_type;
+			costType = this.itemData.itemSummonInfoList[this._parents._itemDataIndex].requireitem_type;
 		}
 		else
 		{
-			num = this.itemData.itemSummonInfoList[this._itemDataIndex].requireitem_type;
+			costType = this.itemData.itemSummonInfoList[this._itemDataIndex].requireitem_type;
 		}
-		int num2 = 0;
+		int cost = 0;
 		if (IsOneTime)
 		{
 			if (IsDiscount)
 			{
-				num2 = this.itemData.itemSummonInfoList[this._itemDataIndex].requireitem_value1 / 2;
+				cost = this.itemData.itemSummonInfoList[this._itemDataIndex].requireitem_value1 / 2;
 			}
 			else if (isRetry)
 			{
-				num2 = this.itemData.itemSummonInfoList[this._itemDataIndex].retry_Cost_Value1;
+				cost = this.itemData.itemSummonInfoList[this._itemDataIndex].retry_Cost_Value1;
 			}
 			else
 			{
-				num2 = this.itemData.itemSummonInfoList[this._itemDataIndex].requireitem_value1;
+				cost = this.itemData.itemSummonInfoList[this._itemDataIndex].requireitem_value1;
 			}
 		}
 		else if (isRetry)
 		{
-			num2 = this.itemData.itemSummonInfoList[this._itemDataIndex].retry_Cost_Value10;
+			cost = this.itemData.itemSummonInfoList[this._itemDataIndex].retry_Cost_Value10;
 		}
 		else
 		{
-			num2 = this.itemData.itemSummonInfoList[this._itemDataIndex].requireitem_value10;
+			cost = this.itemData.itemSummonInfoList[this._itemDataIndex].requireitem_value10;
 		}
 		// Only Gold and Cash are deducted; any other currency type changes nothing locally.
-		switch ((eDetailItemType)num)
+		switch ((eDetailItemType)costType)
 		{
 		case eDetailItemType.Gold:
-			Single<GameInfo>.Instance.User.DecreaseGold(num2);
+			Single<GameInfo>.Instance.User.DecreaseGold(cost);
 			break;
 		case eDetailItemType.Cash:
-			Single<GameInfo>.Instance.User.DecreaseCash(num2);
+			Single<GameInfo>.Instance.User.DecreaseCash(cost);
 			break;
 		}
 	}
@@ -726,14 +726,14 @@ public class ItemSummonUI_Item : wUIElement
 				// Refresh time is stored in minutes and compared in the server's time units.
 				// Example: last draw at 1000, refreshtime 30, server time 2500 gives 1000 + 1800 -
 				// 2500 = 300 still to wait.
-				long num = userFreeSummonInfo_BySummonIndex.LastSummonTime + (long)(this.itemData.itemSummonInfoList[dataIndex].freesummon_refreshtime * 60) - GameServer.Instance.CurrentServerTime();
-				if (num > 0L)
+				long remainedTime = userFreeSummonInfo_BySummonIndex.LastSummonTime + (long)(this.itemData.itemSummonInfoList[dataIndex].freesummon_refreshtime * 60) - GameServer.Instance.CurrentServerTime();
+				if (remainedTime > 0L)
 				{
 					if (this._lbFreeSummon_Count != null)
 					{
 						this._lbFreeSummon_Count.gameObject.SetActive(true);
 					}
-					this.SetRemainedTime_FreeSummonItem(num);
+					this.SetRemainedTime_FreeSummonItem(remainedTime);
 					// Overrides the FREE tab chosen just above, so the free button stays hidden
 					// while the timer runs; the label was re-shown first so the countdown remains
 					// visible.
@@ -839,28 +839,28 @@ public class ItemSummonUI_Item : wUIElement
 			NSDebug.DebugLog("_sprItem == null");
 			return;
 		}
-		string text = this.itemData.itemSummonInfoList[dataIndex].image_atlasname;
-		if (string.IsNullOrEmpty(text))
+		string atlasName = this.itemData.itemSummonInfoList[dataIndex].image_atlasname;
+		if (string.IsNullOrEmpty(atlasName))
 		{
 			return;
 		}
-		NSDebug.DebugLog(text);
-		UIAtlas uIAtlas = Resources.Load(text, typeof(UIAtlas)) as UIAtlas;
+		NSDebug.DebugLog(atlasName);
+		UIAtlas uIAtlas = Resources.Load(atlasName, typeof(UIAtlas)) as UIAtlas;
 		if (uIAtlas != null)
 		{
 			this._sprItem.atlas = uIAtlas;
 		}
 		else
 		{
-			NSDebug.DebugLogWarning("UIAtlas atlas == null " + text);
+			NSDebug.DebugLogWarning("UIAtlas atlas == null " + atlasName);
 		}
-		string text2 = this.itemData.itemSummonInfoList[dataIndex].image_spritename;
-		if (string.IsNullOrEmpty(text2))
+		string spriteName = this.itemData.itemSummonInfoList[dataIndex].image_spritename;
+		if (string.IsNullOrEmpty(spriteName))
 		{
 			return;
 		}
-		NSDebug.DebugLog(text2);
-		this._sprItem.spriteName = text2;
+		NSDebug.DebugLog(spriteName);
+		this._sprItem.spriteName = spriteName;
 	}
 
 	private void SetBackGround(int dataIndex)
