@@ -198,17 +198,17 @@ public class ItemSummonUI_ResultItem : MonoBehaviour
 	public void SetCardGrade(eItemGrade grade)
 	{
 		//유니크 이상부터는 앞뒤면이 GradeIcon이 있는 카드로 바꾸고 아닐경우 안 바꾼다.
-		int value1 = 3;
-		int value2 = 0;
+		int rareSlot = 3;
+		int normalSlot = 0;
 
 		switch(grade)
 		{
 		case eItemGrade.Legend:
-			_frontCard[value2].SetActive(false);
-			_frontCard[value1].SetActive(true);
+			_frontCard[normalSlot].SetActive(false);
+			_frontCard[rareSlot].SetActive(true);
 			
-			_backCard[value2].SetActive(false);
-			_backCard[value1].SetActive(true);
+			_backCard[normalSlot].SetActive(false);
+			_backCard[rareSlot].SetActive(true);
 
 			if(_rarecard_blinks != null && _rarecard_Line != null)
 			{
@@ -218,11 +218,11 @@ public class ItemSummonUI_ResultItem : MonoBehaviour
 
 			break;
 		case eItemGrade.Immortal:
-			_frontCard[value2].SetActive(false);
-			_frontCard[value1].SetActive(true);
+			_frontCard[normalSlot].SetActive(false);
+			_frontCard[rareSlot].SetActive(true);
 			
-			_backCard[value2].SetActive(false);
-			_backCard[value1].SetActive(true);
+			_backCard[normalSlot].SetActive(false);
+			_backCard[rareSlot].SetActive(true);
 
 			if(_rarecard_blinks != null && _rarecard_Line != null)
 			{
@@ -233,10 +233,10 @@ public class ItemSummonUI_ResultItem : MonoBehaviour
 		default:
 			// Lower grades turn slot 3 off and slot 0 on, clearing the state a reused card may
 			// carry from an earlier Legend draw.
-			if(_frontCard[value1].activeSelf || _backCard[value1].activeSelf)
+			if(_frontCard[rareSlot].activeSelf || _backCard[rareSlot].activeSelf)
 			{
-				_backCard[value1].SetActive(false);
-				_frontCard[value1].SetActive(false);
+				_backCard[rareSlot].SetActive(false);
+				_frontCard[rareSlot].SetActive(false);
 
 				if(_rarecard_blinks != null && _rarecard_Line != null)
 				{
@@ -245,10 +245,10 @@ public class ItemSummonUI_ResultItem : MonoBehaviour
 				}
 			}
 
-			if(!_frontCard[value2].activeSelf || !_backCard[value2].activeSelf)
+			if(!_frontCard[normalSlot].activeSelf || !_backCard[normalSlot].activeSelf)
 			{
-				_backCard[value2].SetActive(true);
-				_frontCard[value2].SetActive(true);
+				_backCard[normalSlot].SetActive(true);
+				_frontCard[normalSlot].SetActive(true);
 
 				if(_rarecard_blinks != null && _rarecard_Line != null)
 				{
@@ -263,19 +263,19 @@ public class ItemSummonUI_ResultItem : MonoBehaviour
 	//카드 뒷면 이미지변경
 	public void SetCardItemIcon(int itemIndex, eItemGrade grade)
 	{
-		int num = 0;
-		int num2 = 3;
+		int normalSlot = 0;
+		int rareSlot = 3;
 
 		UISprite card_Icon = null;
 
 		// Legend or higher matches the slot SetCardGrade activated.
 		if((int) grade >= (int)eItemGrade.Legend)
 		{
-			card_Icon = _backCard[num2].transform.FindChild("img_CardGradeIcon").GetComponent<UISprite>();
+			card_Icon = _backCard[rareSlot].transform.FindChild("img_CardGradeIcon").GetComponent<UISprite>();
 		}
 		else
 		{
-			card_Icon = _backCard[num].transform.FindChild("img_CardGradeIcon").GetComponent<UISprite>();
+			card_Icon = _backCard[normalSlot].transform.FindChild("img_CardGradeIcon").GetComponent<UISprite>();
 		}
 
 		//아이템에 대한 Index의 Image_Icon을 변경시켜준다.
@@ -309,29 +309,29 @@ public class ItemSummonUI_ResultItem : MonoBehaviour
 	public void SetFxGrade(eItemGrade grade)
 	{
 		// Maps the grade to effect names 0 to 5. A grade not listed falls back to index 0.
-		int num = 0;
+		int fxIndex = 0;
 		switch (grade)
 		{
 		case eItemGrade.Normal:
-			num = 0;
+			fxIndex = 0;
 			break;
 		case eItemGrade.Magic:
-			num = 1;
+			fxIndex = 1;
 			break;
 		case eItemGrade.Rare:
-			num = 2;
+			fxIndex = 2;
 			break;
 		case eItemGrade.Unique:
-			num = 3;
+			fxIndex = 3;
 			break;
 		case eItemGrade.Legend:
-			num = 4;
+			fxIndex = 4;
 			break;
 		case eItemGrade.Immortal:
-			num = 5;
+			fxIndex = 5;
 			break;
 		}
-		if (this._strFxGrade[num] == null)
+		if (this._strFxGrade[fxIndex] == null)
 		{
 			return ;
 		}
@@ -339,7 +339,7 @@ public class ItemSummonUI_ResultItem : MonoBehaviour
 		{
 			GameObject.Destroy(_objFxGrade.gameObject);
 		}
-		CrateObjFxGrade(_strFxGrade[num]);
+		CrateObjFxGrade(_strFxGrade[fxIndex]);
 		// The new effect is created inactive and shown on a short delayed call instead of at once.
 		base.Invoke("ShowObjFxGrade", 0.0001f);
 	}
