@@ -228,8 +228,8 @@ public class ConquestRankUI : wUIDialog
 			int gradeRank = ns.Single<GameInfo>.Instance.Conquest.Rank.MyRankInfo.GradeRank;
 			lbClassRank.text = StringUtil.GetString("Content_ConquestUI_Menu6", StringUtil.NumberText(gradeRank));
 		}
-		string text = ns.Single<GameInfo>.Instance.Conquest.Rank.MyRankInfo.Win.ToString();
-		string text2 = ns.Single<GameInfo>.Instance.Conquest.Rank.MyRankInfo.Lose.ToString();
+		string winText = ns.Single<GameInfo>.Instance.Conquest.Rank.MyRankInfo.Win.ToString();
+		string loseText = ns.Single<GameInfo>.Instance.Conquest.Rank.MyRankInfo.Lose.ToString();
 		int win = ns.Single<GameInfo>.Instance.Conquest.Rank.MyRankInfo.Win;
 		int lose = ns.Single<GameInfo>.Instance.Conquest.Rank.MyRankInfo.Lose;
 		if (lbWinLose != null)
@@ -237,7 +237,7 @@ public class ConquestRankUI : wUIDialog
 			// The win rate is truncated to a whole percent. 3 wins and 1 loss give 75; 2 wins and
 			// 1 loss give 66; no games give 0, which avoids dividing by zero.
 			int winRate = (lose + win > 0) ? (int)((float)win / (float)(lose + win) * 100f) : 0;
-			lbWinLose.text = StringUtil.GetString("Content_ConquestUI_Menu7", text, text2) + " (" + winRate + "%)";
+			lbWinLose.text = StringUtil.GetString("Content_ConquestUI_Menu7", winText, loseText) + " (" + winRate + "%)";
 		}
 		if (lbTotalRank != null)
 		{
@@ -291,14 +291,14 @@ public class ConquestRankUI : wUIDialog
 			}
 			// Competitor window: rank 50 asks for 31..80 and rank 5 asks for 1..35, because the
 			// lower bound is floored at 1.
-			int rank2 = ns.Single<GameInfo>.Instance.Conquest.Rank.MyRankInfo.Rank;
-			int num = rank2 - 19;
-			if (num < 1)
+			int myRank = ns.Single<GameInfo>.Instance.Conquest.Rank.MyRankInfo.Rank;
+			int minRank = myRank - 19;
+			if (minRank < 1)
 			{
-				num = 1;
+				minRank = 1;
 			}
-			int maxRank = rank2 + 30;
-			StartCoroutine(Req_ConquestRankData(tab, 0, num, maxRank));
+			int maxRank = myRank + 30;
+			StartCoroutine(Req_ConquestRankData(tab, 0, minRank, maxRank));
 			break;
 		}
 		case eMenuTab.FRIEND:
