@@ -90,13 +90,13 @@ public class ConquestRankMinimumUI : wUIDialog
 			UserConquestRankData userConquestRankData = ns.Single<GameInfo>.Instance.Conquest.Rank.MiniMumCompetitorRankDataList[i];
 			if (userConquestRankData != null)
 			{
-				string text = userConquestRankData.Rank.ToString();
-				string text2 = userConquestRankData.Score.ToString();
+				string rankText = userConquestRankData.Rank.ToString();
+				string scoreText = userConquestRankData.Score.ToString();
 				string gameId = userConquestRankData.GameId;
 				string name = userConquestRankData.Name;
 				if (_rank[i] != null)
 				{
-					_rank[i].text = StringUtil.GetString("Content_ConquestUI_Menu6", text) + " " + StringUtil.GetString("Content_ConquestUI_Menu5", text2) + " " + name;
+					_rank[i].text = StringUtil.GetString("Content_ConquestUI_Menu6", rankText) + " " + StringUtil.GetString("Content_ConquestUI_Menu5", scoreText) + " " + name;
 					// The player's own row is tinted orange; every other row is reset to white
 					// because labels are reused between refreshes.
 					if (ns.Single<GameInfo>.Instance.Conquest.Rank.MyRankInfo.ItsMe(gameId))
@@ -126,17 +126,17 @@ public class ConquestRankMinimumUI : wUIDialog
 		// Worked ranges: rank 10 asks for 8..13, rank 1 asks for 1..4 because the floor is 1, and
 		// rank 0 (treated as unranked) asks for 1..7.
 		int rank = ns.Single<GameInfo>.Instance.Conquest.Rank.MyRankInfo.Rank;
-		int num = rank - 2;
-		if (num < 1)
+		int minRank = rank - 2;
+		if (minRank < 1)
 		{
-			num = 1;
+			minRank = 1;
 		}
 		int maxRank = rank + 3;
 		if (rank == 0)
 		{
 			maxRank = rank + 7;
 		}
-		StartCoroutine(Req_ConquestRankData(0, num, maxRank));
+		StartCoroutine(Req_ConquestRankData(0, minRank, maxRank));
 	}
 
 	public IEnumerator Req_ConquestRankData(int subType, int MinRank, int MaxRank)
