@@ -44,24 +44,24 @@ public class ConquestReviewUIRank : ConquestReviewUISubBase
 
     private void setWinLose(int win, int lose)
     {
-        string text1 = StringUtil.GetString("ConquestUI_Rank_WinLose", StringUtil.NumberText<int>(win), StringUtil.NumberText<int>(lose));
-        string text2 = String.Empty;
+        string winLoseText = StringUtil.GetString("ConquestUI_Rank_WinLose", StringUtil.NumberText<int>(win), StringUtil.NumberText<int>(lose));
+        string rateText = String.Empty;
 
         // With no games played the rate is shown as 0 to avoid dividing by zero.
         int total = win + lose;
 
         if (total == 0)
         {
-            text2 = StringUtil.GetString("ConquestUI_Rank_Rate", "0");
+            rateText = StringUtil.GetString("ConquestUI_Rank_Rate", "0");
         }
         else
         {
             // Rate is truncated, not rounded: 2 wins of 3 gives 66.
-            float temp = (float)win / (float)total;
-            temp *= 100f;
-            text2 = StringUtil.GetString("ConquestUI_Rank_Rate", ((int)temp).ToString());
+            float winRate = (float)win / (float)total;
+            winRate *= 100f;
+            rateText = StringUtil.GetString("ConquestUI_Rank_Rate", ((int)winRate).ToString());
         }
-        _winLose.text = text1 + text2;
+        _winLose.text = winLoseText + rateText;
     }
 
     /// <summary>
