@@ -78,28 +78,28 @@ public class Structure : MonoBehaviour
 		{
 			return;
 		}
-		UISprite component = base.GetComponentInChildren<UISprite>();
-		UIButton component2 = base.GetComponent<UIButton>();
+		UISprite sprite = base.GetComponentInChildren<UISprite>();
+		UIButton button = base.GetComponent<UIButton>();
 		if (!ns.Single<GameInfo>.Instance.User.BuildingAvaliable(_strType, _buildingInfo) || _buildingInfo.IsOutput == 1)
 		{
-			if (component != null)
+			if (sprite != null)
 			{
-				component.spriteName = _buildingInfo.OffImageName;
+				sprite.spriteName = _buildingInfo.OffImageName;
 			}
-			if (component2 != null)
+			if (button != null)
 			{
-				component2.normalSprite = _buildingInfo.OffImageName;
+				button.normalSprite = _buildingInfo.OffImageName;
 			}
 		}
 		else
 		{
-			if (component != null)
+			if (sprite != null)
 			{
-				component.spriteName = _buildingInfo.ImageName;
+				sprite.spriteName = _buildingInfo.ImageName;
 			}
-			if (component2 != null)
+			if (button != null)
 			{
-				component2.normalSprite = _buildingInfo.ImageName;
+				button.normalSprite = _buildingInfo.ImageName;
 			}
 		}
 	}
@@ -125,15 +125,15 @@ public class Structure : MonoBehaviour
 		}
 		if (this._buildingInfo.IsOutput == 1)
 		{
-			string text = StringUtil.GetString("Mission_Prepare", null, null, null, null);
+			string title = StringUtil.GetString("Mission_Prepare", null, null, null, null);
 			string contentsText = StringUtil.GetString("Guild_PrepareContents", null, null, null, null);
-			TerritoryUIManager.Instance.contentsLockUI.OpenUI(text, contentsText, base.transform.position, 1f);
+			TerritoryUIManager.Instance.contentsLockUI.OpenUI(title, contentsText, base.transform.position, 1f);
 		}
 		else if (!ns.Single<GameInfo>.Instance.User.BuildingAvaliable(this._strType, this._buildingInfo))
 		{
 			string unlockContents = StringUtil.GetString(this._buildingInfo.Name, null, null, null, null);
-			string contentsText2 = StringUtil.GetString("Mission_UnlockUserLevel", this._buildingInfo.UserLevel.ToString(), null, null, null);
-			TerritoryUIManager.Instance.contentsLockUI.OpenUI(unlockContents, contentsText2, base.transform.position, 1f);
+			string contentsText = StringUtil.GetString("Mission_UnlockUserLevel", this._buildingInfo.UserLevel.ToString(), null, null, null);
+			TerritoryUIManager.Instance.contentsLockUI.OpenUI(unlockContents, contentsText, base.transform.position, 1f);
 		}
 		else
 		{
@@ -186,9 +186,9 @@ public class Structure : MonoBehaviour
 			// buildings.
 			default:
 			{
-				string text2 = StringUtil.GetString("Mission_Prepare", null, null, null, null);
-				string contentsText3 = StringUtil.GetString("Guild_PrepareContents", null, null, null, null);
-				TerritoryUIManager.Instance.contentsLockUI.OpenUI(text2, contentsText3, base.transform.position, 1f);
+				string title = StringUtil.GetString("Mission_Prepare", null, null, null, null);
+				string contentsText = StringUtil.GetString("Guild_PrepareContents", null, null, null, null);
+				TerritoryUIManager.Instance.contentsLockUI.OpenUI(title, contentsText, base.transform.position, 1f);
 				break;
 			}
 			}
@@ -205,24 +205,24 @@ public class Structure : MonoBehaviour
 		{
 			return;
 		}
-		bool flag = false;
+		bool showAlarm = false;
 		switch (this._strType)
 		{
 		case StruntureType.BD_CATTLE:
-			flag = ns.Single<GameInfo>.Instance.Alarm.GetBuildingAlarm(eBuildingAlarm.Adventure_NewStage);
-			this._buildUI.SetAlarm(flag);
+			showAlarm = ns.Single<GameInfo>.Instance.Alarm.GetBuildingAlarm(eBuildingAlarm.Adventure_NewStage);
+			this._buildUI.SetAlarm(showAlarm);
 			break;
 		case StruntureType.BD_ITEMSUMMON:
-			flag = ns.Single<GameInfo>.Instance.Alarm.GetAlarm(eAlarm.Item_FreeGet);
+			showAlarm = ns.Single<GameInfo>.Instance.Alarm.GetAlarm(eAlarm.Item_FreeGet);
 			if (this._buildingInfo.UserLevel > ns.Single<GameInfo>.Instance.User.Level)
 			{
-				flag = false;
+				showAlarm = false;
 			}
-			this._buildUI.SetAlarm(flag);
+			this._buildUI.SetAlarm(showAlarm);
 			break;
 		case StruntureType.BD_TRADE:
-			flag = ns.Single<GameInfo>.Instance.Alarm.GetAlarm(eAlarm.CompleteSocketStoneCollect);
-			this._buildUI.SetAlarm(flag);
+			showAlarm = ns.Single<GameInfo>.Instance.Alarm.GetAlarm(eAlarm.CompleteSocketStoneCollect);
+			this._buildUI.SetAlarm(showAlarm);
 			break;
 		case StruntureType.BD_CONQUEST:
 		case StruntureType.BD_ARENA:
