@@ -476,16 +476,16 @@ public class HeroInfoUI : wUIDialog
         }
 
         // 리스트의 인덱스가 1이상이면 좌우 버튼 보여주기. 아니면 숨기기
-        bool flag = _heroList.Count > 1;
+        bool hasOtherHeroes = _heroList.Count > 1;
 
         if(_prevHeroButton != null)
         {
-            _prevHeroButton.gameObject.SetActive(flag);
+            _prevHeroButton.gameObject.SetActive(hasOtherHeroes);
         }
 
         if (_nextHeroButton != null)
         {
-            _nextHeroButton.gameObject.SetActive(flag);
+            _nextHeroButton.gameObject.SetActive(hasOtherHeroes);
         }
 
         UpdateHeroListButton();
@@ -1136,9 +1136,9 @@ public class HeroInfoUI : wUIDialog
     {
         string err;
 
-        bool flag = CheckHeroEnchant(_heroSlot, out err);
+        bool canEnchant = CheckHeroEnchant(_heroSlot, out err);
 
-        if (flag == true)
+        if (canEnchant == true)
         {
             HeroEnchantUI inst =  UIManager.Instance.OpenPopup<HeroEnchantUI>(eUI.HeroEnchant, false, _heroSlot.HeroID);
 
@@ -1162,9 +1162,9 @@ public class HeroInfoUI : wUIDialog
     {
         string err;
 
-        bool flag = CheckHeroSummon(_heroSlot, out err);
+        bool canSummon = CheckHeroSummon(_heroSlot, out err);
 
-        if (flag == true)
+        if (canSummon == true)
         {
             StartCoroutine(RequestHeroSummon(_heroSlot));
         }
