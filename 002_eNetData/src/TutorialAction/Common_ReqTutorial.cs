@@ -82,7 +82,7 @@ namespace TutorialAction
                         {
                             if (res_TUTORIAL.ChangeInfo != null)
                             {
-                                bool flag = false;
+                                bool heroItemAdded = false;
                                 for (int i = 0; i < res_TUTORIAL.ChangeInfo.Count; i++)
                                 {
                                     eNetData.Common.Item item = res_TUTORIAL.ChangeInfo[i];
@@ -95,11 +95,11 @@ namespace TutorialAction
                                         // loop.
                                         if (itemType == eDetailItemType.SoulStone || itemType == eDetailItemType.HeroEnchant)
                                         {
-                                            flag = true;
+                                            heroItemAdded = true;
                                         }
                                     }
                                 }
-                                if (flag)
+                                if (heroItemAdded)
                                 {
                                     ns.Single<GameInfo>.Instance.HeroInven.Sort();
                                     ns.Single<MessageSender>.Instance.SendMessage(eMessage.UpdateHeroInventory, null);
@@ -119,23 +119,23 @@ namespace TutorialAction
                     NSDebug.DebugLog("Tutorial.Step : " + Tutorial.Step);
                     if (this.isPopup)
                     {
-                        string String = StringUtil.GetString("Tutorial_SkipMsg", new object[0]);
-                        string text = String;
-                        if (string.IsNullOrEmpty(text))
+                        string skipMessage = StringUtil.GetString("Tutorial_SkipMsg", new object[0]);
+                        string message = skipMessage;
+                        if (string.IsNullOrEmpty(message))
                         {
                             NSDebug.DebugLogError("string strMsg = null");
-                            text = " ";
+                            message = " ";
                         }
-                        UIManager.Instance.OpenMessageBox1(string.Empty, text, delegate
+                        UIManager.Instance.OpenMessageBox1(string.Empty, message, delegate
                         {
                         });
                     }
                 }
                 else
                 {
-                    string String2 = StringUtil.GetString("Tutorial_Connect", new object[0]);
-                    string text2 = String2;
-                    UIManager.Instance.OpenMessageBox2(string.Empty, text2, delegate
+                    string connectMessage = StringUtil.GetString("Tutorial_Connect", new object[0]);
+                    string message = connectMessage;
+                    UIManager.Instance.OpenMessageBox2(string.Empty, message, delegate
                     {
                         // Retry requests the same step again; _busy is already cleared by then.
                         Tutorial.Instance.StartChildCoroutine(this.RequestTutorial(step));
