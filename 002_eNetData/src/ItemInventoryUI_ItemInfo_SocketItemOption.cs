@@ -49,7 +49,7 @@ public class ItemInventoryUI_ItemInfo_SocketItemOption : MonoBehaviour
 	{
 		// Setup always shows the panel, even for an empty slot; only Hide turns it off.
 		this.gameObject.SetActive(true);
-		bool flag = info != null;
+		bool hasItem = info != null;
 		if (this._itemSlot != null)
 		{
 			this._itemSlot.gameObject.SetActive(true);
@@ -57,7 +57,7 @@ public class ItemInventoryUI_ItemInfo_SocketItemOption : MonoBehaviour
 		}
 		if (this._itemIcon != null)
 		{
-			if (flag)
+			if (hasItem)
 			{
 				this._itemIcon.spriteName = info.icon_resouce;
 				// The icon stays hidden when the sprite name doesn't resolve.
@@ -74,9 +74,9 @@ public class ItemInventoryUI_ItemInfo_SocketItemOption : MonoBehaviour
 		}
 		if (this._enchantButtonText != null)
 		{
-			int num = DbManager.Instance._data_Equip_EnchantRate.MaxItemEnchant();
+			int maxEnchant = DbManager.Instance._data_Equip_EnchantRate.MaxItemEnchant();
 			// Any enchant at or above the table's cap reads "MAX".
-			if (enchant >= num)
+			if (enchant >= maxEnchant)
 			{
 				this._enchantButtonText.text = "MAX";
 			}
