@@ -68,7 +68,7 @@ public class ControlUI : BattleUI_Element
         SetSkillButtonInfo();  
 
         // The targeting-cancel button (CANCEL_TARGETING) starts hidden.
-        _buttonList[2].SetActive(false);
+        _buttonList[CANCEL_TARGETING].SetActive(false);
 
         SetSelectedSkillSlotIndex(-1);
     }
@@ -154,7 +154,7 @@ public class ControlUI : BattleUI_Element
         SetActive_ControllUIButton(true, 0);
         SetActive_ControllUIButton(true, 1);
         SetActive_ControllUIButton(true, NORMAL_ATTACK);
-        SetActive_ControllUIButton(true, 4);
+        SetActive_ControllUIButton(true, END_TURN);
 
         BattleObjectSelector.Inst.Unselect(false);
         DropPlaceSelector.Inst.Unselect(true);
@@ -550,10 +550,10 @@ public class ControlUI : BattleUI_Element
     {
         _buttonList[0].SetLocalPostion(false, 0);
         _buttonList[1].SetLocalPostion(false, 1);
-        _buttonList[6].SetLocalPostion(false, -1);
+        _buttonList[NORMAL_ATTACK_BUTTON].SetLocalPostion(false, -1);
 
-        _buttonList[4].gameObject.transform.localPosition = 
-        _buttonList[4].OnTargetHit_Pos_From;
+        _buttonList[END_TURN].gameObject.transform.localPosition = 
+        _buttonList[END_TURN].OnTargetHit_Pos_From;
     }
 
     /// <summary>
@@ -671,7 +671,7 @@ public class ControlUI : BattleUI_Element
 
         unit.UpdateController(true);
 
-        _buttonList[3].gameObject.SetActive(false);
+        _buttonList[AUTO].gameObject.SetActive(false);
 
         ShowButtonFx(false, null);
     }
@@ -713,11 +713,11 @@ public class ControlUI : BattleUI_Element
         if (BattleStateManager.Instance.state != BattleStateId.FRIEND_SPAWN
             && isPlayerUnit)
         {
-            if (_buttonList[3].gameObject.activeSelf == false)
-                _buttonList[3].SetActive(true);
+            if (_buttonList[AUTO].gameObject.activeSelf == false)
+                _buttonList[AUTO].SetActive(true);
 
-            if (_buttonList[4].gameObject.activeSelf == false)
-                _buttonList[4].SetActive(true);
+            if (_buttonList[END_TURN].gameObject.activeSelf == false)
+                _buttonList[END_TURN].SetActive(true);
         }
 
         SetSkillButtonInfo();
@@ -824,9 +824,9 @@ public class ControlUI : BattleUI_Element
         {
             button = _buttonList[NORMAL_ATTACK_BUTTON];
         }
-        if (skillSlotIndex == 4)
+        if (skillSlotIndex == END_TURN)
         {
-            button = _buttonList[4];
+            button = _buttonList[END_TURN];
         }
 
         if (button != null)
