@@ -56,7 +56,7 @@ public class HttpRequestDataPool
 		data.Clear();
 		// At most 30 idle instances are kept. Further released ones are left to the garbage
 		// collector.
-		if (this._pool.Count < 30)
+		if (this._pool.Count < MAX_POOL)
 		{
 			this._pool.Enqueue(data);
 		}
