@@ -175,7 +175,7 @@ public class BattleStatManager : ScriptManager
     {
         // The value is clamped to 0..3500 and divided by 100, so it is 0..35. For example, avoid
         // 100 at level 10 gives 100/10/50*1000 = 200, then 2. A level of 0 divides by zero.
-        float result = Mathf.Clamp((float)conUnit._unitVars.avoid / ((float)conUnit._heroSlot.Level * 1f) / 50f * 1000f, 0f, 3500f);
+        float result = Mathf.Clamp((float)conUnit._unitVars.avoid / ((float)conUnit._heroSlot.Level * 1f) / BattleCommonDefine.avoidValue1 * BattleCommonDefine.avoidValue2, 0f, BattleCommonDefine.avoidMax);
         return result / 100f;
     }
 
@@ -183,7 +183,7 @@ public class BattleStatManager : ScriptManager
     {
         // Same as the avoid rate, but uses the enemy's level and 75. Critical 150 against level 10
         // gives 200, then 2.
-        float result = Mathf.Clamp((float)conUnit._unitVars.critical / ((float)EnemyUnit._heroSlot.Level * 1f) / 75f * 1000f, 0f, 3500f);
+        float result = Mathf.Clamp((float)conUnit._unitVars.critical / ((float)EnemyUnit._heroSlot.Level * 1f) / BattleCommonDefine.criticalValue1 * BattleCommonDefine.criticalValue2, 0f, BattleCommonDefine.criticalMax);
         return result / 100f;
     }
 
@@ -236,7 +236,7 @@ public class BattleStatManager : ScriptManager
         float DefBuff = (float)uiBattleSimulation.SimulMagicalDefence();
         // Example: SkillDefense 220, DefBuff 1 and attacker level 0 give 220/1/220*0.3 = 0.3, so a
         // 30% reduction.
-        float LocatedValue = Mathf.Clamp(((int)(EnemyUnit._heroSlot.SkillDefense * DefBuff) / ((float)conUnit._heroSlot.Level + 1.0f)) / 220.0f * 0.3f, 0, 0.75f);
+        float LocatedValue = Mathf.Clamp(((int)(EnemyUnit._heroSlot.SkillDefense * DefBuff) / ((float)conUnit._heroSlot.Level + 1.0f)) / BattleCommonDefine.DefenceValue1 * BattleCommonDefine.DefenceValue2, 0, BattleCommonDefine.DefenceMax);
         int finalValue = (int)(SumValue * 1.0f * Buff * (1.0f - LocatedValue));
         return finalValue;
     }
