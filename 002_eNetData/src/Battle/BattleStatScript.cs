@@ -7,8 +7,6 @@ using UnityEngine;
 /// </summary>
 public class BattleStatScript
 {
-	const float MAX_CHANCE = 3500f;		// 35%, the cap BattleStatManager shows for avoid and critical
-
 	static int Stat(ScriptParam info, int baseStat, int levelStep, int gradeStep, int enchantStep)
 	{
 		return baseStat + levelStep * info.level + gradeStep * info.grade + enchantStep * info.enchant;
@@ -88,7 +86,7 @@ public class BattleStatScript
 	{
 		if (!info._doSimul)
 		{
-			float avoidChance = Mathf.Clamp(info.avoid / Mathf.Max(1f, info.defenderLevel) / 50f * 1000f, 0f, MAX_CHANCE);
+			float avoidChance = Mathf.Clamp(info.avoid / Mathf.Max(1f, info.defenderLevel) / BattleCommonDefine.avoidValue1 * BattleCommonDefine.avoidValue2, 0f, BattleCommonDefine.avoidMax);
 			if (info.avoidRandom >= 0 && info.avoidRandom < avoidChance)
 			{
 				BattleStatManager.Instance.OnAvoid(info.unit);
@@ -100,7 +98,7 @@ public class BattleStatScript
 
 		if (!info._doSimul)
 		{
-			float criticalChance = Mathf.Clamp(info.attackerCritical / Mathf.Max(1f, info.defenderLevel) / 75f * 1000f, 0f, MAX_CHANCE);
+			float criticalChance = Mathf.Clamp(info.attackerCritical / Mathf.Max(1f, info.defenderLevel) / BattleCommonDefine.criticalValue1 * BattleCommonDefine.criticalValue2, 0f, BattleCommonDefine.criticalMax);
 			if (info.criticalRandom >= 0 && info.criticalRandom < criticalChance)
 			{
 				BattleStatManager.Instance.OnCritical(info.unit);
@@ -109,7 +107,7 @@ public class BattleStatScript
 		}
 
 		int defense = info.skillAttack ? info.magicalDefense : info.physicalDefense;
-		float cut = Mathf.Clamp(defense * (info.defence + info.defence_training) / (info.attackerLevel + 1f) / 220f * 0.3f, 0f, 0.75f);
+		float cut = Mathf.Clamp(defense * (info.defence + info.defence_training) / (info.attackerLevel + 1f) / BattleCommonDefine.DefenceValue1 * BattleCommonDefine.DefenceValue2, 0f, BattleCommonDefine.DefenceMax);
 		damage *= 1f - cut;
 
 		return Mathf.Max(1, (int)damage);
