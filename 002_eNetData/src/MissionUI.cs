@@ -111,12 +111,12 @@ public class MissionUI : wUIPopup
 
         // The group reward button is enabled only when all five listed missions are complete and
         // the group reward has not been taken yet. Below 100% the label text is left unchanged.
-        if (_progress >= 100f && data != null && data.IsGetReward)
+        if (_progress >= Constants._COMPLETEALLMISSION && data != null && data.IsGetReward)
         {
             _completeReceiveBtn.isEnabled = false;
             _completeBtnLabel.text = StringUtil.GetString("Complete");
         }
-        else if (_progress >= 100f && data != null && !data.IsGetReward)
+        else if (_progress >= Constants._COMPLETEALLMISSION && data != null && !data.IsGetReward)
         {
             _completeReceiveBtn.isEnabled = true;
             _completeBtnLabel.text = StringUtil.GetString("Mission_GetReward2");
@@ -441,7 +441,7 @@ public class MissionUI : wUIPopup
             return;
         }
 
-        if (_progress >= 100f)
+        if (_progress >= Constants._COMPLETEALLMISSION)
         {
             SoundManager.Instance.PlayEffectSound("itemget", false);
             UIManager.Instance.OpenMessageBox2(StringUtil.GetString("Mission_GetReward"), StringUtil.GetString("Mission_GetRewardAskName", StringUtil.GetString(_completeMissionData.GetInfo().name)),
