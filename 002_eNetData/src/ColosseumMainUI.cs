@@ -129,7 +129,7 @@ public class ColosseumMainUI : wUIPopup
         if (_uiName != null)
         {
             // The title shows the name of structure 8 (the colosseum) from the territory table.
-            StructureInfo info = DbManager.Instance._data_TerritoryG.GetStructureInfo(8);
+            StructureInfo info = DbManager.Instance._data_TerritoryG.GetStructureInfo((int)StruntureType.BD_COLOSEUM);
             string structureName = StringUtil.GetString(info.Name);
             _uiName.text = structureName;
         }
