@@ -948,7 +948,7 @@ public class HeroInfoUI : wUIDialog
     {
         StructureInfo info = null;
 
-        info = DbManager.Instance._data_TerritoryG.GetStructureInfo(5);
+        info = DbManager.Instance._data_TerritoryG.GetStructureInfo((int)StruntureType.BD_ITEMSUMMON);
 
         bool IsOpen = false;
 
