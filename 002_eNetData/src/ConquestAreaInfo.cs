@@ -328,7 +328,7 @@ public class ConquestAreaInfoRevenge : ConquestAreaInfoBase
                     long lastAttackEndTimeTs = ns.Single<GameInfo>.Instance.Conquest.LastAttackArea.TimeTS;
                     if (0 < lastAttackEndTimeTs)
                     {
-                        long remainedTime = GameServer.Instance.GetRemainedTime(lastAttackEndTimeTs + 3600);
+                        long remainedTime = GameServer.Instance.GetRemainedTime(lastAttackEndTimeTs + ConquestLastAttackAreaData.LAST_ATTACK_TIME);
                         if (0 < remainedTime)
                         {
                             task.Remained = remainedTime;

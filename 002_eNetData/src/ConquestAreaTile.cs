@@ -235,7 +235,7 @@ public class ConquestAreaTile : MonoBehaviour
                         long tableTime = GameInfo.Instance.Conquest.LastAttackArea.TimeTS;
                         if (0 < tableTime)
                         {
-                            long remain = GameServer.Instance.GetRemainedTime(tableTime + 3600L);
+                            long remain = GameServer.Instance.GetRemainedTime(tableTime + ConquestLastAttackAreaData.LAST_ATTACK_TIME);
                             if (0 < remain)
                             {
                                 timeTask.Remained = remain;
