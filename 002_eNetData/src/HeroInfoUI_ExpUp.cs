@@ -358,7 +358,7 @@ public class HeroInfoUI_ExpUp : wUIElement
                     eNetData.Common.RES_ITEM_USE res = data as eNetData.Common.RES_ITEM_USE;
                     // Only ResCode 100 refreshes the views and plays the effect; any other reply
                     // just clears _isBusy.
-                    if (res != null && res.ResCode == 100)
+                    if (res != null && res.ResCode == UseItemResultCode.UseItemCode_OK)
                     {
                         SoundManager.Instance.PlayEffectSound("ItemUse", false);
                         RefreshUI();
@@ -378,7 +378,7 @@ public class HeroInfoUI_ExpUp : wUIElement
                 GameServer.Instance.Request.request_ItemUse(_heroSlot.HeroID, useList, (data, result) =>
                 {
                     eNetData.Common.RES_ITEM_USE res = data as eNetData.Common.RES_ITEM_USE;
-                    if (res != null && res.ResCode == 100)
+                    if (res != null && res.ResCode == UseItemResultCode.UseItemCode_OK)
                     {
                         SoundManager.Instance.PlayEffectSound("ItemUse", false);
                         RefreshUI();

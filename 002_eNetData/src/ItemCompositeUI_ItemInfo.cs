@@ -377,7 +377,7 @@ public class ItemCompositeUI_ItemInfo : wUIElement
 
 					// On success, the acquired-items popup takes precedence over the line message.
 					// Failures use a message box instead.
-					if (resItemUse.ResCode == 100)
+					if (resItemUse.ResCode == UseItemResultCode.UseItemCode_OK)
 					{
 						if (acquiredItems.Count > 0)
 						{
@@ -393,7 +393,7 @@ public class ItemCompositeUI_ItemInfo : wUIElement
 						UIManager.Instance.OpenMessageBox1(StringUtil.GetString("Ok"), message, 5.0f);
 					}
 
-					if (resItemUse.ResCode == 100)
+					if (resItemUse.ResCode == UseItemResultCode.UseItemCode_OK)
 					{
 						// After a successful use, inventory data is rebuilt before the selection
 						// is restored. The used slot may have vanished, which is why the panel

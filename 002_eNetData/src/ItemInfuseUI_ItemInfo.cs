@@ -423,7 +423,7 @@ public class ItemInfuseUI_ItemInfo : wUIElement
 						break;
 					}
 
-					if (res.ResCode == 100)
+					if (res.ResCode == UseItemResultCode.UseItemCode_OK)
 					{
 						// A reward notification takes the place of the plain success line.
 						if (acquiredItems.Count > 0)
@@ -442,7 +442,7 @@ public class ItemInfuseUI_ItemInfo : wUIElement
 
 					// After success the inventory is rebuilt and the panel reopened on the slot
 					// the server returns, falling back to the first item.
-					if (res.ResCode == 100)
+					if (res.ResCode == UseItemResultCode.UseItemCode_OK)
 					{
 						ItemInventoryUI ui = GetComponentInParent<ItemInventoryUI>();
 						if (ui != null)

@@ -398,7 +398,7 @@ public class ItemInventoryUI_ItemInfo : wUIElement
 
                     // Success shows the reward notice if anything was collected, otherwise the
                     // text message; failures use a message box.
-                    if (res.ResCode == 100)
+                    if (res.ResCode == UseItemResultCode.UseItemCode_OK)
                     {
                         if (acquiredItems.Count > 0)
                         {
@@ -420,7 +420,7 @@ public class ItemInventoryUI_ItemInfo : wUIElement
                     // After success the inventory is rebuilt before reselecting, so the shown slot
                     // reflects the server's state; ReqSlot falls back to the first item when
                     // absent.
-                    if (res.ResCode == 100)
+                    if (res.ResCode == UseItemResultCode.UseItemCode_OK)
                     {
                         ItemInventoryUI itemInventoryUI = GetComponentInParent<ItemInventoryUI>();
                         if (itemInventoryUI != null)
