@@ -313,7 +313,7 @@ public class ConquestAreaInfoUI : wUIPopup
                     {
                         // 100 is the success code here: the matching popup opens with the same key
                         // that was sent, the tutorial step is marked done, and this popup closes.
-                        if (res.ResCode == 100)
+                        if (res.ResCode == (int)eConquestMatchErrorCode.SUCCESS)
                         {
                             ConquestMatchingUI ui = UIManager.Instance.OpenPopup(eUI.ConquestMatchingUI, false) as ConquestMatchingUI;
                             if (null != ui)

@@ -621,7 +621,7 @@ public class GuildBattleMatchingUI : wUIPopup
 				{
 
 					// resValue.ResCode : 100 : 성공
-					if (resValue.ResCode != 100)
+					if (resValue.ResCode != (int)eConquestMatchErrorCode.SUCCESS)
 					{
 						MatchingError(resValue.ResCode, isLastAttackArea, isRevenge);
 

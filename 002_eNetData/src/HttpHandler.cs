@@ -1238,7 +1238,7 @@ public class HttpHandler
         RES_CONQUEST_MATCH res = resData as RES_CONQUEST_MATCH;
         if (null == res || eResType.ERROR_SUCCESS != state) return false;
 
-        if (res.ResCode == 100)
+        if (res.ResCode == (int)eConquestMatchErrorCode.SUCCESS)
         {
             // Both flags start false and stay false when no area is selected (MatchingArea of 0 or
             // less). In that case the round counter below always goes up.
