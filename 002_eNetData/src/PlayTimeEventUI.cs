@@ -149,7 +149,7 @@ public class PlayTimeEventUI : wUIPopup
 					eNetData.Common.RES_EVENT_REWARD resp = data as eNetData.Common.RES_EVENT_REWARD;
 					// Success needs both a success state and a response code of 100; anything
 					// else, including a null response, reports no reward.
-					if (resp != null && resp.ResCode == 100)
+					if (resp != null && resp.ResCode == ePlayTimeEvent_PostCode.Ok)
 					{
 						success = true;
 					}
