@@ -198,7 +198,7 @@ public class BattleObjectInfoUI : BattleUI_Element
 		UILabel coopdamageLb = coopdamageLbobj.GetComponent<UILabel>();
 
 
-		GameObject hitDamageLbObj = Object.Instantiate(_damageLb.gameObject) as GameObject;
+		GameObject hitDamageLbObj = Object.Instantiate(_damageLb.gameObject);
 		damageLbObj = hitDamageLbObj;
 		damageLbObj.transform.parent = _damageLb.transform.parent;
 		damageLbObj.transform.localPosition = _damageLb.transform.localPosition;

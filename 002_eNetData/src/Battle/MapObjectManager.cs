@@ -99,7 +99,7 @@ public class MapObjectManager : MonoBehaviour
 		}
 
 		GameObject prefab = BundleManager.Inst.Load(MAP_OBJECT_BUNDLE, moInfo.MapObjPreName, typeof(GameObject)) as GameObject;
-		GameObject obj = prefab != null ? Instantiate(prefab) as GameObject : new GameObject(moInfo.MapObjPreName);
+		GameObject obj = prefab != null ? Instantiate(prefab) : new GameObject(moInfo.MapObjPreName);
 		obj.transform.parent = transform;
 
 		MapObjectSet set = obj.GetComponent<MapObjectSet>();

@@ -33,7 +33,7 @@ public class Projectile : BattleObject
 		// The model shows once the projectile flies.
 		if (_prjInitData._prjModelPrefab != null)
 		{
-			_projectileModelObj = Instantiate(_prjInitData._prjModelPrefab) as GameObject;
+			_projectileModelObj = Instantiate(_prjInitData._prjModelPrefab);
 			_projectileModelObj.transform.parent = cachedTransform;
 			_projectileModelObj.transform.localPosition = Vector3.zero;
 			_projectileModelObj.SetActive(false);

@@ -201,7 +201,7 @@ public class GameManager : MonoBehaviour
 			List<Tile> column = new List<Tile>();
 			for (int y = 0; y < (int)mapSize.y; ++y)
 			{
-				GameObject obj = Instantiate(_tilePrefab) as GameObject;
+				GameObject obj = Instantiate(_tilePrefab);
 				obj.name = string.Format("Tile_{0}_{1}", x, y);
 				obj.transform.parent = parent;
 				obj.transform.position = new Vector3(x * ratio, 0f, -y * ratio);
