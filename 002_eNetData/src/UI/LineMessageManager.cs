@@ -61,7 +61,7 @@ public class LineMessageManager
 
 		DestroyAll(list);
 
-		GameObject obj = (GameObject)Object.Instantiate(prefab);
+		GameObject obj = Object.Instantiate(prefab);
 		obj.layer = LayerMask.NameToLayer("GUI");
 		obj.transform.parent = _anchor.transform;
 		obj.transform.localScale = Vector3.one;

@@ -36,7 +36,7 @@ public class MissionAchieveUI : wUIPopup
 
 		while (_cells.Count < Mathf.Min(CellCount, list.Count))
 		{
-			GameObject cell = (GameObject)Instantiate(_cellPrefab);
+			GameObject cell = Instantiate(_cellPrefab);
 			cell.transform.parent = _scrollController.transform;
 			cell.transform.localScale = Vector3.one;
 			cell.transform.localPosition = new Vector3(0f, MAScrollController._FixedOffset - _cells.Count * _cellHeight, 0f);

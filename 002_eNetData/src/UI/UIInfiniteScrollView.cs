@@ -198,7 +198,7 @@ public class UIInfiniteScrollView : MonoBehaviour
 
 	private UIInfiniteScrollItem CreateRow(int row)
 	{
-		GameObject obj = (GameObject)Instantiate(itemPrefab);
+		GameObject obj = Instantiate(itemPrefab);
 		obj.name = string.Format("{0}_{1}", itemPrefab.name, row);
 		obj.layer = gameObject.layer;
 		obj.transform.parent = transform;

@@ -149,7 +149,7 @@ public class UIUtils : MonoBehaviour
 		if (prefab == null)
 			return null;
 
-		GameObject fx = (GameObject)Object.Instantiate(prefab);
+		GameObject fx = Object.Instantiate(prefab);
 		fx.transform.parent = parent;
 		fx.transform.localPosition = localPos;
 		fx.transform.localScale = Vector3.one;

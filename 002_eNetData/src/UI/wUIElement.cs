@@ -119,7 +119,7 @@ public class wUIElement : MonoBehaviour
 		float startX = center ? x - (grade - 1) * interval * 0.5f : x;
 		for (int i = 0; i < grade; ++i)
 		{
-			GameObject copy = (GameObject)Instantiate(star);
+			GameObject copy = Instantiate(star);
 			copy.transform.parent = star.transform.parent;
 			copy.transform.localScale = star.transform.localScale;
 			copy.transform.localPosition = new Vector3(startX + i * interval, y, star.transform.localPosition.z);
