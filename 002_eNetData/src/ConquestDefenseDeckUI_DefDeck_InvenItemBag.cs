@@ -57,7 +57,7 @@ public class ConquestDefenseDeckUI_DefDeck_InvenItemBag : MonoBehaviour
 			if (!scrollItem.HasRealIndex(i))
 				continue;
 
-			GameObject go = (GameObject)Instantiate(_itemPrefab);
+			GameObject go = Instantiate(_itemPrefab);
 			go.transform.parent = _itemGrid.transform;
 			go.transform.localPosition = new Vector3(i * 120, 0, 0);
 			go.transform.localScale = Vector3.one;
