@@ -2282,7 +2282,7 @@ public class HttpRequest_Dummy : HttpRequest
         eNetData.Common.RES_CONQUEST_RESET_MISSION dummy = new eNetData.Common.RES_CONQUEST_RESET_MISSION();
         dummy.MapID = req.MapID;
         dummy.ResetCount = Single<GameInfo>.Instance.Conquest.Plunder.getResetCount(req.MapID) + 1;
-        dummy.RemainCash = (int)Single<GameInfo>.Instance.User.Cash;
+        dummy.RemainCash = Single<GameInfo>.Instance.User.Cash;
 
         return Pack(dummy, eResType.ERROR_SUCCESS, eSubResType.SUB_NONE);
     }
@@ -5650,7 +5650,7 @@ public class HttpRequest_Dummy : HttpRequest
         dummy.RewardItem = new eNetData.Common.Item();
         dummy.RewardItem.ID = (owned != null) ? owned.ItemID : CreateItemKey();
         dummy.RewardItem.ItemIDX = rewardInfo.index;
-        dummy.RewardItem.Count = ((owned != null) ? (int)owned.Amount : 0) + dummy.RewardItemCount;
+        dummy.RewardItem.Count = ((owned != null) ? owned.Amount : 0) + dummy.RewardItemCount;
         dummy.RewardItem.Grade = 1;
         dummy.RewardItem.EnchantLevel = 1;
         dummy.RewardItem.StatList = new List<eNetData.Common.ItemStatData>();
