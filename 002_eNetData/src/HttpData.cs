@@ -42,16 +42,16 @@ public static class HttpData
 				if (data.Length >= 1024)
 				{
 					var cdata = LZ4Codec.Encode(data, 0, data.Length);
-					packet.AddRange(BitConverter.GetBytes((Int32)cdata.Length));
-					packet.AddRange(BitConverter.GetBytes((Int32)data.Length));
+					packet.AddRange(BitConverter.GetBytes(cdata.Length));
+					packet.AddRange(BitConverter.GetBytes(data.Length));
 					packet.AddRange(cdata);
 				}
 				else
 				{
-					packet.AddRange(BitConverter.GetBytes((Int32)data.Length));
+					packet.AddRange(BitConverter.GetBytes(data.Length));
 					// A zero here marks an uncompressed body, and DecodingData relies on it to
 					// copy instead of decode.
-					packet.AddRange(BitConverter.GetBytes((Int32)0));
+					packet.AddRange(BitConverter.GetBytes(0));
 					packet.AddRange(data);
 				}
 				result = CNLib.AES128.Encrypt(packet.ToArray());
@@ -83,14 +83,14 @@ public static class HttpData
                 if (data.Length >= 1024)
                 {
                     var cdata = LZ4Codec.Encode(data, 0, data.Length);
-                    packet.AddRange(BitConverter.GetBytes((Int32)cdata.Length));
-                    packet.AddRange(BitConverter.GetBytes((Int32)data.Length));
+                    packet.AddRange(BitConverter.GetBytes(cdata.Length));
+                    packet.AddRange(BitConverter.GetBytes(data.Length));
                     packet.AddRange(cdata);
                 }
                 else
                 {
-                    packet.AddRange(BitConverter.GetBytes((Int32)data.Length));
-                    packet.AddRange(BitConverter.GetBytes((Int32)0));
+                    packet.AddRange(BitConverter.GetBytes(data.Length));
+                    packet.AddRange(BitConverter.GetBytes(0));
                     packet.AddRange(data);
                 }
                 result = CNLib.AES128.Encrypt(packet.ToArray());
