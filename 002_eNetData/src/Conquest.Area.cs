@@ -277,7 +277,7 @@ public class ConquestAreaTileManager
 
         // Returns 0 when the area is not an attackable neighbour, so callers cannot tell that case
         // apart from a real source area ID of 0.
-        return (int)0;
+        return 0;
     }
 
     // 步骤 1. 모두 뽑음 모두 정리
@@ -352,7 +352,7 @@ public class ConquestAreaTileManager
         // Rows count downward on screen, since y decreases as row grows in Build, so row - 1 is
         // the tile above.
         int upRow = row - 1;
-        if ((int)0 <= upRow)
+        if (0 <= upRow)
         {
             list.Add(GetTileKey(column, upRow));
         }
@@ -368,7 +368,7 @@ public class ConquestAreaTileManager
         if (column % 2 == 0)
         {
             int preColumn = column - 1;
-            if ((int)0 <= preColumn)
+            if (0 <= preColumn)
             {
                 int preRow;
 
@@ -401,7 +401,7 @@ public class ConquestAreaTileManager
         else
         {
             int preColumn = column - 1;
-            if ((int)0 <= preColumn)
+            if (0 <= preColumn)
             {
                 int preRow;
 
