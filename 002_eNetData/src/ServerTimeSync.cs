@@ -33,7 +33,7 @@ public class ServerTimeSync
     {
         // Elapsed seconds are truncated to whole seconds before adding, so server time is assumed
         // to be in seconds; a sub-second elapsed adds nothing.
-        return (long)((long)_serverBaseTime + (long)ElapsedClientTime());
+        return _serverBaseTime + (long)ElapsedClientTime();
     }
 
     public long RemainedServerTime(long srvTime)
