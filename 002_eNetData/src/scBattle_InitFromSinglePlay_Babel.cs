@@ -147,7 +147,7 @@ public class scBattle_InitFromSinglePlay_Babel : scBattle_InitFromSinglePlayMode
 	{
 		// The Range overload for ints excludes the upper bound, so the result is always a valid
 		// index into hero_id; the list must not be empty.
-		int ui_idx = (int)UnityEngine.Random.Range(0, _babelInfo.hero_id.Count);
+		int ui_idx = UnityEngine.Random.Range(0, _babelInfo.hero_id.Count);
 		int npc_idx = _babelInfo.hero_id[ui_idx];
 
 		return _data_singlePlay_NPC_Babel.Get_NPC_Data(npc_idx);
