@@ -103,7 +103,7 @@ public class ConquestReviewUIReward : ConquestReviewUISubBase
                 continue;
             }
 
-            ItemInfo itemData = DbManager.Instance._data_Item_List.GetData((int)areaData.resource_index);
+            ItemInfo itemData = DbManager.Instance._data_Item_List.GetData(areaData.resource_index);
             if (null == itemData)
             {
                 continue;

@@ -41,7 +41,7 @@ public class HeroIconInfoUI : wUIDialog
         this._heroInfo._name.text = heroSlot.HeroName;
 
         this.setEnchant(heroSlot.EnchantLevel, newEnchantLevel);
-        this.setGrade(heroSlot.Grade, newGradeInfo, (int)heroSlot.GradeIndex);
+        this.setGrade(heroSlot.Grade, newGradeInfo, heroSlot.GradeIndex);
     }
     
     private void setEnchant(int curEnchantLevel, int newEnchantLevel)
