@@ -306,7 +306,7 @@ public class scTerritory : SceneBase
 					ns.Single<GameInfo>.Instance.User.IncreaseGold((int)res.resultInfo._adventureResult.Gold);
 
 					// 사용중인 영웅들에 경험치 부여
-					List<DeckHero> heroList = (List<DeckHero>)res._deckHeroList;
+					List<DeckHero> heroList = res._deckHeroList;
 					// Deck entries are matched to owned heroes by HeroIndex compared against
 					// HeroID.
 					List<int> heroIndOnTeamevent = new List<int>();
