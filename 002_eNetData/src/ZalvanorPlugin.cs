@@ -188,9 +188,9 @@ public class ZalvanorPlugin : MonoBehaviour
         go.transform.localPosition = Vector3.zero;
         ZalvanorPlugin plugin = null;
         if (Application.platform == RuntimePlatform.IPhonePlayer)
-            plugin = go.AddComponent<ZalvanorIOSPlugin>() as ZalvanorPlugin;
+            plugin = go.AddComponent<ZalvanorIOSPlugin>();
         else
-            plugin = go.AddComponent<ZalvanorAndroidPlugin>() as ZalvanorPlugin;
+            plugin = go.AddComponent<ZalvanorAndroidPlugin>();
         
         return plugin;
     }
