@@ -337,7 +337,7 @@ public class ConquestMatchingUI : wUIPopup
         {
             for (int i = 0; i < deck.Count; ++i)
             {
-                HeroSlot hero = deck.GetInvenHero(i) as HeroSlot;
+                HeroSlot hero = deck.GetInvenHero(i);
                 if (hero == null || hero.IsEmpty())
                     continue;
 
@@ -714,7 +714,7 @@ public class ConquestMatchingUI : wUIPopup
         // out.
         for( int i=0; i<deck.Count; ++i)
         {
-            HeroSlot hero = deck.GetInvenHero(i) as HeroSlot;
+            HeroSlot hero = deck.GetInvenHero(i);
             if (hero == null || hero.IsEmpty() == true)
                 continue;
 
