@@ -44,8 +44,8 @@ public class SocketStoneCollectUI : wUIDialog
         // The slot size, slot list and hero list are re-read here and again in OnRefreshUI,
         // because both SetupSlot and Update depend on them being current.
         _slotSize = ns.Single<GameInfo>.Instance.socketGathering.SlotSize;
-        _slotList = ns.Single<GameInfo>.Instance.socketGathering.GetList() as List<SocketGatheringData>;
-        _heroList = ns.Single<GameInfo>.Instance.HeroInven.GetHeroList() as List<HeroSlot>;
+        _slotList = ns.Single<GameInfo>.Instance.socketGathering.GetList();
+        _heroList = ns.Single<GameInfo>.Instance.HeroInven.GetHeroList();
 
         SetupSlot();
     }
@@ -90,8 +90,8 @@ public class SocketStoneCollectUI : wUIDialog
         // This reloads the same data as OnOpen so the slots show the server state after a cancel
         // or a completion.
         _slotSize = ns.Single<GameInfo>.Instance.socketGathering.SlotSize;
-        _slotList = ns.Single<GameInfo>.Instance.socketGathering.GetList() as List<SocketGatheringData>;
-        _heroList = ns.Single<GameInfo>.Instance.HeroInven.GetHeroList() as List<HeroSlot>;
+        _slotList = ns.Single<GameInfo>.Instance.socketGathering.GetList();
+        _heroList = ns.Single<GameInfo>.Instance.HeroInven.GetHeroList();
 
         SetupSlot();
 

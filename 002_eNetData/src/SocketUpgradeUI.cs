@@ -53,7 +53,7 @@ public class SocketUpgradeUI : wUIDialog
 
     void initialze()
     {     
-        _combineData = ns.Single<GameInfo>.Instance.SocketCombine.GetList() as List<SocketCombineData>;
+        _combineData = ns.Single<GameInfo>.Instance.SocketCombine.GetList();
     }
 
     public override void OnOpen(params object[] parameters)
