@@ -97,8 +97,7 @@ public class UserTutorial : ns.ISingleton
 		Tutorial tutor = Tutorial.Instance;
 		foreach (Tutorial_ActionInfo info in ns.Single<GameInfo>.Instance.Tutor.GetTutorial_ActionInfoList(nextStep))
 		{
-			Tutorial_ActionInfo row = info;
-			_queue.Add(() => CreateAction(tutor, row, nextStep));
+			_queue.Add(() => CreateAction(tutor, info, nextStep));
 		}
 		_queue.Add(() => new TutorialAction.Common_ReqTutorial(tutor, nextStep));
 		Next();
