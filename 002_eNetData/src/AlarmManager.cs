@@ -414,33 +414,25 @@ public class AlarmManager : GameInfoEntity
 	public bool IsMissionReward()
 	{
 		bool isExistReceivableDaily = ns.Single<GameInfo>.Instance.Missiont.IsAvailableDailyReward();
-		bool result = SetAlarm(eAlarm.Mission_Reward, isExistReceivableDaily);
-		
-		return result;
+		return SetAlarm(eAlarm.Mission_Reward, isExistReceivableDaily);
 	}
 	
 	public bool IsAchieveReward()
 	{
 		bool isAchieveReward = ns.Single<GameInfo>.Instance.MissionAchi.IsAvailableReward();
-		bool result = SetAlarm( eAlarm.Achieve_Reward, isAchieveReward );
-
-		return result;
+		return SetAlarm( eAlarm.Achieve_Reward, isAchieveReward );
 	}
 	
 	public bool IsGetFreeItem()
 	{
 		bool isGetFreeItem = ns.Single<GameInfo>.Instance.ItemSummon.IsAbleToSummonFreeItem();
-		bool result = SetAlarm(eAlarm.Item_FreeGet , isGetFreeItem);
-
-		return result;
+		return SetAlarm(eAlarm.Item_FreeGet , isGetFreeItem);
 	}
 	
 	public bool HasInviteUsers()
 	{
 		bool hasInviteUsers = (0 < ns.Single<GameInfo>.Instance.Friend.InviteCount);
-		bool result = SetAlarm( eAlarm.HasInviteUser , hasInviteUsers );
-		
-		return result;
+		return SetAlarm( eAlarm.HasInviteUser , hasInviteUsers );
 	}
 
 	public bool IsCompleteSocketCollect()
