@@ -140,8 +140,7 @@ public static class HttpData
 				Buffer.BlockCopy(encData, header_size, original, 0, usize);
 			}
 
-			string text = Encoding.UTF8.GetString(original);
-			return text;
+			return Encoding.UTF8.GetString(original);
 		}
 		catch (Exception ex)
 		{

@@ -466,8 +466,7 @@ public class HttpRequestData
 			}
 			node["KeyValue2"] = newtoken;
 			this._data.Data = HttpData.Pack(node.ToString());
-			byte[] result = HttpData.ToArray(this._data);
-			return result;
+			return HttpData.ToArray(this._data);
 		}
 		catch (Exception ex)
 		{
