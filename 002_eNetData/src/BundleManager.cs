@@ -126,8 +126,7 @@ public class BundleManager : MonoBehaviour
         GameObject Original =
             Load("bd_battle_map_object.unity3d", resourcename, typeof(GameObject)) as GameObject;
 
-        GameObject ResultItem = (GameObject)Object.Instantiate(Original);
-        return ResultItem;
+        return (GameObject)Object.Instantiate(Original);
     }
 
 	public IEnumerator LoadScene(string scenename)

@@ -1104,8 +1104,7 @@ public class UIManager : MonoBehaviour
     {
         try
         {
-            wUIDialog dlg = _dialogs[id];
-            return dlg;
+            return _dialogs[id];
         }
         catch (System.Collections.Generic.KeyNotFoundException)
         {
