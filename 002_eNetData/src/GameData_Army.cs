@@ -65,9 +65,7 @@ public class ArmyInfo
 	/// </summary>
 	public UnitJobInfo GetJobInfo()
 	{
-		UnitJobInfo job = DbManager.Instance._data_unitJob._dataList[this.job - 1];
-
-		return job;
+		return DbManager.Instance._data_unitJob._dataList[this.job - 1];
 	}
 
 	/// <summary>
@@ -180,8 +178,7 @@ public class ArmyInfo
 	/// </summary>
 	public int GetCriticalDamage(int heroLevel, int heroGrade, int heroEnchant)
 	{
-		int value = this.Base_STAT_Critical_DMG;
-		return value;
+		return this.Base_STAT_Critical_DMG;
 	}
 }
 
