@@ -840,8 +840,7 @@ public class ItemSlot
 	/// </summary>
 	public int GetTotalOptionValue(eItemOption opt)
 	{
-		int result = GetOptionValue(opt) + GetSocketOptionValue(opt);
-		return result;
+		return GetOptionValue(opt) + GetSocketOptionValue(opt);
 	}
 
 
@@ -930,8 +929,7 @@ public class ItemSlot
 
 	public int GetCostForMaterial()
 	{
-		int cost = ns.Single<GameInfo>.Instance.IGrade.GetCostByMaterial(this);
-		return cost;
+		return ns.Single<GameInfo>.Instance.IGrade.GetCostByMaterial(this);
 	}
 
 	public int GetCostComposite()
