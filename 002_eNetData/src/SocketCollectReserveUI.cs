@@ -157,7 +157,7 @@ public class SocketCollectReserveUI : wUIDialog
 			heroItemTransform.GetComponent<UISprite>().enabled = false;
 
 			//채집중인 영웅이라면
-			if (IsGatheringHero(hero.HeroKey) == true)
+			if (IsGatheringNow(hero.HeroKey) == true)
 			{
 				heroItemTransform = _missionHelper.Search(_item.transform, "SelectSprite");
 				heroItemTransform.GetComponent<UISprite>().enabled = true;
@@ -168,24 +168,11 @@ public class SocketCollectReserveUI : wUIDialog
 		}
 	}
 
-	public bool IsGatheringNow(int heroID)
+	public bool IsGatheringNow(long heroKey)
 	{
 		if (_selectHeroList == null)
 			return false;
 		
-		for (int i = 0; i < _selectHeroList.Count; i++)
-		{
-			if (heroID == _selectHeroList[i].HeroID)
-				return true;
-		}
-		return false;
-	}
-
-	private bool IsGatheringHero(long heroKey)
-	{
-		if (_selectHeroList == null)
-			return false;
-
 		for (int i = 0; i < _selectHeroList.Count; i++)
 		{
 			if (heroKey == _selectHeroList[i].HeroKey)
@@ -214,7 +201,7 @@ public class SocketCollectReserveUI : wUIDialog
 	public void OnClick_SelectHero(SocketCollectReserveUI parent, SocketCollectReserveItemUI item)
 	{
 		//채집중인 영웅인 경우
-		if (IsGatheringHero(item.HeroData.HeroKey) == true)
+		if (IsGatheringNow(item.HeroData.HeroKey) == true)
 		{
 			UIManager.Instance.OpenMessageBox1(StringUtil.GetString("Ok"), StringUtil.GetString("Socket_Collect_AlreadyCollectHero"), null);
 			return;
