@@ -62,7 +62,8 @@ public class ItemInventoryUI_SelectHero_EquipItemBag : wUIElement
 		if (scrollItem == null) return;
 
 		// A row first built as the partly filled last row gains slots once it shows a fuller row.
-		for (int i = _bagItems.Count; i < Mathf.Max(1, scrollItem.listPopulator.maxPerLine) && scrollItem.HasRealIndex(i); ++i)
+		int maxPerLine = Mathf.Max(1, scrollItem.listPopulator.maxPerLine);
+		for (int i = _bagItems.Count; i < maxPerLine && scrollItem.HasRealIndex(i); ++i)
 			MakeSlotHeroItem(i);
 
 		int iIndex = 0;
