@@ -119,8 +119,7 @@ namespace TutorialAction
                     NSDebug.DebugLog("Tutorial.Step : " + Tutorial.Step);
                     if (this.isPopup)
                     {
-                        string skipMessage = StringUtil.GetString("Tutorial_SkipMsg", new object[0]);
-                        string message = skipMessage;
+                        string message = StringUtil.GetString("Tutorial_SkipMsg", new object[0]);
                         if (string.IsNullOrEmpty(message))
                         {
                             NSDebug.DebugLogError("string strMsg = null");
@@ -133,8 +132,7 @@ namespace TutorialAction
                 }
                 else
                 {
-                    string connectMessage = StringUtil.GetString("Tutorial_Connect", new object[0]);
-                    string message = connectMessage;
+                    string message = StringUtil.GetString("Tutorial_Connect", new object[0]);
                     UIManager.Instance.OpenMessageBox2(string.Empty, message, delegate
                     {
                         // Retry requests the same step again; _busy is already cleared by then.
