@@ -20,7 +20,7 @@ public class GameData_LoseHelp : GameData
         LoseHelpInfo info = null;
         if (!Array.Exists(_dataList, row => row.Require_Lv <= userLevel))
         {
-            return info;
+            return null;
         }
         int randomizer = UnityEngine.Random.Range(0, _dataList.Length);
 
