@@ -40,8 +40,8 @@ public class cConquestData : GameInfoEntity
 	{
 		// 멤버함수.
 		_map.Reset();
-		// Reset and Clear differ only in calling Map.Reset versus Map.Clear; every other member is
-		// cleared the same way in both.
+		// Reset and Clear differ in calling Map.Reset versus Map.Clear, and in that only Reset drops
+		// the last-attack record; every other member is cleared the same way in both.
 		_activeAreas.Clear();
 		_territory.Clear();
 		_revenge.Clear();
@@ -77,7 +77,6 @@ public class cConquestData : GameInfoEntity
 		_activeAreas.Clear();
 		_territory.Clear();
 		_revenge.Clear();
-		_lastAttackArea.ClearData();
 		_attackDeckSettingData.Clear();
 		_defenseDeckSettingData.Clear();
 		_banDeckSettingData.Clear();
