@@ -128,11 +128,12 @@ public class ConquestMissionRewardScrollItem : CommonScrollItem
 		GameServer.Instance.Request.request_ConquestResetMission( id,
 			delegate(System.Object data, eResType state)
 			{
-				// The row and the area info are refreshed and a success message shown whatever
-				// state the server returned.
+				// The row and the area info are refreshed whatever state the server returned; the
+				// success message is shown only on success.
 				refresh();
 				UIManager.Instance.RefreshUI( eUI.ConquestAreaInfo );
 
+				if( state != eResType.ERROR_SUCCESS ) return;
 				UIManager.Instance.OpenMessageBox1(
 					StringUtil.GetString("Ok"),
 					StringUtil.GetString("ConquestMission_CountReset_Msg"), null);
