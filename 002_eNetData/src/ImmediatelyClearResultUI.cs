@@ -309,7 +309,7 @@ public class ImmediatelyClearResultUI : wUIPopup
         if (unitUi._expLb != null)
         {
 
-            unitUi._expLb.text = "+" + remainExp.ToString();
+            unitUi._expLb.text = "+" + givingExp.ToString();
         }
         if (newLevel > beforeLevel)
         {

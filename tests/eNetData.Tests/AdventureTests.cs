@@ -69,6 +69,7 @@ namespace eNetData.Tests
 				ImmediatelyClearResultUI result = Object.FindObjectOfType<ImmediatelyClearResultUI>();
 				DungeonUIDetailInfo detail = Object.FindObjectOfType<DungeonUIDetailInfo>();
 				Assert.Equal(new[] { "+" + detail.labelAccountExpValue.text, "+" + detail.labelHeroExpValue.text }, new[] { result.lbAccountExp.text, result.lbHeroExp.text });
+				Assert.Equal(Enumerable.Repeat(result.lbHeroExp.text, 5), result.GetComponentsInChildren<ImmediatelyClearResultUIHero>().Select(h => h._expLb.text));
 				Assert.Equal(2, Adventure.GetDungeonClearCount((int)eFieldType.NORMAL, 1));
 				Assert.Equal(stamina - 6, user.Stamina);
 				Assert.Equal(3, ns.Single<GameInfo>.Instance.ItemInven.GetItemAmount_ByItemIndex(26001));
