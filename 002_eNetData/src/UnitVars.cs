@@ -153,9 +153,7 @@ public class UnitVars : BattleObjectVars
 
         if (_owner._npcStat != null)
         {
-            // In this getter the NPC branch reads the hero slot's SkillDefense, not a field of the
-            // NPC stat.
-            unitStat = _owner._heroSlot.SkillDefense;
+            unitStat = _owner._npcStat.STAT_Magical_DEF;
         }
 
         float buffStat = _owner.GetBuffValue(SkillEffectType.MODIFY_MAGICAL_DEFENSE);

@@ -57,6 +57,9 @@ namespace eNetData.Tests
 				GameManager gm = GameManager.Instance;
 				Assert.Equal(5, gm._userUnits.Count);
 				Assert.Equal(new[] { 1002, 5002 }, battle._battleSceneInfo._enemySlotList.ConvertAll(h => h.HeroID));
+				// Each monster's magical defense is its monster row's value, as its other stats are.
+				foreach (Unit enemy in gm._enemyUnits)
+					Assert.Equal(enemy._npcStat.STAT_Magical_DEF, enemy._unitVars.magicalDefense);
 
 				// The end-turn button ends the player's turn through the TCP command controller.
 				PlayerCommands.Do("frames 300");
